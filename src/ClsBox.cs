@@ -476,11 +476,11 @@ public class ClsBox  {
 		KillBoxes();
 	}
 	/// <summary>
-	/// The loop condition is i &gt; Length, so the body never runs and this always returns false.
+	/// True while a tile is not yet at its cell.
 	/// </summary>
 	public static bool NeedDown(){
-		for(int i=0; i>arClsBoxes.Length; i++){			
-            if (arClsBoxes[i].scrBox == null && arClsBoxes[i].scrBox.transform.position != arClsBoxes[i].myPos) { return true; }
+		for(int i=0; i<arClsBoxes.Length; i++){			
+            if (arClsBoxes[i].scrBox != null && arClsBoxes[i].scrBox.transform.position != arClsBoxes[i].myPos) { return true; }
 		}
         return false;
 	}

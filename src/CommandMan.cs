@@ -113,6 +113,7 @@ public class CommandMan : MonoBehaviour
             if (!myManWind.bAutoControl && !FindFreeMan)
             {
                 ControlWindow.DisablePanel(1);
+                return;
             }
             myManWind.SetCountNeedFood = ManCommand[index].CostFood;
             myManWind.GoToForest(ManCommand[index].typeMan);

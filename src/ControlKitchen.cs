@@ -255,7 +255,7 @@ public class ControlKitchen : MonoBehaviour {
 	/// <summary>
 	/// Отключения объекта классв
 	/// </summary>
-	private void DisableOn(){ 
+	private void OnDisable(){ 
 		Show = false;
 		// Bonus icons spawned while the panel was open are destroyed when it closes.
 		if(DeleteBonus.Count>0){

@@ -172,8 +172,8 @@ public class ControlWindow : MonoBehaviour
 			// GameAmbient and false. Opening plays no sound here.
 			if(!value) {
 				EditorJobs.RegisterPerformAction("ObeliskMG");
-				SoundManager.PlayGUI = value ? msTrack.btnClick : msTrack.winClose;
-				SoundManager.PlayAmbient = value ? msTrack.MiniGame_puzzle : msTrack.GameAmbient;
+				SoundManager.PlayGUI = value ? msTrack.clickButton : msTrack.winClose;
+				SoundManager.PlayAmbient = value ? msTrack.MGAmbientObelisk : msTrack.GameAmbient;
 				SoundManager.offsetListener = value;
 			}
 		}
@@ -197,8 +197,8 @@ public class ControlWindow : MonoBehaviour
 			StaticMethods.startingPuzzleMG = value;
 			if(!value) {
 				EditorJobs.RegisterPerformAction("PuzzleMG");
-				SoundManager.PlayGUI = value ? msTrack.btnClick : msTrack.winClose;
-				SoundManager.PlayAmbient = value ? msTrack.MiniGame_music : msTrack.GameAmbient;
+				SoundManager.PlayGUI = value ? msTrack.clickButton : msTrack.winClose;
+				SoundManager.PlayAmbient = value ? msTrack.MGAmbientPuzzle : msTrack.GameAmbient;
 				SoundManager.offsetListener = value;
 			}
 		}

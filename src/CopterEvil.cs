@@ -113,8 +113,8 @@ public class CopterEvil : MonoBehaviour
 						BaloonShooting[3].Play(true);
 					}
 					//--
-					SoundManager.PlayGameScene (audioBaloon,Random.Range (0,2)==0 ? msTrack.LittleShotSpark:
-						msTrack.BigShotSpark);
+					SoundManager.PlayGameScene (audioBaloon,Random.Range (0,2)==0 ? msTrack.MGEvilShoot1:
+						msTrack.MGEvilShoot2);
 				}
 			}
 		}

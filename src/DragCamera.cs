@@ -138,7 +138,7 @@ public class DragCamera : MonoBehaviour
                     // the border does not also scroll.
                     lastUp = TimeTouchPhaseEnded + 0.75f;
                     directCameraDrag *= 0.6f;
-                    directCameraDrag.y *= 7.0f;
+                    directCameraDrag.z *= 7.0f;
                     Inert = true;
                     clickGUI = false;
                     raycastGUI = false;
@@ -208,7 +208,7 @@ public class DragCamera : MonoBehaviour
                         // bounds test must use that direction.
                         CorrectOffset(ref directCameraDrag, true);
                         myTrans.Translate(-directCameraDrag, Space.World);
-                        if (Mathf.Abs(directCameraDrag.x) + Mathf.Abs(directCameraDrag.y) <= 0.001f)
+                        if (Mathf.Abs(directCameraDrag.x) + Mathf.Abs(directCameraDrag.z) <= 0.001f)
                         {
                             Inert = false;
                         }

@@ -122,11 +122,11 @@ public class GrowthEnvir : MonoBehaviour
 		
         Collider myCol = linkTrans.collider;
         myCol.enabled = false;
+		linkTrans.InitStartSettings(indexStart);
         Vector3 toV = upSc.localScale;
         Vector3 fromV = toV * scaleMyEnvirAppearanceSeed;
        
         upSc.localScale = fromV;
-		linkTrans.InitStartSettings(indexStart);
         float factor = 0.0f;
         float speed = 1.5f;
         renObj.enabled = true;

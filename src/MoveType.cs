@@ -2,5 +2,6 @@ using UnityEngine;
 
 /// <summary>
 /// Selects whether a move is measured by duration or by speed.
+/// Distanse is another name for Time: the value is the duration in seconds.
 /// </summary>
-public enum MoveType {Time, Speed}
+public enum MoveType {Time, Speed, Distanse = Time}

@@ -27,9 +27,9 @@ public class ScrBore : MonoBehaviour {
 					if( arTargets[CurIndex] != null ) {
 						// Groups below 10 show 1 and groups 10-19 show Health*2. Higher groups
 						// show no number but are still blasted and hit.
-						if( arTargets[CurIndex].MyGroup < 10 ) {
+						if( (int)arTargets[CurIndex].MyGroup < 10 ) {
 							ScrMainBox.InstanceNumber(1, arTargets[CurIndex].transform.position);
-						}else if( arTargets[CurIndex].MyGroup < 20 ) {
+						}else if( (int)arTargets[CurIndex].MyGroup < 20 ) {
 							ScrMainBox.InstanceNumber(arTargets[CurIndex].Health*2, arTargets[CurIndex].transform.position);
 						}
 						

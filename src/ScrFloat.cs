@@ -945,16 +945,13 @@ public class ScrFloat : MonoBehaviour
                         else
                         {
                             bCatchResult = false;
-                            // EndPause here is a plain duration, not Time.time plus a delay as
-                            // elsewhere. Time.time is then almost always past it, so the return
-                            // starts immediately.
-                            EndPause = UnityEngine.Random.Range(1.5f, 2.5f);
+                            EndPause = Time.time + UnityEngine.Random.Range(1.5f, 2.5f);
                         }
                     }
                     else
                     {
                         bCatchResult = false;
-                        EndPause = UnityEngine.Random.Range(1.5f, 2.5f);
+                        EndPause = Time.time + UnityEngine.Random.Range(1.5f, 2.5f);
                     }
                 }
             }
@@ -1014,7 +1011,7 @@ public class ScrFloat : MonoBehaviour
                     else
                     {
                         bCatchResult = false;
-                        EndPause = UnityEngine.Random.Range(1.5f, 2.5f);
+                        EndPause = Time.time + UnityEngine.Random.Range(1.5f, 2.5f);
                     }
 
                 }

@@ -198,10 +198,10 @@ public class ScrMainBox : MonoBehaviour
 					if (hit.collider.GetComponent<ScrBox>() != null){
 						scrTouchBox = hit.collider.GetComponent<ScrBox>();
 
-						// Group order matters: values below Buh are ordinary boxes that can be
-						// swapped. Values above Gold_DropPick and below Count_bonuses are bonuses
+						// Group order matters: values below BoxGoldOre are ordinary boxes that can be
+						// swapped. Values above BoxIronOre up to BoxBonus27_Shovel are bonuses
 						// that fire on touch.
-						if (scrTouchBox.MyGroup < BonusAndBoxes.Group.Buh)
+						if (scrTouchBox.MyGroup < eGroupBoxes.BoxGoldOre)
 						{
 							// A touch selects the box when nothing is selected yet, or when the
 							// touched box is more than one box size from the current one.
@@ -228,7 +228,7 @@ public class ScrMainBox : MonoBehaviour
 								if (PodklForBox != null){
 									Destroy(PodklForBox);}
 							}
-						}else if (scrTouchBox.MyGroup > BonusAndBoxes.Group.Gold_DropPick && scrTouchBox.MyGroup < BonusAndBoxes.Group.Count_bonuses)
+						}else if (scrTouchBox.MyGroup > eGroupBoxes.BoxIronOre && scrTouchBox.MyGroup <= eGroupBoxes.BoxBonus27_Shovel)
 						{
 							if (ClsBox.goMouseForBonus != null)
 							{
@@ -328,11 +328,11 @@ public class ScrMainBox : MonoBehaviour
 						clsBox.scrBox.AddEffect(clsBox.MyGroup);
 
 						switch(clsBox.MyGroup){
-						case BonusAndBoxes.Group.Buh:
+						case eGroupBoxes.BoxGoldOre:
 							clsBox.scrBox.Health = 1;
 							CreateResources(clsBox.scrBox);
 							break;
-						case BonusAndBoxes.Group.Buh2:
+						case eGroupBoxes.BoxIronOre:
 							clsBox.scrBox.Health = 2;
 							CreateResources(clsBox.scrBox);
 							break;

@@ -117,12 +117,12 @@ public class Skill : MonoBehaviour {
 	}
 	public static float tradeOperations{
 		get{
-			return (state(10))?1.2f:1;
+			return (state(9))?1.2f:1;
 		}
 	}
 	public static bool accountant{
 		get{
-			return (state(9));
+			return (state(10));
 		}
 	}
 	public static float botanist{

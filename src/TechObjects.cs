@@ -98,7 +98,7 @@ public class InformationActionPanel : MonoBehaviour {
          [System.Serializable]
    class myInformPanel{
       #region SetInput variable
-      [SerializeField] TimeBuild myProgress=null;
+      [SerializeField] UpgradePanelHouse.myUpgradePanel.TimeBuild myProgress=null;
       [SerializeField] UISlider mySliderProgress=null;
       [SerializeField] UILabel TitleWindow=null;//Set Text
       [SerializeField] UILabel NameAction=null;//Set Text

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TReader;
 
 public class TentBrameRo {
 	public int CountFreePlaces;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TReader;
 
 public class TimerObject {
 	public float timeToReturn;

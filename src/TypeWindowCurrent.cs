@@ -10,6 +10,7 @@ public enum TypeWindowCurrent {
 	ManCommands,
 	CarCommands,
 	ActiveAction, 
+	NoWindow,
 	
 
 	None=-1};

@@ -222,7 +222,7 @@ public class UpgradePanelHouse : MonoBehaviour {
 				{
 					myStarLevel[indexStar].spriteName = "Upgrade_star";
 				}
-				if((count - value) > 1)
+				if((count - value) > 0)
 					for(int indexStarColor = value; indexStarColor < count; indexStarColor++)
 						myStarLevel[indexStarColor].spriteName = "Upgrade_star_na";
 			}
@@ -262,7 +262,7 @@ public class UpgradePanelHouse : MonoBehaviour {
 		}
 		
 		[System.Serializable]
-		class TimeBuild
+		public class TimeBuild
 		{
 			[SerializeField] private UILabel myTextValue = null;
 			[SerializeField] private int ValueInt = 0;

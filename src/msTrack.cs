@@ -164,7 +164,7 @@ public enum msTrack {None=-10,GameAmbient=-2,GameMusik=-1,
 	CarBoatOut=123, CarBoatIn=124,
 
 	/// <summary>
-	/// From here on the numbers run on in order. A new track takes the next free number, 140.
+	/// From here on the numbers run on in order. A new track takes the next free number, 148.
 	/// </summary>
 	ToStateOtherQuestObject=128,
 	MapCloudOut=129,
@@ -177,5 +177,8 @@ public enum msTrack {None=-10,GameAmbient=-2,GameMusik=-1,
 	QuestFinish=135,
 	GetNewAward=136,
 
-	MineSuperOn=138, MineSuperOff=139
+	MineSuperOn=138, MineSuperOff=139,
+	Moped1=140, Transit=141, MedKit=142,
+	Moped2=143, Transit2=144, MedKit2=145,
+	GetBarbequ=146, GetMetall=147
 }

@@ -152,6 +152,7 @@ public class myEnvir : Fabric
             Vector3 tRot = rotT.localScale;
             tRot.x *= -1f;
             rotT.localScale = tRot;
+            Revert = true;
             val = Math.Abs(val);
         }
         // InitStart runs before the base setup.

@@ -1,20 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum TypeHouse {
-	None, //Игнорим тип, если myStateObject - не дом.
-	Mine,
-	GoldMine,
-	GoldPlant,
-	MineLoc2,
-	OBMine,
-	Lab,
-	IceCrack,
-	IceRock,
-	Gates,
-	MineLoc3
-};
-
 public class myStateObjects : Fabric {
 
 	[SerializeField] TypeHouse mySubType = TypeHouse.None;

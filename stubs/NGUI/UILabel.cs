@@ -1,0 +1,17 @@
+// A small working replacement of the NGUI UI library (2.x forms), not NGUI itself: the label holds its text.
+using UnityEngine;
+
+public class UILabel : UIWidget
+{
+	[SerializeField] string mText = "";
+
+	public string text
+	{
+		get { return mText; }
+		set
+		{
+			if (value == null) value = "";
+			if (mText != value) { mText = value; MarkAsChanged(); }
+		}
+	}
+}

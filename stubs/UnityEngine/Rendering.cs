@@ -1,0 +1,214 @@
+// Engine stand-in (not Unity): the drawing, sound and animation parts (Renderer, Material, Mesh, ParticleSystem, Animation, AudioSource, TextMesh...): they hold their state, nothing is drawn or played.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
+
+	public class Mesh : Object
+	{
+		internal Bounds m_Bounds = new Bounds(Vector3.zero, Vector3.one);
+		public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
+	}
+
+	public class Material : Object
+	{
+		[NonSerialized] Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+		[NonSerialized] Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+		[NonSerialized] Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+		[NonSerialized] Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+		[NonSerialized] Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+
+		public Material() { }
+		public Material(string name) { this.name = name; }
+		public Material(Material source)
+		{
+			name = source.name;
+			CopyFrom(source);
+		}
+		void CopyFrom(Material s)
+		{
+			m_Colors = new Dictionary<string, Color>(s.m_Colors);
+			m_Floats = new Dictionary<string, float>(s.m_Floats);
+			m_Textures = new Dictionary<string, Texture>(s.m_Textures);
+			m_Offsets = new Dictionary<string, Vector2>(s.m_Offsets);
+			m_Scales = new Dictionary<string, Vector2>(s.m_Scales);
+		}
+		internal override Object CloneAsset()
+		{
+			Material m = (Material)base.CloneAsset();
+			m.CopyFrom(this);
+			return m;
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { Texture t; return m_Textures.TryGetValue("_MainTex", out t) ? t : null; } set { m_Textures["_MainTex"] = value; } }
+		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
+		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
+		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
+	}
+
+	public class Renderer : Component
+	{
+		internal bool m_Enabled = true;
+		internal Material[] m_Materials = new Material[0];
+		[NonSerialized] bool m_Instanced;
+
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+		// visible while enabled on an active object (no view test)
+		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
+		public Material sharedMaterial
+		{
+			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; else m_Materials = (Material[])m_Materials.Clone(); m_Materials[0] = value; m_Instanced = false; }
+		}
+		// the renderer's own copy, made on first access
+		public Material material
+		{
+			get { Instance(); return m_Materials[0]; }
+			set { sharedMaterial = value; m_Instanced = true; }
+		}
+		void Instance()
+		{
+			if (m_Instanced && m_Materials.Length > 0) return;
+			if (m_Materials.Length == 0) m_Materials = new Material[] { null };
+			Material[] copy = new Material[m_Materials.Length];
+			for (int i = 0; i < copy.Length; i++)
+			{
+				Material s = m_Materials[i];
+				copy[i] = s != null ? new Material(s) : new Material("Default");
+				copy[i].name = (s != null ? s.name : "Default") + " (Instance)";
+			}
+			m_Materials = copy;
+			m_Instanced = true;
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		internal Mesh m_Mesh;
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
+	}
+
+	public class MeshFilter : Component
+	{
+		internal Mesh m_Mesh;
+		[NonSerialized] bool m_Instanced;
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_Instanced = false; } }
+		// the filter's own copy, made on first access
+		public Mesh mesh
+		{
+			get
+			{
+				if (!m_Instanced)
+				{
+					m_Mesh = m_Mesh != null ? (Mesh)m_Mesh.CloneAsset() : new Mesh();
+					m_Instanced = true;
+				}
+				return m_Mesh;
+			}
+			set { m_Mesh = value; m_Instanced = true; }
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		internal bool m_Playing, m_Loop = true, m_Emission = true;
+		internal float m_EmissionRate = 10f;
+
+		public bool isPlaying { get { return m_Playing; } }
+		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+		public bool enableEmission { get { return m_Emission; } set { m_Emission = value; } }
+		public float emissionRate { get { return m_EmissionRate; } set { m_EmissionRate = value; } }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { ForAll(withChildren, p => p.m_Playing = true); }
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren) { ForAll(withChildren, p => p.m_Playing = false); }
+		void ForAll(bool withChildren, Action<ParticleSystem> a)
+		{
+			if (!withChildren) { a(this); return; }
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
+		}
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public float speed = 1f;
+		public float time;
+		public bool enabled;
+	}
+
+	public class Animation : Behaviour
+	{
+		[NonSerialized] Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+		[NonSerialized] string m_Playing;
+
+		public bool isPlaying { get { return m_Playing != null; } }
+		// a state for every clip name asked for
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!m_States.TryGetValue(name, out s)) { s = new AnimationState(); s.name = name; m_States[name] = s; }
+				return s;
+			}
+		}
+		public bool Play() { return Play(m_Playing ?? "default"); }
+		public bool Play(string animation)
+		{
+			if (m_Playing != null) this[m_Playing].enabled = false;
+			AnimationState s = this[animation];
+			s.enabled = true; s.time = 0f;
+			m_Playing = animation;
+			return true;
+		}
+		public void Stop()
+		{
+			foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; }
+			m_Playing = null;
+		}
+		internal override void AfterCopy(Component source)
+		{
+			Animation a = (Animation)source;
+			m_Playing = a.m_Playing;
+			foreach (KeyValuePair<string, AnimationState> p in a.m_States)
+			{
+				AnimationState s = this[p.Key];
+				s.speed = p.Value.speed; s.time = p.Value.time; s.enabled = p.Value.enabled;
+			}
+		}
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		internal AudioClip m_Clip;
+		internal bool m_Loop, m_Mute;
+		[NonSerialized] bool m_Playing;
+
+		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
+		public bool isPlaying { get { return m_Playing; } }
+		public void Play() { m_Playing = true; }
+		public void Play(ulong delay) { m_Playing = true; }
+		public void Stop() { m_Playing = false; }
+	}
+
+	public class TextMesh : Component
+	{
+		internal string m_Text = "";
+		internal Color m_Color = Color.white;
+		public string text { get { return m_Text; } set { m_Text = value; } }
+		public Color color { get { return m_Color; } set { m_Color = value; } }
+	}
+}

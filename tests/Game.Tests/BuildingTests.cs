@@ -1,0 +1,231 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class BuildingTests
+{
+	static void Set(object o, string field, object value)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+		throw new ArgumentException(field);
+	}
+	static object Get(object o, string field)
+	{
+		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	// the window manager with empty slots; slot index gets the given window
+	static ControlWindow Windows(int index, MonoBehaviour script)
+	{
+		ControlWindow cw = new GameObject("UI").AddComponent<ControlWindow>();
+		ControlWindow.use = cw;
+		Type ss = typeof(ControlWindow).GetNestedType("StructSystems", BindingFlags.NonPublic);
+		Array win = Array.CreateInstance(ss, 18);
+		for (int i = 0; i < 18; i++) win.SetValue(Activator.CreateInstance(ss, true), i);
+		Set(win.GetValue(index), "myScript", script);
+		Set(win.GetValue(index), "myParent", script.gameObject);
+		Set(cw, "myWindowGameProcessing", win);
+		Set(cw, "offsetLeftPanelQuest", new GameObject("L").transform);
+		Set(cw, "offsetRightPanelSale", new GameObject("R").transform);
+		return cw;
+	}
+
+	// skills all off (the income click reads them)
+	static Skill Skills()
+	{
+		Skill skill = new GameObject("Skill").AddComponent<Skill>();
+		Type ds = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);
+		Array skills = Array.CreateInstance(ds, 13);
+		for (int i = 0; i < 13; i++) skills.SetValue(Activator.CreateInstance(ds, true), i);
+		Set(skill, "mySkill", skills);
+		typeof(Skill).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, skill);
+		return skill;
+	}
+
+	// a bought tent: a foundation, a build of `time` seconds of work, an income of 5 money a second
+	static myTent Tent(InitializeActionPanel build, InitializeUpgradePanel up)
+	{
+		_MatrixCell.Info = new _MatrixCell.statInfo(0, 0, 1, 100, 100, 10000, 100, 19, 24);
+		GameObject go = new GameObject("Tent");
+		new GameObject("Foundation").transform.parent = go.transform;
+		myTent tent = go.AddComponent<myTent>();
+		Set(tent, "myType", TypeHouse.None);	// an income building
+		Set(tent, "myInitAction", build);
+		Set(tent, "myInitUpgrade", up);
+		Set(tent, "myInfoPanel", new InitializeInformationPanel());
+		Set(tent, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.Money, 5) });
+		tent.CurrentTimeRestoreBonus = 1f;
+		tent.Upgrade = up != null;
+		EngineHost.Frame();		// Start: InitStart
+		return tent;
+	}
+
+	// a villager standing aside (its walk is not run here)
+	static ScrMan Man()
+	{
+		GameObject go = new GameObject("Man");
+		go.active = false;
+		return go.AddComponent<ScrMan>();
+	}
+
+	static InitializeActionPanel Build(float time)
+	{
+		InitializeActionPanel a = new InitializeActionPanel();
+		Set(a, "timeAction", time);
+		return a;
+	}
+
+	/// <summary>
+	/// The placed tent waits on its foundation; men at work add their seconds (two men halve the
+	/// rest); when the last one leaves with no work left the foundation goes, the building counts
+	/// and its timed income is paid on a click.
+	/// </summary>
+	[Fact]
+	public void ConstructionByWorkersOverTimeFinishesTheAction()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		StaticValues.lstScrMans.Clear();
+		Skills();
+		AwardsClickControl.use = new GameObject("Awards").AddComponent<AwardsClickControl>();
+		InitializeActionPanel build = Build(4f);
+		myTent tent = Tent(build, null);
+		tent.StateFoundation = true;			// ControlTouch: "Ok" on a bought building
+		Assert.True(tent.StateFoundation);
+
+		ScrMan one = Man(), two = Man();
+		build.ManAction = one;					// StaticMethods.StartAction
+		Assert.Equal(4f, build.WorkTime, 2);
+		build.StartEnableAction();				// ScrMan arrives
+		EngineHost.Frames(100);					// 2 s
+		Assert.False(build.GetFinish);
+		build.ManAction = two;
+		Assert.Equal(1f, build.WorkTime, 1);		// 2 s of work left, shared by two
+		build.StartEnableAction();
+		EngineHost.Frames(100);					// its 1 s of work and ScrMan's extra second
+		build.EndedAction();					// ScrMan: work time over
+		EngineHost.Frame();
+
+		Assert.True(build.GetFinish);
+		Assert.False(tent.StateFoundation);
+		Assert.Equal(1, Player.CountBuilding);
+		Assert.Same(one, build.FirstMan);
+
+		EngineHost.Frames(60);					// the income timer (1 s)
+		int money = Player.Money;
+		tent.ClickCurrentIcon();
+		Assert.Equal(money + 5, Player.Money);
+	}
+
+	[Fact]
+	public void UpgradeRaisesTheLevelAndTheIncome()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		StaticValues.lstScrMans.Clear();
+		InitializeActionPanel build = Build(1f);
+		Set(build, "finish", true);
+		InitializeUpgradePanel up = new InitializeUpgradePanel();
+		InitializeUpgradePanel.LevelUpgrade level = new InitializeUpgradePanel.LevelUpgrade();
+		level.Cost = 50; level.Time = 2f; level.Bonus = 7;
+		Set(up, "myLevels", new InitializeUpgradePanel.LevelUpgrade[] { level });
+		myTent tent = Tent(build, up);
+
+		Assert.True(up.GetInput);
+		Assert.Equal(50, up.CellCurrentLevel);
+		up.GetInput = true;						// paid in UpgradePanelHouse
+		Assert.False(up.GetFinish);
+		up.ManAction = Man();
+		up.StartEnableAction();
+		EngineHost.Frames(110);					// 2.2 s
+		up.EndedAction();
+
+		Assert.Equal(1, tent.currentLevelUpgrade);
+		Assert.True(up.GetFinish);
+		Assert.False(up.GetInput);				// no level left
+		AwardsClick[] awards = (AwardsClick[])Get(tent, "myAwardsTouch");
+		Assert.Equal(7, awards[0].clCount);
+	}
+
+	/// <summary>
+	/// A held man with no free man left closes the order window and sends nobody.
+	/// </summary>
+	[Fact]
+	public void ManOrderWithNoFreeManClosesTheWindow()
+	{
+		EngineHost.Reset();
+		StaticValues.lstScrMans.Clear();
+		CommandMan cm = new GameObject("CommandMan").AddComponent<CommandMan>();
+		cm.gameObject.active = false;
+		UILabel[] labels = new UILabel[7];
+		for (int i = 0; i < 7; i++) labels[i] = new GameObject("l" + i).AddComponent<UILabel>();
+		Set(cm, "labelButtons", labels);
+		Type tt = typeof(CommandMan).GetNestedType("myTargetTask", BindingFlags.NonPublic);
+		Array tasks = Array.CreateInstance(tt, 1);
+		tasks.SetValue(Activator.CreateInstance(tt, true), 0);
+		Set(cm, "ManCommand", tasks);
+		Windows(1, cm);
+		cm.StartInit();
+		ScrMan man = Man();
+		man.bAutoControl = false;
+		cm.StartEnableMan(man);
+		Assert.True(cm.Show);
+
+		cm.GetWorkingMan(0);
+
+		Assert.False(cm.Show);
+		Assert.False(cm.gameObject.active);
+	}
+
+	[Fact]
+	public void KitchenWindowOpensAgainAfterClosing()
+	{
+		EngineHost.Reset();
+		ControlKitchen kitchen = new GameObject("Kitchen").AddComponent<ControlKitchen>();
+		Set(kitchen, "KitchenRecipe", Array.CreateInstance(typeof(ControlKitchen).GetField("KitchenRecipe", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType.GetElementType(), 0));
+		kitchen.gameObject.active = false;
+		Windows(6, kitchen);
+		ControlKitchen.Show = false;
+		kitchen.StartEnablePanel();
+		Assert.True(kitchen.gameObject.active);
+		ControlWindow.DisablePanel(6);
+		Assert.False(ControlKitchen.Show);
+		kitchen.StartEnablePanel();
+		Assert.True(kitchen.gameObject.active);
+	}
+
+	[Fact]
+	public void SkillsReadTheirOwnSlot()
+	{
+		EngineHost.Reset();
+		Skill skill = Skills();
+		Array skills = (Array)Get(skill, "mySkill");
+		Set(skills.GetValue((int)TypeSkill.tradeOperations), "startSkill", true);
+		Assert.Equal(1.2f, Skill.tradeOperations);
+		Assert.False(Skill.accountant);
+		Assert.Equal(Skill.state(TypeSkill.accountant), Skill.accountant);
+	}
+
+	/// <summary>
+	/// The stars of a level-2 building after a level-3 one: the third star is put out.
+	/// </summary>
+	[Fact]
+	public void UpgradeStarsFollowTheShownBuilding()
+	{
+		EngineHost.Reset();
+		UpgradePanelHouse.myUpgradePanel panel = new UpgradePanelHouse.myUpgradePanel();
+		UISprite[] stars = new UISprite[3];
+		for (int i = 0; i < 3; i++) stars[i] = new GameObject("s" + i).AddComponent<UISprite>();
+		Set(panel, "myStarLevel", stars);
+		Set(panel, "CurLevel", new GameObject("lv").AddComponent<UILabel>());
+		panel.NumberLevel = 3;
+		panel.NumberLevel = 2;
+		Assert.Equal("Upgrade_star", stars[1].spriteName);
+		Assert.Equal("Upgrade_star_na", stars[2].spriteName);
+	}
+}

@@ -1,0 +1,69 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The texts and the location cell data that the game reads from its Resources files, and the
+/// move timing the flying jobs rest on.
+/// </summary>
+public class CoreTests
+{
+	[Fact]
+	public void LabelsComeFromTheLabelFile()
+	{
+		EngineHost.Reset();
+		Assert.Equal("Options", LangXML.Label(182));
+		Assert.Equal("Sold out", LangXML.ShopCellLabel(3));
+		Assert.Equal(string.Empty, LangXML.Label(99999));
+	}
+
+	[Fact]
+	public void LocationCellDataFillsTheGrid()
+	{
+		EngineHost.Reset();
+		// the scene's map: 100 x 100 cells of one unit, the top left corner at x 947, z 749
+		GameObject go = new GameObject("SystemCell");
+		go.active = false;
+		_MatrixCell matrix = go.AddComponent<_MatrixCell>();
+		matrix._buildRect = new _EditCell.myRect { xMax = 1047, z = 749 };
+		matrix._buildCell = new _EditCell.myRect { width = 1, height = 1 };
+		matrix.myInfo = new _EditCell.InfoCell { maxLeft = 100, maxUp = 100, floatMaxLeft = 100, floatMaxUp = 100 };
+		matrix.myCell = new StructureMatrix[10000];
+		for (int i = 0; i < 10000; i++)
+			matrix.myCell[i] = new StructureMatrix(new Vector3(947.5f + i % 100, 0, 748.5f - i / 100), false);
+		SetField(matrix, "myInputControl", go.AddComponent<ControlTouch>());
+		SetField(matrix, "redCoverage", new GameObject[4]);
+		SetField(matrix, "additionalEffects", new GameObject[4]);
+		go.active = true;
+
+		matrix.StartInit();
+		_MatrixCell.SetLocationData = 1;
+
+		Assert.True(_MatrixCell.mC[0].Free);                          // off the island
+		Assert.False(_MatrixCell.mC[3030].Free);                      // on the island
+		Assert.True(_MatrixCell.mC[5630].Free);                       // the rock at 977, 693
+		Assert.Equal(-2, MyMatrix.arPoints[56 - 29, 30 - 18].Status); // red on the walk map
+		Assert.True(_MatrixCell.mC[6928].Free);                       // the path at 975, 680 ...
+		Assert.Equal(-1, MyMatrix.arPoints[69 - 29, 28 - 18].Status); // ... stays walkable
+	}
+
+	[Fact]
+	public void TimedMoveTakesItsDurationWhateverTheDistance()
+	{
+		EngineHost.Reset();
+		new GameObject("Moved").AddComponent<MovedObject>();
+		EngineHost.Frame();
+		GameObject copter = new GameObject("Copter");
+		MovedObject.use.StartCoroutine(MovedObject.use.Translation(copter.transform, new Vector3(100, 0, 0), 2f, MoveType.Time));
+
+		EngineHost.Frames(50);
+		Assert.InRange(copter.transform.position.x, 45f, 55f);
+		EngineHost.Frames(55);
+		Assert.Equal(100f, copter.transform.position.x, 3);
+	}
+
+	static void SetField(object target, string name, object value)
+	{
+		target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 1, 2, 19 and the start of 24: the main menu starts a location, villagers walk the grid, the
+/// HUD button returns to the menu, the camera coasts after a drag.
+/// </summary>
+public class StartTests
+{
+	[Fact]
+	public void PlayStartsALocationAndBackReturnsToTheMenu()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Frames(2);
+		Assert.True(Control.MainMenu);
+
+		Scene.Play();
+
+		Assert.False(Control.MainMenu);
+		Assert.Equal(1, Player.currentLocation);
+		Assert.Equal(52, MyMatrix.Weight);                            // walk grid of location 1
+		Assert.True(_MatrixCell.mC[5630].Free);                       // the rock is occupied
+		Assert.NotNull(ControlWindow.use);                            // windows registered
+		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
+		Assert.True(Player.CountManGame > 0);
+		foreach (ScrMan m in StaticValues.lstScrMans)
+			Assert.True(MyMatrix.IsGreen(m.transform.position));
+		PanelResourcGUI hud = Object.FindObjectsOfType(typeof(PanelResourcGUI))[0] as PanelResourcGUI;
+		Assert.Equal(Player.CountManGame.ToString(), hud.myNumsStruct[4].text);
+
+		Scene.ClickGUI("Dp_15");
+
+		Assert.True(Control.MainMenu);
+		Assert.Equal(0, Player.currentLocation);
+		Assert.Empty(StaticValues.lstScrMans);
+	}
+
+	[Fact]
+	public void VillagersWalkOnlyOverWalkableCells()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Frames(2);
+		Scene.Play();
+		ScrMan man = StaticValues.lstScrMans[0];
+		Vector3 start = man.transform.position;
+		int steps = 0;
+		for (int i = 0; i < 500; i++)
+		{
+			Vector3 last = man.CurPos;
+			EngineHost.Frame();
+			foreach (ScrMan m in StaticValues.lstScrMans)
+				Assert.True(MyMatrix.IsGreen(m.CurPos), m.name + " on " + m.CurPos);
+			if (man.CurPos != last) steps++;
+		}
+		Assert.True(steps > 3);
+		Assert.NotEqual(start, man.transform.position);
+	}
+
+	[Fact]
+	public void CameraCoastsAfterAVerticalFlick()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Frames(2);
+		Scene.Play();
+		Transform cam = Scene.GameCamera.transform;
+		EngineHost.SetMouse(new Vector3(512, 384, 0));
+		EngineHost.SetButton(0, true);
+		EngineHost.SetAxis("Mouse Y", 0.2f);
+		EngineHost.Frames(10);
+		EngineHost.SetAxis("Mouse Y", 0f);
+		EngineHost.SetButton(0, false);
+		EngineHost.Frame();
+		Vector3 released = cam.position;
+
+		EngineHost.Frames(10);
+
+		Assert.True(Vector3.Distance(released, cam.position) > 0.01f);
+	}
+}
