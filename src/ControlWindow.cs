@@ -623,8 +623,8 @@ public class ControlWindow : MonoBehaviour
 			
 			stateMapsPanel = value;
 			DragCamera.ShowWindow = value;
-			// NoWindow is kept while the map shows, and None once it closes.
-			ControlTouch.myWindow = value ? TypeWindowCurrent.NoWindow : TypeWindowCurrent.None;
+			// ActiveAction while the map shows, so its close button (ActiveAction 7) is taken; None once it closes.
+			ControlTouch.myWindow = value ? TypeWindowCurrent.ActiveAction : TypeWindowCurrent.None;
 			
 			use.AdditionalRunWindow(value);
 			

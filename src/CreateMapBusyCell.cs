@@ -779,7 +779,8 @@ public class CreateMapBusyCell : MonoBehaviour
             nWPask=ControlLevel.nW;
             while (allCounter < countNoFreecCell)
             {
-                currentInfo = myArrayCell[allCounter].startIndex.ToString();
+                // Four digits, as InfoRedCell.Init reads the start index back.
+                currentInfo = myArrayCell[allCounter].startIndex.ToString("0000");
                 int lengthCurrentInterval = myArrayCell[allCounter].lengthInterval;
                 if (lengthCurrentInterval > 0)
                 {

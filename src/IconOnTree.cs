@@ -177,7 +177,8 @@ public class IconOnTree : myIcon {
 	
 	IEnumerator myRestartProcess(float timeRestart) {
 		StartRestart = true;
-		startTime = Time.time;
+		// A resumed restart (shorter than TimeRestartAwards) counts as begun that much earlier.
+		startTime = Time.time - (TimeRestartAwards - timeRestart);
 		// The original material is kept once, so later restarts still restore it and not the
 		// cooldown material.
 		if (!currentMat) {

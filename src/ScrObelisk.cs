@@ -60,6 +60,8 @@ public class ScrObelisk : MonoBehaviour
         // Must be allocated before the Obelisk constructors run, because they fill the first null
         // slot of this array.
         arObelisk = new Obelisk[3];
+        // The flag is static: a new visit starts unsolved, or every click would be ignored.
+        bGameWin = false;
 
         LoadRecept();
 

@@ -249,7 +249,8 @@ public class ScrPuzzle : MonoBehaviour
             for (i = 0; i < arChecks.Length; i++)
             {
                 int CorrectY = (int) arChecks[i].localEulerAngles.y;
-                CorrectY = roundN(CorrectY);
+                // A tile back at 0 may read 359.x, which rounds to 360: compare modulo 360.
+                CorrectY = roundN(CorrectY) % 360;
                 if (CorrectY != arRoot[i].y)
                 {
                     bGameComplete = false;

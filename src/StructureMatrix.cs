@@ -20,7 +20,7 @@ public class StructureMatrix
 	public StructureMatrix(Vector3 pos, bool free)
 	{
 		posCell = pos;
-		posMan = new Vector3(pos.x, 0f, pos.z);
+		posMan = new Vector3(pos.x - 0.5f, 0f, pos.z + 0.5f);	// the walk grid's point: half a cell to -x, +z (MyMatrix)
 		Free = free;
 	}
 

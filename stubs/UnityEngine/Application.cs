@@ -17,11 +17,15 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 	}
 
-	// immediate-mode GUI: nothing is drawn and nothing is clicked
+	// immediate-mode GUI: nothing is drawn; a button is clicked by releasing the left button over it
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static bool Button(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text)
+		{
+			float x = Input.mousePosition.x, y = Screen.height - Input.mousePosition.y;	// GUI y runs down from the top
+			return Input.GetMouseButtonUp(0) && x >= position.x && x < position.x + position.width && y >= position.y && y < position.y + position.height;
+		}
 		public static void Label(Rect position, string text) { }
 		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
 	}

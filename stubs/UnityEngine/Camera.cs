@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static readonly List<Camera> s_All = new List<Camera>();
 
 		internal bool m_Orthographic;
-		internal float m_OrthographicSize = 5f, m_FieldOfView = 60f, m_Near = 0.3f;
+		internal float m_OrthographicSize = 5f, m_FieldOfView = 60f, m_Near = 0.3f, m_Depth;
 		internal Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 
 		// the enabled camera tagged MainCamera, else the first enabled one
@@ -37,6 +37,7 @@ namespace UnityEngine
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 		Rect pixelRect
 		{

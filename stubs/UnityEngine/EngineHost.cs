@@ -21,7 +21,10 @@ namespace UnityEngine
 			Screen.width = 1024; Screen.height = 768;
 			Random.InitState(0);
 			Exceptions.Clear();
+			if (Restarted != null) Restarted();
 		}
+		// the host's own reset after the engine's (a test host puts the game's statics back, as a new run would)
+		public static event System.Action Restarted;
 		public static void Frame(float dt = 0.02f) { Engine.Frame(dt); }
 		public static void Frames(int n, float dt = 0.02f) { for (int i = 0; i < n; i++) Engine.Frame(dt); }
 		public static void SetMouse(Vector3 screenPos) { Input.s_MousePosition = screenPos; }
@@ -332,6 +335,8 @@ namespace UnityEngine
 			RunInvokes();
 			foreach (MonoBehaviour b in Running())
 				if (b.m_Started && b.m_IsOn && !b.m_Destroyed) Message(b, "LateUpdate");
+			foreach (MonoBehaviour b in Running())
+				if (b.m_Started && b.m_IsOn && !b.m_Destroyed) Message(b, "OnGUI");
 			RunDestroyQueue();
 			Input.EndFrame();
 		}
@@ -348,10 +353,15 @@ namespace UnityEngine
 		{
 			GameObject hit = null;
 			Camera cam = Camera.main;
-			if (cam != null)
+			// a camera drawn over the main one (higher depth) takes the mouse first, as in the engine
+			List<Camera> cams = Camera.s_All.FindAll(c => cam != null && c.m_Depth > cam.m_Depth && !c.m_Destroyed && c.m_Enabled
+				&& c.gameObject.InScene && c.gameObject.activeInHierarchy);
+			cams.Sort((a, b) => b.m_Depth.CompareTo(a.m_Depth));
+			cams.Add(cam);
+			foreach (Camera c in cams)
 			{
 				RaycastHit h;
-				if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out h, Mathf.Infinity, Physics.DefaultRaycastLayers))
+				if (c != null && hit == null && Physics.Raycast(c.ScreenPointToRay(Input.mousePosition), out h, Mathf.Infinity, Physics.DefaultRaycastLayers))
 					hit = h.collider.gameObject;
 			}
 			if (s_MouseOver != hit)

@@ -1,4 +1,4 @@
-// Engine stand-in (not Unity): the value types Vector2, Vector3, Quaternion, Color, Rect, Ray, LayerMask and Mathf.
+// Engine stand-in (not Unity): the value types Vector2, Vector3, Quaternion, Color, Rect, Ray, LayerMask, Mathf and the seeded Random.
 using System;
 
 namespace UnityEngine
@@ -168,7 +168,7 @@ namespace UnityEngine
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
 		}
-		static float Wrap(float a) { a %= 360f; if (a < 0f) a += 360f; if (a >= 359.9999f) a = 0f; return a; }
+		static float Wrap(float a) { a %= 360f; if (a < 0f) a += 360f; if (a >= 359.9999f || a == 0f) a = 0f; return a; }
 
 		static Quaternion Normalized(Quaternion q)
 		{
@@ -321,6 +321,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_Rng.Next(min, max); }
 		// both bounds included
 		public static float Range(float min, float max) { return min + (float)(s_Rng.Next(0, 16777217) / 16777216.0) * (max - min); }
-		public static float value { get { return Range(0f, 1f); } }
 	}
 }

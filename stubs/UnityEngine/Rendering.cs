@@ -139,51 +139,32 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float speed = 1f;
-		public float time;
-		public bool enabled;
 	}
 
 	public class Animation : Behaviour
 	{
 		[NonSerialized] Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-		[NonSerialized] string m_Playing;
+		internal bool m_Playing;
 
-		public bool isPlaying { get { return m_Playing != null; } }
+		public bool isPlaying { get { return m_Playing; } }
 		// a state for every clip name asked for
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState s;
-				if (!m_States.TryGetValue(name, out s)) { s = new AnimationState(); s.name = name; m_States[name] = s; }
+				if (!m_States.TryGetValue(name, out s)) { s = new AnimationState(); m_States[name] = s; }
 				return s;
 			}
 		}
-		public bool Play() { return Play(m_Playing ?? "default"); }
-		public bool Play(string animation)
-		{
-			if (m_Playing != null) this[m_Playing].enabled = false;
-			AnimationState s = this[animation];
-			s.enabled = true; s.time = 0f;
-			m_Playing = animation;
-			return true;
-		}
-		public void Stop()
-		{
-			foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; }
-			m_Playing = null;
-		}
+		// the default clip plays until stopped
+		public bool Play() { m_Playing = true; return true; }
+		public void Stop() { m_Playing = false; }
 		internal override void AfterCopy(Component source)
 		{
-			Animation a = (Animation)source;
-			m_Playing = a.m_Playing;
-			foreach (KeyValuePair<string, AnimationState> p in a.m_States)
-			{
-				AnimationState s = this[p.Key];
-				s.speed = p.Value.speed; s.time = p.Value.time; s.enabled = p.Value.enabled;
-			}
+			foreach (KeyValuePair<string, AnimationState> p in ((Animation)source).m_States)
+				this[p.Key].speed = p.Value.speed;
 		}
 	}
 
@@ -207,8 +188,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		internal string m_Text = "";
-		internal Color m_Color = Color.white;
 		public string text { get { return m_Text; } set { m_Text = value; } }
-		public Color color { get { return m_Color; } set { m_Color = value; } }
 	}
 }

@@ -17,7 +17,7 @@ public class FishingTests
 		int stock = FishHost.FishInStorage();
 
 		FishHost.ClickButton();									// cast
-		Assert.False(FishHost.WaitGreen(3000));					// the float flies in, bites come
+		Assert.True(FishHost.WaitGreen(3000));					// the float flies in, bites come
 		FishHost.ClickButton();									// hook the fish
 		Assert.Equal(FishControl.FloatStatus.Catch, FishControl.CurStatus);
 
@@ -105,17 +105,17 @@ static class FishHost
 	}
 
 	/// <summary>
-	/// Runs frames until the catch button reads "catch" (false when it did).
+	/// Runs frames until the catch button reads "catch" (true when it did).
 	/// </summary>
 	public static bool WaitGreen(int frames)
 	{
 		UILabel label = button.FindChild("Label").GetComponent<UILabel>();
 		for (int i = 0; i < frames; i++)
 		{
-			if (label.text == LangXML.Label(203)) return false;
+			if (label.text == LangXML.Label(203)) return true;
 			EngineHost.Frame();
 		}
-		return true;
+		return false;
 	}
 
 	public static GameObject CatchIcon() { return icons[0]; }

@@ -33,7 +33,7 @@ public class MineTests
 	public void TouchedDynamiteBlastsItsNeighbours()
 	{
 		MineHost.Start();
-		ScrBox scrBox = ClsBox.arClsBoxes[19].scrBox;		// row 2, column 3
+		ScrBox scrBox = ClsBox.arClsBoxes[19].scrBox;		// row 2, column 3: the bonus roll gave dynamite
 		scrBox.MyGroup = ClsBox.arClsBoxes[19].MyGroup = eGroupBoxes.BoxBonus20_Dynamite;
 		scrBox.SetMaterial();
 
@@ -50,7 +50,7 @@ public class MineTests
 	public void WaterRunningOutEndsTheMineAndCreditsTheResults()
 	{
 		MineHost.Start();
-		ClsBox.Score = 480;
+		ClsBox.Score = 480;					// what the dig brought
 		ClsBox.CountGoldOre = 1;
 		ClsBox.CountIronOre = 2;
 		int money = Player.GetCount(GameResources.Money);
@@ -64,6 +64,7 @@ public class MineTests
 		MineHost.Click(0);				// the player taps the final window
 
 		Assert.False(ScrMainBox.DeepDiveOn);
+		Assert.True(MineHost.goVillage.active);
 		Assert.Equal(money + 480 / 24, Player.GetCount(GameResources.Money));
 		Assert.Equal(gold + 1, Player.GetCount(GameResources.GoldOre));
 		Assert.Equal(iron + 2, Player.GetCount(GameResources.IronOre));
@@ -80,6 +81,7 @@ static class MineHost
 {
 	public static Camera camMine;
 	public static GameObject goResult;
+	public static GameObject goVillage;
 
 	public static void Start()
 	{
@@ -100,6 +102,7 @@ static class MineHost
 
 		StaticMethods.ActivatedDeepDive(false, false);
 		EngineHost.Frames(2);
+		Assert.False(goVillage.active);
 	}
 
 	/// <summary>
@@ -298,7 +301,10 @@ static class MineHost
 	/// </summary>
 	static void Village()
 	{
-		new GameObject("Init").AddComponent<Init>();
+		Init init = new GameObject("Init").AddComponent<Init>();
+		goVillage = new GameObject("Location1");
+		Set(init, "locationData", new GameObject[] { goVillage });
+		Player.currentLocation = 1;
 
 		GameObject goGuiCam = new GameObject("GUICamera");
 		msCamera.SetGameGUI(goGuiCam.AddComponent<Camera>(), goGuiCam.AddComponent<UICamera>());

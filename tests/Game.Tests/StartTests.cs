@@ -25,7 +25,7 @@ public class StartTests
 		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
 		Assert.True(Player.CountManGame > 0);
 		foreach (ScrMan m in StaticValues.lstScrMans)
-			Assert.True(MyMatrix.IsGreen(m.transform.position));
+			Assert.True(Green(m.transform.position));
 		PanelResourcGUI hud = Object.FindObjectsOfType(typeof(PanelResourcGUI))[0] as PanelResourcGUI;
 		Assert.Equal(Player.CountManGame.ToString(), hud.myNumsStruct[4].text);
 
@@ -51,7 +51,7 @@ public class StartTests
 			Vector3 last = man.CurPos;
 			EngineHost.Frame();
 			foreach (ScrMan m in StaticValues.lstScrMans)
-				Assert.True(MyMatrix.IsGreen(m.CurPos), m.name + " on " + m.CurPos);
+				Assert.True(Green(m.CurPos), m.name + " on " + m.CurPos);
 			if (man.CurPos != last) steps++;
 		}
 		Assert.True(steps > 3);
@@ -68,15 +68,23 @@ public class StartTests
 		Transform cam = Scene.GameCamera.transform;
 		EngineHost.SetMouse(new Vector3(512, 384, 0));
 		EngineHost.SetButton(0, true);
-		EngineHost.SetAxis("Mouse Y", 0.2f);
-		EngineHost.Frames(10);
-		EngineHost.SetAxis("Mouse Y", 0f);
+		EngineHost.Frames(15);					// held still: not a tap
+		EngineHost.SetAxis("Mouse Y", -0.05f);	// a flick down: the camera goes up the map (+z)
+		EngineHost.Frames(2);
 		EngineHost.SetButton(0, false);
 		EngineHost.Frame();
+		EngineHost.SetAxis("Mouse Y", 0f);
 		Vector3 released = cam.position;
 
 		EngineHost.Frames(10);
 
-		Assert.True(Vector3.Distance(released, cam.position) > 0.01f);
+		Assert.True(cam.position.z - released.z > 0.3f);
+	}
+
+	static bool Green(Vector3 pos)
+	{
+		foreach (MyMatrix.Point p in MyMatrix.arPoints)
+			if (p.myPos == pos) return p.Status != -2;
+		return false;
 	}
 }

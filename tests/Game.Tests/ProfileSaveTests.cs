@@ -1,0 +1,233 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 24 and 25: profiles made, chosen and removed through the main menu's clicks; a location
+/// left through the HUD's back button and started again.
+/// </summary>
+public class ProfileSaveTests
+{
+	/// <summary>
+	/// A first start: no profiles and no saved games on the disk.
+	/// </summary>
+	static void FirstInstall()
+	{
+		if (Directory.Exists(SaveLoad.SavePath)) Directory.Delete(SaveLoad.SavePath, true);
+		PreviewLabs.PlayerPrefs.DeleteAll();
+	}
+
+	/// <summary>
+	/// The profile window's buttons and its first two rows (the row's number ends its name).
+	/// </summary>
+	static ScrMainMenu_GUI Menu()
+	{
+		GameObject menu = StaticValues.MainMenu_GUI;
+		string[] buttons = { "BtnNP", "BtnDel", "OkQ", "Line0", "Line1" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			GameObject b = new GameObject(buttons[i]);
+			b.layer = 23;
+			b.transform.parent = menu.transform;
+			b.transform.localPosition = new Vector3(-4 + i, 2, 10);
+			b.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
+		}
+		return menu.GetComponent<ScrMainMenu_GUI>();
+	}
+
+	/// <summary>
+	/// First start: the name window asks for a name, which becomes the player; the last profile
+	/// cannot be removed (warning); a second profile is made and chosen; removing it falls back to
+	/// the first, and the list on the disk keeps only that one.
+	/// </summary>
+	[Fact]
+	public void ProfilesAreMadeChosenAndRemovedInTheMenu()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Scene.Build();
+		EngineHost.Frames(2);
+		ScrMainMenu_GUI menu = Menu();
+		Assert.Equal(ScrMainMenu_GUI.eWindow.Enter_name, ScrMainMenu_GUI.curWindow);
+
+		menu.uiEnterName.text = "Anna";				// typed into the name field
+		Scene.ClickMenu("OkEn");
+		Assert.Equal("Anna", Player.Name);
+		Assert.Equal("Anna", menu.lblCurPlayer.text);
+
+		Scene.ClickMenu("BtnCurPlayer");
+		Scene.ClickMenu("BtnDel");
+		Assert.Equal(ScrMainMenu_GUI.eWindow.Attention, ScrMainMenu_GUI.curWindow);
+		Assert.Equal(LangXML.Label(199), menu.uiAttention.text);
+		Scene.ClickMenu("OkAt");
+
+		Scene.ClickMenu("BtnNP");
+		menu.uiEnterName.text = "Boris";
+		Scene.ClickMenu("OkEn");
+		Scene.ClickMenu("BtnChoice");
+		Assert.Equal("Boris", Player.Name);
+		Player.Money = 75;
+
+		Scene.ClickMenu("BtnCurPlayer");
+		Scene.ClickMenu("Line1");
+		Scene.ClickMenu("BtnDel");
+		Assert.Contains("Boris", menu.uiQuestion.text);
+		Scene.ClickMenu("OkQ");
+
+		Assert.Equal("Anna", Player.Name);
+		Assert.Equal(0, Player.Money);
+		Player.ClearProfiles();						// the program starts again
+		Assert.Equal(1, Player.CountProfiles);
+		Assert.Equal("Anna", Player.Name);
+	}
+
+	static void Set(object o, string field, object value)
+	{
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+	}
+
+	static T Get<T>(object o, string field)
+	{
+		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	/// <summary>
+	/// A one-cell object prefab of the location's list (InfoPrefabs) with its model.
+	/// </summary>
+	static T Prefab<T>(string name) where T : Fabric
+	{
+		GameObject go = new GameObject(name);
+		go.active = false;
+		T f = go.AddComponent<T>();
+		Set(f, "myTrans", go.transform);
+		Set(f, "myMat", new GameObject("model").AddComponent<MeshRenderer>());
+		f.getRend.transform.parent = go.transform;
+		Set(f, "countW", 1);
+		Set(f, "countH", 1);
+		Set(f, "_Count", 1);
+		return f;
+	}
+
+	/// <summary>
+	/// The location's part that jobs 25 reads: an income tent (10 s), a kitchen, a box container
+	/// and a bush in the prefab list; one shop cell; one kitchen recipe (water and herbs give
+	/// food in 10 s).
+	/// </summary>
+	static void Location()
+	{
+		Init.use.matGame = new Material[] { new Material(), new Material(), new Material(), new Material() };
+		myTent tent = Prefab<myTent>("Tent");
+		Set(tent, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.Money, 5) });
+		tent.CurrentTimeRestoreBonus = 10f;
+		Scene.Fill(tent, 3);
+		myTent kitchen = Prefab<myTent>("Kitchen");
+		Set(kitchen, "myType", TypeHouse.Kitchen);
+		Scene.Fill(kitchen, 3);
+		myContainer box = Prefab<myContainer>("BoxContainer");
+		box.Count = 3;
+		box.Sell = 50;
+		Set(box, "boxMat", new Material());
+		Set(box, "myIcon", new GameObject("Icon").AddComponent<pSprite>());
+		Scene.Fill(box, 3);
+		myEnvir bush = Prefab<myEnvir>("Bush");
+		Scene.Fill(bush, 1);
+		InfoPrefabs.myInstantingPrefabs list = new InfoPrefabs.myInstantingPrefabs { ListPrefabs = new InfoPrefabs.InfoObject[4] };
+		GameObject[] prefabs = { tent.gameObject, kitchen.gameObject, box.gameObject, bush.gameObject };
+		for (int i = 0; i < 4; i++)
+		{
+			list.ListPrefabs[i] = new InfoPrefabs.InfoObject { prefab = prefabs[i] };
+			prefabs[i].active = true;
+			EngineHost.Register("Prefab/" + prefabs[i].name, prefabs[i]);
+		}
+		((InfoPrefabs)Object.FindObjectsOfType(typeof(InfoPrefabs))[0]).ListInstant = new[] { list };
+
+		ControlShop shop = GameObject.Find("Windows").GetComponentsInChildren<ControlShop>(true)[0];
+		System.Type link = typeof(ControlShop).GetNestedType("myLinkCellShop", BindingFlags.NonPublic);
+		System.Array cells = System.Array.CreateInstance(link, 1);
+		object l = System.Activator.CreateInstance(link, true);
+		GameObject tile = new GameObject("Cell0");
+		tile.active = false;						// the shop window is closed
+		ControlCellShop cell = tile.AddComponent<ControlCellShop>();
+		cell.myCellShop = new CellShop { maxCountBuy = 3, myRequired = new RequiredDescription[0] };
+		Set(cell.myCellShop, "curBuyCount", new GameObject("Count").AddComponent<UILabel>());
+		Set(l, "linkStruct", cell);
+		cells.SetValue(l, 0);
+		Set(shop, "myLinkShopCell", cells);
+
+		ControlKitchen cook = GameObject.Find("Windows").GetComponentsInChildren<ControlKitchen>(true)[0];
+		ControlKitchen.myRecipe recipe = new ControlKitchen.myRecipe();
+		Set(recipe, "myTypeIngrd1", GameResources.Water);
+		Set(recipe, "myTypeIngrd2", GameResources.Herbs);
+		Set(recipe, "ResultIngrd2", GameResources.Food);
+		Set(recipe, "countComplete", 1);
+		foreach (FieldInfo f in typeof(ControlKitchen.myRecipe).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			if (typeof(Component).IsAssignableFrom(f.FieldType))
+				f.SetValue(recipe, new GameObject(f.Name).AddComponent(f.FieldType));
+		Set(cook, "KitchenRecipe", new[] { recipe });
+	}
+
+	static T Place<T>(string name) where T : Fabric
+	{
+		GameObject prefab = (GameObject)Resources.Load("Prefab/" + name);
+		T f = ((GameObject)Object.Instantiate(prefab)).GetComponent<T>();
+		f.name = name;
+		return f;
+	}
+
+	/// <summary>
+	/// In a location the player has an income tent 4 s into its 10 s, a kitchen cooking, a box
+	/// container with one box bought, a shop purchase and a mirrored bush; the HUD's back button
+	/// leaves it for the menu and the program ends. Started again, Play restores the location:
+	/// the tent's timer goes on from 4 s, the kitchen finishes its dish, the container holds two
+	/// boxes, the shop counts its purchase, the bush is mirrored, and the money is kept.
+	/// </summary>
+	[Fact]
+	public void ALocationLeftAndStartedAgainIsRestored()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Village.Start(level => Location());
+		myTent tent = Place<myTent>("Tent");
+		tent.InitStartSettings(2525);
+		Place<myTent>("Kitchen").InitStartSettings(2530);
+		myContainer box = Place<myContainer>("BoxContainer");
+		box.InitStartInstant(2535);
+		Place<myEnvir>("Bush").InitStartSettings(-2540);
+		ControlShop.use.SetCurrentSell = "1,";
+		Player.Money = 500;
+		Player.Water = Player.Herbs = 1;
+		ControlWindow.StartingShowKitchen();
+		Assert.True(ControlKitchen.use.GetWorkingRecipe(0));
+		box.ClickCurrentIcon();
+		EngineHost.Frames(200);						// 4 s
+		foreach (System.Exception e in EngineHost.Exceptions) System.Console.WriteLine("EXC " + e);
+		System.Console.WriteLine("EXC tent " + tent.RetSaveInfo() + " " + Get<bool>(tent, "startBonus") + " " + Get<bool>(tent, "BonusGet") + " " + tent.BalanceBonus + " " + Time.time);
+		System.Console.WriteLine("EXC box " + Get<int>(box, "curCount") + " " + Get<bool>(box, "processRestore") + " " + Get<GameResources>(box, "myResControl")+ " " + box.work);
+		Assert.Equal(450, Player.Money);
+
+		Scene.ClickGUI("Dp_15");
+		Assert.Null(GameObject.Find("Tent"));
+
+		EngineHost.Reset();							// the program starts again
+		Village.Start(level => Location());
+
+		tent = GameObject.Find("Tent").GetComponent<myTent>();
+		Assert.Equal(2525, tent.pIndex);
+		Assert.Equal(6f, tent.BalanceBonus, 0);
+		box = GameObject.Find("BoxContainer").GetComponent<myContainer>();
+		Assert.Same(Get<Material>(box, "boxMat"), Get<Renderer[]>(box, "boxLink")[2].material);
+		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
+		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
+		Assert.Equal(450, Player.Money);
+		EngineHost.Frames(400);						// 8 s: the dish and the tent's income are ready
+		Assert.Equal(1, Player.Food);
+		int money = Player.Money;
+		tent.ClickCurrentIcon();
+		Assert.Equal(money + 5, Player.Money);
+	}
+}

@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Jobs 26 and 27: the ambient follows the game state; the cell-map editor writes the location
+/// cell file that the game reads back; the waypoint editor; the debug camera.
+/// </summary>
+public class ToolsTests
+{
+	[Fact]
+	public void TheAmbientFollowsTheMapAndTheMiniGames()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		GameObject gui = GameObject.Find("CameraGUI");
+		Button(gui, "Dp_3", new Vector3(-4, 3, 10));		// the map
+		Button(gui, "Aa_7", new Vector3(4, -3, 10));		// closes the map
+		Button(gui, "Ag_0", new Vector3(0, -3, 10));		// the obelisk's icon
+		ControlTouch touch = (ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0];
+		touch.PrefixTouch.ActiveAction = "Aa";
+		touch.PrefixTouch.ActiveGame = "Ag";
+		foreach (msTrack t in new msTrack[] { msTrack.AmbientLocation1, msTrack.Map, msTrack.MGAmbientObelisk, msTrack.ManAxing })
+			EngineHost.Register("Sound/" + t, new AudioClip { name = t.ToString() });
+		EngineHost.Frames(2);
+		Scene.Play();
+		SoundManager sound = (SoundManager)Object.FindObjectsOfType(typeof(SoundManager))[0];
+		AudioSource ambient = (AudioSource)typeof(SoundManager).GetField("ambientSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sound);
+		AudioSource man = StaticValues.lstScrMans[0].myAudio;
+		Assert.Equal("AmbientLocation1", ambient.clip.name);
+		Assert.True(ambient.isPlaying && ambient.loop);
+
+		Scene.ClickGUI("Dp_3");
+		Assert.Equal("Map", ambient.clip.name);
+		Scene.ClickGUI("Aa_7");
+		Assert.Equal("AmbientLocation1", ambient.clip.name);
+
+		ControlWindow.StateObeliskGame = true;				// a quest shows the obelisk's icon
+		Scene.ClickGUI("Ag_0");
+		Assert.Equal("MGAmbientObelisk", ambient.clip.name);
+		StaticMethods.VolMan(ManStatus.CutTree, man);
+		Assert.Equal("ManAxing", man.clip.name);
+		Assert.True(man.isPlaying && man.loop && man.mute);	// the village is silent meanwhile
+		StaticMethods.DeActivObelisk(true);					// its exit button
+		Assert.Equal("AmbientLocation1", ambient.clip.name);
+		Assert.False(man.mute);
+	}
+
+	[Fact]
+	public void TheCellMapEditorWritesTheCellFileThatTheGameReadsBack()
+	{
+		EngineHost.Reset();
+		string file = Path.Combine(Application.dataPath, "Resources", "Data", "CellBusy_1.txt");
+		string original = File.ReadAllText(file);
+		try
+		{
+			// the editor's object: the grid's area (100 x 100 units), one cell, the coverage copy
+			GameObject go = new GameObject("EditorCells");
+			go.active = false;
+			Scene.Fill(go.AddComponent<_MatrixCell>(), 0);
+			_EditCell edit = go.AddComponent<_EditCell>();
+			edit.Building = new GameObject("Building").transform;
+			edit.Building.position = new Vector3(997, 0, 699);
+			edit.Building.localScale = new Vector3(100, 1, 100);
+			edit.Cell = new GameObject("Cell").transform;
+			CreateMapBusyCell map = go.AddComponent<CreateMapBusyCell>();
+			map.greenMaterial = new Material { name = "Green" };
+			map.redMaterial = new Material { name = "Red" };
+			map.prefabCopySystemCell = new GameObject("Coverage");
+			for (int i = 0; i < 10000; i++)
+			{
+				GameObject cell = new GameObject(i.ToString());
+				cell.transform.parent = map.prefabCopySystemCell.transform;
+				cell.AddComponent<MeshRenderer>();
+			}
+			go.active = true;
+
+			Menu(edit, "InitStart");
+			Menu(edit, "Fill Matrix");
+			Menu(map, "Сделать копию массива клеток");
+			Assert.Equal(10000, map.myEditCell.Length);
+			map.StartLoadLocation(1);
+			HashSet<int> busy = new HashSet<int>();
+			map.FillUnFreeCellHashSet(1, ref busy);
+			HashSet<int> before = new HashSet<int>(busy);
+			Assert.True(map.CorrectFillBlock(3020, 3, 2));		// a free 3 x 2 place
+			foreach (int i in new int[] { 3020, 3021, 3022, 3120, 3121, 3122 }) busy.Add(i);
+			map.SaveHashUnFreeCell(1, busy);
+			map.SaveAll();
+
+			// the game's next start reads the file
+			typeof(InfoDataLocation).GetField("dataLocation", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			Scene.Build();
+			EngineHost.Frames(2);
+			Scene.Play();
+			for (int i = 0; i < 10000; i++)
+				Assert.True(busy.Contains(i) == _MatrixCell.mC[i].Free, "cell " + i);
+			Assert.True(_MatrixCell.mC[5].Free && !before.Contains(3121) && _MatrixCell.mC[3121].Free);
+		}
+		finally
+		{
+			File.WriteAllText(file, original);
+			typeof(InfoDataLocation).GetField("dataLocation", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
+	}
+
+	/// <summary>
+	/// Mended fault: the editor wrote a start index below 1000 without its leading zeros, which
+	/// the reader (four digits) took for another cell or dropped.
+	/// </summary>
+	[Fact]
+	public void TheCellMapEditorKeepsCellsBelow1000()
+	{
+		EngineHost.Reset();
+		string file = Path.Combine(Application.dataPath, "Resources", "Data", "CellBusy_r4.txt");
+		File.WriteAllText(file, "№1,0005-2,\n");
+		try
+		{
+			GameObject go = new GameObject("EditorCells");
+			CreateMapBusyCell map = go.AddComponent<CreateMapBusyCell>();
+			typeof(CreateMapBusyCell).GetField("FileInfoCell", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(map, "CellBusy_r4.txt");
+			map.greenMaterial = new Material { name = "Green" };
+			map.redMaterial = new Material { name = "Red" };
+			map.prefabCopySystemCell = new GameObject("Coverage");
+			for (int i = 0; i < 10; i++)
+			{
+				GameObject cell = new GameObject(i.ToString());
+				cell.transform.parent = map.prefabCopySystemCell.transform;
+				cell.AddComponent<MeshRenderer>();
+			}
+			map.StartLoadLocation(1);
+			HashSet<int> busy = new HashSet<int>();
+			map.FillUnFreeCellHashSet(1, ref busy);
+			busy.Add(9);
+			map.SaveHashUnFreeCell(1, busy);
+			map.SaveAll();
+
+			InfoRedCell[] back = CreateMapBusyCell.ToInforedCell(CreateMapBusyCell.parseTextInfoLocation(File.ReadAllText(file))[0]);
+			Assert.Equal("5-2 9-0", back[0].startIndex + "-" + back[0].lengthInterval + " " + back[1].startIndex + "-" + back[1].lengthInterval);
+		}
+		finally
+		{
+			File.Delete(file);
+		}
+	}
+
+	[Fact]
+	public void TheWaypointEditorPlacesARouteSavesItAndLoadsItBack()
+	{
+		// the project's folder: Assets holds the Resources folder that the game loads from
+		string project = Path.Combine(Path.GetTempPath(), "r4project" + Environment.ProcessId);
+		string saved = Path.Combine(AppContext.BaseDirectory, "Resources", "WayPoints", "WayPoints3.txt");
+		string cwd = Directory.GetCurrentDirectory();
+		Directory.CreateDirectory(project);
+		Directory.CreateDirectory(Path.GetDirectoryName(saved));
+		Directory.CreateSymbolicLink(Path.Combine(project, "Assets"), AppContext.BaseDirectory);
+		Directory.SetCurrentDirectory(project);
+		try
+		{
+			Waypoints();
+			ClickGUI(50, 375);									// LoadLoc
+			ClickGUI(200, 430);									// Loc 3
+			ClickGUI(50, 405);									// NewRoute
+			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1006, 0, 709)));
+			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1007, 0, 709)));
+			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1009, 0, 709)));	// too far from the last
+			ClickGUI(50, 435);									// Save
+			Assert.Equal("1006 0 709 1007 0 709 n", File.ReadAllText(saved).Trim());
+
+			Waypoints();										// the next session
+			ClickGUI(50, 375);
+			ClickGUI(200, 430);
+			Assert.Single(EditorPointStone.lstAllRoutes);
+			Assert.Equal(new Vector3(1007, 0, 709), EditorPointStone.lstAllRoutes[0][1].transform.position);
+			Assert.Equal("1", EditorPointStone.lstAllRoutes[0][1].transform.GetChild(0).GetComponent<TextMesh>().text);
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(cwd);
+			File.Delete(saved);
+			Directory.Delete(project, true);
+		}
+	}
+
+	[Fact]
+	public void TheDebugCameraMovesByKeysStopsTheDragCameraAndSpeedsTime()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		GameObject messages = new GameObject("Messages");
+		messages.active = false;
+		Scene.Fill(messages.AddComponent<MessageControl>(), 1);
+		messages.active = true;
+		EngineHost.Frames(2);
+		Scene.Play();
+		GameObject cam = Scene.GameCamera.gameObject;
+		ScrCameraDebug debug = cam.AddComponent<ScrCameraDebug>();
+		typeof(ScrCameraDebug).GetField("myC", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(debug, cam.GetComponent<DragCamera>());
+		EngineHost.Frame();
+
+		Key(KeyCode.Space);
+		Assert.False(cam.GetComponent<DragCamera>().enabled);
+		Key(KeyCode.Tab);									// the overlay
+		Vector3 from = cam.transform.position;
+		EngineHost.SetKey(KeyCode.W, true);
+		EngineHost.Frames(10);
+		EngineHost.SetKey(KeyCode.W, false);
+		Assert.True(Vector3.Distance(from + new Vector3(6, 0, 6), cam.transform.position) < 0.001f);
+		Key(KeyCode.F2);
+		Assert.Equal(10f, Time.timeScale);
+		Key(KeyCode.F2);
+		Assert.Equal(1f, Time.timeScale);
+		ClickGUI(40, 310);									// ActPuzzles
+		Assert.True(StaticValues.PuzzlesOn);
+		Key(KeyCode.Tab);
+		Key(KeyCode.Space);
+		Assert.True(cam.GetComponent<DragCamera>().enabled);
+	}
+
+	/// <summary>
+	/// A scene for the waypoint editor: the grid's object, the ground (layer 15) that the editor
+	/// places, the number label, and the camera that carries the editor.
+	/// </summary>
+	static void Waypoints()
+	{
+		EngineHost.Reset();
+		new GameObject("SystemCell").transform.position = new Vector3(1000, 0, 700);
+		GameObject ground = new GameObject("ZeroPlane");
+		ground.layer = 15;
+		ground.AddComponent<BoxCollider>().size = new Vector3(200, 0.1f, 200);
+		EngineHost.Register("temp/ZeroPlane", ground);
+		GameObject label = new GameObject("Tex3d");
+		label.AddComponent<TextMesh>();
+		EngineHost.Register("temp/Tex3d", label);
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		cam.AddComponent<Camera>().orthographic = true;
+		cam.GetComponent<Camera>().orthographicSize = 10;
+		cam.AddComponent<EditorPointStone>();
+		EngineHost.Frame();
+	}
+
+	static void Key(KeyCode key)
+	{
+		EngineHost.SetKey(key, true);
+		EngineHost.Frame();
+		EngineHost.SetKey(key, false);
+		EngineHost.Frame();
+	}
+
+	/// <summary>
+	/// Clicks a point of the immediate-mode GUI (y from the top of the screen).
+	/// </summary>
+	static void ClickGUI(float x, float y)
+	{
+		Scene.Click(new Vector3(x, Screen.height - y, 0));
+	}
+
+	/// <summary>
+	/// What the editor runs from a component's context menu.
+	/// </summary>
+	static void Menu(object target, string item)
+	{
+		foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			foreach (CustomAttributeData a in m.GetCustomAttributesData())
+				if (a.AttributeType == typeof(ContextMenu) && (string)a.ConstructorArguments[0].Value == item)
+				{
+					m.Invoke(target, null);
+					return;
+				}
+		throw new ArgumentException(item);
+	}
+
+	static void Button(GameObject gui, string name, Vector3 local)
+	{
+		GameObject b = new GameObject(name);
+		b.transform.parent = gui.transform;
+		b.transform.localPosition = local;
+		b.AddComponent<BoxCollider>();
+	}
+}
