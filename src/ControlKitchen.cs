@@ -162,10 +162,10 @@ public class ControlKitchen : MonoBehaviour {
 			if(t>0.99f){ t=1; KitchenRecipe[index].ValueSlider = 1;}
 			yield return null;
 		}
-		// The product is credited only when the slider reached 1; the award coroutine is skipped
-		// on an inactive object, so ClearStep does not run then.
+		// The product is credited only when the slider reached 1; the kitchen tent runs the award
+		// step, so ClearStep runs with the window closed too.
 		if(KitchenRecipe[index].GetValSlider >= 1.0f) { KitchenRecipe[index].CountResult++;
-			if(gameObject.active) StartCoroutine(FinishEtapRecipe(index, 0.2f));
+			linkKitchen.StartCoroutine(FinishEtapRecipe(index, 0.2f));
 		}
 		KitchenRecipe[index].StateSliderMove = false;
 	}
@@ -190,7 +190,7 @@ public class ControlKitchen : MonoBehaviour {
 			yield return null;
 		}
 		if(KitchenRecipe[index].GetValSlider >= 1.0f) { KitchenRecipe[index].CountResult++;
-			if(gameObject.active) StartCoroutine(FinishEtapRecipe(index, 0.2f));
+			linkKitchen.StartCoroutine(FinishEtapRecipe(index, 0.2f));
 		}
 		KitchenRecipe[index].StateSliderMove = false;
 	}
@@ -201,8 +201,9 @@ public class ControlKitchen : MonoBehaviour {
 	/// Если еще идет
 	/// </param>
 	private void StartRecipeContinue(float timeContinue, int indexRecipe){
-		// A recipe that already has Finish set is not resumed again.
-		if(!KitchenRecipe[indexRecipe].Finish) StartCoroutine(ContinueSliderRecipe(indexRecipe,timeContinue));
+		// A recipe that already has Finish set is not resumed again. The window is closed at load,
+		// so the kitchen tent (saved with it) runs the resumed dish.
+		if(!KitchenRecipe[indexRecipe].Finish) linkKitchen.StartCoroutine(ContinueSliderRecipe(indexRecipe,timeContinue));
 	}
 	/// <summary>
 	/// Запуск рецепта и корректировка изменений в зависимости от наличия или приготовлении прогресс бара
@@ -218,12 +219,13 @@ public class ControlKitchen : MonoBehaviour {
 		// refresh.
 		bool state = KitchenRecipe[index].StateGood?true:false;
 		// Each press takes one batch of ingredients; the slider coroutine starts only on the first
-		// press, while further presses add steps up to countComplete.
+		// press, while further presses add steps up to countComplete. The kitchen tent runs it, so
+		// the dish cooks on when the window closes.
 		if(state && !KitchenRecipe[index].Finish){
 			KitchenRecipe[index].UseOneStep();
 			if(!KitchenRecipe[index].StateSliderMove){
 				KitchenRecipe[index].StateSliderMove = true;
-				SoundManager.PlayGUI = msTrack.clickStartRecipeKitchen; StartCoroutine(ToMaxValueSlider(index));
+				SoundManager.PlayGUI = msTrack.clickStartRecipeKitchen; linkKitchen.StartCoroutine(ToMaxValueSlider(index));
 				if(linkKitchen && !linkKitchen.StateProductionEffects) linkKitchen.StateProductionEffects = true;
 			}
 		}
@@ -423,6 +425,8 @@ public class ControlKitchen : MonoBehaviour {
 		/// Using the finished step if we have data in load from file
 		/// </summary>
 		public void UseFinishStep(){
+			// A dish resumed from a save is credited before the panel (StartEnable) ever opens.
+			in_Res = (int)ResultIngrd2;
 			CurrentCounter++;
 			// Finish is set only on the exact count; with countComplete 3, the third step sets it
 			// and the value becomes 3/3 = 1.

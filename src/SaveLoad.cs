@@ -265,7 +265,7 @@ public class SaveLoad : MonoBehaviour
 		line.info = new int?[Mathf.Max(6, parts.Length)];
 		for(int i = 0; i < parts.Length; i++)
 			line.info[i] = ToInt(parts[i]);
-		line.indexToPos = line.info[0];
+		line.info[0] = line.indexToPos = ToInt(info);	// a mirrored object's index is negative
 		return line;
 	}
 

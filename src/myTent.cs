@@ -66,7 +66,8 @@ public class myTent : Fabric {
         // Appends a random number from 0 to 9999 on every call, so calling InitStart again
         // lengthens the identifier.
         UniqueIdentifier += UnityEngine.Random.Range(0, 10000);
-        if (findFoundation && !Foundat) {
+        // A building placed finished or restored has lost its foundation by now.
+        if (findFoundation && !Foundat && transform.FindChild("Foundation")) {
             Foundat = transform.FindChild("Foundation").gameObject;
         }
         if (Upgrade) {

@@ -38,12 +38,12 @@ public class myTools {
 	}
 
 	/// <summary>
-	/// The numbers of a list such as "1,0,3" split by separator; null for an empty text.
+	/// The numbers of a list such as "1,0,3," split by separator; null for an empty text.
 	/// </summary>
 	public static int[] GetIntArray(string text, char separator)
 	{
 		if(string.IsNullOrEmpty(text)) return null;
-		string[] split = text.Split(separator);
+		string[] split = text.Split(new char[] {separator}, System.StringSplitOptions.RemoveEmptyEntries);	// lists end with a separator
 		int[] array = new int[split.Length];
 		for(int i = 0; i < split.Length; i++)
 		{

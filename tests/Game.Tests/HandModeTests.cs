@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -36,5 +38,72 @@ public class HandModeTests
 		Assert.True(_MatrixCell.mC[free + 101].Free);
 		Vector3 centre = _MatrixCell.mC[free].posCell + new Vector3(0.5f, 0, -0.5f);
 		Assert.Equal(-2, Village.Walk(centre));				// the villagers walk round it
+	}
+
+	/// <summary>
+	/// In hand mode (HUD "Dp_1") a tap picks up a built tent, which follows the mouse; a second tap
+	/// sets it down and its "Ok" icon places it: the cells it left are free again. Picked up once
+	/// more, its "ToStore" icon and the confirm panel's button sell it back to the shop.
+	/// </summary>
+	[Fact]
+	public void BuiltTentIsMovedAndSold()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		Village.Start();
+		myTent tent = Village.TentPrefab(2f).GetComponent<myTent>();
+		int from = Village.FreeBlock(5529);
+		tent.InitStartSettings(from);						// built, as a saved location restores it
+		int to = from - 303;								// 3 cells left on the screen
+		Type link = typeof(ControlShop).GetNestedType("myLinkCellShop", BindingFlags.NonPublic);
+		object l = Activator.CreateInstance(link, true);
+		Village.Set(l, "nameInstant", "Tent");
+		ControlCellShop cell = Village.Inactive("Cell0").AddComponent<ControlCellShop>();
+		cell.myCellShop = new CellShop { maxCountBuy = 2 };
+		Village.Set(cell.myCellShop, "curBuyCount", Village.Part<UILabel>(cell.gameObject, "Count"));
+		cell.myCellShop.CountBuyPrefabs = 1;
+		Village.Set(l, "linkStruct", cell);
+		Array cells = Array.CreateInstance(link, 1);
+		cells.SetValue(l, 0);
+		Village.Set(ControlShop.use, "myLinkShopCell", cells);
+		InitActionHouse.use.myInitLine = new InitActionHouse.IndexLine[] { new InitActionHouse.IndexLine() };
+		Village.Set(InitActionHouse.use, "CountForm", 1);
+		InitQuts.AwardsInit request = (InitQuts.AwardsInit)Village.Get(InitActionHouse.use, "OneRequest");
+		request.icon = Village.Part<UISprite>(InitActionHouse.use.gameObject, "Icon");
+		request.countAward = Village.Part<UILabel>(InitActionHouse.use.gameObject, "Count");
+		Village.Touch.PrefixTouch.ActiveAction = "Aa";
+		Village.HudButton("Aa_3", new Vector3(0, -3, 10));
+		Village.HudButton("Dp_1", new Vector3(-2, 3, 10));
+		Vector3 left = _MatrixCell.mC[from].posCell + new Vector3(0.5f, 0, -0.5f);
+		Vector3 taken = _MatrixCell.mC[to].posCell + new Vector3(0.5f, 0, -0.5f);
+		EngineHost.Frame();
+
+		Scene.ClickGUI("Dp_1");
+		Village.ClickWorld(tent.transform.position);
+		Village.DragTo(tent, to);
+		Village.ClickWorld(tent.transform.position);		// a second tap sets it down
+		Village.ClickWorld(tent.transform.Find("Ok").position);
+
+		Assert.False(ControlTouch.ModeHand);
+		Assert.Equal(to, tent.pIndex);
+		Assert.False(_MatrixCell.mC[from + 101].Free);
+		Assert.True(_MatrixCell.mC[to + 101].Free);
+		Assert.Equal(-1, Village.Walk(left));
+		Assert.Equal(-2, Village.Walk(taken));
+
+		Scene.ClickGUI("Dp_1");
+		Village.ClickWorld(tent.transform.position);
+		Village.ClickWorld(tent.transform.position);
+		Village.ClickWorld(tent.transform.Find("ToStore").position);
+		Assert.True(InitActionHouse.use.Show);
+		Scene.ClickGUI("Aa_3");
+
+		Assert.True(tent == null);
+		Assert.Equal(40, Player.Money);
+		Assert.Equal(0, cell.myCellShop.CountBuyPrefabs);
+		Assert.False(_MatrixCell.mC[to + 101].Free);
+		Assert.Equal(-1, Village.Walk(taken));
+		Assert.False(ControlTouch.ModeHand);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }

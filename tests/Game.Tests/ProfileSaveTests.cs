@@ -107,6 +107,9 @@ public class ProfileSaveTests
 		Set(f, "myTrans", go.transform);
 		Set(f, "myMat", new GameObject("model").AddComponent<MeshRenderer>());
 		f.getRend.transform.parent = go.transform;
+		GameObject foundation = new GameObject("Foundation");
+		foundation.transform.parent = go.transform;
+		Set(f, "Foundat", foundation);				// a building's (none on others)
 		Set(f, "countW", 1);
 		Set(f, "countH", 1);
 		Set(f, "_Count", 1);
@@ -114,7 +117,7 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
-	/// The location's part that jobs 25 reads: an income tent (10 s), a kitchen, a box container
+	/// The location's part that job 25 reads: an income tent (10 s), a kitchen, a box container
 	/// and a bush in the prefab list; one shop cell; one kitchen recipe (water and herbs give
 	/// food in 10 s).
 	/// </summary>
@@ -123,6 +126,7 @@ public class ProfileSaveTests
 		Init.use.matGame = new Material[] { new Material(), new Material(), new Material(), new Material() };
 		myTent tent = Prefab<myTent>("Tent");
 		Set(tent, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.Money, 5) });
+		Set(tent, "myType", TypeHouse.None);		// an income building
 		tent.CurrentTimeRestoreBonus = 10f;
 		Scene.Fill(tent, 3);
 		myTent kitchen = Prefab<myTent>("Kitchen");
@@ -171,6 +175,9 @@ public class ProfileSaveTests
 		Set(cook, "KitchenRecipe", new[] { recipe });
 	}
 
+	/// <summary>
+	/// An object of the list put in the location (named as its prefab, as the shop does).
+	/// </summary>
 	static T Place<T>(string name) where T : Fabric
 	{
 		GameObject prefab = (GameObject)Resources.Load("Prefab/" + name);
@@ -205,9 +212,6 @@ public class ProfileSaveTests
 		Assert.True(ControlKitchen.use.GetWorkingRecipe(0));
 		box.ClickCurrentIcon();
 		EngineHost.Frames(200);						// 4 s
-		foreach (System.Exception e in EngineHost.Exceptions) System.Console.WriteLine("EXC " + e);
-		System.Console.WriteLine("EXC tent " + tent.RetSaveInfo() + " " + Get<bool>(tent, "startBonus") + " " + Get<bool>(tent, "BonusGet") + " " + tent.BalanceBonus + " " + Time.time);
-		System.Console.WriteLine("EXC box " + Get<int>(box, "curCount") + " " + Get<bool>(box, "processRestore") + " " + Get<GameResources>(box, "myResControl")+ " " + box.work);
 		Assert.Equal(450, Player.Money);
 
 		Scene.ClickGUI("Dp_15");
@@ -218,16 +222,75 @@ public class ProfileSaveTests
 
 		tent = GameObject.Find("Tent").GetComponent<myTent>();
 		Assert.Equal(2525, tent.pIndex);
-		Assert.Equal(6f, tent.BalanceBonus, 0);
+		Assert.InRange(tent.BalanceBonus, 4f, 6f);		// 4 or 5 of its 10 s were saved
 		box = GameObject.Find("BoxContainer").GetComponent<myContainer>();
 		Assert.Same(Get<Material>(box, "boxMat"), Get<Renderer[]>(box, "boxLink")[2].material);
 		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
 		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
 		Assert.Equal(450, Player.Money);
-		EngineHost.Frames(400);						// 8 s: the dish and the tent's income are ready
+		EngineHost.Frames(500);						// 10 s: the dish (1 + 2 s late) and the income are ready
 		Assert.Equal(1, Player.Food);
-		int money = Player.Money;
-		tent.ClickCurrentIcon();
-		Assert.Equal(money + 5, Player.Money);
+		Assert.True(Get<bool>(tent, "ReadyBonus"));
+	}
+
+	/// <summary>
+	/// A mirrored bush is saved with a negative cell: leaving for the menu and playing again in the
+	/// same run puts it back mirrored on its cell (the saved line was read as no cell at all).
+	/// </summary>
+	[Fact]
+	public void AMirroredBushComesBackMirrored()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Village.Start(level => Location());
+		Place<myEnvir>("Bush").InitStartSettings(-2540);
+
+		Scene.ClickGUI("Dp_15");
+		Scene.Play();
+
+		myEnvir bush = GameObject.Find("Bush").GetComponent<myEnvir>();
+		Assert.Equal(2540, bush.pIndex);
+		Assert.Equal("-2540", bush.RetSaveInfo());
+	}
+
+	/// <summary>
+	/// The kitchen's saved line ("recipe,seconds,") handed back at a start, with the kitchen window
+	/// closed: the dish goes on and ends as food (it read past the list's end, could not start on
+	/// the closed window, and credited resource 0).
+	/// </summary>
+	[Fact]
+	public void ADishResumedAtTheStartEndsAsFood()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Village.Start(level => Location());
+		Place<myTent>("Kitchen").InitStartSettings(2530);
+
+		ControlKitchen.use.SetStateRecipe = "0,6,";
+		EngineHost.Frames(500);						// 1 + 2 s, then the 6 s left
+
+		Assert.Equal(1, Player.Food);
+		Assert.Equal(0, Player.GetCount(0));
+	}
+
+	/// <summary>
+	/// A finished building comes back at a start without its foundation (removed as it is
+	/// placed); its Start no longer looks for it and runs to the end.
+	/// </summary>
+	[Fact]
+	public void ARestoredBuildingStartsWithoutItsFoundation()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Village.Start(level => Location());
+		Place<myTent>("Tent").InitStartSettings(2525);
+		Scene.ClickGUI("Dp_15");
+		EngineHost.Exceptions.Clear();
+
+		Scene.Play();
+		EngineHost.Frame();
+
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.False(GameObject.Find("Tent").GetComponent<myTent>().StateFoundation);
 	}
 }

@@ -155,6 +155,6 @@ public class StorageShopTests
 
 		Assert.Equal(3, Player.GetCount(GameResources.BlueBerry));
 		Assert.Equal(12, Player.Money);
-		Assert.Equal(myGameIDs.AddFoodInputUseStorage, Player.Food);
+		Assert.Equal(5, Player.Food);						// a berry gives 5 food
 	}
 }

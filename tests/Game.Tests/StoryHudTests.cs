@@ -99,7 +99,7 @@ public class StoryHudTests
 	[Fact]
 	public void ToastsSlideInOneAtATimeWithoutRepeats()
 	{
-		Windows();
+		EngineHost.Reset();
 		GameObject go = new GameObject("Messages");
 		MessageControl toast = go.AddComponent<MessageControl>();
 		Transform panel = ChildGo(go, "Panel").transform;

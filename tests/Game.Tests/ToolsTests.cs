@@ -216,6 +216,8 @@ public class ToolsTests
 		Assert.Equal(1f, Time.timeScale);
 		ClickGUI(40, 310);									// ActPuzzles
 		Assert.True(StaticValues.PuzzlesOn);
+		ClickGUI(40, 310);									// DeActPuzzles
+		Assert.False(StaticValues.PuzzlesOn);
 		Key(KeyCode.Tab);
 		Key(KeyCode.Space);
 		Assert.True(cam.GetComponent<DragCamera>().enabled);

@@ -33,6 +33,33 @@ public class VehicleTests
 	}
 
 	[Fact]
+	public void TheCellsSliderOrdersSeveralLoads()
+	{
+		EngineHost.Reset();
+		Car car = Depot.Start();
+		Player.Money = 200;
+		Player.AddCount((int)GameResources.Stones, 5);
+		Village.ClickWorld(car.transform.Find("IconDrive").position);
+		CommandCar.myComCar stones = (CommandCar.myComCar)((Array)Village.Get(CommandCar.use, "CarCommand")).GetValue(1);
+		GameObject thumb = Village.HudButton("Cc_11", new Vector3(3, -3, 10));
+
+		EngineHost.SetMouse(GameObject.Find("CameraGUI").GetComponent<Camera>().WorldToScreenPoint(thumb.transform.position));
+		EngineHost.SetButton(0, true);
+		EngineHost.Frame();
+		((UISlider)Village.Get(stones, "sellSlider")).sliderValue = 0.5f;	// dragged to the middle: 3 loads
+		EngineHost.Frame();
+		EngineHost.SetButton(0, false);
+		EngineHost.Frame();
+		Assert.Equal("150", ((UILabel)Village.Get(stones, "countBuy")).text);
+		Scene.ClickGUI("Cc_2");
+
+		Assert.Equal(50, Player.Money);
+		EngineHost.Frames(1300);
+		Depot.NoExceptions();
+		Assert.Equal(35, Player.GetCount(GameResources.Stones));
+	}
+
+	[Fact]
 	public void ABoughtCarVariantComesWithTheCarsReturn()
 	{
 		EngineHost.Reset();
@@ -41,7 +68,7 @@ public class VehicleTests
 		Player.Money = 500;
 		GameObject buy = Depot.ShopCell(2, 300);
 
-		Scene.Click(Scene.MenuCamera.WorldToScreenPoint(buy.transform.position));	// the car cell's buy button
+		Scene.Click(buy.transform.parent.parent.GetComponent<Camera>().WorldToScreenPoint(buy.transform.position));	// the car cell's buy button
 
 		Assert.Equal(200, Player.Money);
 		Assert.Equal(2, Init.carShop);
@@ -131,6 +158,33 @@ public class VehicleTests
 		Assert.False(ContainerFinish.processTransit);
 		Assert.True(carried.GetCorrect);
 	}
+
+	[Fact]
+	public void TheCopterLandsOnTheRampTakesItsLoadAndFliesOff()
+	{
+		EngineHost.Reset();
+		Depot.Location();
+		GameObject go = Village.Inactive("Copter");
+		go.transform.position = new Vector3(930, 2.5f, 690);
+		Copter copter = go.AddComponent<Copter>();
+		GameObject end = new GameObject("Ramp");
+		end.transform.position = new Vector3(970, 2.5f, 700);
+		GameObject empty = Village.Part<MeshRenderer>(go, "Empty").gameObject;
+		GameObject loaded = Village.Part<MeshRenderer>(go, "Loaded").gameObject;
+		Village.Set(copter, "myEnd", end.transform);
+		Village.Set(copter, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
+		Village.Set(copter, "firstActive", empty);
+		Village.Set(copter, "twoActive", loaded);
+		go.active = true;
+
+		EngineHost.Frames(110);									// flies in 2 s
+		Assert.Equal(new Vector3(970, 2.5f, 700), go.transform.position);
+		Assert.True(empty == null);
+		Assert.True(loaded.active);
+		EngineHost.Frames(300);									// takes off after 3 s, flies out 2 s, the camera shakes
+		Depot.NoExceptions();
+		Assert.True(copter == null);
+	}
 }
 
 /// <summary>
@@ -181,6 +235,10 @@ static class Depot
 		Array skills = Array.CreateInstance(ds, 13);
 		for (int i = 0; i < 13; i++) skills.SetValue(Activator.CreateInstance(ds, true), i);
 		Village.Set(skill, "mySkill", skills);
+		MessageControl toast = (MessageControl)GameObject.Find("Messages").GetComponent(typeof(MessageControl));
+		GameObject[] panel = new GameObject[4];								// the toast's four panel parts
+		for (int i = 0; i < 4; i++) panel[i] = new GameObject("Panel" + i);
+		Village.Set(toast, "objPanel", panel);
 		EngineHost.Frame();
 	}
 
@@ -300,7 +358,7 @@ static class Depot
 		Village.Set(goods, "myTrans", go.transform);
 		MeshRenderer model = Village.Part<MeshRenderer>(go, "Model");
 		Village.Set(goods, "myMat", model);
-		Village.Set(goods, "myTransP", model.transform);
+		Village.Set(goods, "myTransP", go.transform);			// hung under the copter
 		pSprite icon = Village.Part<pSprite>(go, "Icon");
 		Village.Set(goods, "myIconRes", icon);
 		Village.Set(goods, "myTransIcon", icon.transform);
@@ -335,7 +393,6 @@ static class Depot
 		back.transform.localPosition = new Vector3(0, 0, 20);
 		back.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
 		GameObject shop = GameObject.Find("CameraShop");
-		Scene.MenuCamera = shop.GetComponent<Camera>();
 		GameObject go = Village.Inactive("CellCar");
 		go.transform.parent = shop.transform;
 		go.transform.localPosition = new Vector3(0, 0, 10);
