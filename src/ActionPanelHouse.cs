@@ -11,7 +11,7 @@ public class ActionPanelHouse : MonoBehaviour {
 	public static ActionPanelHouse use = null;
 	[SerializeField]
 	myActionPanel PanelAction = null;
-	public bool Show = false;
+	bool Show = false;
 	InitializeActionPanel myAction = null;
 	
 	public void StartInit()

@@ -28,9 +28,7 @@ public class AddProduction : Fabric {
 	}
 
 	public bool StartEffectObject {
-		set {
-			if (EffectObject) { EffectObject.SetActiveRecursively(value); }
-		}
+		set { EffectObject.SetActiveRecursively(value); }
 	}
 
 	public float StartRestartBonus {

@@ -27,8 +27,8 @@ public class Control : MonoBehaviour
 	public static bool MainMenu = true;
 	
 	// Options kept for the profile-less settings: volumes in percent, full screen, own cursor.
-	public static int volumeMusic = 100, volumeSound = 100;
-	public static bool customCursor;
+	static int volumeMusic = 100, volumeSound = 100;
+	static bool customCursor;
 	static bool hover;
 	
 	void Awake()

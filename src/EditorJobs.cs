@@ -88,7 +88,7 @@ public class EditorJobs : MonoBehaviour
 	}
 
 	#region state
-	public static myTasksGame GetTask(int id)
+	static myTasksGame GetTask(int id)
 	{
 		return (use != null && id > -1 && id < use.myTasks.Length) ? use.myTasks[id] : null;
 	}

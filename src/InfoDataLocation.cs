@@ -9,17 +9,12 @@ public class InfoDataLocation {
 	static string[] dataLocation;
 
 	/// <summary>
-	/// The record of location numberLocation (1 to 4), or an empty string when there is none.
+	/// The record of location numberLocation (1 to 4).
 	/// </summary>
 	public static string CoverageLocationInfo(int numberLocation)
 	{
 		if(dataLocation == null)
-		{
-			TextAsset file = Resources.Load("Data/CellBusy_1") as TextAsset;
-			dataLocation = file != null ? CreateMapBusyCell.parseTextInfoLocation(file.text) : null;
-			if(dataLocation == null) return string.Empty;
-		}
-		numberLocation--;
-		return numberLocation >= 0 && numberLocation < dataLocation.Length ? dataLocation[numberLocation] : string.Empty;
+			dataLocation = CreateMapBusyCell.parseTextInfoLocation((Resources.Load("Data/CellBusy_1") as TextAsset).text);
+		return dataLocation[numberLocation - 1];
 	}
 }

@@ -22,7 +22,6 @@ public class InitializeActionPanel {
 	bool finish, stateWaiting;
 	int countMan, workMan, inputAction, lastCost;
 	float doneWork, lastTime;
-	string str1 = string.Empty;
 	#endregion
 
 	/// <summary>
@@ -145,7 +144,6 @@ public class InitializeActionPanel {
 	/// </summary>
 	public ScrMan ManAction {
 		set {
-			if (value == null) { return; }
 			CorrectWork();
 			if (firstMan == null) {
 				firstMan = value;
@@ -159,12 +157,7 @@ public class InitializeActionPanel {
 	}
 
 	public string GetTitle {
-		get {
-			if (string.IsNullOrEmpty(str1)) {
-				str1 = LangXML.Label(indexXMLTitle);
-			}
-			return str1;
-		}
+		get { return LangXML.Label(indexXMLTitle); }
 	}
 
 	/// <summary>
@@ -189,9 +182,7 @@ public class InitializeActionPanel {
 			if (tent != null) {
 				tent.StateFoundation = false;
 			}
-			if (myLink) {
-				myLink.ActionEnded = true;
-			}
+			myLink.ActionEnded = true;
 		}
 	}
 }

@@ -17,15 +17,9 @@ public class InitializeSubInformation {
 	public int indexXMLName = 0;
 	[SerializeField] InfoProduct[] costs = null;
 	[SerializeField] InfoProduct[] awards = null;
-	string str1 = string.Empty;
 
 	public string strName {
-		get {
-			if (string.IsNullOrEmpty(str1)) {
-				str1 = LangXML.Label(indexXMLName);
-			}
-			return str1;
-		}
+		get { return LangXML.Label(indexXMLName); }
 	}
 
 	public InfoProduct[] CostsInfo {

@@ -15,7 +15,7 @@ public class InitializeUpgradePanel {
 		public int Bonus = 1;
 	}
 	#region inspector
-	[SerializeField] LevelUpgrade[] myLevels = null;
+	[SerializeField] LevelUpgrade[] myLevels = new LevelUpgrade[0];
 	public int indexXMLTitle = 0;
 	#endregion
 	#region system variable
@@ -24,7 +24,6 @@ public class InitializeUpgradePanel {
 	bool processing, work, sendMan;
 	float doneWork, lastTime;
 	int continueUpgrade;
-	string str1 = string.Empty;
 	#endregion
 
 	public myTent InitActionType {
@@ -32,7 +31,7 @@ public class InitializeUpgradePanel {
 	}
 
 	int CountLevel {
-		get { return myLevels != null ? myLevels.Length : 0; }
+		get { return myLevels.Length; }
 	}
 
 	public int UpgradeLevel {
@@ -145,11 +144,7 @@ public class InitializeUpgradePanel {
 	}
 
 	public ScrMan ManAction {
-		set {
-			if (value != null) {
-				sendMan = true;
-			}
-		}
+		set { sendMan = true; }
 	}
 
 	public Vector3 GetPosition {
@@ -161,12 +156,7 @@ public class InitializeUpgradePanel {
 	}
 
 	public string GetTitle {
-		get {
-			if (string.IsNullOrEmpty(str1)) {
-				str1 = LangXML.Label(indexXMLTitle);
-			}
-			return str1;
-		}
+		get { return LangXML.Label(indexXMLTitle); }
 	}
 
 	public void StartEnableAction() {

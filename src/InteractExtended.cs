@@ -8,18 +8,14 @@ public class InteractExtended : MonoBehaviour {
 	[SerializeField] MeshFilter myFilterHover = null;	// меш подсветки
 
 	public Mesh CorrectOnHover {
-		set {
-			if (value && myFilterHover) {
-				myFilterHover.mesh = value;
-			}
-		}
+		set { myFilterHover.mesh = value; }
 	}
 
 	void OnMouseEnter() {
-		if (myFilterHover) { myFilterHover.renderer.enabled = true; }
+		myFilterHover.renderer.enabled = true;
 	}
 
 	void OnMouseExit() {
-		if (myFilterHover) { myFilterHover.renderer.enabled = false; }
+		myFilterHover.renderer.enabled = false;
 	}
 }

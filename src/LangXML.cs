@@ -30,17 +30,10 @@ public class LangXML {
 		if(labels != null) return;
 		labels = new Dictionary<int, string>();
 		shopLabels = new Dictionary<int, string>();
-		TextAsset file = Resources.Load("LangXML") as TextAsset;
-		if(file == null)
-		{
-			Debug.LogError("LangXML: no label file in Resources");
-			return;
-		}
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(file.text);
+		doc.LoadXml((Resources.Load("LangXML") as TextAsset).text);
 		foreach(XmlNode node in doc.DocumentElement.ChildNodes)
 		{
-			if(node.NodeType != XmlNodeType.Element) continue;
 			int id = int.Parse(node.Attributes["id"].Value);
 			if(node.Name == "shop") shopLabels[id] = node.InnerText;
 			else labels[id] = node.InnerText;

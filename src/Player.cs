@@ -74,7 +74,6 @@ public static class Player
 	/// </summary>
 	public static void CorrectRequiredShop(RequiredDescription[] myRequired)
 	{
-		if(myRequired == null) return;
 		for(int i = 0; i < myRequired.Length; i++)
 			if(myRequired[i].myTypeRes != GameResources.None)
 				AddCount(myRequired[i].myTypeRes, -myRequired[i].countRes);
@@ -110,11 +109,9 @@ public static class Player
 	public static int FreeMan
 	{
 		set {
-			freeMan = value;
 			if(ControlWindow.use != null) PanelResourcGUI.CorrectFreeMan = value;
 		}
 	}
-	static int freeMan;
 	/// <summary>
 	/// Eating meat: every award gives 3 more (AwardsClick.Count).
 	/// </summary>
@@ -211,7 +208,7 @@ public static class Player
 		awHealer = awMotorist = awPioneer = awRescuer = awTraveler = awWinner = 0;
 		CountFinishRes = new int[2];
 		transitCountRes = 0; transitRes = GameResources.None;
-		EfFood = false; freeMan = 0;
+		EfFood = false;
 		lastLocationInputGame = 1; lastLocationGameFinish = 0;
 	}
 	/// <summary>

@@ -30,7 +30,7 @@ public class RepeatQuest : MonoBehaviour
 
 	public static void ControlRepeatQuest(TypeUpdateParametr typeUpdate)
 	{
-		if (use != null && typeUpdate == TypeUpdateParametr.BasicParameters)
+		if (use != null)
 		{
 			use.ControlBasicParameters();
 		}

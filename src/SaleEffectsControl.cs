@@ -43,7 +43,7 @@ public class SaleEffectsControl : MonoBehaviour {
 
 	void StartSale()
 	{
-		if(saleProducts == null || saleProducts.Length == 0) return;
+		if(saleProducts.Length == 0) return;
 		string nameProduct = saleProducts[Random.Range(0, saleProducts.Length)].ToString();
 		if(listSale.Contains(nameProduct)) return;
 		listSale.Add(nameProduct);
@@ -101,13 +101,13 @@ public class SaleEffectsControl : MonoBehaviour {
 	/// </summary>
 	public void EnableSalePanel(string nameType, string nameIcon, TypeIcon typeIcon)
 	{
-		if(infoIcon != null) infoIcon.spriteName = nameType;
-		if(infoPanel != null) infoPanel.SetActiveRecursively(true);
+		infoIcon.spriteName = nameType;
+		infoPanel.SetActiveRecursively(true);
 	}
 
 	public void DisablePanel()
 	{
-		if(infoPanel != null) infoPanel.SetActiveRecursively(false);
+		infoPanel.SetActiveRecursively(false);
 	}
 
 	public void UpIconSystem()

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 /// </summary>
 public class SaveLoad : MonoBehaviour
 {
-	public static SaveLoad use;
 	const string fileProfiles = "Profiles.txt";
 	/// <summary>
 	/// Parts of the profile for AdditionalData.
@@ -21,7 +20,6 @@ public class SaveLoad : MonoBehaviour
 
 	public void StartInit()
 	{
-		use = this;
 	}
 
 	#region Профили
@@ -259,7 +257,7 @@ public class SaveLoad : MonoBehaviour
 	static InfoLine ToInfoLine(string info)
 	{
 		InfoLine line = new InfoLine();
-		string lW = ControlLevel.lW.ToString(), tW = ControlLevel.tW.ToString();
+		string lW = ControlLevel.lW, tW = ControlLevel.tW;
 		line.SubInfo = info.Contains(lW);
 		string[] parts = info.Split(new string[] {lW, tW}, System.StringSplitOptions.None);
 		line.info = new int?[Mathf.Max(6, parts.Length)];

@@ -51,7 +51,7 @@ public class SoundManager : MonoBehaviour
 		return track;
 	}
 
-	public static AudioClip GetClip(msTrack track)
+	static AudioClip GetClip(msTrack track)
 	{
 		AudioClip clip;
 		if(!myClips.TryGetValue(track, out clip) || clip == null)

@@ -30,7 +30,6 @@ public class Ut {
 	/// </summary>
 	public static bool Empty(pSprite[] icons)
 	{
-		if(icons == null) return true;
 		for(int i = 0; i < icons.Length; i++)
 		{
 			if(icons[i] != null) return false;

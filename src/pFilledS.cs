@@ -5,11 +5,5 @@ using UnityEngine;
 /// </summary>
 public class pFilledS : pSprite
 {
-	[SerializeField] private float myFill = 1f;
-
-	public float fillAmount
-	{
-		get { return myFill; }
-		set { myFill = Mathf.Clamp01(value); }
-	}
+	public float fillAmount = 1f;
 }

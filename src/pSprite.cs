@@ -12,7 +12,6 @@ public class pSprite : MonoBehaviour
 
 	public Color color
 	{
-		get { return myColor; }
 		set { myColor = value; ApplyColor(); }
 	}
 

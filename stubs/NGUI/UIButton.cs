@@ -28,6 +28,5 @@ public class UIButton : MonoBehaviour
 			}
 			return mColor;
 		}
-		set { mInit = true; mColor = value; }
 	}
 }

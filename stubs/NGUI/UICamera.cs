@@ -6,19 +6,15 @@ public class UICamera : MonoBehaviour
 }
 
 /// <summary>
-/// Camera that scrolls over a panel: Scroll moves its own (the camera's) transform by scale * delta * scrollWheelFactor.
+/// Camera that scrolls over a panel sideways: Scroll moves its own (the camera's) transform by delta along x.
 /// </summary>
 public class UIDraggableCamera : MonoBehaviour
 {
-	public Vector2 scale = new Vector2(1f, 0f);
-	public float scrollWheelFactor = 1f;
-
 	public void Scroll(float delta)
 	{
 		if (!enabled || !gameObject.active) return;
 		Vector3 pos = transform.localPosition;
-		pos.x += scale.x * delta * scrollWheelFactor;
-		pos.y += scale.y * delta * scrollWheelFactor;
+		pos.x += delta;
 		transform.localPosition = pos;
 	}
 }

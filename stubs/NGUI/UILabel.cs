@@ -8,10 +8,6 @@ public class UILabel : UIWidget
 	public string text
 	{
 		get { return mText; }
-		set
-		{
-			if (value == null) value = "";
-			if (mText != value) { mText = value; MarkAsChanged(); }
-		}
+		set { mText = value ?? ""; }
 	}
 }

@@ -8,10 +8,7 @@ public class UISprite : UIWidget
 	public string spriteName
 	{
 		get { return mSpriteName; }
-		set
-		{
-			if (mSpriteName != value) { mSpriteName = value; MarkAsChanged(); }
-		}
+		set { mSpriteName = value; }
 	}
 }
 

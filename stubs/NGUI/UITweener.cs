@@ -1,14 +1,10 @@
 // A small working replacement of the NGUI UI library (2.x forms), not NGUI itself: tweeners here are set directly, they do not animate by themselves.
 using UnityEngine;
 
-public abstract class UITweener : MonoBehaviour
-{
-}
-
 /// <summary>
 /// Color of the widget on the same object (else of its renderer's material).
 /// </summary>
-public class TweenColor : UITweener
+public class TweenColor : MonoBehaviour
 {
 	public Color color
 	{

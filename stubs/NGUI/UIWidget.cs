@@ -36,7 +36,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// Snaps the widget to whole pixels: integer local position and scale (at least 1).
 	/// </summary>
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 		Vector3 pos = cachedTransform.localPosition;
 		pos.x = Mathf.Round(pos.x);
@@ -51,7 +51,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// Asks the panel to rebuild the widget; nothing is drawn here, so there is nothing to rebuild.
 	/// </summary>
-	public virtual void MarkAsChanged()
+	public void MarkAsChanged()
 	{
 	}
 }

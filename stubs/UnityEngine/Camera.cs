@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 		Rect pixelRect

@@ -38,7 +38,6 @@ namespace UnityEngine
 			if (go != null) { go.m_IsAsset = true; Engine.RefreshTree(go); }
 			Resources.s_Assets[resourcesPath] = asset;
 		}
-		public static void Seed(int seed) { Random.InitState(seed); }
 	}
 
 	static class Engine
@@ -160,7 +159,6 @@ namespace UnityEngine
 				if (c is Behaviour) Refresh((Behaviour)c);
 			foreach (Transform t in go.transform.m_Children.ToArray()) RefreshTree(t.m_GameObject);
 		}
-		internal static void Activate(GameObject root) { RefreshTree(root); }
 
 		// ---- destroy ----
 		internal static void QueueDestroy(Object o, float t)
@@ -299,7 +297,7 @@ namespace UnityEngine
 			{
 				if (!s_Invokes.Contains(e) || e.time > Time.time) continue;
 				s_Invokes.Remove(e);
-				if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
+				if (e.owner.m_Destroyed) continue;
 				MethodInfo m = FindMethod(e.owner.GetType(), e.name, false);
 				if (m == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called."); continue; }
 				Call(e.owner, m, null);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4 }
+	public enum PrimitiveType { Cylinder = 2, Cube = 3, Plane = 4 }
 
 	public sealed class GameObject : Object
 	{
@@ -15,13 +15,7 @@ namespace UnityEngine
 		[NonSerialized] int m_Layer;
 		[NonSerialized] Transform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-		internal GameObject(string name, bool raw)
+		public GameObject(string name)
 		{
 			this.name = name;
 			m_Transform = new Transform();
@@ -127,10 +121,9 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
-			bool any = Broadcast(m_Transform, methodName, parameter);
+			bool any = Broadcast(m_Transform, methodName, null);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
@@ -161,9 +154,8 @@ namespace UnityEngine
 		}
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.m_Tag == tag && go.activeInHierarchy) return go;
-			return null;
+			GameObject[] all = FindGameObjectsWithTag(tag);
+			return all.Length > 0 ? all[0] : null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -180,12 +172,12 @@ namespace UnityEngine
 			Mesh mesh = new Mesh();
 			mesh.name = type.ToString();
 			Vector3 size = type == PrimitiveType.Plane ? new Vector3(10f, 0f, 10f)
-				: type == PrimitiveType.Cylinder || type == PrimitiveType.Capsule ? new Vector3(1f, 2f, 1f) : Vector3.one;
-			mesh.bounds = new Bounds(Vector3.zero, size);
-			go.AddComponent<MeshFilter>().sharedMesh = mesh;
+				: type == PrimitiveType.Cylinder ? new Vector3(1f, 2f, 1f) : Vector3.one;
+			mesh.m_Bounds = new Bounds(Vector3.zero, size);
+			go.AddComponent<MeshFilter>().m_Mesh = mesh;
 			go.AddComponent<MeshRenderer>().sharedMaterial = new Material("Default-Diffuse");
 			if (type == PrimitiveType.Cube) go.AddComponent<BoxCollider>();
-			else go.AddComponent<MeshCollider>().sharedMesh = mesh;
+			else go.AddComponent<MeshCollider>();
 			return go;
 		}
 	}

@@ -5,10 +5,10 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, D = 100, F = 102, H = 104, S = 115, W = 119,
+		Tab = 9, Return = 13, Escape = 27, Space = 32,
+		A = 97, D = 100, H = 104, S = 115, W = 119,
 		F2 = 283, RightShift = 303, LeftShift = 304,
-		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+		Mouse0 = 323
 	}
 
 	public struct Touch { }
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return !IsDown(key, s_Keys, s_Buttons) && IsDown(key, s_PrevKeys, s_PrevButtons); }
 		static bool IsDown(KeyCode key, HashSet<KeyCode> keys, bool[] buttons)
 		{
-			if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2) return buttons[key - KeyCode.Mouse0];
+			if (key == KeyCode.Mouse0) return buttons[0];
 			return keys.Contains(key);
 		}
 

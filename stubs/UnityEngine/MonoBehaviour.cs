@@ -1,5 +1,4 @@
 // Engine stand-in (not Unity): MonoBehaviour - game scripts: coroutines, Invoke, print; and the yield instructions.
-using System;
 using System.Collections;
 using System.Reflection;
 

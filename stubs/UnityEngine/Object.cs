@@ -96,14 +96,14 @@ namespace UnityEngine
 				if (b != null) ((Behaviour)p.Value).m_Enabled = b.m_Enabled;
 				p.Value.AfterCopy(p.Key);
 			}
-			Engine.Activate(copy);
+			Engine.RefreshTree(copy);
 			if (comp != null) return map[comp];
 			return copy;
 		}
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			GameObject dst = new GameObject(src.name, true);
+			GameObject dst = new GameObject(src.name);
 			map[src] = dst;
 			dst.tag = src.tag;
 			dst.layer = src.layer;
@@ -141,7 +141,7 @@ namespace UnityEngine
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
 					if (!engine && !IsSerializedField(f)) continue;
-					f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, seen, engine));
+					f.SetValue(dst, CopyValue(f.GetValue(src), map, seen));
 				}
 			}
 		}
@@ -165,7 +165,7 @@ namespace UnityEngine
 			return t.IsSerializable;
 		}
 
-		static object CopyValue(object v, Type declared, Dictionary<Object, Object> map, Dictionary<object, object> seen, bool engine)
+		static object CopyValue(object v, Dictionary<Object, Object> map, Dictionary<object, object> seen)
 		{
 			if (v == null) return null;
 			Object uo = v as Object;
@@ -183,7 +183,7 @@ namespace UnityEngine
 				Array a = (Array)v;
 				Array na = Array.CreateInstance(t.GetElementType(), a.Length);
 				seen[v] = na;
-				for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), t.GetElementType(), map, seen, engine), i);
+				for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, seen), i);
 				return na;
 			}
 			if (v is IList && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
@@ -191,7 +191,7 @@ namespace UnityEngine
 				IList l = (IList)v;
 				IList nl = (IList)Activator.CreateInstance(t);
 				seen[v] = nl;
-				foreach (object e in l) nl.Add(CopyValue(e, t.GetGenericArguments()[0], map, seen, engine));
+				foreach (object e in l) nl.Add(CopyValue(e, map, seen));
 				return nl;
 			}
 			if (IsEngineType(t) && t.IsValueType) return v;
@@ -209,7 +209,7 @@ namespace UnityEngine
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
 					if (!IsSerializedField(f)) continue;
-					f.SetValue(n, CopyValue(f.GetValue(v), f.FieldType, map, seen, false));
+					f.SetValue(n, CopyValue(f.GetValue(v), map, seen));
 				}
 			return n;
 		}

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		Vector3 m_Center, m_Extents;
 		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 	}
@@ -18,8 +16,7 @@ namespace UnityEngine
 		internal Vector3 m_Point;
 		internal float m_Distance;
 		internal Collider m_Collider;
-		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+		public Vector3 point { get { return m_Point; } }
 		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 	}
@@ -66,23 +63,20 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		internal Vector3 m_Center = Vector3.zero, m_Size = Vector3.one;
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		internal Vector3 m_Size = Vector3.one;
 		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
-		internal override Bounds LocalBox { get { return new Bounds(m_Center, m_Size); } }
+		internal override Bounds LocalBox { get { return new Bounds(Vector3.zero, m_Size); } }
 	}
 
+	// the box of the mesh on the same object
 	public class MeshCollider : Collider
 	{
-		internal Mesh m_Mesh;
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 		internal override Bounds LocalBox
 		{
 			get
 			{
-				if (m_Mesh != null) return m_Mesh.bounds;
 				MeshFilter f = GetComponent<MeshFilter>();
-				return f != null && f.sharedMesh != null ? f.sharedMesh.bounds : base.LocalBox;
+				return f != null && f.m_Mesh != null ? f.m_Mesh.m_Bounds : base.LocalBox;
 			}
 		}
 	}

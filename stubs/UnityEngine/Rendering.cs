@@ -10,16 +10,12 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		internal Bounds m_Bounds = new Bounds(Vector3.zero, Vector3.one);
-		public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
 	}
 
 	public class Material : Object
 	{
 		[NonSerialized] Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-		[NonSerialized] Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		[NonSerialized] Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		[NonSerialized] Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		[NonSerialized] Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
 		public Material() { }
 		public Material(string name) { this.name = name; }
@@ -31,10 +27,7 @@ namespace UnityEngine
 		void CopyFrom(Material s)
 		{
 			m_Colors = new Dictionary<string, Color>(s.m_Colors);
-			m_Floats = new Dictionary<string, float>(s.m_Floats);
 			m_Textures = new Dictionary<string, Texture>(s.m_Textures);
-			m_Offsets = new Dictionary<string, Vector2>(s.m_Offsets);
-			m_Scales = new Dictionary<string, Vector2>(s.m_Scales);
 		}
 		internal override Object CloneAsset()
 		{
@@ -47,9 +40,10 @@ namespace UnityEngine
 		public Texture mainTexture { get { Texture t; return m_Textures.TryGetValue("_MainTex", out t) ? t : null; } set { m_Textures["_MainTex"] = value; } }
 		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
-		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
+		// shader values that nothing here reads back: not kept
+		public void SetFloat(string propertyName, float value) { }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
+		public void SetTextureScale(string propertyName, Vector2 scale) { }
 	}
 
 	public class Renderer : Component
@@ -64,7 +58,7 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; else m_Materials = (Material[])m_Materials.Clone(); m_Materials[0] = value; m_Instanced = false; }
+			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; m_Instanced = false; }
 		}
 		// the renderer's own copy, made on first access
 		public Material material
@@ -100,7 +94,6 @@ namespace UnityEngine
 	{
 		internal Mesh m_Mesh;
 		[NonSerialized] bool m_Instanced;
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_Instanced = false; } }
 		// the filter's own copy, made on first access
 		public Mesh mesh
 		{
@@ -133,7 +126,7 @@ namespace UnityEngine
 		void ForAll(bool withChildren, Action<ParticleSystem> a)
 		{
 			if (!withChildren) { a(this); return; }
-			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
+			foreach (ParticleSystem p in gameObject.GetComponentsInChildren<ParticleSystem>(true)) a(p);
 		}
 	}
 

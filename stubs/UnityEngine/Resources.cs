@@ -9,19 +9,16 @@ namespace UnityEngine
 	{
 		internal string m_Text = "";
 		public string text { get { return m_Text; } }
-		public override string ToString() { return m_Text; }
 	}
 
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static Object Load(string path, Type systemTypeInstance)
+		public static Object Load(string path)
 		{
 			Object o;
-			if (s_Assets.TryGetValue(path, out o) && o)
-				return systemTypeInstance.IsInstanceOfType(o) ? o : null;
+			if (s_Assets.TryGetValue(path, out o) && o) return o;
 			// a text file next to the running program (Resources/<path>.xml or .txt)
 			foreach (string ext in new string[] { ".xml", ".txt" })
 			{
@@ -32,11 +29,10 @@ namespace UnityEngine
 					t.name = Path.GetFileName(path);
 					t.m_Text = File.ReadAllText(file);
 					s_Assets[path] = t;
-					return systemTypeInstance.IsInstanceOfType(t) ? t : null;
+					return t;
 				}
 			}
 			// missing art: a blank prefab named after the asset
-			if (!systemTypeInstance.IsAssignableFrom(typeof(GameObject))) return null;
 			GameObject go = new GameObject(Path.GetFileName(path));
 			go.m_IsAsset = true;
 			s_Assets[path] = go;

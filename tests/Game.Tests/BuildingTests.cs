@@ -35,7 +35,7 @@ public class BuildingTests
 		return cw;
 	}
 
-	// skills all off (the income click reads them)
+	// skills all off
 	static Skill Skills()
 	{
 		Skill skill = new GameObject("Skill").AddComponent<Skill>();
@@ -81,44 +81,36 @@ public class BuildingTests
 	}
 
 	/// <summary>
-	/// The placed tent waits on its foundation; men at work add their seconds (two men halve the
-	/// rest); when the last one leaves with no work left the foundation goes, the building counts
-	/// and its timed income is paid on a click.
+	/// A bought tent placed on free cells is a foundation: the nearest free man walks there, works
+	/// its 2 s and one more and leaves; then the foundation is gone, the building counts and its
+	/// timed income (1 s) is paid on a tap.
 	/// </summary>
 	[Fact]
-	public void ConstructionByWorkersOverTimeFinishesTheAction()
+	public void PlacedFoundationIsBuiltByAManWhoWalksThere()
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		StaticValues.lstScrMans.Clear();
-		Skills();
-		AwardsClickControl.use = new GameObject("Awards").AddComponent<AwardsClickControl>();
-		InitializeActionPanel build = Build(4f);
-		myTent tent = Tent(build, null);
-		tent.StateFoundation = true;			// ControlTouch: "Ok" on a bought building
+		Depot.Location();							// with its skills, which the income tap reads
+		ControlCellShop cell;
+		myTent tent = StorageShopTests.BuyTent(out cell);
+		Set(tent, "myType", TypeHouse.None);		// an income building
+		tent.CurrentTimeRestoreBonus = 1f;
+		Village.DragTo(tent, Village.FreeBlock(5529));
+		Scene.Click(Input.mousePosition);			// placed
+		ScrMan man = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
+		Assert.Equal(ManStatus.Build, man.CurOrder);
+		Vector3 site = man.FinishPos;
+
+		EngineHost.Frames(500);						// 10 s: the walk, then at work
+		Assert.Equal(site, man.CurPos);
 		Assert.True(tent.StateFoundation);
-
-		ScrMan one = Man(), two = Man();
-		build.ManAction = one;					// StaticMethods.StartAction
-		Assert.Equal(4f, build.WorkTime, 2);
-		build.StartEnableAction();				// ScrMan arrives
-		EngineHost.Frames(100);					// 2 s
-		Assert.False(build.GetFinish);
-		build.ManAction = two;
-		Assert.Equal(1f, build.WorkTime, 1);		// 2 s of work left, shared by two
-		build.StartEnableAction();
-		EngineHost.Frames(100);					// its 1 s of work and ScrMan's extra second
-		build.EndedAction();					// ScrMan: work time over
-		EngineHost.Frame();
-
-		Assert.True(build.GetFinish);
+		EngineHost.Frames(150);						// 3 s
+		Assert.True(man.bAutoControl);
 		Assert.False(tent.StateFoundation);
 		Assert.Equal(1, Player.CountBuilding);
-		Assert.Same(one, build.FirstMan);
 
-		EngineHost.Frames(60);					// the income timer (1 s)
 		int money = Player.Money;
-		tent.ClickCurrentIcon();
+		Village.ClickWorld(tent.transform.position);
 		Assert.Equal(money + 5, Player.Money);
 	}
 

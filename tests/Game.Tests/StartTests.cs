@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 19 and the start of 24: the main menu starts a location, villagers walk the grid, the
-/// HUD button returns to the menu, the camera coasts after a drag.
+/// Jobs 1, 2, 19 and the start of 24: the main menu starts a location, villagers walk the grid, chat
+/// and sleep in a tent, the HUD button returns to the menu, the camera coasts after a drag.
 /// </summary>
 public class StartTests
 {
@@ -58,6 +58,40 @@ public class StartTests
 		Assert.NotEqual(start, man.transform.position);
 	}
 
+	/// <summary>
+	/// Left to themselves (ScrMan's AutoChoice), two villagers meet to chat, the one who walked over
+	/// talking and the one who waited hidden, and a villager sleeps in a built tent: hidden at its
+	/// entrance under the sleep effect, until it walks out 30 s later.
+	/// </summary>
+	[Fact]
+	public void VillagersChatAndSleepInATentOnTheirOwn()
+	{
+		EngineHost.Reset();
+		Village.Start();
+		StaticValues.uoZzzz = new GameObject("FX_Zzzzz");			// the effect StaticValues loads
+		myTent tent = Village.TentPrefab(2f).GetComponent<myTent>();
+		Village.Set(tent, "myType", TypeHouse.None);
+		tent.CountMansComfort = 2;
+		tent.InitStartSettings(Village.FreeBlock(5529));			// built, with two places to sleep
+		TentBrameRo beds = StaticValues.lstTents[0];
+
+		ScrMan talker = Until(m => m.CurOrder == ManStatus.FreeFriendSpeak);
+		ScrMan friend = talker.scrMyFriend;
+		Assert.Same(talker, friend.scrMyFriend);
+		Assert.Equal(ManStatus.FreeFriendSpeak, friend.CurOrder);
+		Assert.Equal(talker.CurPos, friend.CurPos);
+		Assert.NotEqual(talker.rendAnimMan.enabled, friend.rendAnimMan.enabled);
+
+		ScrMan sleeper = Until(m => m.CurOrder == ManStatus.FreeInTent);
+		Assert.Equal(beds.PosEnter, sleeper.CurPos);
+		Assert.Equal(1, beds.CountNotFreePlaces);
+		Assert.False(sleeper.rendAnimMan.enabled);
+		Assert.True(beds.goZzzz != null);
+		EngineHost.Frames(1510);									// 30 s
+		Assert.True(sleeper.rendAnimMan.enabled);
+		Assert.Null(sleeper.myCurTent);
+	}
+
 	[Fact]
 	public void CameraCoastsAfterAVerticalFlick()
 	{
@@ -79,6 +113,18 @@ public class StartTests
 		EngineHost.Frames(10);
 
 		Assert.True(cam.position.z - released.z > 0.3f);
+	}
+
+	// frames until a villager is in the state asked for (at most 100 s)
+	static ScrMan Until(System.Predicate<ScrMan> state)
+	{
+		for (int i = 0; i < 5000; i++)
+		{
+			EngineHost.Frame();
+			ScrMan m = StaticValues.lstScrMans.Find(state);
+			if (m != null) return m;
+		}
+		return null;
 	}
 
 	static bool Green(Vector3 pos)
