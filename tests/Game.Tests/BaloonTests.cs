@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,12 +36,12 @@ public class BaloonTests
 			arrows[i] = EnemyTests.Button("Ar_" + (i + 6), i - 2).AddComponent<UISlicedSprite>();
 			arrows[i].transform.parent = panel.transform;
 		}
-		EnemyTests.Set(gui, "ButtonControl", arrows);
-		EnemyTests.Set(gui, "directDriving", new Vector3[] { new Vector3(0, 0, 1), new Vector3(1, 0, 0), new Vector3(0, 0, -1), new Vector3(-1, 0, 0) });
+		Village.Set(gui, "ButtonControl", arrows);
+		Village.Set(gui, "directDriving", new Vector3[] { new Vector3(0, 0, 1), new Vector3(1, 0, 0), new Vector3(0, 0, -1), new Vector3(-1, 0, 0) });
 		Scene.Fill(gui, 5);
 		gui.StartInit();						// ControlWindow.StartInit
-		UISprite[] stars = (UISprite[])typeof(GUIControlBaloon).GetField("iconEtapCur", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
-		UISlider progress = (UISlider)typeof(GUIControlBaloon).GetField("myProgress", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+		UISprite[] stars = (UISprite[])Village.Get(gui, "iconEtapCur");
+		UISlider progress = (UISlider)Village.Get(gui, "myProgress");
 
 		// the balloon: its start point for location 1 and two checkpoints
 		GameObject go = new GameObject("Baloon");
@@ -50,15 +49,15 @@ public class BaloonTests
 		go.transform.position = new Vector3(1000, 2.5f, 690);
 		Baloon baloon = go.AddComponent<Baloon>();
 		Vector3 start = new Vector3(1000, 2.5f, 700);
-		EnemyTests.Set(baloon, "posToEnd", new Vector3[] { start, start, start, start, start });
-		EnemyTests.Set(baloon, "myInfoMoved", new InfoMoved { moveType = MoveType.Time, value = 2f, timeBoost = 0.5f,
+		Village.Set(baloon, "posToEnd", new Vector3[] { start, start, start, start, start });
+		Village.Set(baloon, "myInfoMoved", new InfoMoved { moveType = MoveType.Time, value = 2f, timeBoost = 0.5f,
 			myDragUp = new InfoDragUp { maxHeight = 0.5f, speedUp = 1f, minTime = 0.5f, maxTime = 1f } });
 		GameObject points = new GameObject("Points");
 		Transform[] to = { new GameObject("P0").transform, new GameObject("P1").transform };
 		to[0].position = start + new Vector3(0, 0, 10);
 		to[1].position = start + new Vector3(-10, 0, 10);
-		EnemyTests.Set(baloon, "toPoint", to);
-		EnemyTests.Set(baloon, "parentDestroy", points);
+		Village.Set(baloon, "toPoint", to);
+		Village.Set(baloon, "parentDestroy", points);
 		Scene.Fill(baloon, 0);
 		go.active = true;
 		Camera cam = panel.transform.parent.GetComponent<Camera>();
@@ -141,6 +140,6 @@ public class BaloonTests
 		MessageControl mc = go.AddComponent<MessageControl>();
 		Scene.Fill(mc, 4);
 		go.active = true;
-		return (UILabel)typeof(MessageControl).GetField("TextMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mc);
+		return (UILabel)Village.Get(mc, "TextMessage");
 	}
 }

@@ -2,25 +2,12 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 public class BuildingTests
 {
-	static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new ArgumentException(field);
-	}
-	static object Get(object o, string field)
-	{
-		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
-
 	// the window manager with empty slots; slot index gets the given window
-	static ControlWindow Windows(int index, MonoBehaviour script)
+	internal static ControlWindow Windows(int index, MonoBehaviour script)
 	{
 		ControlWindow cw = new GameObject("UI").AddComponent<ControlWindow>();
 		ControlWindow.use = cw;
@@ -36,7 +23,7 @@ public class BuildingTests
 	}
 
 	// skills all off
-	static Skill Skills()
+	internal static Skill Skills()
 	{
 		Skill skill = new GameObject("Skill").AddComponent<Skill>();
 		Type ds = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,19 +20,11 @@ public class CoreTests
 	public void LocationCellDataFillsTheGrid()
 	{
 		EngineHost.Reset();
-		// the scene's map: 100 x 100 cells of one unit, the top left corner at x 947, z 749
-		GameObject go = new GameObject("SystemCell");
-		go.active = false;
-		_MatrixCell matrix = go.AddComponent<_MatrixCell>();
-		matrix._buildRect = new _EditCell.myRect { xMax = 1047, z = 749 };
-		matrix._buildCell = new _EditCell.myRect { width = 1, height = 1 };
-		matrix.myInfo = new _EditCell.InfoCell { maxLeft = 100, maxUp = 100, floatMaxLeft = 100, floatMaxUp = 100 };
-		matrix.myCell = new StructureMatrix[10000];
-		for (int i = 0; i < 10000; i++)
-			matrix.myCell[i] = new StructureMatrix(new Vector3(947.5f + i % 100, 0, 748.5f - i / 100), false);
-		SetField(matrix, "myInputControl", go.AddComponent<ControlTouch>());
-		SetField(matrix, "redCoverage", new GameObject[4]);
-		SetField(matrix, "additionalEffects", new GameObject[4]);
+		_MatrixCell matrix = Scene.Grid();
+		GameObject go = matrix.gameObject;
+		Village.Set(matrix, "myInputControl", go.AddComponent<ControlTouch>());
+		Village.Set(matrix, "redCoverage", new GameObject[4]);
+		Village.Set(matrix, "additionalEffects", new GameObject[4]);
 		go.active = true;
 
 		matrix.StartInit();
@@ -60,10 +51,5 @@ public class CoreTests
 		Assert.InRange(copter.transform.position.x, 45f, 55f);
 		EngineHost.Frames(55);
 		Assert.Equal(100f, copter.transform.position.x, 3);
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 }

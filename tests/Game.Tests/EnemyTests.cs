@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Enemies (job 15): the snake that a click sends villagers against, the sick villager a click heals,
@@ -239,15 +240,8 @@ public class EnemyTests
 		Player.ClearAll();
 		Player.currentLocation = Player.lastLocationInputGame = 1;
 		Player.Food = 20;
-		GameObject go = new GameObject("SystemCell");
-		go.active = false;
-		_MatrixCell matrix = go.AddComponent<_MatrixCell>();
-		matrix._buildRect = new _EditCell.myRect { xMax = 1047, z = 749 };
-		matrix._buildCell = new _EditCell.myRect { width = 1, height = 1 };
-		matrix.myInfo = new _EditCell.InfoCell { maxLeft = 100, maxUp = 100, floatMaxLeft = 100, floatMaxUp = 100 };
-		matrix.myCell = new StructureMatrix[10000];
-		for (int i = 0; i < 10000; i++)
-			matrix.myCell[i] = new StructureMatrix(new Vector3(947.5f + i % 100, 0, 748.5f - i / 100), false);
+		_MatrixCell matrix = Scene.Grid();
+		GameObject go = matrix.gameObject;
 		Set(matrix, "myInputControl", Touch());
 		Scene.Fill(matrix, 4);
 		go.active = true;
@@ -375,15 +369,5 @@ public class EnemyTests
 		go.transform.rotation = Quaternion.Euler(45, 45, 0);
 		go.transform.position = target - go.transform.forward * 30;
 		return cam;
-	}
-
-	internal static void Set(object target, string name, object value)
-	{
-		for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new System.ArgumentException(name);
 	}
 }

@@ -1,7 +1,7 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Job 21, fishing: the game opens the lake (StaticMethods.ActivatedFishing), the player presses the
@@ -51,21 +51,21 @@ public class FishingTests
 		for (int i = 0; i < 6000 && !found; i++)
 		{
 			EngineHost.Frame();
-			found = FishHost.Get(scrFloat, "GroupPecks").ToString() == "Big" && FishHost.Get(scrFloat, "ChoiseRun").ToString() == "LeftRight"
-				&& (float)FishHost.Get(scrFloat, "EndPause") != 0;
+			found = Get(scrFloat, "GroupPecks").ToString() == "Big" && Get(scrFloat, "ChoiseRun").ToString() == "LeftRight"
+				&& (float)Get(scrFloat, "EndPause") != 0;
 		}
 		Assert.True(found);										// the float reached the end of its run
-		float endPause = (float)FishHost.Get(scrFloat, "EndPause");
+		float endPause = (float)Get(scrFloat, "EndPause");
 		Vector3 pos = scrFloat.myTrans.position;
 		float yaw = scrFloat.myTrans.localEulerAngles.y;
 
 		EngineHost.Frames(70);									// 1.4 s: it rests there
-		Assert.Equal(endPause, (float)FishHost.Get(scrFloat, "EndPause"));
+		Assert.Equal(endPause, (float)Get(scrFloat, "EndPause"));
 		Assert.Equal(yaw, scrFloat.myTrans.localEulerAngles.y, 3);
 		Assert.True(pos == scrFloat.myTrans.position);
 
-		for (int i = 0; i < 200 && (float)FishHost.Get(scrFloat, "EndPause") == endPause; i++) { EngineHost.Frame(); }
-		Assert.NotEqual(endPause, (float)FishHost.Get(scrFloat, "EndPause"));	// then it turns back and bites on
+		for (int i = 0; i < 200 && (float)Get(scrFloat, "EndPause") == endPause; i++) { EngineHost.Frame(); }
+		Assert.NotEqual(endPause, (float)Get(scrFloat, "EndPause"));	// then it turns back and bites on
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
@@ -97,11 +97,7 @@ static class FishHost
 
 	public static void ClickButton()
 	{
-		EngineHost.SetMouse(cam.WorldToScreenPoint(button.position));
-		EngineHost.SetButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetButton(0, false);
-		EngineHost.Frame();
+		Scene.Click(cam.WorldToScreenPoint(button.position));
 	}
 
 	/// <summary>
@@ -135,37 +131,32 @@ static class FishHost
 		goButton.transform.position = new Vector3(0, 0, 10);
 		goButton.AddComponent<BoxCollider>().size = new Vector3(2, 1, 0.1f);
 		goButton.AddComponent<OnMouseUpBtn>().num = 1;
-		Child<UILabel>(goButton, "Label");
-		Child<UISlicedSprite>(goButton, "Background");
+		MineHost.Child<UILabel>(goButton, "Label");
+		MineHost.Child<UISlicedSprite>(goButton, "Background");
 		button = goButton.transform;
 
 		ControlWindow window = new GameObject("ControlWindow").AddComponent<ControlWindow>();
 		window.PanelFishing = new GameObject("PanelFishing");
 		GameObject[] bites = new GameObject[2];
-		for (int i = 0; i < bites.Length; i++) { bites[i] = Child<Transform>(window.PanelFishing, "Bite" + i).gameObject; }
+		for (int i = 0; i < bites.Length; i++) { bites[i] = MineHost.Child<Transform>(window.PanelFishing, "Bite" + i).gameObject; }
 		icons = new GameObject[5];
 		UISprite[] sprites = new UISprite[5];
 		for (int i = 0; i < icons.Length; i++)
 		{
-			icons[i] = Child<Transform>(window.PanelFishing, "Catch" + i).gameObject;
-			sprites[i] = Child<UISprite>(icons[i], "Icon");
+			icons[i] = MineHost.Child<Transform>(window.PanelFishing, "Catch" + i).gameObject;
+			sprites[i] = MineHost.Child<UISprite>(icons[i], "Icon");
 		}
 		Set(window, "biteForFishing", bites);
 		Set(window, "iconFishGoodCatch", icons);
 		Set(window, "iconFishCatch", sprites);
-		Set(window, "offsetHelpFish", Child<Transform>(window.PanelFishing, "Help"));
-		Set(window, "offsetWinShowFish", Child<Transform>(window.PanelFishing, "Show"));
+		Set(window, "offsetHelpFish", MineHost.Child<Transform>(window.PanelFishing, "Help"));
+		Set(window, "offsetWinShowFish", MineHost.Child<Transform>(window.PanelFishing, "Show"));
 		Set(window, "offsetLeftPanelQuest", new GameObject("LeftPanel").transform);
 		Set(window, "offsetRightPanelSale", new GameObject("RightPanel").transform);
 		window.PanelFishing.SetActiveRecursively(false);
 		ControlWindow.use = window;
 
-		Skill skill = new GameObject("Skill").AddComponent<Skill>();			// skills off: one bait
-		Type tDescr = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);
-		Array arSkills = Array.CreateInstance(tDescr, 13);
-		for (int i = 0; i < 13; i++) { arSkills.SetValue(Activator.CreateInstance(tDescr, true), i); }
-		Set(skill, "mySkill", arSkills);
-		typeof(Skill).GetField("use", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, skill);
+		BuildingTests.Skills();		// skills off: one bait
 
 		GameObject goStorage = new GameObject("Storage");
 		goStorage.active = false;
@@ -173,17 +164,17 @@ static class FishHost
 		storage.myCellStorage = new ControlCellStorage[Enum.GetValues(typeof(GameResources)).Length];
 		foreach (GameResources res in new[] { GameResources.Malek, GameResources.Fish, GameResources.RiverTrout, GameResources.Pike, GameResources.Trout })
 		{
-			storage.myCellStorage[(int)res] = Child<ControlCellStorage>(goStorage, res.ToString());
+			storage.myCellStorage[(int)res] = MineHost.Child<ControlCellStorage>(goStorage, res.ToString());
 		}
 		storage.StartInit();
 
 		GameObject goMessage = new GameObject("Message");
 		MessageControl message = goMessage.AddComponent<MessageControl>();
-		Set(message, "messageTransPanel", Child<Transform>(goMessage, "Panel"));
-		Set(message, "IconMessage", Child<UISprite>(goMessage, "Icon"));
-		Set(message, "TextMessage", Child<UILabel>(goMessage, "Text"));
+		Set(message, "messageTransPanel", MineHost.Child<Transform>(goMessage, "Panel"));
+		Set(message, "IconMessage", MineHost.Child<UISprite>(goMessage, "Icon"));
+		Set(message, "TextMessage", MineHost.Child<UILabel>(goMessage, "Text"));
 		GameObject[] panels = new GameObject[4];
-		for (int i = 0; i < 4; i++) { panels[i] = Child<Transform>(goMessage, "Back" + i).gameObject; }
+		for (int i = 0; i < 4; i++) { panels[i] = MineHost.Child<Transform>(goMessage, "Back" + i).gameObject; }
 		Set(message, "objPanel", panels);
 		Set(message, "myMessage", new MessageControl.OneMessage[0]);
 
@@ -205,61 +196,37 @@ static class FishHost
 
 		GameObject fish = new GameObject("Fish");
 		fish.tag = "Fish";
-		Child<MeshRenderer>(fish, "Sprite");
+		MineHost.Child<MeshRenderer>(fish, "Sprite");
 		fish.AddComponent<ScrFish>();
 		EngineHost.Register("Prefabs/BrameRoPrefabs/Fish", fish);
 
 		GameObject sea = new GameObject("SeaPlane");
-		GameObject goSeaCam = Child<Transform>(sea, "SeaCamera").gameObject;
+		GameObject goSeaCam = MineHost.Child<Transform>(sea, "SeaCamera").gameObject;
 		sea.AddComponent<FishControl>().myCamera = goSeaCam.AddComponent<Camera>();
-		Transform par = Child<Transform>(sea, "FloatPar");
+		Transform par = MineHost.Child<Transform>(sea, "FloatPar");
 		par.position = new Vector3(1953, -11, 715);
-		GameObject goFloat = Child<Transform>(par.gameObject, "Float").gameObject;
+		GameObject goFloat = MineHost.Child<Transform>(par.gameObject, "Float").gameObject;
 		ScrFloat scrFloat = goFloat.AddComponent<ScrFloat>();
 		scrFloat.myTrans = goFloat.transform;
 		scrFloat.Par = goFloat.transform;
-		scrFloat.FX_FloatWaves = Child<ParticleSystem>(goFloat, "FX_FloatWaves");
-		scrFloat.FX_FloatSplash = Child<ParticleSystem>(goFloat, "FX_FloatSplash");
-		scrFloat.FX_FloatSplashConst = Child<ParticleSystem>(goFloat, "FX_FloatSplashConst");
-		scrFloat.renHook = Child<MeshRenderer>(goFloat, "Hook");
+		scrFloat.FX_FloatWaves = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatWaves");
+		scrFloat.FX_FloatSplash = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatSplash");
+		scrFloat.FX_FloatSplashConst = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatSplashConst");
+		scrFloat.renHook = MineHost.Child<MeshRenderer>(goFloat, "Hook");
 
-		GameObject goIndic = Child<Transform>(sea, "FishIndicator").gameObject;
+		GameObject goIndic = MineHost.Child<Transform>(sea, "FishIndicator").gameObject;
 		ScrFishIndicator indic = goIndic.AddComponent<ScrFishIndicator>();
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject goBar = Child<Transform>(goIndic, "Indicator" + i).gameObject;
+			GameObject goBar = MineHost.Child<Transform>(goIndic, "Indicator" + i).gameObject;
 			goBar.AddComponent<MeshRenderer>();
 			ScrProgressControl bar = goBar.AddComponent<ScrProgressControl>();
-			bar.tFishIndic = Child<Transform>(goBar, "Fish");
+			bar.tFishIndic = MineHost.Child<Transform>(goBar, "Fish");
 			indic.arPrControl[i] = bar;
 			indic.arGo[i] = goBar;
-			indic.arRenderers[i] = Child<MeshRenderer>(goBar, "Back");
+			indic.arRenderers[i] = MineHost.Child<MeshRenderer>(goBar, "Back");
 		}
 		scrFloat.scrFishIndicator = indic;
 		EngineHost.Register("Prefab/SeaPlane", sea);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		if (typeof(T) == typeof(Transform)) { return go.transform as T; }
-		return go.AddComponent<T>();
-	}
-
-	public static object Get(object obj, string name)
-	{
-		return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-	}
-
-	static void Set(object obj, string name, object value)
-	{
-		for (Type t = obj.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) { f.SetValue(obj, value); return; }
-		}
-		throw new MissingFieldException(obj.GetType().Name, name);
 	}
 }

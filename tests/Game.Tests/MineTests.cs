@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Job 20, the deep-dive mine: StaticMethods.ActivatedDeepDive starts it, the player clicks and
@@ -121,11 +122,7 @@ static class MineHost
 
 	public static void Click(int a)
 	{
-		EngineHost.SetMouse(Screen(a));
-		EngineHost.SetButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetButton(0, false);
-		EngineHost.Frame();
+		Scene.Click(Screen(a));
 	}
 
 	static Vector3 Screen(int num)
@@ -254,7 +251,7 @@ static class MineHost
 		goTimer.AddComponent<ScrTimeGame>();
 	}
 
-	static T Child<T>(GameObject goParent, string name) where T : Component
+	internal static T Child<T>(GameObject goParent, string name) where T : Component
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = goParent.transform;
@@ -309,12 +306,7 @@ static class MineHost
 		GameObject goGuiCam = new GameObject("GUICamera");
 		msCamera.SetGameGUI(goGuiCam.AddComponent<Camera>(), goGuiCam.AddComponent<UICamera>());
 
-		Skill skill = new GameObject("Skill").AddComponent<Skill>();
-		Type tDescr = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);
-		Array arSkills = Array.CreateInstance(tDescr, 13);
-		for (int i = 0; i < 13; i++) { arSkills.SetValue(Activator.CreateInstance(tDescr, true), i); }
-		Set(skill, "mySkill", arSkills);
-		typeof(Skill).GetField("use", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, skill);
+		BuildingTests.Skills();
 
 		PanelResourcGUI hud = new GameObject("PanelResources").AddComponent<PanelResourcGUI>();
 		hud.myNumsStruct = new UILabel[8];
@@ -344,16 +336,6 @@ static class MineHost
 		ControlWindow.use = window;
 	}
 	#endregion
-
-	static void Set(object obj, string name, object value)
-	{
-		for (Type t = obj.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) { f.SetValue(obj, value); return; }
-		}
-		throw new MissingFieldException(obj.GetType().Name, name);
-	}
 
 	static void Call(object obj, string name)
 	{

@@ -216,11 +216,7 @@ static class MiniHost
 	/// </summary>
 	public static void Click(Camera cam, Transform target)
 	{
-		EngineHost.SetMouse(cam.WorldToScreenPoint(target.position));
-		EngineHost.SetButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetButton(0, false);
-		EngineHost.Frame();
+		Scene.Click(cam.WorldToScreenPoint(target.position));
 	}
 
 	/// <summary>

@@ -2,13 +2,10 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 public class PlayerTests
 {
-	static void Set(object o, string field, object value)
-	{
-		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-	}
 	static T[] Many<T>(int n) where T : Component
 	{
 		T[] a = new T[n];
@@ -41,18 +38,8 @@ public class PlayerTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		GameObject ui = new GameObject("UI");
-		ControlWindow cw = ui.AddComponent<ControlWindow>();
-		ControlWindow.use = cw;
 		Skill skill = new GameObject("Skill").AddComponent<Skill>();
-		Type ss = typeof(ControlWindow).GetNestedType("StructSystems", BindingFlags.NonPublic);
-		Array win = Array.CreateInstance(ss, 18);
-		for (int i = 0; i < 18; i++) win.SetValue(Activator.CreateInstance(ss, true), i);
-		Set(win.GetValue(16), "myScript", skill);
-		Set(win.GetValue(16), "myParent", skill.gameObject);
-		Set(cw, "myWindowGameProcessing", win);
-		Set(cw, "offsetLeftPanelQuest", new GameObject("L").transform);
-		Set(cw, "offsetRightPanelSale", new GameObject("R").transform);
+		BuildingTests.Windows(16, skill);
 		skill.gameObject.active = false;
 
 		Type ds = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);

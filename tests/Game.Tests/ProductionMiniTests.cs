@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Job 23, the production mini-game: the game offers a mix (GUIProductionMini.Starting), the player
@@ -58,19 +59,8 @@ static class ProductionHost
 		ScrMainBox.DeepDiveOn = false;
 		GUIProductionMini.ShowPanel = GUIProductionMini.StartingMiniGame = GUIProductionMini.inputElements = false;
 
-		GameObject goCam = new GameObject("CameraGUI");
-		goCam.tag = "MainCamera";
-		goCam.transform.position = new Vector3(0, 0, -10);
-		cam = goCam.AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 384;
-		msCamera.SetGameGUI(cam, goCam.AddComponent<UICamera>());
-		GameObject goShop = new GameObject("CameraShop");
-		msCamera.SetShop = goShop.AddComponent<Camera>();
-		goShop.active = false;
-
-		ControlTouch touch = new GameObject("SystemCell").AddComponent<ControlTouch>();
-		touch.PrefixTouch = new ControlTouch.PrefixWindowGame();
+		ControlTouch touch = Gui(out cam);
+		cam.gameObject.tag = "MainCamera";
 		touch.PrefixTouch.CloseWindow = "Cl";
 		touch.PrefixTouch.ActiveGame = "Mg";
 		touch.PrefixTouch.ActiveGameElements = "El";
@@ -91,14 +81,30 @@ static class ProductionHost
 		Window();
 	}
 
+	/// <summary>
+	/// The GUI camera of a location (in UI units), the shop camera (off) and ControlTouch, its prefixes empty.
+	/// </summary>
+	internal static ControlTouch Gui(out Camera cam)
+	{
+		GameObject goCam = new GameObject("CameraGUI");
+		goCam.transform.position = new Vector3(0, 0, -10);
+		cam = goCam.AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 384;
+		msCamera.SetGameGUI(cam, goCam.AddComponent<UICamera>());
+		GameObject goShop = new GameObject("CameraShop");
+		msCamera.SetShop = goShop.AddComponent<Camera>();
+		goShop.active = false;
+		ControlTouch touch = new GameObject("SystemCell").AddComponent<ControlTouch>();
+		touch.PrefixTouch = new ControlTouch.PrefixWindowGame();
+		return touch;
+	}
+
 	public static void Click(Transform target)
 	{
 		EngineHost.SetMouse(cam.WorldToScreenPoint(target.position));
 		EngineHost.Frame();
-		EngineHost.SetButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetButton(0, false);
-		EngineHost.Frame();
+		Scene.Click(cam.WorldToScreenPoint(target.position));
 	}
 
 	public static Transform Element(int index)
@@ -146,7 +152,7 @@ static class ProductionHost
 		Set(mini, "prefabElements", element);
 
 		// water (0) + flour (1) = dough (2), the final product
-		object game = New("MiniGameCragt");
+		object game = StoryHudTests.New(typeof(GUIProductionMini), "MiniGameCragt");
 		Set(game, "CountProducts", 3);
 		Set(game, "CurrentMaxBonus", 50);
 		Set(game, "costErrors", 10);
@@ -167,7 +173,7 @@ static class ProductionHost
 
 	static object Product(string icon, bool start, bool finish, int mixWith, int result)
 	{
-		object p = New("DescriptionProductsUsed");
+		object p = StoryHudTests.New(typeof(GUIProductionMini), "DescriptionProductsUsed");
 		Set(p, "nameIconProduct", icon);
 		Set(p, "StartGameProduct", start);
 		Set(p, "FinishProduct", finish);
@@ -175,7 +181,7 @@ static class ProductionHost
 		Array mix = Array.CreateInstance(tMix, mixWith < 0 ? 0 : 1);
 		if (mixWith > -1)
 		{
-			object m = New("InteractionProducts");
+			object m = StoryHudTests.New(typeof(GUIProductionMini), "InteractionProducts");
 			Set(m, "Id", mixWith);
 			Set(m, "ResultId", result);
 			mix.SetValue(m, 0);
@@ -220,26 +226,11 @@ static class ProductionHost
 		return go;
 	}
 
-	static GameObject Child(GameObject parent, string name, Vector3 pos)
+	internal static GameObject Child(GameObject parent, string name, Vector3 pos)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = pos;
 		return go;
-	}
-
-	static object New(string nested)
-	{
-		return Activator.CreateInstance(typeof(GUIProductionMini).GetNestedType(nested, BindingFlags.NonPublic), true);
-	}
-
-	static void Set(object obj, string name, object value)
-	{
-		for (Type t = obj.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) { f.SetValue(obj, value); return; }
-		}
-		throw new MissingFieldException(obj.GetType().Name, name);
 	}
 }

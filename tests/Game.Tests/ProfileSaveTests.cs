@@ -2,6 +2,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Jobs 24 and 25: profiles made, chosen and removed through the main menu's clicks; a location
@@ -82,20 +83,6 @@ public class ProfileSaveTests
 		Assert.Equal("Anna", Player.Name);
 	}
 
-	static void Set(object o, string field, object value)
-	{
-		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-	}
-
-	static T Get<T>(object o, string field)
-	{
-		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
-
 	/// <summary>
 	/// A one-cell object prefab of the location's list (InfoPrefabs) with its model.
 	/// </summary>
@@ -109,7 +96,7 @@ public class ProfileSaveTests
 		f.getRend.transform.parent = go.transform;
 		GameObject foundation = new GameObject("Foundation");
 		foundation.transform.parent = go.transform;
-		Set(f, "Foundat", foundation);				// a building's (none on others)
+		if (f is myTent) Set(f, "Foundat", foundation);	// a building's (none on others)
 		Set(f, "countW", 1);
 		Set(f, "countH", 1);
 		Set(f, "_Count", 1);
@@ -224,13 +211,13 @@ public class ProfileSaveTests
 		Assert.Equal(2525, tent.pIndex);
 		Assert.InRange(tent.BalanceBonus, 4f, 6f);		// 4 or 5 of its 10 s were saved
 		box = GameObject.Find("BoxContainer").GetComponent<myContainer>();
-		Assert.Same(Get<Material>(box, "boxMat"), Get<Renderer[]>(box, "boxLink")[2].material);
+		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[2].material);
 		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
 		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
 		Assert.Equal(450, Player.Money);
 		EngineHost.Frames(500);						// 10 s: the dish (1 + 2 s late) and the income are ready
 		Assert.Equal(1, Player.Food);
-		Assert.True(Get<bool>(tent, "ReadyBonus"));
+		Assert.True((bool)Get(tent, "ReadyBonus"));
 	}
 
 	/// <summary>

@@ -2,35 +2,12 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 // Quests (job 10): EditorJobs with its quest windows (InitQuts in ControlWindow's panels 4 and 5),
 // counted by the game's own events, paid through Player, and the quest objects that follow the state.
 public class QuestTests
 {
-	static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static GameObject ChildGo(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
 	// The scene part: ControlWindow with its window panels, the quest and award windows on panels 4
 	// and 5, the radio mini-game icon, and the EditorJobs object.
 	static EditorJobs Scene(params EditorJobs.myTasksGame[] quests)
@@ -71,35 +48,35 @@ public class QuestTests
 	{
 		InitQuts w = panel.AddComponent<InitQuts>();
 		w.StartQuestWindow = start;
-		Set(w, "ActiveAccept", ChildGo(panel, "Accept"));
-		Set(w, "CloseOk", ChildGo(panel, "Ok"));
-		Set(w, "Title", Child<UILabel>(panel, "Title"));
-		Set(w, "Description", Child<UILabel>(panel, "Description"));
+		Set(w, "ActiveAccept", global::Scene.Child(panel, "Accept", true));
+		Set(w, "CloseOk", global::Scene.Child(panel, "Ok", true));
+		Set(w, "Title", Part<UILabel>(panel, "Title"));
+		Set(w, "Description", Part<UILabel>(panel, "Description"));
 		Type ci = typeof(InitQuts).GetNestedType("ConditionInit", BindingFlags.NonPublic);
 		Array cond = Array.CreateInstance(ci, 3);
 		InitQuts.AwardsInit[] awards = new InitQuts.AwardsInit[3];
 		for (int i = 0; i < 3; i++)
 		{
 			object c = Activator.CreateInstance(ci, true);
-			GameObject line = ChildGo(panel, "Condition" + i);
+			GameObject line = global::Scene.Child(panel, "Condition" + i, true);
 			Set(c, "Parent", line);
-			Set(c, "IconDone", Child<UISprite>(line, "Done"));
-			Set(c, "textCondit", Child<UILabel>(line, "Text"));
-			Set(c, "currentTextNum", Child<UILabel>(line, "Current"));
-			Set(c, "maxTextNum", Child<UILabel>(line, "Max"));
-			Set(c, "activeCounter", ChildGo(line, "Counter"));
-			Set(c, "ButtonShow", ChildGo(line, "Help"));
+			Set(c, "IconDone", Part<UISprite>(line, "Done"));
+			Set(c, "textCondit", Part<UILabel>(line, "Text"));
+			Set(c, "currentTextNum", Part<UILabel>(line, "Current"));
+			Set(c, "maxTextNum", Part<UILabel>(line, "Max"));
+			Set(c, "activeCounter", global::Scene.Child(line, "Counter", true));
+			Set(c, "ButtonShow", global::Scene.Child(line, "Help", true));
 			cond.SetValue(c, i);
-			GameObject aw = ChildGo(panel, "Award" + i);
+			GameObject aw = global::Scene.Child(panel, "Award" + i, true);
 			awards[i] = new InitQuts.AwardsInit();
 			Set(awards[i], "Parent", aw);
-			awards[i].icon = Child<UISprite>(aw, "Icon");
-			awards[i].countAward = Child<UILabel>(aw, "Count");
+			awards[i].icon = Part<UISprite>(aw, "Icon");
+			awards[i].countAward = Part<UILabel>(aw, "Count");
 		}
 		Set(w, "ConditionText", cond);
 		Set(w, "iAwards", awards);
 		w.localizeLabel = new UILabel[6];
-		for (int i = 0; i < 6; i++) w.localizeLabel[i] = Child<UILabel>(panel, "Label" + i);
+		for (int i = 0; i < 6; i++) w.localizeLabel[i] = Part<UILabel>(panel, "Label" + i);
 		ArrowMoved arrow = new GameObject("ArrowQuest").AddComponent<ArrowMoved>();
 		arrow.gameObject.AddComponent<UISlicedSprite>();
 		arrow.InitStart = true;
@@ -134,7 +111,7 @@ public class QuestTests
 		EditorJobs jobs = Scene(Quest("Repair the radio", EditorJobs.typeCondition.PerformAction, "RadioMG", 1, GameResources.Money, 100));
 		// the quest icon on the left panel blinks its arrow until the quest is accepted
 		GameObject icon = new GameObject("Ts_0");
-		ArrowMoved iconArrow = Child<ArrowMoved>(icon, "Arrow");
+		ArrowMoved iconArrow = Part<ArrowMoved>(icon, "Arrow");
 		iconArrow.gameObject.AddComponent<UISlicedSprite>();
 		iconArrow.timeMoved = 1f;
 		ArrowQuestControl blink = icon.AddComponent<ArrowQuestControl>();

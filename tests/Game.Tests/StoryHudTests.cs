@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Jobs 11 to 13: a story dialog clicked through to its tutorial hint; a level-up that picks its skill
@@ -102,13 +103,13 @@ public class StoryHudTests
 		EngineHost.Reset();
 		GameObject go = new GameObject("Messages");
 		MessageControl toast = go.AddComponent<MessageControl>();
-		Transform panel = ChildGo(go, "Panel").transform;
-		UISprite icon = Child<UISprite>(go, "Icon");
-		UILabel text = Child<UILabel>(go, "Text");
+		Transform panel = Scene.Child(go, "Panel", true).transform;
+		UISprite icon = Part<UISprite>(go, "Icon");
+		UILabel text = Part<UILabel>(go, "Text");
 		Set(toast, "messageTransPanel", panel);
 		Set(toast, "IconMessage", icon);
 		Set(toast, "TextMessage", text);
-		Set(toast, "objPanel", new GameObject[] { ChildGo(go, "Back0"), ChildGo(go, "Back1"), ChildGo(go, "Back2"), ChildGo(go, "Back3") });
+		Set(toast, "objPanel", new GameObject[] { Scene.Child(go, "Back0", true), Scene.Child(go, "Back1", true), Scene.Child(go, "Back2", true), Scene.Child(go, "Back3", true) });
 		MessageControl.OneMessage noMan = (MessageControl.OneMessage)Activator.CreateInstance(typeof(MessageControl.OneMessage), true);
 		noMan.indexXML = 343;
 		noMan.nameSpriteIcon = "Man";
@@ -146,17 +147,7 @@ public class StoryHudTests
 	{
 		EngineHost.Reset();
 		Control.MainMenu = false;								// a location is played
-		GameObject goCam = new GameObject("CameraGUI");
-		goCam.transform.position = new Vector3(0, 0, -10);
-		cam = goCam.AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 384;
-		msCamera.SetGameGUI(cam, goCam.AddComponent<UICamera>());
-		GameObject goShop = new GameObject("CameraShop");
-		msCamera.SetShop = goShop.AddComponent<Camera>();
-		goShop.active = false;
-		ControlTouch touch = new GameObject("SystemCell").AddComponent<ControlTouch>();
-		touch.PrefixTouch = new ControlTouch.PrefixWindowGame();
+		ControlTouch touch = ProductionHost.Gui(out cam);
 		touch.PrefixTouch.CloseWindow = "Cw";
 		touch.PrefixTouch.ActiveAction = "Aa";
 		touch.PrefixTouch.InputDownPanel = "Dp";
@@ -204,14 +195,14 @@ public class StoryHudTests
 		InitStore story = panel.AddComponent<InitStore>();
 		Set(((Array)Get(ControlWindow.use, "myWindowGameProcessing")).GetValue(2), "myScript", story);
 		Button(panel, "Aa_2", new Vector3(0, -200, 0));
-		Set(story, "Description", Child<UILabel>(panel, "Text"));
-		Set(story, "button", Child<UILabel>(panel, "ButtonText"));
+		Set(story, "Description", Part<UILabel>(panel, "Text"));
+		Set(story, "button", Part<UILabel>(panel, "ButtonText"));
 		Set(story, "posOrienGUI", new Vector3[3]);
-		Set(story, "transPersona", ChildGo(panel, "Persona").transform);
-		Set(story, "transIcon", ChildGo(panel, "Icon").transform);
+		Set(story, "transPersona", Scene.Child(panel, "Persona", true).transform);
+		Set(story, "transIcon", Scene.Child(panel, "Icon", true).transform);
 		object gui = New(typeof(InitStore), "GUIPersona");
-		Set(gui, "nameHero", Child<UILabel>(panel, "Name"));
-		Set(gui, "rendHero", Child<MeshRenderer>(panel, "Hero"));
+		Set(gui, "nameHero", Part<UILabel>(panel, "Name"));
+		Set(gui, "rendHero", Part<MeshRenderer>(panel, "Hero"));
 		Set(story, "currentGUIPersona", gui);
 		Array persona = Array.CreateInstance(typeof(InitStore).GetNestedType("PersonaType", BindingFlags.NonPublic), 2);
 		for (int i = 0; i < 2; i++)
@@ -241,9 +232,9 @@ public class StoryHudTests
 	{
 		TrainingGamePlay training = panel.AddComponent<TrainingGamePlay>();
 		Button(panel, "Ed_19", new Vector3(300, 300, 0));
-		training.myText = Child<UILabel>(panel, "Text");
+		training.myText = Part<UILabel>(panel, "Text");
 		training.nameInd = Button(panel, "Pointer", new Vector3(300, 200, 0));
-		Set(training, "GUIPanel", ChildGo(panel, "Arrows").transform);
+		Set(training, "GUIPanel", Scene.Child(panel, "Arrows", true).transform);
 		GameObject prefab = new GameObject("ArrowWorld");
 		ArrowHelpsQuest arrow = prefab.AddComponent<ArrowHelpsQuest>();
 		arrow.timeMoved = 1f;
@@ -273,8 +264,8 @@ public class StoryHudTests
 		Skill skill = panel.AddComponent<Skill>();
 		Button(panel, "Cw_16", new Vector3(200, -200, 0));
 		foreach (string f in new[] { "curLevel", "titleSkill", "dSkill", "_ButtonText", "_TitleWin", "_centrLabel", "_leftLabelSkill" })
-			Set(skill, f, Child<UILabel>(panel, f));
-		Set(skill, "myIcon", Child<UISprite>(panel, "Icon"));
+			Set(skill, f, Part<UILabel>(panel, f));
+		Set(skill, "myIcon", Part<UISprite>(panel, "Icon"));
 		Set(skill, "LevellinkSkill", new int[] { 0, 0, 2, 0, 2, 9, 11, 12 });
 		Array skills = Array.CreateInstance(typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic), 13);
 		for (int i = 0; i < 13; i++) skills.SetValue(New(typeof(Skill), "descrpSkill"), i);
@@ -290,15 +281,15 @@ public class StoryHudTests
 	{
 		LevelInfo info = panel.AddComponent<LevelInfo>();
 		UILabel[] labels = new UILabel[6];
-		for (int i = 0; i < 6; i++) labels[i] = Child<UILabel>(panel, "Info" + i);
+		for (int i = 0; i < 6; i++) labels[i] = Part<UILabel>(panel, "Info" + i);
 		Set(info, "infoLevelPlayer", labels);
-		GameObject parent = ChildGo(panel, "Skills");
+		GameObject parent = Scene.Child(panel, "Skills", true);
 		GameObject[] icons = new GameObject[13];
-		for (int i = 0; i < 13; i++) icons[i] = ChildGo(parent, "Skill" + i);
+		for (int i = 0; i < 13; i++) icons[i] = Scene.Child(parent, "Skill" + i, true);
 		Set(info, "SkillIcon", icons);
 		Set(info, "parentSkill", parent);
 		info.localizeText = new UILabel[7];
-		for (int i = 0; i < 7; i++) info.localizeText[i] = Child<UILabel>(panel, "Caption" + i);
+		for (int i = 0; i < 7; i++) info.localizeText[i] = Part<UILabel>(panel, "Caption" + i);
 		info.StartInit();
 		return info;
 	}
@@ -312,11 +303,11 @@ public class StoryHudTests
 		Button(panel, "Dp_13", new Vector3(-300, -300, 0));
 		hud.PracticeTable = new float[] { 0, 0, 100, 200, 300, 400, 500, 600 };
 		hud.myNumsStruct = new UILabel[6];
-		for (int i = 0; i < 6; i++) hud.myNumsStruct[i] = Child<UILabel>(panel, "Count" + i);
-		hud.myLevelValue = Child<UISlider>(panel, "Bar");
-		Set(hud, "effectsRunIsPlayingGame", new ParticleSystem[] { Child<ParticleSystem>(panel, "Up"), Child<ParticleSystem>(panel, "Task") });
+		for (int i = 0; i < 6; i++) hud.myNumsStruct[i] = Part<UILabel>(panel, "Count" + i);
+		hud.myLevelValue = Part<UISlider>(panel, "Bar");
+		Set(hud, "effectsRunIsPlayingGame", new ParticleSystem[] { Part<ParticleSystem>(panel, "Up"), Part<ParticleSystem>(panel, "Task") });
 		Set(hud, "startScale", new Vector3[6]);
-		Set(hud, "myIconUpPanel", new Transform[] { ChildGo(panel, "IconWater").transform });
+		Set(hud, "myIconUpPanel", new Transform[] { Scene.Child(panel, "IconWater", true).transform });
 		hud.StartInit();
 	}
 
@@ -334,10 +325,10 @@ public class StoryHudTests
 			object a = New(typeof(iAwards), "infoIAwards");
 			Set(a, "theCounter", true);
 			Set(a, "valueCounter", new int[] { 10, 50, 100 });
-			UISprite[] stars = { Child<UISprite>(go, "Star0"), Child<UISprite>(go, "Star1"), Child<UISprite>(go, "Star2") };
+			UISprite[] stars = { Part<UISprite>(go, "Star0"), Part<UISprite>(go, "Star1"), Part<UISprite>(go, "Star2") };
 			foreach (UISprite star in stars) star.spriteName = "Upgrade_star_na";
 			Set(a, "starAwards", stars);
-			Set(a, "curLabelValue", Child<UILabel>(go, "Value"));
+			Set(a, "curLabelValue", Part<UILabel>(go, "Value"));
 			list.SetValue(a, i);
 		}
 		Set(awards, "myShowAwards", list);
@@ -357,7 +348,7 @@ public class StoryHudTests
 	/// </summary>
 	static GameObject Button(GameObject panel, string name, Vector3 pos)
 	{
-		GameObject go = ChildGo(panel, name);
+		GameObject go = Scene.Child(panel, name, true);
 		go.transform.localPosition = pos;
 		go.transform.localScale = new Vector3(100, 40, 1);
 		go.AddComponent<BoxCollider>();
@@ -366,44 +357,11 @@ public class StoryHudTests
 
 	static void Click(string name)
 	{
-		EngineHost.SetMouse(cam.WorldToScreenPoint(GameObject.Find(name).transform.position));
-		EngineHost.SetButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetButton(0, false);
-		EngineHost.Frame();
+		Scene.Click(cam.WorldToScreenPoint(GameObject.Find(name).transform.position));
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		return ChildGo(parent, name).AddComponent<T>();
-	}
-
-	static GameObject ChildGo(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	static object New(Type owner, string nested)
+	internal static object New(Type owner, string nested)
 	{
 		return Activator.CreateInstance(owner.GetNestedType(nested, BindingFlags.NonPublic), true);
-	}
-
-	static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			if (f == null) continue;
-			f.SetValue(o, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
-			return;
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
-
-	static object Get(object o, string field)
-	{
-		return o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 }

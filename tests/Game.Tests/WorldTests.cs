@@ -1,8 +1,8 @@
 using System;
 using Object = UnityEngine.Object;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Village;
 
 /// <summary>
 /// Jobs 18 and 19: plants grow on free cells of the played location, a saved tree regrows and
@@ -122,13 +122,13 @@ public class WorldTests
 		map.mapCamera.enabled = false;
 		UIViewport view = cam.AddComponent<UIViewport>();
 		view.sourceCamera = gui.GetComponent<Camera>();
-		view.topLeft = Child(gui, "MapTopLeft", new Vector3(-3, 2, 10));
-		view.bottomRight = Child(gui, "MapBottomRight", new Vector3(3, -2, 10));
+		view.topLeft = ProductionHost.Child(gui, "MapTopLeft", new Vector3(-3, 2, 10)).transform;
+		view.bottomRight = ProductionHost.Child(gui, "MapBottomRight", new Vector3(3, -2, 10)).transform;
 		view.fullSize = 10;
 		msCloud[] clouds = new msCloud[4];
 		for (int i = 0; i < 4; i++)
 		{
-			clouds[i] = Child(cam, "Cloud" + i, new Vector3(2 * i - 3, 0, 9)).gameObject.AddComponent<msCloud>();
+			clouds[i] = ProductionHost.Child(cam, "Cloud" + i, new Vector3(2 * i - 3, 0, 9)).AddComponent<msCloud>();
 			Set(clouds[i], "myTrans", clouds[i].transform);
 			Set(clouds[i], "_StartPos", clouds[i].transform.position);
 			Set(clouds[i], "_FinPos", clouds[i].transform.position + new Vector3(30, 0, 0));
@@ -137,16 +137,16 @@ public class WorldTests
 		Transform[] trPoints = new Transform[12];
 		for (int i = 0; i < 12; i++)
 		{
-			trPoints[i] = Child(cam, "Point" + i, new Vector3(i * 0.3f - 2, -1, 10));
+			trPoints[i] = ProductionHost.Child(cam, "Point" + i, new Vector3(i * 0.3f - 2, -1, 10)).transform;
 			points[i] = trPoints[i].gameObject.AddComponent<MeshRenderer>();
 		}
 		Set(map, "arClouds", clouds);
 		Set(map, "arRenPoints", points);
 		Set(map, "trPoints", trPoints);
-		Transform loc2 = Child(cam, "Loc2", new Vector3(1, 0, 10));
+		Transform loc2 = ProductionHost.Child(cam, "Loc2", new Vector3(1, 0, 10)).transform;
 		loc2.gameObject.layer = 23;
 		loc2.gameObject.AddComponent<BoxCollider>();
-		Child(gui, "Dp_3", new Vector3(-4, 3, 10)).gameObject.AddComponent<BoxCollider>();
+		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
 		EngineHost.Frames(2);
 		Scene.Play();
 		Player.lastLocationGameFinish = 2;				// location 1 is done: location 2 opens
@@ -181,8 +181,8 @@ public class WorldTests
 		EngineHost.Reset();
 		Scene.Build();
 		GameObject gui = GameObject.Find("CameraGUI");
-		Child(gui, "Dp_3", new Vector3(-4, 3, 10)).gameObject.AddComponent<BoxCollider>();
-		Child(gui, "Aa_7", new Vector3(4, -3, 10)).gameObject.AddComponent<BoxCollider>();
+		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
+		ProductionHost.Child(gui, "Aa_7", new Vector3(4, -3, 10)).AddComponent<BoxCollider>();
 		((ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0]).PrefixTouch.ActiveAction = "Aa";
 		EngineHost.Frames(2);
 		Scene.Play();
@@ -193,19 +193,6 @@ public class WorldTests
 
 		Assert.False(msMap.Show);
 		Assert.False(ControlWindow.MapGUIBackGroundEnable);
-	}
-
-	static Transform Child(GameObject parent, string name, Vector3 local)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = local;
-		return go.transform;
-	}
-
-	static object Get(object o, string field)
-	{
-		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 	}
 
 	/// <summary>
@@ -228,15 +215,5 @@ public class WorldTests
 		go.active = true;
 		EngineHost.Register("Prefab/" + name, go);
 		return go;
-	}
-
-	internal static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new ArgumentException(field);
 	}
 }
