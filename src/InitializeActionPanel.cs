@@ -1,12 +1,13 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// State of a building's current action (construction, research, repair). The action needs
 /// TimeForAction seconds of work; every man working at it adds one second of work per second,
-/// so a second man halves the time left. Men are sent by StaticMethods.StartAction and tell the
-/// action when they start (StartEnableAction) and leave (EndedAction). The action finishes when
-/// a man leaves and no work is left; a myTent then loses its foundation, other objects get
-/// ActionEnded.
+/// so a second man halves the time left: the men at work share it and leave together. Men are
+/// sent by StaticMethods.StartAction and tell the action when they start (StartEnableAction) and
+/// leave (EndedAction). The action finishes when a man leaves and no work is left; a myTent then
+/// loses its foundation, other objects get ActionEnded.
 /// </summary>
 [System.Serializable]
 public class InitializeActionPanel {
@@ -19,6 +20,7 @@ public class InitializeActionPanel {
 	#region system variable
 	Fabric myLink = null;
 	ScrMan firstMan = null;
+	List<ScrMan> men = new List<ScrMan>();
 	bool finish, stateWaiting;
 	int countMan, workMan, inputAction, lastCost;
 	float doneWork, lastTime;
@@ -149,6 +151,7 @@ public class InitializeActionPanel {
 				firstMan = value;
 			}
 			countMan++;
+			men.Add(value);
 		}
 	}
 
@@ -166,6 +169,9 @@ public class InitializeActionPanel {
 	public void StartEnableAction() {
 		CorrectWork();
 		workMan++;
+		foreach (ScrMan m in men) {
+			if (m.myActionObject == this) { m.TimeEndStructureAction = Time.time + Remain / workMan; }
+		}
 	}
 
 	/// <summary>

@@ -101,6 +101,47 @@ public class BuildingTests
 		Assert.Equal(money + 5, Player.Money);
 	}
 
+	/// <summary>
+	/// While its first (free) man builds a foundation of 20 s, a tap on it opens the action window;
+	/// its button sends a second man, who pays the action's 5 food, and the two share the work left.
+	/// </summary>
+	[Fact]
+	public void ActionWindowSendsASecondManWhoSharesTheWork()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		Depot.Location();
+		ControlCellShop cell;
+		myTent tent = StorageShopTests.BuyTent(out cell);
+		Set(Get(tent, "myInitAction"), "timeAction", 20f);
+		ActionPanelHouse.myActionPanel panel = (ActionPanelHouse.myActionPanel)Get(ActionPanelHouse.use, "PanelAction");
+		foreach (string f in new[] { "TitleWindow", "CostFood", "CountMan" }) Set(panel, f, Village.Part<UILabel>(ActionPanelHouse.use.gameObject, f));
+		Set(panel, "myBackGroundButton", Village.Part<UISprite>(ActionPanelHouse.use.gameObject, "Back"));
+		Set(panel, "mySliderProgress", Village.Part<UISlider>(ActionPanelHouse.use.gameObject, "Slider"));
+		UpgradePanelHouse.myUpgradePanel.TimeBuild[] clock = new UpgradePanelHouse.myUpgradePanel.TimeBuild[3];
+		for (int i = 0; i < 3; i++) Set(clock[i] = new UpgradePanelHouse.myUpgradePanel.TimeBuild(), "myTextValue", Village.Part<UILabel>(ActionPanelHouse.use.gameObject, "T" + i));
+		Set(panel, "myTimeCloak", clock);
+		Village.Touch.PrefixTouch.ActiveAction = "Aa";
+		Set(panel, "ButtonAction", Village.HudButton("Aa_0", new Vector3(0, -3, 10)));
+		Village.DragTo(tent, Village.FreeBlock(5529));
+		Scene.Click(Input.mousePosition);			// placed: the first man goes for free
+		ScrMan first = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
+		EngineHost.Frames(500);						// 10 s: at work
+		float alone = first.TimeEndStructureAction + 1f;	// when he alone would finish
+		Player.Food = 20;
+
+		Village.ClickWorld(tent.transform.position);
+		Assert.True(ActionPanelHouse.use.gameObject.active);
+		Scene.ClickGUI("Aa_0");
+
+		Assert.False(ActionPanelHouse.use.gameObject.active);
+		Assert.Equal(2, StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
+		Assert.Equal(15, Player.Food);
+		EngineHost.Frames((int)((alone - 4f - Time.time) / 0.02f));	// till 4 s before he alone would finish
+		Assert.False(tent.StateFoundation);
+		Assert.Equal(1, Player.CountBuilding);
+	}
+
 	[Fact]
 	public void UpgradeRaisesTheLevelAndTheIncome()
 	{
