@@ -248,19 +248,7 @@ public class EnemyTests
 		matrix.StartInit();
 		_MatrixCell.SetLocationData = 1;
 
-		GameObject villager = new GameObject("Man");
-		villager.active = false;
-		villager.AddComponent<BoxCollider>();
-		villager.AddComponent<MeshRenderer>();
-		villager.AddComponent<AudioSource>();
-		ScrMan scrMan = villager.AddComponent<ScrMan>();
-		scrMan.scrAnim = villager.AddComponent<pControlAnim>();
-		scrMan.rendAnimMan = villager.GetComponent<Renderer>();
-		scrMan.myAudio = villager.GetComponent<AudioSource>();
-		scrMan.mySmile = villager.AddComponent<pSprite>();
-		Scene.Fill(scrMan, 1);
-		villager.active = true;
-		EngineHost.Register("Prefab/Man", villager);
+		Scene.Villager();
 		StaticValues.lstScrMans.Clear();
 		Awards();
 	}
