@@ -138,7 +138,7 @@ public class DragCamera : MonoBehaviour
                     // the border does not also scroll.
                     lastUp = TimeTouchPhaseEnded + 0.75f;
                     directCameraDrag *= 0.6f;
-                    directCameraDrag.z *= 7.0f;
+                    directCameraDrag.y *= 7.0f;
                     Inert = true;
                     clickGUI = false;
                     raycastGUI = false;

@@ -10,7 +10,6 @@ public enum TypeWindowCurrent {
 	ManCommands,
 	CarCommands,
 	ActiveAction, 
-	NoWindow,
 	
 
 	None=-1};

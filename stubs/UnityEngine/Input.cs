@@ -16,6 +16,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Vector3 s_MousePosition;
+		static Vector3 s_PrevMousePosition;
 		internal static readonly bool[] s_Buttons = new bool[3];
 		static readonly bool[] s_PrevButtons = new bool[3];
 		internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
@@ -37,18 +38,25 @@ namespace UnityEngine
 			return keys.Contains(key);
 		}
 
-		public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0f ? 1f : v < 0f ? -1f : 0f; }
+		// "Mouse X" / "Mouse Y": the mouse's movement since the last frame, in pixels; others as the host set them
+		public static float GetAxis(string axisName)
+		{
+			if (axisName == "Mouse X") return s_MousePosition.x - s_PrevMousePosition.x;
+			if (axisName == "Mouse Y") return s_MousePosition.y - s_PrevMousePosition.y;
+			float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
+		}
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
 		internal static void EndFrame()
 		{
 			for (int i = 0; i < 3; i++) s_PrevButtons[i] = s_Buttons[i];
+			s_PrevMousePosition = s_MousePosition;
 			s_PrevKeys.Clear();
 			s_PrevKeys.UnionWith(s_Keys);
 		}
 		internal static void Reset()
 		{
-			s_MousePosition = Vector3.zero;
+			s_MousePosition = s_PrevMousePosition = Vector3.zero;
 			for (int i = 0; i < 3; i++) { s_Buttons[i] = false; s_PrevButtons[i] = false; }
 			s_Keys.Clear(); s_PrevKeys.Clear();
 			s_Axes.Clear();

@@ -53,7 +53,8 @@ namespace UnityEngine
 				Engine.RefreshTree(m_GameObject);
 			}
 		}
-		static float Div(float a, float b) { return b == 0f ? a : a / b; }
+		// a zero scale flattens its axis: the local value there is 0, which TransformPoint maps onto the plane
+		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 		internal void SetParentRaw(Transform p)
 		{
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);

@@ -84,6 +84,23 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
+	/// Mended fault: the name field never showed its default name, so OK on a first start without
+	/// typing asked for a name.
+	/// </summary>
+	[Fact]
+	public void OkOnAFirstStartWithoutTypingTakesTheDefaultName()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Scene.Build();
+		EngineHost.Frames(2);
+
+		Scene.ClickMenu("OkEn");
+
+		Assert.Equal(LangXML.Label(344), Player.Name);
+	}
+
+	/// <summary>
 	/// A one-cell object prefab of the location's list (InfoPrefabs) with its model.
 	/// </summary>
 	static T Prefab<T>(string name) where T : Fabric

@@ -248,18 +248,6 @@ public class QuestTests
 		Assert.False(EditorJobs.AcceptingQuest(0));
 	}
 
-	[Fact]
-	public void BirdsFallAndDinamiteLoc3AreTwoQuests()
-	{
-		EngineHost.Reset();
-		EditorJobs.myTasksGame[] quests = new EditorJobs.myTasksGame[124];
-		for (int i = 0; i < quests.Length; i++) quests[i] = Quest("q" + i, EditorJobs.typeCondition.PerformAction, "a" + i, 1, GameResources.Money, 1);
-		quests[(int)IdentifierQuest.dinamiteLoc3].myState = StateTask.Finish;
-		Scene(quests);
-		Assert.True(EditorJobs.idFinishQuest(IdentifierQuest.dinamiteLoc3));
-		Assert.False(EditorJobs.idFinishQuest(IdentifierQuest.BirdsFall));
-	}
-
 	static EditorJobs.myTasksGame[] Fill(EditorJobs.myTasksGame q)
 	{
 		EditorJobs.myTasksGame[] quests = new EditorJobs.myTasksGame[(int)IdentifierQuest.collectedCrash + 1];

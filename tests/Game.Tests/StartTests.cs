@@ -103,11 +103,11 @@ public class StartTests
 		EngineHost.SetMouse(new Vector3(512, 384, 0));
 		EngineHost.SetButton(0, true);
 		EngineHost.Frames(15);					// held still: not a tap
-		EngineHost.SetAxis("Mouse Y", -0.05f);	// a flick down: the camera goes up the map (+z)
-		EngineHost.Frames(2);
+		Vector3 held = cam.position;
+		for (int y = 383; y > 381; y--) { EngineHost.SetMouse(new Vector3(512, y, 0)); EngineHost.Frame(); }
+		Assert.True(cam.position.z > held.z);	// a flick down: the camera goes up the map (+z)
 		EngineHost.SetButton(0, false);
 		EngineHost.Frame();
-		EngineHost.SetAxis("Mouse Y", 0f);
 		Vector3 released = cam.position;
 
 		EngineHost.Frames(10);
