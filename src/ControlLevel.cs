@@ -78,6 +78,8 @@ public class ControlLevel : MonoBehaviour
 		Player.UpdateShowAll();
 		StaticMethods.SetCountFreeMan();
 		SoundManager.PlayAmbient = msTrack.GameAmbient;
+		// the quests' icons, and the games that the accepted quests still wait for
+		EditorJobs.StartLocation();
 	}
 	
 	/// <summary>

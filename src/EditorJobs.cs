@@ -48,6 +48,7 @@ public class EditorJobs : MonoBehaviour
 		public int TrainingAccept = -1;						// обучение на следующий тап после принятия
 		public int StoreFinish = -1;						// сюжет после получения награды
 		public int[] NextQuest = new int[0];				// квесты, которые выдаются после награды
+		public int FinishLocation = 0;						// локация, которую завершает оплата квеста (0 нет)
 
 		public int countCondition { get { return ListCondition.Length; } }
 		public int CountFinishAwards { get { return ListFinishAwards.Length; } }
@@ -420,7 +421,74 @@ public class EditorJobs : MonoBehaviour
 		}
 		if (PanelTask) PanelTask.DeleteAnim(NameIcon(currentShow));
 		if (t.TrainingAccept > -1) ControlTouch.startShowTraining = t.TrainingAccept;
+		OfferGame(currentShow);
 		CorrectFinish(currentShow);
+	}
+
+	/// <summary>
+	/// Offers the game that an open condition of the quest waits for, by the name the game reports
+	/// at its end: the mini-game icon, a production game, the balloon or signal-rocket panel, the
+	/// fishing.
+	/// </summary>
+	void OfferGame(int id)
+	{
+		foreach (myTaskCondition c in myTasks[id].ListCondition)
+		{
+			if (c.GetCorrect) continue;
+			string n = c.idCondition;
+			if (n == "RadioMG") ControlWindow.StateRadioGame = true;
+			else if (n == "PuzzleMG") ControlWindow.StatePuzzleGame = true;
+			else if (n == "ObeliskMG") ControlWindow.StateObeliskGame = true;
+			else if (n == "FindAltair") ControlWindow.StateBaloonPanel = true;
+			else if (n == "GunSignalTrue") ControlWindow.StateGunPanel = true;
+			else if (n == myGameIDs.indCountFishCatch) StaticMethods.ActivatedFishing();
+			else GUIProductionMini.StartingQuest = n;
+		}
+	}
+
+	/// <summary>
+	/// A location starts (the game loaded or a location entered): the icons of the given quests,
+	/// and the games that the accepted quests still wait for are offered again.
+	/// </summary>
+	public static void StartLocation()
+	{
+		if (use == null) return;
+		if (use.PanelTask) use.PanelTask.ClearPanel();
+		for (int i = 0, n = use.myTasks.Length; i < n; i++)
+		{
+			StateTask s = use.myTasks[i].myState;
+			if (s == StateTask.Start || s == StateTask.Accept || s == StateTask.Finish) use.AddIcon(i);
+			if (s == StateTask.Accept) use.OfferGame(i);
+		}
+	}
+
+	/// <summary>
+	/// Keeps the quests with the player's data: the state of quest i as an int under key + "q" + i,
+	/// the count of its condition j under key + "q" + i + "_" + j. Load reads them back; a quest
+	/// counts as accepted from Accept on.
+	/// </summary>
+	public static void PlayerData(ModeInfo mode, string key)
+	{
+		if (use == null) return;
+		for (int i = 0, n = use.myTasks.Length; i < n; i++)
+		{
+			myTasksGame t = use.myTasks[i];
+			string k = key + "q" + i;
+			if (mode == ModeInfo.Save)
+			{
+				PreviewLabs.PlayerPrefs.SetInt(k, (int)t.myState);
+				for (int j = 0; j < t.countCondition; j++) PreviewLabs.PlayerPrefs.SetInt(k + "_" + j, t.ListCondition[j].countCurrentAction);
+				continue;
+			}
+			t.myState = (StateTask)PreviewLabs.PlayerPrefs.GetInt(k, (int)t.myState);
+			t.AcceptQuest = t.myState == StateTask.Accept || t.myState == StateTask.Finish || t.myState == StateTask.confirmFinish;
+			for (int j = 0; j < t.countCondition; j++)
+			{
+				myTaskCondition c = t.ListCondition[j];
+				c.countCurrentAction = PreviewLabs.PlayerPrefs.GetInt(k + "_" + j, c.countCurrentAction);
+				c.GetCorrect = c.countCurrentAction >= c.countFormalAction;
+			}
+		}
 	}
 
 	/// <summary>
@@ -439,6 +507,8 @@ public class EditorJobs : MonoBehaviour
 			Player.AddCount(aw.myTypeRes, !t.QuestRepeat || i != 2 ? aw.countRes : aw.countRes * Player.lastLocationInputGame);
 		}
 		t.myState = StateTask.confirmFinish;
+		// lastLocationGameFinish is the highest open location, as msMap and the map's bound read it
+		if (t.FinishLocation > 0) Player.lastLocationGameFinish = Mathf.Max(Player.lastLocationGameFinish, t.FinishLocation + 1);
 		SoundManager.PlayGUI = msTrack.QuestConfirm;
 		if (PanelTask) PanelTask.DeleteTaskIcon(NameIcon(id));
 		ControlWindow.DisablePanel(5);

@@ -190,6 +190,16 @@ public class GUIProductionMini : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Starts the game whose QuestName a quest waits for (EditorJobs offers it at the accept).
+	/// </summary>
+	public static string StartingQuest {set
+		{
+			for(int i = 0; use != null && i < use.myGameMini.Length; i++)
+				if(use.myGameMini[i].QuestName == value) use.StartingGame(i);
+		}
+	}
+	
 	public static void debugStarting()
 	{
 		use.StartingGame(use.CurrentRedactingMiniGame);

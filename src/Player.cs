@@ -121,7 +121,11 @@ public static class Player
 	#region Локации
 	public static int currentLocation = 0;
 	public static int lastLocationInputGame = 1;
-	public static int lastLocationGameFinish = 0;
+	/// <summary>
+	/// The highest location open on the map, as msMap (clouds, markers), the map's bound and myEnvir
+	/// read it; paying a location's last quest raises it.
+	/// </summary>
+	public static int lastLocationGameFinish = 1;
 	/// <summary>
 	/// True while the loaded location is the one the player plays (not the main menu).
 	/// </summary>
@@ -209,7 +213,7 @@ public static class Player
 		CountFinishRes = new int[2];
 		transitCountRes = 0; transitRes = GameResources.None;
 		EfFood = false;
-		lastLocationInputGame = 1; lastLocationGameFinish = 0;
+		lastLocationInputGame = 1; lastLocationGameFinish = 1;
 	}
 	/// <summary>
 	/// Forgets the profile list, so the next CountProfiles reads it again.

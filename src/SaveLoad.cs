@@ -74,7 +74,7 @@ public class SaveLoad : MonoBehaviour
 
 	/// <summary>
 	/// Saves or loads a part of the current profile: DataPlayer (counts, counters, awards,
-	/// locations) or DataLocation (the objects, container, shop and kitchen of
+	/// locations, quests) or DataLocation (the objects, container, shop and kitchen of
 	/// Player.currentLocation). Load tells whether anything was kept.
 	/// </summary>
 	public static bool AdditionalData(ModeInfo mode, int numberData)
@@ -111,6 +111,7 @@ public class SaveLoad : MonoBehaviour
 			for(int i = 0; i < Player.CountResources; i++) PreviewLabs.PlayerPrefs.SetInt(pref + "r" + i, Player.GetCount(i));
 			int[] val = Counters;
 			for(int i = 0; i < nameCounters.Length; i++) PreviewLabs.PlayerPrefs.SetInt(pref + nameCounters[i], val[i]);
+			EditorJobs.PlayerData(mode, pref);
 			return true;
 		}
 		// a profile never saved starts a new game
@@ -121,6 +122,7 @@ public class SaveLoad : MonoBehaviour
 		int[] cur = Counters;
 		for(int i = 0; i < nameCounters.Length; i++) cur[i] = PreviewLabs.PlayerPrefs.GetInt(pref + nameCounters[i], cur[i]);
 		Counters = cur;
+		EditorJobs.PlayerData(mode, pref);
 		// goods left on the way arrive now
 		if(Player.transitCountRes > 0 && Player.transitRes != GameResources.None)
 			Player.SetCountSilent((int)Player.transitRes, Player.GetCount(Player.transitRes) + Player.transitCountRes);
