@@ -223,7 +223,7 @@ static class MiniHost
 	/// Three dials "0" "1" "2" and Exit under a camera looking down; the effect waits hidden at the
 	/// start of its path.
 	/// </summary>
-	static GameObject Radio()
+	internal static GameObject Radio()
 	{
 		GameObject go = new GameObject("RadioMain");
 		ScrRadioMain radio = go.AddComponent<ScrRadioMain>();

@@ -5,9 +5,9 @@ using Xunit;
 using static Village;
 
 /// <summary>
-/// Job 23, the production mini-game: the game offers a mix (GUIProductionMini.Starting), the player
-/// taps its tab to open the window, then taps one element and the element it mixes with, all
-/// routed by ControlTouch through the GUI camera.
+/// Job 23, the production mini-game: a quest in process offers its mix (GUIProductionMini.Starting),
+/// the player taps its tab to open the window, then taps one element and the element it mixes
+/// with, all routed by ControlTouch through the GUI camera.
 /// </summary>
 public class ProductionMiniTests
 {
@@ -17,7 +17,7 @@ public class ProductionMiniTests
 		ProductionHost.Start();
 		int money = Player.Money;
 
-		GUIProductionMini.Starting = 0;
+		EditorJobs.StartLocation();							// a start: the quest in process offers its game again
 		EngineHost.Frame();
 		ProductionHost.Click(ProductionHost.tab);				// open the window
 		EngineHost.Frames(30);

@@ -185,7 +185,7 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => Location());
+		Village.Start(level => { Location(); QuestTests.SceneJobs(); });
 		myTent tent = Place<myTent>("Tent");
 		tent.InitStartSettings(2525);
 		Place<myTent>("Kitchen").InitStartSettings(2530);
@@ -200,12 +200,20 @@ public class ProfileSaveTests
 		box.ClickCurrentIcon();
 		EngineHost.Frames(200);						// 4 s
 		Assert.Equal(450, Player.Money);
+		EditorJobs.use.ShowWindowTask(0);			// the first quest: accepted, done and paid (50$)
+		EditorJobs.AcceptTrue();
+		EditorJobs.RegisterPerformAction(myGameIDs.indHelpMan);
+		ControlWindow.ShowQuest(0);
+		ControlWindow.HideFinishQuest();
+		EditorJobs.use.ShowWindowTask(1);			// the next one, given by it: one of two tents
+		EditorJobs.AcceptTrue();
+		EditorJobs.RegisterInstanceObject("Tent");
 
 		Scene.ClickGUI("Dp_15");
 		Assert.Null(GameObject.Find("Tent"));
 
 		EngineHost.Reset();							// the program starts again
-		Village.Start(level => Location());
+		Village.Start(level => { Location(); QuestTests.SceneJobs(); });
 
 		tent = GameObject.Find("Tent").GetComponent<myTent>();
 		Assert.Equal(2525, tent.pIndex);
@@ -214,7 +222,10 @@ public class ProfileSaveTests
 		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[2].material);
 		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
 		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
-		Assert.Equal(450, Player.Money);
+		Assert.Equal(500, Player.Money);
+		Assert.Equal(StateTask.confirmFinish, EditorJobs.use.myTasks[0].myState);	// paid: not given again
+		Assert.True(EditorJobs.idProcessing(1));
+		Assert.Equal(1, EditorJobs.use.myTasks[1].ListCondition[0].countCurrentAction);
 		EngineHost.Frames(500);						// 10 s: the dish (1 + 2 s late) and the income are ready
 		Assert.Equal(1, Player.Food);
 		Assert.True((bool)Get(tent, "ReadyBonus"));

@@ -44,6 +44,48 @@ public class QuestTests
 		return (GameObject)s.GetType().GetField("myParent").GetValue(s);
 	}
 
+	/// <summary>
+	/// The first scene's EditorJobs on Scene.Build's scene: the list of Scene.Quests, the quest and
+	/// award windows on the window slots 4 and 5.
+	/// </summary>
+	internal static EditorJobs SceneJobs()
+	{
+		Transform win = GameObject.Find("Windows").transform;
+		EditorJobs jobs = new GameObject("EditorJobs").AddComponent<EditorJobs>();
+		jobs.myTasks = global::Scene.Quests();
+		Set(jobs, "WindowTask", QuestWindow(win.Find("Window_4").gameObject, true));
+		Set(jobs, "WindowFinish", QuestWindow(win.Find("Window_5").gameObject, false));
+		return jobs;
+	}
+
+	/// <summary>
+	/// The first scene's radio quest, given and accepted with the window's button, shows the
+	/// mini-game icon on the HUD; a tap on the icon starts the radio.
+	/// </summary>
+	[Fact]
+	public void AnAcceptedRadioQuestShowsTheMiniGameIconThatStartsTheRadio()
+	{
+		EngineHost.Reset();
+		global::Scene.Build();
+		EditorJobs jobs = SceneJobs();
+		GameObject icon = HudButton("Ag_0", new Vector3(4, -3, 10));
+		icon.active = false;
+		GameObject.Find("Windows").GetComponent<ControlWindow>().IconLabelRadioGame = icon;
+		HudButton("Dp_10", new Vector3(-4, -3, 10));
+		Village.Touch.PrefixTouch.ActiveGame = "Ag";
+		EngineHost.Register("Prefab/RadioRepair/RadioMain", MiniHost.Radio());
+		EngineHost.Frames(2);
+		global::Scene.Play();
+
+		jobs.FromStoryRunQuest(Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == "RadioMG"));
+		global::Scene.ClickGUI("Dp_10");			// the accept button
+		Assert.True(icon.active);
+		global::Scene.ClickGUI("Ag_0");
+
+		Assert.True(StaticValues.RadioOn);
+		Assert.NotNull(StaticValues.Radio.GetComponent<ScrRadioMain>());
+	}
+
 	static InitQuts QuestWindow(GameObject panel, bool start)
 	{
 		InitQuts w = panel.AddComponent<InitQuts>();

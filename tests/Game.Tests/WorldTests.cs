@@ -112,6 +112,7 @@ public class WorldTests
 	{
 		EngineHost.Reset();
 		Scene.Build();
+		EditorJobs jobs = QuestTests.SceneJobs();
 		msMap map = (msMap)Object.FindObjectsOfType(typeof(msMap))[0];
 		GameObject gui = GameObject.Find("CameraGUI");
 		// the map's camera, fitted by UIViewport to the map window's corners as the GUI camera sees them
@@ -149,7 +150,12 @@ public class WorldTests
 		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
 		EngineHost.Frames(2);
 		Scene.Play();
-		Player.lastLocationGameFinish = 2;				// location 1 is done: location 2 opens
+		int last = Array.FindIndex(jobs.myTasks, q => q.FinishLocation == 1);	// location 1's last quest
+		jobs.FromStoryRunQuest(last);
+		EditorJobs.AcceptTrue();
+		EditorJobs.RegisterCounterObject("Snake");			// the snake is driven off
+		ControlWindow.ShowQuest(last);
+		ControlWindow.HideFinishQuest();					// its award is taken: location 2 opens
 
 		Scene.ClickGUI("Dp_3");
 		EngineHost.Frames(200, 0.1f);
