@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -47,8 +46,8 @@ public class ProductionTests
 	}
 
 	/// <summary>
-	/// A click on the built kitchen opens its window; the recipe's button ("Kt_0") takes water and
-	/// herbs, and after the recipe's 2 s the dish is counted.
+	/// A click on the built kitchen opens its window; the first recipe's button ("Kt_0") takes fish
+	/// and water, and after the recipe's 10 s the fish soup is counted.
 	/// </summary>
 	[Fact]
 	public void KitchenRecipeTurnsIngredientsIntoADish()
@@ -60,10 +59,10 @@ public class ProductionTests
 		Assert.True(ControlKitchen.Show);
 		Scene.ClickGUI("Kt_0");
 		Assert.Equal(1, Player.Water);
-		Assert.Equal(0, Player.Herbs);
-		Scene.ClickGUI("Kt_0");								// no herbs left: nothing taken
+		Assert.Equal(0, Player.GetCount(GameResources.Fish));
+		Scene.ClickGUI("Kt_0");								// no fish left: nothing taken
 		Assert.Equal(1, Player.Water);
-		EngineHost.Frames(120);								// 2 s and the 0.2 s of the finish
+		EngineHost.Frames(520);								// 10 s and the 0.2 s of the finish
 
 		Assert.Equal(1, Player.GetCount(GameResources.FishSoup));
 		Assert.Equal(1, Player.CountKitchenUseRecipe);
@@ -72,49 +71,37 @@ public class ProductionTests
 	}
 
 	/// <summary>
-	/// A dish cooks on while the kitchen window is closed ("Cw_6"), and its recipe is free again.
+	/// A dish cooks on while the kitchen window is closed ("Cl_6"), and its recipe is free again.
 	/// </summary>
 	[Fact]
 	public void KitchenDishIsCookedWithTheWindowClosed()
 	{
 		ControlKitchen.myRecipe recipe;
 		myTent kitchen = Kitchen(out recipe);
-		Village.HudButton("Cw_6", new Vector3(2, -3, 10));
 
 		Village.ClickWorld(kitchen.transform.position);
 		Scene.ClickGUI("Kt_0");
-		Scene.ClickGUI("Cw_6");
+		Scene.ClickGUI("Cl_6");
 		Assert.False(ControlKitchen.Show);
-		EngineHost.Frames(120);
+		EngineHost.Frames(520);
 
 		Assert.Equal(1, Player.GetCount(GameResources.FishSoup));
 		Assert.False(recipe.Finish);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// a started location with a built kitchen (water and herbs give fish soup in 2 s) and the
-	// recipe's button in front of the GUI camera
+	// a started location with a built kitchen and the stock for the scene's first recipe
 	static myTent Kitchen(out ControlKitchen.myRecipe recipe)
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
 		Village.Start();
-		recipe = new ControlKitchen.myRecipe();
-		Village.Set(recipe, "myTypeIngrd1", GameResources.Water);
-		Village.Set(recipe, "myTypeIngrd2", GameResources.Herbs);
-		Village.Set(recipe, "ResultIngrd2", GameResources.FishSoup);
-		Village.Set(recipe, "countComplete", 1);
-		recipe.timeRecipeComplete = 2f;
-		foreach (FieldInfo f in typeof(ControlKitchen.myRecipe).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-			if (typeof(Component).IsAssignableFrom(f.FieldType))
-				f.SetValue(recipe, new GameObject(f.Name).AddComponent(f.FieldType));
-		Village.Set(ControlKitchen.use, "KitchenRecipe", new[] { recipe });
+		recipe = ((ControlKitchen.myRecipe[])Village.Get(ControlKitchen.use, "KitchenRecipe"))[0];
 		myTent kitchen = Village.TentPrefab(2f).GetComponent<myTent>();
 		Village.Set(kitchen, "myType", TypeHouse.Kitchen);
 		kitchen.InitStartSettings(Village.FreeBlock(5529));
-		Village.HudButton("Kt_0", new Vector3(0, -3, 10));
 		Player.Water = 2;
-		Player.Herbs = 1;
+		Player.SetCount((int)GameResources.Fish, 1);
 		EngineHost.Frame();
 		return kitchen;
 	}
