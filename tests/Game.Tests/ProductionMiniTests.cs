@@ -5,9 +5,9 @@ using Xunit;
 using static Village;
 
 /// <summary>
-/// Job 23, the production mini-game: the game offers a mix (GUIProductionMini.Starting), the player
-/// taps its tab to open the window, then taps one element and the element it mixes with, all
-/// routed by ControlTouch through the GUI camera.
+/// Job 23, the production mini-game in the scene's window (slot 12): the game offers a mix
+/// (GUIProductionMini.Starting), the player taps its tab to open the window, then taps one element
+/// and the element it mixes with, all routed by ControlTouch through the GUI camera.
 /// </summary>
 public class ProductionMiniTests
 {
@@ -42,9 +42,8 @@ public class ProductionMiniTests
 }
 
 /// <summary>
-/// The host's part: the GUI camera and ControlTouch with its collider prefixes, the mini-game window
-/// (GUIProductionMini with its tab, panel, labels and one recipe: water + flour = dough, 50$), the
-/// element prefab, the effects of Init, the messages and the quest keeper.
+/// The host's part beyond the scene (location 1 started): one recipe of the mini-game window
+/// (water + flour = dough, 50$) and a quest in process that counts it.
 /// </summary>
 static class ProductionHost
 {
@@ -55,30 +54,38 @@ static class ProductionHost
 	public static void Start()
 	{
 		EngineHost.Reset();
-		Control.MainMenu = false;								// the village is up
-		ScrMainBox.DeepDiveOn = false;
-		GUIProductionMini.ShowPanel = GUIProductionMini.StartingMiniGame = GUIProductionMini.inputElements = false;
+		Village.Start();
+		cam = GameObject.Find("CameraGUI").GetComponent<Camera>();
+		GUIProductionMini mini = (GUIProductionMini)UnityEngine.Object.FindObjectsOfType(typeof(GUIProductionMini))[0];
+		tab = (Transform)Get(mini, "EndedLabel");
+		elements = (Transform)Get(mini, "parentTransPosition");
 
-		ControlTouch touch = Gui(out cam);
-		cam.gameObject.tag = "MainCamera";
-		touch.PrefixTouch.CloseWindow = "Cl";
-		touch.PrefixTouch.ActiveGame = "Mg";
-		touch.PrefixTouch.ActiveGameElements = "El";
+		// water (0) + flour (1) = dough (2), the final product
+		object game = StoryHudTests.New(typeof(GUIProductionMini), "MiniGameCragt");
+		Set(game, "CountProducts", 3);
+		Set(game, "CurrentMaxBonus", 50);
+		Set(game, "costErrors", 10);
+		Set(game, "QuestName", "MakeDough");
+		Set(game, "IndexXMLTargetDescription", 469);
+		Type tProduct = typeof(GUIProductionMini).GetNestedType("DescriptionProductsUsed", BindingFlags.NonPublic);
+		Array products = Array.CreateInstance(tProduct, 3);
+		products.SetValue(Product("Water", true, false, 1, 2), 0);
+		products.SetValue(Product("Flour", true, false, 0, 2), 1);
+		products.SetValue(Product("Dough", false, true, -1, -1), 2);
+		Set(game, "usedProducts", products);
+		Array games = Array.CreateInstance(game.GetType(), 1);
+		games.SetValue(game, 0);
+		Set(mini, "myGameMini", games);
 
-		new GameObject("pCor").AddComponent<pCor>();
-		Init init = new GameObject("Init").AddComponent<Init>();
-		Transform[] effects = new Transform[13];
-		for (int i = 0; i < effects.Length; i++)
-		{
-			GameObject goEffect = new GameObject("Effect" + i);
-			EngineHost.Register("Effects/" + i, goEffect);
-			effects[i] = goEffect.transform;
-		}
-		Set(init, "myEffects", effects);
-
-		Messages();
-		Quest();
-		Window();
+		quest = new EditorJobs.myTaskCondition();
+		quest.myType = EditorJobs.typeCondition.PerformAction;
+		quest.idCondition = "MakeDough";
+		quest.countFormalAction = 2;
+		EditorJobs.myTasksGame task = new EditorJobs.myTasksGame();
+		task.myState = StateTask.Accept;
+		task.AcceptQuest = true;
+		task.ListCondition = new EditorJobs.myTaskCondition[] { quest };
+		EditorJobs.use.myTasks = new EditorJobs.myTasksGame[] { task };
 	}
 
 	/// <summary>
@@ -112,65 +119,6 @@ static class ProductionHost
 		return elements.Find("El_" + index);
 	}
 
-	static void Window()
-	{
-		GameObject go = new GameObject("ProductionMini");
-		GUIProductionMini mini = go.AddComponent<GUIProductionMini>();
-
-		GameObject goTab = Child(go, "Mg_0", new Vector3(300, 300, 0));
-		goTab.transform.localScale = new Vector3(40, 40, 1);
-		Set(mini, "EndedLabel", goTab.transform);
-		Set(mini, "iconLabelGame", goTab.AddComponent<UISprite>());
-		Set(mini, "colLabelGame", goTab.AddComponent<BoxCollider>());
-		goTab.SetActiveRecursively(false);
-		tab = goTab.transform;
-
-		GameObject goWindow = Child(go, "Window", Vector3.zero);
-		Set(mini, "StartWindow", goWindow.transform);
-		GameObject goPanel = Child(goWindow, "PanelGame", Vector3.zero);
-		Set(mini, "PanelGame", goPanel);
-		elements = Child(goPanel, "Elements", Vector3.zero).transform;
-		Set(mini, "parentTransPosition", elements);
-		Set(mini, "BackCollider", Collider(goWindow, "Cl_12", new Vector3(0, -300, 0)));
-		Set(mini, "PlayCollider", Collider(goWindow, "Mg_1", new Vector3(0, 300, 0)));
-		Set(mini, "balanceCurrentGame", Child(goWindow, "Balance", Vector3.zero).AddComponent<UILabel>());
-		Set(mini, "descriptionMission", Child(goWindow, "Mission", Vector3.zero).AddComponent<UILabel>());
-		Set(mini, "descriptionProcess", Child(goWindow, "Process", Vector3.zero).AddComponent<UILabel>());
-		Set(mini, "nameBonus", Child(goWindow, "Bonus", Vector3.zero).AddComponent<UILabel>());
-		Set(mini, "pulCostsError", new UILabel[] { Child(goWindow, "Cost", Vector3.zero).AddComponent<UILabel>() });
-		Set(mini, "positionInitializeElements", new Vector3[] { new Vector3(-200, 0, 0), new Vector3(-200, 100, 0),
-			new Vector3(0, 0, 0), new Vector3(0, 100, 0), new Vector3(200, 0, 0), new Vector3(200, 100, 0) });
-		goPanel.SetActiveRecursively(false);
-
-		GameObject goElement = new GameObject("Element");
-		ElementsMiniGame element = goElement.AddComponent<ElementsMiniGame>();
-		Set(element, "myIconSp", goElement.AddComponent<UISprite>());
-		Set(element, "myTrans", goElement.transform);
-		Set(element, "myCol", goElement.AddComponent<BoxCollider>());
-		Set(element, "linkMy", goElement);
-		EngineHost.Register("Prefab/ElementsMiniGame", goElement);
-		Set(mini, "prefabElements", element);
-
-		// water (0) + flour (1) = dough (2), the final product
-		object game = StoryHudTests.New(typeof(GUIProductionMini), "MiniGameCragt");
-		Set(game, "CountProducts", 3);
-		Set(game, "CurrentMaxBonus", 50);
-		Set(game, "costErrors", 10);
-		Set(game, "QuestName", "MakeDough");
-		Set(game, "IndexXMLTargetDescription", 469);
-		Type tProduct = typeof(GUIProductionMini).GetNestedType("DescriptionProductsUsed", BindingFlags.NonPublic);
-		Array products = Array.CreateInstance(tProduct, 3);
-		products.SetValue(Product("Water", true, false, 1, 2), 0);
-		products.SetValue(Product("Flour", true, false, 0, 2), 1);
-		products.SetValue(Product("Dough", false, true, -1, -1), 2);
-		Set(game, "usedProducts", products);
-		Array games = Array.CreateInstance(game.GetType(), 1);
-		games.SetValue(game, 0);
-		Set(mini, "myGameMini", games);
-
-		mini.StartInit();
-	}
-
 	static object Product(string icon, bool start, bool finish, int mixWith, int result)
 	{
 		object p = StoryHudTests.New(typeof(GUIProductionMini), "DescriptionProductsUsed");
@@ -189,41 +137,6 @@ static class ProductionHost
 		Set(p, "myInteraction", mix);
 		Set(p, "CountInteract", mix.Length);
 		return p;
-	}
-
-	static void Messages()
-	{
-		GameObject goMessage = new GameObject("Message");
-		MessageControl message = goMessage.AddComponent<MessageControl>();
-		Set(message, "messageTransPanel", Child(goMessage, "Panel", Vector3.zero).transform);
-		Set(message, "IconMessage", Child(goMessage, "Icon", Vector3.zero).AddComponent<UISprite>());
-		Set(message, "TextMessage", Child(goMessage, "Text", Vector3.zero).AddComponent<UILabel>());
-		GameObject[] panels = new GameObject[4];
-		for (int i = 0; i < 4; i++) { panels[i] = Child(goMessage, "Back" + i, Vector3.zero); }
-		Set(message, "objPanel", panels);
-		Set(message, "myMessage", new MessageControl.OneMessage[0]);
-	}
-
-	static void Quest()
-	{
-		EditorJobs jobs = new GameObject("EditorJobs").AddComponent<EditorJobs>();
-		quest = new EditorJobs.myTaskCondition();
-		quest.myType = EditorJobs.typeCondition.PerformAction;
-		quest.idCondition = "MakeDough";
-		quest.countFormalAction = 2;
-		EditorJobs.myTasksGame task = new EditorJobs.myTasksGame();
-		task.myState = StateTask.Accept;
-		task.AcceptQuest = true;
-		task.ListCondition = new EditorJobs.myTaskCondition[] { quest };
-		jobs.myTasks = new EditorJobs.myTasksGame[] { task };
-	}
-
-	static GameObject Collider(GameObject parent, string name, Vector3 pos)
-	{
-		GameObject go = Child(parent, name, pos);
-		go.transform.localScale = new Vector3(100, 40, 1);
-		go.AddComponent<BoxCollider>();
-		return go;
 	}
 
 	internal static GameObject Child(GameObject parent, string name, Vector3 pos)

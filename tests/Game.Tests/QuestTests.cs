@@ -4,85 +4,21 @@ using UnityEngine;
 using Xunit;
 using static Village;
 
-// Quests (job 10): EditorJobs with its quest windows (InitQuts in ControlWindow's panels 4 and 5),
-// counted by the game's own events, paid through Player, and the quest objects that follow the state.
+// Quests (job 10): the scene's EditorJobs with its quest windows (InitQuts in ControlWindow's panels 4
+// and 5), counted by the game's own events, paid through Player, and the quest objects that follow the state.
 public class QuestTests
 {
-	// The scene part: ControlWindow with its window panels, the quest and award windows on panels 4
-	// and 5, the radio mini-game icon, and the EditorJobs object.
-	static EditorJobs Scene(params EditorJobs.myTasksGame[] quests)
+	// location 1 started from the scene, its EditorJobs holding the given quests
+	static EditorJobs Jobs(params EditorJobs.myTasksGame[] quests)
 	{
-		ControlWindow cw = new GameObject("ControlWindow").AddComponent<ControlWindow>();
-		Type ss = typeof(ControlWindow).GetNestedType("StructSystems", BindingFlags.NonPublic);
-		Array panels = Array.CreateInstance(ss, 19);
-		for (int i = 0; i < 19; i++)
-		{
-			object s = Activator.CreateInstance(ss, true);
-			GameObject p = new GameObject("Window" + i);
-			p.SetActiveRecursively(false);
-			Set(s, "myParent", p);
-			panels.SetValue(s, i);
-		}
-		Set(cw, "myWindowGameProcessing", panels);
-		Set(cw, "offsetLeftPanelQuest", new GameObject("LeftPanel").transform);
-		Set(cw, "offsetRightPanelSale", new GameObject("RightPanel").transform);
-		cw.IconLabelRadioGame = new GameObject("IconRadio");
-		ControlWindow.use = cw;
-		PanelResourcGUI hud = new GameObject("HUD").AddComponent<PanelResourcGUI>();	// counters, not started: shows nothing
-		typeof(PanelResourcGUI).GetField("use", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, hud);
-
-		EditorJobs jobs = new GameObject("EditorJobs").AddComponent<EditorJobs>();
-		jobs.myTasks = quests;
-		Set(jobs, "WindowTask", QuestWindow(Panel(panels, 4), true));
-		Set(jobs, "WindowFinish", QuestWindow(Panel(panels, 5), false));
-		return jobs;
+		Village.Start();
+		EditorJobs.use.myTasks = quests;
+		return EditorJobs.use;
 	}
 
-	static GameObject Panel(Array panels, int i)
+	static GameObject Panel(int i)
 	{
-		object s = panels.GetValue(i);
-		return (GameObject)s.GetType().GetField("myParent").GetValue(s);
-	}
-
-	static InitQuts QuestWindow(GameObject panel, bool start)
-	{
-		InitQuts w = panel.AddComponent<InitQuts>();
-		w.StartQuestWindow = start;
-		Set(w, "ActiveAccept", global::Scene.Child(panel, "Accept", true));
-		Set(w, "CloseOk", global::Scene.Child(panel, "Ok", true));
-		Set(w, "Title", Part<UILabel>(panel, "Title"));
-		Set(w, "Description", Part<UILabel>(panel, "Description"));
-		Type ci = typeof(InitQuts).GetNestedType("ConditionInit", BindingFlags.NonPublic);
-		Array cond = Array.CreateInstance(ci, 3);
-		InitQuts.AwardsInit[] awards = new InitQuts.AwardsInit[3];
-		for (int i = 0; i < 3; i++)
-		{
-			object c = Activator.CreateInstance(ci, true);
-			GameObject line = global::Scene.Child(panel, "Condition" + i, true);
-			Set(c, "Parent", line);
-			Set(c, "IconDone", Part<UISprite>(line, "Done"));
-			Set(c, "textCondit", Part<UILabel>(line, "Text"));
-			Set(c, "currentTextNum", Part<UILabel>(line, "Current"));
-			Set(c, "maxTextNum", Part<UILabel>(line, "Max"));
-			Set(c, "activeCounter", global::Scene.Child(line, "Counter", true));
-			Set(c, "ButtonShow", global::Scene.Child(line, "Help", true));
-			cond.SetValue(c, i);
-			GameObject aw = global::Scene.Child(panel, "Award" + i, true);
-			awards[i] = new InitQuts.AwardsInit();
-			Set(awards[i], "Parent", aw);
-			awards[i].icon = Part<UISprite>(aw, "Icon");
-			awards[i].countAward = Part<UILabel>(aw, "Count");
-		}
-		Set(w, "ConditionText", cond);
-		Set(w, "iAwards", awards);
-		w.localizeLabel = new UILabel[6];
-		for (int i = 0; i < 6; i++) w.localizeLabel[i] = Part<UILabel>(panel, "Label" + i);
-		ArrowMoved arrow = new GameObject("ArrowQuest").AddComponent<ArrowMoved>();
-		arrow.gameObject.AddComponent<UISlicedSprite>();
-		arrow.InitStart = true;
-		arrow.timeMoved = 1f;
-		Set(w, "ArrowQuest", arrow);
-		return w;
+		return global::Scene.Panel(ControlWindow.use, i);
 	}
 
 	static EditorJobs.myTasksGame Quest(string title, EditorJobs.typeCondition type, string id, int count, GameResources award, int awardCount)
@@ -108,24 +44,18 @@ public class QuestTests
 	public void QuestIsShownAcceptedCountedByTheRadioGameAndPaid()
 	{
 		EngineHost.Reset();
-		EditorJobs jobs = Scene(Quest("Repair the radio", EditorJobs.typeCondition.PerformAction, "RadioMG", 1, GameResources.Money, 100));
-		// the quest icon on the left panel blinks its arrow until the quest is accepted
-		GameObject icon = new GameObject("Ts_0");
-		ArrowMoved iconArrow = Part<ArrowMoved>(icon, "Arrow");
-		iconArrow.gameObject.AddComponent<UISlicedSprite>();
-		iconArrow.timeMoved = 1f;
-		ArrowQuestControl blink = icon.AddComponent<ArrowQuestControl>();
-		blink.intervalTimeShow = 0.1f;
-		EngineHost.Frame();
+		EditorJobs jobs = Jobs(Quest("Repair the radio", EditorJobs.typeCondition.PerformAction, "RadioMG", 1, GameResources.Money, 100));
 
 		jobs.FromStoryRunQuest(0);		// a story ends and gives the quest
 		Assert.Equal(StateTask.Start, EditorJobs.idActiveState(0));
-		Assert.True(Panel(ControlWindowPanels(), 4).active);
+		Assert.True(Panel(4).active);
 		Assert.Equal("Repair the radio", ((UILabel)Field(jobs, "WindowTask", "Title")).text);
+		GameObject icon = GameObject.Find("Ts_0");	// the quest's icon on the left panel blinks its arrow
+		Transform iconArrow = icon.transform.Find("Arrow");
 
-		EditorJobs.AcceptTrue();		// the accept button
+		global::Scene.ClickGUI("Dp_10");	// the accept button
 		Assert.True(EditorJobs.idProcessing(0));
-		EngineHost.Frames(250);
+		EngineHost.Frames(400);
 		Assert.Null(icon.GetComponent<ArrowQuestControl>());
 		Assert.True(iconArrow == null);
 
@@ -135,11 +65,11 @@ public class QuestTests
 
 		int money = Player.GetCount(GameResources.Money);
 		ControlWindow.ShowQuest(0);			// the icon of a finished quest opens the award window
-		Assert.True(Panel(ControlWindowPanels(), 5).active);
+		Assert.True(Panel(5).active);
 		ControlWindow.HideFinishQuest();	// "get the award"
 		Assert.Equal(money + 100, Player.GetCount(GameResources.Money));
 		Assert.True(EditorJobs.idFinishQuest(0));
-		Assert.False(Panel(ControlWindowPanels(), 5).active);
+		Assert.False(Panel(5).active);
 	}
 
 	[Fact]
@@ -148,7 +78,7 @@ public class QuestTests
 		EngineHost.Reset();
 		EditorJobs.myTasksGame q = Quest("Collect", EditorJobs.typeCondition.CounterObject, "Stone", 2, GameResources.Food, 10);
 		q.myState = StateTask.Start;
-		EditorJobs jobs = Scene(Fill(q));
+		EditorJobs jobs = Jobs(Fill(q));
 		myDecor stone = new GameObject("Stone").AddComponent<myDecor>();
 		stone.gameObject.AddComponent<BoxCollider>().enabled = false;
 		stone.countClick = 5;
@@ -175,7 +105,7 @@ public class QuestTests
 		EngineHost.Reset();
 		EditorJobs.myTasksGame q = Quest("Clear the altar", EditorJobs.typeCondition.InputButton, "Altar", 1, GameResources.Practice, 5);
 		q.myState = StateTask.Start;
-		EditorJobs jobs = Scene(q);
+		EditorJobs jobs = Jobs(q);
 		myStateObjects altar = StateObject("Altar", 0);
 		EngineHost.Frame();
 		Assert.False(altar.collider.enabled);		// given, not accepted: not clickable
@@ -225,7 +155,7 @@ public class QuestTests
 		third.countRes = 10;
 		third.myTypeRes = GameResources.Water;
 		q.ListFinishAwards = new RequiredDescription[] { q.ListFinishAwards[0], q.ListFinishAwards[0], third };
-		EditorJobs jobs = Scene(q);
+		EditorJobs jobs = Jobs(q);
 		RepeatQuest repeat = new GameObject("RepeatQuest").AddComponent<RepeatQuest>();
 		RepeatQuest.RepeatInfo info = new RepeatQuest.RepeatInfo();
 		info.IdQuest = 0;
@@ -255,7 +185,7 @@ public class QuestTests
 		EditorJobs.myTasksGame[] quests = new EditorJobs.myTasksGame[124];
 		for (int i = 0; i < quests.Length; i++) quests[i] = Quest("q" + i, EditorJobs.typeCondition.PerformAction, "a" + i, 1, GameResources.Money, 1);
 		quests[(int)IdentifierQuest.dinamiteLoc3].myState = StateTask.Finish;
-		Scene(quests);
+		Jobs(quests);
 		Assert.True(EditorJobs.idFinishQuest(IdentifierQuest.dinamiteLoc3));
 		Assert.False(EditorJobs.idFinishQuest(IdentifierQuest.BirdsFall));
 	}
@@ -266,11 +196,6 @@ public class QuestTests
 		for (int i = 0; i < quests.Length; i++) quests[i] = new EditorJobs.myTasksGame();
 		quests[(int)IdentifierQuest.collectedCrash] = q;
 		return quests;
-	}
-
-	static Array ControlWindowPanels()
-	{
-		return (Array)typeof(ControlWindow).GetField("myWindowGameProcessing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ControlWindow.use);
 	}
 
 	static object Field(object o, string a, string b)
