@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static partial class Scene
 {
-	const EditorJobs.typeCondition Count = EditorJobs.typeCondition.CounterObject, Button = EditorJobs.typeCondition.InputButton,
+	const EditorJobs.typeCondition Count = EditorJobs.typeCondition.CounterObject, Press = EditorJobs.typeCondition.InputButton,
 		Built = EditorJobs.typeCondition.InstanceObject, Done = EditorJobs.typeCondition.PerformAction;
 
 	public static EditorJobs.myTasksGame[] Quests()
@@ -20,8 +20,8 @@ public static partial class Scene
 			Quest("Put up tents", "Build two tents for the villagers.", Built, TypeHouse.Tent.ToString(), 2, 60),
 			Quest("Build a storage", "Goods need a roof: build a storage.", Built, TypeHouse.Storage.ToString(), 1, 60),
 			Quest("Gather berries", "Send villagers to gather three bushes.", Count, "Bush", 3, 40),
-			Quest("Stock up on food", "Use mushrooms from the storage.", Button, "Us_" + (int)GameResources.Mushrooms, 1, 40),
-			Quest("Explore the mine", "Go down into the mine.", Button, myGameIDs.indEnterMine, 1, 80),
+			Quest("Stock up on food", "Use mushrooms from the storage.", Press, "Us_" + (int)GameResources.Mushrooms, 1, 40),
+			Quest("Explore the mine", "Go down into the mine.", Press, myGameIDs.indEnterMine, 1, 80),
 			Quest("Go fishing", "Catch two fish at the lake.", Count, myGameIDs.indCountFishCatch, 2, 60),
 			Quest("Mix the dough", "Mix water and flour in the workshop.", Done, "MakeDough", 1, 60),
 			Quest("Send a signal", "Fire the signal rockets in the right order.", Done, "GunSignalTrue", 1, 80),

@@ -202,7 +202,7 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => { Location(); QuestTests.SceneJobs(); });
+		Village.Start(level => Location());
 		myTent tent = Place<myTent>("Tent");
 		tent.InitStartSettings(2525);
 		Place<myTent>("Kitchen").InitStartSettings(2530);
@@ -230,7 +230,7 @@ public class ProfileSaveTests
 		Assert.Null(GameObject.Find("Tent"));
 
 		EngineHost.Reset();							// the program starts again
-		Village.Start(level => { Location(); QuestTests.SceneJobs(); });
+		Village.Start(level => Location());
 
 		tent = GameObject.Find("Tent").GetComponent<myTent>();
 		Assert.Equal(2525, tent.pIndex);

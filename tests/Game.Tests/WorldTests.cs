@@ -112,7 +112,7 @@ public class WorldTests
 	{
 		EngineHost.Reset();
 		Scene.Build();
-		EditorJobs jobs = QuestTests.SceneJobs();
+		EditorJobs jobs = EditorJobs.use;
 		msMap map = (msMap)Object.FindObjectsOfType(typeof(msMap))[0];
 		GameObject gui = GameObject.Find("CameraGUI");
 		// the map's camera, fitted by UIViewport to the map window's corners as the GUI camera sees them
