@@ -28,6 +28,16 @@ static class Program
 			Print();
 		}
 
+		// a click on location 1's bush with a starting stock of food: the nearest free villager gathers it
+		Player.Food = 20;
+		GameObject bush = GameObject.Find("BerryBush");
+		int berries = Player.GetCount(GameResources.BlueBerry);	// the saved profile's stock
+		Scene.Click(Camera.main.WorldToScreenPoint(bush.transform.position));
+		Console.WriteLine("Bush clicked: food " + Player.Food + ", sent " + StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
+		EngineHost.Frames(1500);
+		Console.WriteLine("30 s later: bush " + (bush ? "still there" : "gone") + ", blueberries " + berries + " -> " + Player.GetCount(GameResources.BlueBerry)
+			+ ", villagers free " + StaticValues.lstScrMans.FindAll(m => m.bAutoControl).Count);
+
 		// the HUD's "back to the menu" button
 		Scene.ClickGUI("Dp_15");
 		EngineHost.Frames(2);

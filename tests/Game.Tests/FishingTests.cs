@@ -73,8 +73,7 @@ public class FishingTests
 /// <summary>
 /// The host's part of fishing: the village windows it touches (ControlWindow's fishing panel with its
 /// bait and catch icons, storage, skills, messages, the quest keeper), the catch button seen by the
-/// main camera, StaticValues that loads the sea, and the prefabs: the sea with its float and fish
-/// indicators, a fish, the hook material.
+/// main camera, and StaticValues that loads the scene's sea (Scene.Sea).
 /// </summary>
 static class FishHost
 {
@@ -88,7 +87,7 @@ static class FishHost
 		EngineHost.Reset();
 		Player.CountFishCatch = 2;								// a returning fisher: no help window
 		Village();
-		Prefabs();
+		Scene.Sea();
 		new GameObject("StaticValues").AddComponent<StaticValues>();
 		EngineHost.Frames(110);									// the sea loads after 2 s
 		StaticMethods.ActivatedFishing();
@@ -190,43 +189,4 @@ static class FishHost
 		jobs.myTasks = new EditorJobs.myTasksGame[] { task };
 	}
 
-	static void Prefabs()
-	{
-		EngineHost.Register("Prefab/Fishing/ChangeMaterials/FX_FishHook", new Material("FX_FishHook"));
-
-		GameObject fish = new GameObject("Fish");
-		fish.tag = "Fish";
-		MineHost.Child<MeshRenderer>(fish, "Sprite");
-		fish.AddComponent<ScrFish>();
-		EngineHost.Register("Prefabs/BrameRoPrefabs/Fish", fish);
-
-		GameObject sea = new GameObject("SeaPlane");
-		GameObject goSeaCam = MineHost.Child<Transform>(sea, "SeaCamera").gameObject;
-		sea.AddComponent<FishControl>().myCamera = goSeaCam.AddComponent<Camera>();
-		Transform par = MineHost.Child<Transform>(sea, "FloatPar");
-		par.position = new Vector3(1953, -11, 715);
-		GameObject goFloat = MineHost.Child<Transform>(par.gameObject, "Float").gameObject;
-		ScrFloat scrFloat = goFloat.AddComponent<ScrFloat>();
-		scrFloat.myTrans = goFloat.transform;
-		scrFloat.Par = goFloat.transform;
-		scrFloat.FX_FloatWaves = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatWaves");
-		scrFloat.FX_FloatSplash = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatSplash");
-		scrFloat.FX_FloatSplashConst = MineHost.Child<ParticleSystem>(goFloat, "FX_FloatSplashConst");
-		scrFloat.renHook = MineHost.Child<MeshRenderer>(goFloat, "Hook");
-
-		GameObject goIndic = MineHost.Child<Transform>(sea, "FishIndicator").gameObject;
-		ScrFishIndicator indic = goIndic.AddComponent<ScrFishIndicator>();
-		for (int i = 0; i < 5; i++)
-		{
-			GameObject goBar = MineHost.Child<Transform>(goIndic, "Indicator" + i).gameObject;
-			goBar.AddComponent<MeshRenderer>();
-			ScrProgressControl bar = goBar.AddComponent<ScrProgressControl>();
-			bar.tFishIndic = MineHost.Child<Transform>(goBar, "Fish");
-			indic.arPrControl[i] = bar;
-			indic.arGo[i] = goBar;
-			indic.arRenderers[i] = MineHost.Child<MeshRenderer>(goBar, "Back");
-		}
-		scrFloat.scrFishIndicator = indic;
-		EngineHost.Register("Prefab/SeaPlane", sea);
-	}
 }

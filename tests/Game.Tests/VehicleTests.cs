@@ -28,7 +28,7 @@ public class VehicleTests
 		Depot.NoExceptions();
 		Assert.Equal(15, Player.GetCount(GameResources.Stones));
 		Assert.False(Car.StateMoved);
-		Assert.Equal(Depot.CarHome, car.transform.position);
+		Assert.Equal(Scene.CarHome, car.transform.position);
 		Assert.Equal(1, Player.CountCarUse);
 	}
 
@@ -85,10 +85,9 @@ public class VehicleTests
 	public void TheBoatSailsOutAndBringsTheCatch()
 	{
 		EngineHost.Reset();
-		Depot.Location();
-		EditorJobs.myTaskCondition trip = Depot.Quest(IdentifierQuest.RepairPierBroken, "BoatQ");
-		Boat boat = Depot.NewBoat(new Vector3(945.5f, 0, 702.5f), new AwardsClick(GameResources.Fish, 3));
-		EngineHost.Frame();
+		EditorJobs.myTaskCondition trip = null;
+		Depot.Location(level => trip = Depot.Quest(IdentifierQuest.RepairPierBroken, "BoatQ"));
+		Boat boat = Village.Find<Boat>("Boat");						// 3 fish a trip
 		Assert.True(boat.myCol.enabled);							// the pier is repaired: the boat shows
 
 		Village.ClickWorld(boat.transform.position);
@@ -112,8 +111,8 @@ public class VehicleTests
 		Depot.Location();
 		EditorJobs.myTaskCondition used = Depot.Quest(0, "BoxUseAL");
 		Player.Money = 700;
-		int cell = 5328;
-		myContainer box = Depot.NewContainer(2);
+		int cell = Scene.BoxCell;
+		myContainer box = Village.Find<myContainer>("CargoContainer");	// two boxes
 		box.InitStartInstant(cell);								// opened from its quest box
 		Vector3 icon = box.transform.Find("Icon").position;
 		Assert.True(_MatrixCell.mC[cell].Free);
@@ -188,22 +187,19 @@ public class VehicleTests
 }
 
 /// <summary>
-/// The host's part of job 14 beyond Village.Start: the car of location 1 with its icon and
-/// meshes, its command window's cells and buttons, and the moving helper.
+/// The host's part of job 14 beyond Village.Start: the car's command window's cells and buttons.
 /// </summary>
 static class Depot
 {
-	public static readonly Vector3 CarHome = new Vector3(980.5f, 0, 690.5f);
-
 	public static Car Start()
 	{
 		Init.currentMeshCar = Init.carShop = 0;
-		Car car = NewCar();
 		Location(level =>
 		{
-			Village.Set(level, "locationCar", new Car[] { car, null, null, null });
-			Village.Set(level, "carCell", new int[] { (int)(748.5f - CarHome.z) * 100 + (int)(CarHome.x - 947.5f), 0, 0, 0 });
+			Village.Set(level, "locationCar", new Car[] { Scene.LocationCar, null, null, null });
+			Village.Set(level, "carCell", new int[] { Scene.Cell(Scene.CarHome), 0, 0, 0 });
 		});
+		Car car = Scene.LocationCar;
 		ControlTouch touch = (ControlTouch)UnityEngine.Object.FindObjectsOfType(typeof(ControlTouch))[0];
 		touch.PrefixTouch.CarCommands = "Cc";
 		GameObject gui = GameObject.Find("CameraGUI");
@@ -224,12 +220,11 @@ static class Depot
 	}
 
 	/// <summary>
-	/// Location 1 started with its skills (all off) and the moving helper.
+	/// Location 1 started with its skills (all off).
 	/// </summary>
 	public static void Location(Action<ControlLevel> scene = null)
 	{
 		Village.Start(scene);
-		new GameObject("Moved").AddComponent<MovedObject>();
 		object skill = typeof(Skill).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		Type ds = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);
 		Array skills = Array.CreateInstance(ds, 13);
@@ -242,37 +237,6 @@ static class Depot
 		EngineHost.Frame();
 	}
 
-	// the car on its cell, the icon above it, and the place it drives to
-	static Car NewCar()
-	{
-		GameObject go = Village.Inactive("Car");
-		go.layer = 11;
-		go.transform.position = CarHome;
-		go.AddComponent<BoxCollider>();
-		Car car = go.AddComponent<Car>();
-		Village.Set(car, "myTrans", go.transform);
-		Village.Set(car, "startPlane", go.transform);
-		Village.Set(car, "countW", 1);
-		Village.Set(car, "countH", 1);
-		Village.Set(car, "myMesh", new Mesh[] { new Mesh(), new Mesh() });
-		Village.Set(car, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
-		GameObject end = new GameObject("End");
-		end.transform.position = new Vector3(1000, 0, 690);
-		Village.Set(car, "myEnd", end.transform);
-		GameObject icon = new GameObject("IconDrive");
-		icon.layer = 9;
-		icon.transform.parent = go.transform;
-		icon.transform.localPosition = new Vector3(0, 2, 0);
-		icon.AddComponent<BoxCollider>();
-		IconOnDrive drive = icon.AddComponent<IconOnDrive>();
-		Village.Set(drive, "myParent", car);
-		Village.Set(car, "myIconActive", drive);
-		Village.Set(car, "myIcon", icon.AddComponent<pSprite>());
-		Scene.Fill(car, 2);
-		go.active = true;
-		return car;
-	}
-
 	// the quest manager: quest `id` in process, its first condition counting `action`, its second (the repair) done
 	public static EditorJobs.myTaskCondition Quest(IdentifierQuest id, string action)
 	{
@@ -283,60 +247,6 @@ static class Depot
 		jobs.myTasks[(int)id].myState = StateTask.Accept;
 		jobs.myTasks[(int)id].ListCondition = new EditorJobs.myTaskCondition[] { count, new EditorJobs.myTaskCondition { GetCorrect = true } };
 		return count;
-	}
-
-	// the boat at its pier, hidden and not clickable until its quest condition is done
-	public static Boat NewBoat(Vector3 pos, params AwardsClick[] awards)
-	{
-		GameObject go = Village.Inactive("Boat");
-		go.layer = 11;
-		go.transform.position = pos;
-		Boat boat = go.AddComponent<Boat>();
-		boat.myCol = go.AddComponent<BoxCollider>();
-		boat.myCol.enabled = false;
-		Renderer rend = go.AddComponent<MeshRenderer>();
-		rend.enabled = false;
-		Village.Set(boat, "myMat", rend);
-		Village.Set(boat, "myTrans", go.transform);
-		Village.Set(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
-		Village.Set(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
-		Village.Set(boat, "myAwardsGetBonus", awards);
-		Scene.Fill(boat, 1);
-		go.active = true;
-		return boat;
-	}
-
-	// the box container: its model, `count` boxes, its icon and the copter that takes it away
-	public static myContainer NewContainer(int count)
-	{
-		GameObject go = Village.Inactive("BoxContainer");
-		go.layer = 11;
-		myContainer box = go.AddComponent<myContainer>();
-		box.Count = count;
-		box.TimeRestore = 1;
-		Village.Set(box, "myCol", go.AddComponent<BoxCollider>());
-		Village.Set(box, "myTrans", go.transform);
-		Village.Set(box, "startPlane", go.transform);
-		Village.Set(box, "countW", 1);
-		Village.Set(box, "countH", 1);
-		GameObject icon = new GameObject("Icon");
-		icon.layer = 9;
-		icon.transform.parent = go.transform;
-		icon.transform.localPosition = new Vector3(0, 2, 0);
-		Village.Set(box, "ColIcon", icon.AddComponent<BoxCollider>());
-		Village.Set(box, "myIcon", icon.AddComponent<pSprite>());
-		Village.Set(box, "myTransIcon", icon.transform);
-		Village.Set(icon.AddComponent<IconOnSite>(), "myParent", go);
-		GameObject copter = Village.Inactive("Copter");
-		copter.transform.position = new Vector3(940, 10, 720);
-		GameObject load = new GameObject("Container");
-		load.transform.parent = copter.transform;
-		load.AddComponent<MeshRenderer>().enabled = false;
-		Village.Set(box, "copter", copter.transform);
-		Scene.Fill(box, count);
-		Village.Set(box, "myMat", Village.Get(box, "myRend"));
-		go.active = true;
-		return box;
 	}
 
 	// the container of finished goods with its icon, and the confirm panel's button

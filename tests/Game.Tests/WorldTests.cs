@@ -32,7 +32,7 @@ public class WorldTests
 
 		EngineHost.Frames(320, 0.05f);					// 10 s wait, two plants 2.25 s apart, growing
 
-		Object[] grown = Object.FindObjectsOfType(typeof(myEnvir));
+		Object[] grown = System.Array.FindAll(Object.FindObjectsOfType(typeof(myEnvir)), e => e.name != "BerryBush");	// location 1's own bush aside
 		Assert.Equal(2, grown.Length);
 		foreach (myEnvir e in grown)
 		{

@@ -1,0 +1,318 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The first scene's award managers with their prefabs, Init's effects and materials, StaticValues
+/// with the prefabs it loads, and location 1's objects (one of each kind a job starts from), under
+/// Init's location data that ControlLevel.StartLocation switches on.
+/// </summary>
+public static partial class Scene
+{
+	// the cells of location 1's objects (free walkable cells near the start camera)
+	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457;
+	public static Baloon Balloon;
+	public static Car LocationCar;
+	public static readonly Vector3 CarHome = new Vector3(980.5f, 0, 690.5f);
+
+	/// <summary>
+	/// pCor, the award managers with the floating number and the pickup, Init's effects
+	/// (Init.GetEffects up to 24) and materials (matGame up to 18: award 11 + 7), StaticValues and
+	/// location 1's objects.
+	/// </summary>
+	static void Location(Init init)
+	{
+		new GameObject("pCor").AddComponent<pCor>();
+		new GameObject("Moved").AddComponent<MovedObject>();
+		Transform[] effects = new Transform[25];
+		for (int i = 0; i < effects.Length; i++) effects[i] = Prefab("Effect" + i).transform;
+		Put(init, "myEffects", effects);
+		init.matGame = new Material[19];
+		for (int i = 0; i < init.matGame.Length; i++) init.matGame[i] = new Material();
+
+		GameObject number = Prefab("Number");
+		myBonus bonus = number.AddComponent<myBonus>();
+		Transform[] places = new Transform[7];
+		pSprite[] digits = new pSprite[6];
+		for (int i = 0; i < 7; i++)
+		{
+			places[i] = Child(number, "Digit" + i, true).transform;
+			if (i < 6) digits[i] = places[i].gameObject.AddComponent<pSprite>();
+		}
+		Put(bonus, "myNumInit", digits);
+		Put(bonus, "transNUm", places);
+		Put(bonus, "iconBonus", places[6].gameObject.AddComponent<pSprite>());
+		Put(bonus, "myTrans", number.transform);
+		Put(bonus, "myLink", number);
+		GameObject icon = Prefab("IconGame");
+		IconGame pickup = icon.AddComponent<IconGame>();
+		Put(pickup, "iconBonus", Child(icon, "Icon", true).AddComponent<pSprite>());
+		Put(pickup, "timeDelay", 0.5f);
+		Fill(pickup, 1);
+		GameObject arrow = Prefab("Arrow");
+		ArrowHelpsQuest help = arrow.AddComponent<ArrowHelpsQuest>();
+		help.timeMoved = 1f;
+		Put(help, "myTrans", arrow.transform);
+		GameObject awards = Child(null, "Awards", false);
+		AwardsClickControl click = awards.AddComponent<AwardsClickControl>();
+		click.numberPrefab = bonus;
+		Put(click, "GUIPanel", Child(GameObject.Find("CameraGUI"), "Arrows", true).transform);
+		Put(click, "ArrowGUI", help);
+		EnvirAwardsControl envir = awards.AddComponent<EnvirAwardsControl>();
+		envir.numberPrefab = bonus;
+		envir.myIconGame = envir.myIconQuestGame = pickup;
+		awards.active = true;
+
+		// StaticValues loads the sleep effect and the fishing lake 2 s after the start
+		EngineHost.Register("Prefab/FX_Zzzzz", new GameObject("FX_Zzzzz"));
+		Sea();
+		new GameObject("StaticValues").AddComponent<StaticValues>();
+
+		GameObject loc = Child(null, "Location1", false);
+		Put(init, "locationData", new GameObject[] { loc, null, null, null });
+		Bush(loc);
+		Tree(loc);
+		myWood wood = Place<myWood>(loc, "Forest", 17, Centre(ForestCell), ForestCell);
+		Put(wood, "myPlace", Child(wood.gameObject, "Place", true));
+		Put(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
+		StateObject(loc, "Mine", MineCell, true);
+		StateObject(loc, "PierBroken", QuestCell, false);
+		LocationCar = Car(loc);	// not yet ControlLevel's locationCar: the car on its cell shifts the villagers' random walks that tests of other jobs read
+		Boat(loc);
+		Container(loc);
+		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);
+		ScrEnemy snake = Snake();
+		Put(spawner, "EnemyLoc_1", snake);
+		Put(spawner, "EnemyLoc_3", snake);
+		spawner.nameInstant = "Snake_0";
+		Baloon();
+	}
+
+	// a one-time bush on layer 10: 5 food, 4 blueberries; its villager stands a cell below it
+	static void Bush(GameObject loc)
+	{
+		myEnvir bush = Place<myEnvir>(loc, "BerryBush", 10, Centre(BushCell), BushCell);
+		GameObject go = bush.gameObject;
+		IconOnResources icon = go.AddComponent<IconOnResources>();
+		GameObject fly = Child(go, "Icon", true);
+		Put(icon, "mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
+		Put(icon, "_IconFon", Child(fly, "Fon", true).AddComponent<pSprite>());
+		icon.DelaySlider = 1f;
+		icon.CostFood = -5;
+		Put(icon, "parentLink", bush);
+		Put(bush, "myIconEnvir", icon);
+		Put(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
+	}
+
+	// a tree on layer 9 (its icon takes the click): 5 food, 3 wood, cut in 1 s, back after 100 s
+	static void Tree(GameObject loc)
+	{
+		NotCollected place = Place<NotCollected>(loc, "Tree", 9, Centre(TreeCell), TreeCell);
+		GameObject go = place.gameObject;
+		SkinnedMeshRenderer model = Child(go, "model", true).AddComponent<SkinnedMeshRenderer>();
+		Put(place, "myMat", model);
+		IconOnTree icon = go.AddComponent<IconOnTree>();
+		GameObject fly = Child(go, "Icon", true);
+		Put(icon, "_mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
+		Put(icon, "_myIcon", Child(fly, "Axe", true).AddComponent<pSprite>());
+		Put(icon, "myRender", model);
+		Put(icon, "myAudio", go.AddComponent<AudioSource>());
+		Put(icon, "parentLink", place);
+		Put(icon, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Wood, 3) });
+		Put(icon, "statusGetResources", ManStatus.CutTree);
+		icon.TimeProcessing = 1f;
+		icon.TimeRestartAwards = 100f;
+	}
+
+	// a state object on layer 17: the mine entrance (finished, a click goes down the mine of its
+	// name) or a quest object whose work counts its name for the quests
+	static void StateObject(GameObject loc, string name, int cell, bool mine)
+	{
+		myStateObjects state = Place<myStateObjects>(loc, name, 17, Centre(cell), cell);
+		GameObject go = state.gameObject;
+		state.StartFinishGood = mine;
+		Put(state, "myCol", go.GetComponent<Collider>());
+		Put(state, "myMat", Child(go, "Model", true).AddComponent<MeshRenderer>());
+		Put(state, "myInitAction", new InitializeActionPanel());
+		Put(state, "myInfoTask", new InfoRegisterTask { ActiveName = name, GoToMine = mine });
+	}
+
+	// the car on its cell with its icon above it, and the place it drives to
+	static Car Car(GameObject loc)
+	{
+		Car car = Place<Car>(loc, "Car", 11, CarHome, Cell(CarHome));
+		GameObject go = car.gameObject;
+		Put(car, "myMesh", new Mesh[] { new Mesh(), new Mesh() });
+		Put(car, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
+		GameObject end = Child(loc, "CarEnd", true);
+		end.transform.position = new Vector3(1000, 0, 690);
+		Put(car, "myEnd", end.transform);
+		GameObject icon = Child(go, "IconDrive", true);
+		icon.layer = 9;
+		icon.transform.localPosition = new Vector3(0, 2, 0);
+		icon.AddComponent<BoxCollider>();
+		IconOnDrive drive = icon.AddComponent<IconOnDrive>();
+		Put(drive, "myParent", car);
+		Put(car, "myIconActive", drive);
+		Put(car, "myIcon", icon.AddComponent<pSprite>());
+		Fill(car, 2);
+		return car;
+	}
+
+	// the boat at its pier (off the grid, on the water), hidden until the pier's quest condition is done: 3 fish a trip
+	static void Boat(GameObject loc)
+	{
+		Boat boat = Place<Boat>(loc, "Boat", 11, new Vector3(945.5f, 0, 702.5f), 0);
+		GameObject go = boat.gameObject;
+		boat.myCol = go.GetComponent<Collider>();
+		boat.myCol.enabled = false;
+		Renderer rend = go.AddComponent<MeshRenderer>();
+		rend.enabled = false;
+		Put(boat, "myMat", rend);
+		Put(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
+		Put(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
+		Put(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
+		Fill(boat, 1);
+	}
+
+	// the box container with two boxes, its icon and the copter that takes it away
+	static void Container(GameObject loc)
+	{
+		myContainer box = Place<myContainer>(loc, "CargoContainer", 11, Centre(BoxCell), BoxCell);
+		GameObject go = box.gameObject;
+		box.Count = 2;
+		box.TimeRestore = 1;
+		Put(box, "myCol", go.GetComponent<Collider>());
+		GameObject icon = Child(go, "Icon", true);
+		icon.layer = 9;
+		icon.transform.localPosition = new Vector3(0, 2, 0);
+		Put(box, "ColIcon", icon.AddComponent<BoxCollider>());
+		Put(box, "myIcon", icon.AddComponent<pSprite>());
+		Put(box, "myTransIcon", icon.transform);
+		Put(icon.AddComponent<IconOnSite>(), "myParent", go);
+		GameObject copter = Child(null, "Copter", false);	// switched on when it comes
+		copter.transform.position = new Vector3(940, 10, 720);
+		Child(copter, "Container", true).AddComponent<MeshRenderer>().enabled = false;
+		Put(box, "copter", copter.transform);
+		Fill(box, box.Count);
+		Put(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+	}
+
+	// the balloon, switched off: switched on, it flies to its start point on the location, then
+	// through the two checkpoints of its flight
+	static void Baloon()
+	{
+		GameObject go = Child(null, "Baloon", false);
+		go.transform.position = new Vector3(1000, 2.5f, 690);
+		Baloon baloon = Balloon = go.AddComponent<Baloon>();
+		Vector3 start = new Vector3(1000, 2.5f, 700);
+		Put(baloon, "posToEnd", new Vector3[] { start, start, start, start, start });
+		Put(baloon, "myInfoMoved", new InfoMoved { moveType = MoveType.Time, value = 2f, timeBoost = 0.5f,
+			myDragUp = new InfoDragUp { maxHeight = 0.5f, speedUp = 1f, minTime = 0.5f, maxTime = 1f } });
+		GameObject points = Child(null, "BaloonPoints", true);
+		Transform[] to = { Child(points, "P0", true).transform, Child(points, "P1", true).transform };
+		to[0].position = start + new Vector3(0, 0, 10);
+		to[1].position = start + new Vector3(-10, 0, 10);
+		Put(baloon, "toPoint", to);
+		Put(baloon, "parentDestroy", points);
+		Fill(baloon, 0);
+	}
+
+	// the snake that the spawner sends out: its collider, health bar and animation
+	static ScrEnemy Snake()
+	{
+		GameObject go = Prefab("Snake");
+		go.AddComponent<BoxCollider>();
+		ScrEnemy snake = go.AddComponent<ScrEnemy>();
+		snake.myTrans = go.transform;
+		snake.scrAnim = go.AddComponent<pControlAnim>();
+		snake.myAwardsGetBonus = new AwardsClick[0];
+		Fill(snake, 1);
+		return snake;
+	}
+
+	/// <summary>
+	/// The fishing lake that StaticValues loads (Prefab/SeaPlane): its camera, the float under
+	/// FloatPar with its effects and hook, and the five tension indicators; the fish and the hook
+	/// material it loads.
+	/// </summary>
+	public static void Sea()
+	{
+		EngineHost.Register("Prefab/Fishing/ChangeMaterials/FX_FishHook", new Material("FX_FishHook"));
+		GameObject fish = new GameObject("Fish");
+		fish.tag = "Fish";
+		Child(fish, "Sprite", true).AddComponent<MeshRenderer>();
+		fish.AddComponent<ScrFish>();
+		EngineHost.Register("Prefabs/BrameRoPrefabs/Fish", fish);
+
+		GameObject sea = new GameObject("SeaPlane");
+		sea.AddComponent<FishControl>().myCamera = Child(sea, "SeaCamera", true).AddComponent<Camera>();
+		GameObject par = Child(sea, "FloatPar", true);
+		par.transform.position = new Vector3(1953, -11, 715);
+		GameObject goFloat = Child(par, "Float", true);
+		goFloat.transform.localPosition = Vector3.zero;
+		ScrFloat scrFloat = goFloat.AddComponent<ScrFloat>();
+		scrFloat.myTrans = scrFloat.Par = goFloat.transform;
+		scrFloat.FX_FloatWaves = Child(goFloat, "FX_FloatWaves", true).AddComponent<ParticleSystem>();
+		scrFloat.FX_FloatSplash = Child(goFloat, "FX_FloatSplash", true).AddComponent<ParticleSystem>();
+		scrFloat.FX_FloatSplashConst = Child(goFloat, "FX_FloatSplashConst", true).AddComponent<ParticleSystem>();
+		scrFloat.renHook = Child(goFloat, "Hook", true).AddComponent<MeshRenderer>();
+		ScrFishIndicator indic = Child(sea, "FishIndicator", true).AddComponent<ScrFishIndicator>();
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject bar = Child(indic.gameObject, "Indicator" + i, true);
+			bar.AddComponent<MeshRenderer>();
+			indic.arPrControl[i] = bar.AddComponent<ScrProgressControl>();
+			indic.arPrControl[i].tFishIndic = Child(bar, "Fish", true).transform;
+			indic.arGo[i] = bar;
+			indic.arRenderers[i] = Child(bar, "Back", true).AddComponent<MeshRenderer>();
+		}
+		scrFloat.scrFishIndicator = indic;
+		EngineHost.Register("Prefab/SeaPlane", sea);
+	}
+
+	// an object of the location with its script, on a layer at a point, with its collider; a
+	// Fabric stands on its cell (1 x 1)
+	static T Place<T>(GameObject loc, string name, int layer, Vector3 pos, int cell) where T : Component
+	{
+		GameObject go = Child(loc, name, true);
+		go.layer = layer;
+		go.transform.position = pos;
+		go.AddComponent<BoxCollider>();
+		T script = go.AddComponent<T>();
+		if (script is Fabric)
+		{
+			Put(script, "myTrans", go.transform);
+			Put(script, "startPlane", go.transform);
+			Put(script, "_Index", cell);
+			Put(script, "_Count", 1);
+			Put(script, "countW", 1);
+			Put(script, "countH", 1);
+		}
+		return script;
+	}
+
+	// a prefab (an asset, not in the scene) that the scene's objects instantiate
+	static GameObject Prefab(string name)
+	{
+		GameObject go = new GameObject(name);
+		EngineHost.Register("Scene/" + name, go);
+		return go;
+	}
+
+	// the centre of a cell of the grid (see Grid), and the cell of a point
+	static Vector3 Centre(int cell) { return new Vector3(947.5f + cell % 100, 0, 748.5f - cell / 100); }
+
+	public static int Cell(Vector3 pos) { return (int)(748.5f - pos.z) * 100 + (int)(pos.x - 947.5f); }
+
+	// an inspector value, on the script's class or a base class
+	static void Put(object target, string name, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new ArgumentException(name);
+	}
+}
