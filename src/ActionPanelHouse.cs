@@ -35,7 +35,8 @@ public class ActionPanelHouse : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The button: one more man is sent if one is free; he pays the food on his way.
+	/// The button: one more man is sent if one is free; he pays the food on his way, and works
+	/// slowly without it.
 	/// </summary>
 	public void GetWorkingActionPanel()
 	{
@@ -44,17 +45,10 @@ public class ActionPanelHouse : MonoBehaviour {
 		{
 			if(myAction.GetInput)
 			{
-				if(myAction.CostFood <= Player.Food)
-				{
-					myAction.InputAction++;
-					StaticMethods.StartAction(myAction, ManStatus.Build);
-					PanelAction.ActionButton();
-					ControlWindow.DisablePanel(0);
-				}
-				else 
-				{
-					MessageControl.Show(LangXML.Label(208), 2.0f);
-				}
+				myAction.InputAction++;
+				StaticMethods.StartAction(myAction, ManStatus.Build);
+				PanelAction.ActionButton();
+				ControlWindow.DisablePanel(0);
 			}
 		}
 		else

@@ -165,8 +165,8 @@ public class InitializeUpgradePanel {
 	}
 
 	/// <summary>
-	/// The man leaves. With the time used up the level rises and the rewards restart with the
-	/// new count.
+	/// The man leaves. With the time used up the level rises, its work starts from nothing and the
+	/// rewards restart with the new count.
 	/// </summary>
 	public void EndedAction() {
 		CorrectWork();
@@ -175,6 +175,7 @@ public class InitializeUpgradePanel {
 		if (processing && doneWork >= TimeForAction) {
 			processing = false;
 			continueUpgrade = 0;
+			doneWork = 0;
 			level++;
 			myLink.BonusCorrect = CurrentBonus;
 		}

@@ -91,7 +91,7 @@ public static class Player
 	/// </summary>
 	public static int Practice { get { return GetCount(GameResources.Practice); } set { SetCount((int)GameResources.Practice, value); } }
 	/// <summary>
-	/// A higher level opens the level-up window with its skill (panel 16).
+	/// A higher level opens the level-up window (panel 16) for each level passed, turning on its skill.
 	/// </summary>
 	public static int Level
 	{
@@ -99,8 +99,8 @@ public static class Player
 		set {
 			int last = Level;
 			SetCount((int)GameResources.LevelPlayer, value);
-			if(value > last && ControlWindow.use != null)
-				Skill.ShowWindow(value);
+			for(int l = last + 1; l <= value && ControlWindow.use != null; l++)
+				Skill.ShowWindow(l);
 		}
 	}
 	/// <summary>

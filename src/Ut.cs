@@ -7,22 +7,16 @@ using System.Collections.Generic;
 public class Ut {
 
 	static List<pSprite> iconsHouse = new List<pSprite>();	// every icon switched here
-	static bool hideIcons = false;
 
 	/// <summary>
-	/// Shows or hides a status icon. While the icons are hidden (HideIconHouse(false)), a shown
-	/// icon stays on but is not drawn until they come back.
+	/// Shows or hides a status icon.
 	/// </summary>
 	public static void ActivepSriteIcon(ref pSprite icon, bool flag)
 	{
 		if(icon == null) return;
 		if(!iconsHouse.Contains(icon)) iconsHouse.Add(icon);
 		icon.enabled = flag;
-		if(flag)
-		{
-			icon.UpdateUVs(true);
-			if(hideIcons && icon.renderer != null) icon.renderer.enabled = false;
-		}
+		if(flag) icon.UpdateUVs(true);
 	}
 
 	/// <summary>
@@ -42,7 +36,6 @@ public class Ut {
 	/// </summary>
 	public static void HideIconHouse(bool show)
 	{
-		hideIcons = !show;
 		iconsHouse.RemoveAll(delegate(pSprite icon) { return icon == null; });
 		foreach(pSprite icon in iconsHouse)
 		{

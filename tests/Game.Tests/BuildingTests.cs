@@ -34,37 +34,12 @@ public class BuildingTests
 		return skill;
 	}
 
-	// a bought tent: a foundation, a build of `time` seconds of work, an income of 5 money a second
-	static myTent Tent(InitializeActionPanel build, InitializeUpgradePanel up)
-	{
-		_MatrixCell.Info = new _MatrixCell.statInfo(0, 0, 1, 100, 100, 10000, 100, 19, 24);
-		GameObject go = new GameObject("Tent");
-		new GameObject("Foundation").transform.parent = go.transform;
-		myTent tent = go.AddComponent<myTent>();
-		Set(tent, "myType", TypeHouse.None);	// an income building
-		Set(tent, "myInitAction", build);
-		Set(tent, "myInitUpgrade", up);
-		Set(tent, "myInfoPanel", new InitializeInformationPanel());
-		Set(tent, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.Money, 5) });
-		tent.CurrentTimeRestoreBonus = 1f;
-		tent.Upgrade = up != null;
-		EngineHost.Frame();		// Start: InitStart
-		return tent;
-	}
-
 	// a villager standing aside (its walk is not run here)
 	static ScrMan Man()
 	{
 		GameObject go = new GameObject("Man");
 		go.active = false;
 		return go.AddComponent<ScrMan>();
-	}
-
-	static InitializeActionPanel Build(float time)
-	{
-		InitializeActionPanel a = new InitializeActionPanel();
-		Set(a, "timeAction", time);
-		return a;
 	}
 
 	/// <summary>
@@ -102,8 +77,9 @@ public class BuildingTests
 	}
 
 	/// <summary>
-	/// While its first (free) man builds a foundation of 20 s, a tap on it opens the action window;
-	/// its button sends a second man, who pays the action's 5 food, and the two share the work left.
+	/// While its first (free) man builds a foundation of 40 s, a tap on it opens the action window;
+	/// its button sends a second man, who has not the action's 5 food and goes slowly unpaid, and
+	/// the two share the work left.
 	/// </summary>
 	[Fact]
 	public void ActionWindowSendsASecondManWhoSharesTheWork()
@@ -113,7 +89,7 @@ public class BuildingTests
 		Depot.Location();
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
-		Set(Get(tent, "myInitAction"), "timeAction", 20f);
+		Set(Get(tent, "myInitAction"), "timeAction", 40f);
 		ActionPanelHouse.myActionPanel panel = (ActionPanelHouse.myActionPanel)Get(ActionPanelHouse.use, "PanelAction");
 		foreach (string f in new[] { "TitleWindow", "CostFood", "CountMan" }) Set(panel, f, Village.Part<UILabel>(ActionPanelHouse.use.gameObject, f));
 		Set(panel, "myBackGroundButton", Village.Part<UISprite>(ActionPanelHouse.use.gameObject, "Back"));
@@ -128,7 +104,7 @@ public class BuildingTests
 		ScrMan first = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
 		EngineHost.Frames(500);						// 10 s: at work
 		float alone = first.TimeEndStructureAction + 1f;	// when he alone would finish
-		Player.Food = 20;
+		Player.Food = 3;
 
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(ActionPanelHouse.use.gameObject.active);
@@ -136,40 +112,59 @@ public class BuildingTests
 
 		Assert.False(ActionPanelHouse.use.gameObject.active);
 		Assert.Equal(2, StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
-		Assert.Equal(15, Player.Food);
+		Assert.Equal(3, Player.Food);				// too little: he goes unpaid and slowly
 		EngineHost.Frames((int)((alone - 4f - Time.time) / 0.02f));	// till 4 s before he alone would finish
 		Assert.False(tent.StateFoundation);
 		Assert.Equal(1, Player.CountBuilding);
 	}
 
+	/// <summary>
+	/// A tap on a built income tent while its income runs (from the start) opens the upgrade window; its button pays
+	/// the level, the nearest free man walks there and works its 2 s; then the level and the income
+	/// rise, and the window opened again shows the next level's full time.
+	/// </summary>
 	[Fact]
-	public void UpgradeRaisesTheLevelAndTheIncome()
+	public void UpgradeWindowSendsAManWhoRaisesTheLevelAndTheIncome()
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		StaticValues.lstScrMans.Clear();
-		InitializeActionPanel build = Build(1f);
-		Set(build, "finish", true);
-		InitializeUpgradePanel up = new InitializeUpgradePanel();
-		InitializeUpgradePanel.LevelUpgrade level = new InitializeUpgradePanel.LevelUpgrade();
-		level.Cost = 50; level.Time = 2f; level.Bonus = 7;
-		Set(up, "myLevels", new InitializeUpgradePanel.LevelUpgrade[] { level });
-		myTent tent = Tent(build, up);
+		Depot.Location();
+		myTent tent = Village.TentPrefab(1f).GetComponent<myTent>();
+		Set(tent, "myType", TypeHouse.None);
+		tent.CurrentTimeRestoreBonus = 30f;
+		tent.Upgrade = true;
+		InitializeUpgradePanel up = (InitializeUpgradePanel)Get(tent, "myInitUpgrade");
+		Set(up, "myLevels", new[] { new InitializeUpgradePanel.LevelUpgrade { Cost = 50, Time = 2f, Bonus = 7 }, new InitializeUpgradePanel.LevelUpgrade { Time = 2f } });
+		tent.InitStartSettings(Village.FreeBlock(4042));	// built, near the villagers
+		GameObject win = UpgradePanelHouse.use.gameObject;
+		UpgradePanelHouse.myUpgradePanel panel = (UpgradePanelHouse.myUpgradePanel)Get(UpgradePanelHouse.use, "PanelBuild");
+		foreach (string f in new[] { "TitleWindow", "myTextButton", "myTextLevel", "myTextCellInfo", "CellInfoLevel", "CurLevel" }) Set(panel, f, Village.Part<UILabel>(win, f));
+		Set(panel, "myBackGroundButton", Village.Part<UISprite>(win, "Back"));
+		Set(panel, "mySliderProgress", Village.Part<UISlider>(win, "Slider"));
+		Set(panel, "myStarLevel", new UISprite[0]);
+		UpgradePanelHouse.myUpgradePanel.TimeBuild[] clock = new UpgradePanelHouse.myUpgradePanel.TimeBuild[3];
+		for (int i = 0; i < 3; i++) Set(clock[i] = new UpgradePanelHouse.myUpgradePanel.TimeBuild(), "myTextValue", Village.Part<UILabel>(win, "T" + i));
+		Set(panel, "myTimeCloak", clock);
+		Village.Touch.PrefixTouch.ActiveAction = "Aa";
+		Set(panel, "ButtonAction", Village.HudButton("Aa_1", new Vector3(0, -3, 10)));
+		EngineHost.Frame();
+		Player.Money = 100;
+		Village.ClickWorld(tent.transform.position);
+		Assert.True(win.active);
+		Assert.Equal("02", ((UILabel)Get(clock[2], "myTextValue")).text);
+		Scene.ClickGUI("Aa_1");
 
-		Assert.True(up.GetInput);
-		Assert.Equal(50, up.CellCurrentLevel);
-		up.GetInput = true;						// paid in UpgradePanelHouse
-		Assert.False(up.GetFinish);
-		up.ManAction = Man();
-		up.StartEnableAction();
-		EngineHost.Frames(110);					// 2.2 s
-		up.EndedAction();
-
+		Assert.False(win.active);
+		Assert.Equal(50, Player.Money);
+		ScrMan man = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
+		Assert.Equal(ManStatus.UpGradeBuild, man.CurOrder);
+		EngineHost.Frames(400);								// 8 s: the walk, 2 s of work, a second more
+		Assert.True(man.bAutoControl);
 		Assert.Equal(1, tent.currentLevelUpgrade);
-		Assert.True(up.GetFinish);
-		Assert.False(up.GetInput);				// no level left
-		AwardsClick[] awards = (AwardsClick[])Get(tent, "myAwardsTouch");
-		Assert.Equal(7, awards[0].clCount);
+		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].clCount);
+		Village.ClickWorld(tent.transform.position);
+		Assert.True(win.active);
+		Assert.Equal("02", ((UILabel)Get(clock[2], "myTextValue")).text);	// level 2's time, none of it done
 	}
 
 	/// <summary>

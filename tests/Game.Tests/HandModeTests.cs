@@ -82,6 +82,7 @@ public class HandModeTests
 		Village.ClickWorld(tent.transform.position);
 		Village.DragTo(tent, to);
 		Village.ClickWorld(tent.transform.position);		// a second tap sets it down
+		Assert.True(tent.transform.Find("Ok").renderer.enabled);	// its icons are drawn
 		Village.ClickWorld(tent.transform.Find("Ok").position);
 
 		Assert.False(ControlTouch.ModeHand);

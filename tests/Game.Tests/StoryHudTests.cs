@@ -75,6 +75,8 @@ public class StoryHudTests
 		Assert.Equal("Bonus", ((UILabel)Get(skill, "titleSkill")).text);	// LevellinkSkill[5]: tradeOperations
 		Assert.Equal("Trade", ((UISprite)Get(skill, "myIcon")).spriteName);
 		Assert.Equal(1.2f, Skill.tradeOperations);
+		Assert.Equal(1, Skill.naturalist);		// the levels passed turn on their skills too
+		Assert.Equal(1, Skill.thrift);
 		EngineHost.Frames(110);					// the level and the new rank take turns
 		Assert.Equal("Scout", ((UILabel)Get(skill, "curLevel")).text);
 		Assert.Equal("Rank", ((UILabel)Get(skill, "_centrLabel")).text);
