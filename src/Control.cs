@@ -27,7 +27,7 @@ public class Control : MonoBehaviour
 	public static bool MainMenu = true;
 	
 	// Options kept for the profile-less settings: volumes in percent, full screen, own cursor.
-	static int volumeMusic = 100, volumeSound = 100;
+	public static int volumeMusic = 100, volumeSound = 100;
 	static bool customCursor;
 	static bool hover;
 	

@@ -95,7 +95,7 @@ public class ControlLevel : MonoBehaviour
 		}
 		foreach(Object o in Object.FindObjectsOfType(typeof(Fabric))) {
 			Fabric f = o as Fabric;
-			if(names.Contains(f.name)) { Destroy(f.gameObject); }
+			if(names.Contains(SaveLoad.PrefabName(f))) { Destroy(f.gameObject); }
 		}
 		listTents.Clear();
 		Player.currentLocation = 0;

@@ -101,6 +101,13 @@ public class IconOnTree : myIcon {
 		}
 	}
 		
+	/// <summary>
+	/// The tree's own name, also while it is cut and named "FixTree".
+	/// </summary>
+	public string StartName {
+		get { return base.name == "FixTree" ? currentName : base.name; }
+	}
+
 	public string GetInfoSave {
 		get {
 			// Seconds left on the restart; an empty string when idle or at 1 s or less.

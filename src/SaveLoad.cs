@@ -178,7 +178,7 @@ public class SaveLoad : MonoBehaviour
 		{
 			Fabric f = o as Fabric;
 			int[] link;
-			if(!links.TryGetValue(f.name, out link)) continue;
+			if(!links.TryGetValue(PrefabName(f), out link)) continue;
 			string info = f.RetSaveInfo();
 			if(string.IsNullOrEmpty(info)) continue;
 			sb.Append("O").Append(link[0]).Append(';').Append(link[1]).Append(';').Append(info).Append('\n');
@@ -191,9 +191,9 @@ public class SaveLoad : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places the saved objects of the current location and resumes their timers, the shop and
-	/// the kitchen; then shows the counts and rebuilds the skills. False: nothing was saved (the
-	/// location starts as new).
+	/// Places the saved objects of the current location, in place of those the scene holds, and
+	/// resumes their timers, the shop and the kitchen; then shows the counts and rebuilds the
+	/// skills. False: nothing was saved (the location starts as new).
 	/// </summary>
 	static bool LoadLocation()
 	{
@@ -202,6 +202,10 @@ public class SaveLoad : MonoBehaviour
 		string shop = string.Empty, kitchen = string.Empty;
 		if(saved)
 		{
+			// the scene's objects of the list give way to the saved ones
+			Dictionary<string, int[]> links = PrefabLinks();
+			foreach(Object o in Object.FindObjectsOfType(typeof(Fabric)))
+				if(links.ContainsKey(PrefabName(o as Fabric))) Destroy((o as Fabric).gameObject);
 			foreach(string line in data.Replace("\r", string.Empty).Split('\n'))
 			{
 				if(line.Length == 0) continue;
@@ -222,6 +226,16 @@ public class SaveLoad : MonoBehaviour
 			Skill.UpdateInfoSkill();
 		}
 		return saved;
+	}
+
+	/// <summary>
+	/// The name of the prefab an object was made from: its name less the "(Clone)" that making it
+	/// added; a cut tree (named "FixTree") goes by its own name.
+	/// </summary>
+	public static string PrefabName(Fabric f)
+	{
+		IconOnTree tree = f.GetComponent<IconOnTree>();
+		return (tree != null ? tree.StartName : f.name).Replace("(Clone)", string.Empty);
 	}
 
 	static Dictionary<string, int[]> PrefabLinks()

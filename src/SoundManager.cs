@@ -30,23 +30,20 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scene may hold its own SoundManager; otherwise one is made on first use.
+	/// The options' volumes: music for the ambient and the music, sound for the GUI.
 	/// </summary>
-	static SoundManager Use
+	void Update()
 	{
-		get {
-			if(use == null)
-				new GameObject("SoundManager").AddComponent<SoundManager>();
-			return use;
-		}
+		ambientSource.volume = musicSource.volume = Control.volumeMusic * 0.01f;
+		guiSource.volume = Control.volumeSound * 0.01f;
 	}
 
 	/// <summary>
-	/// GameAmbient is the ambient of the current location (AmbientLocation1..4).
+	/// GameAmbient and GameMusik are the ambient of the current location (AmbientLocation1..4).
 	/// </summary>
 	static msTrack CorrectTrack(msTrack track)
 	{
-		if(track == msTrack.GameAmbient && Player.currentLocation > 0 && Player.currentLocation < 5)
+		if((track == msTrack.GameAmbient || track == msTrack.GameMusik) && Player.currentLocation > 0 && Player.currentLocation < 5)
 			return (msTrack)((int)msTrack.AmbientLocation1 + Player.currentLocation - 1);
 		return track;
 	}
@@ -76,23 +73,24 @@ public class SoundManager : MonoBehaviour
 
 	public static msTrack PlayGUI
 	{
-		set { Play(Use.guiSource, value, false); }
+		set { Play(use.guiSource, value, false); }
 	}
 	public static msTrack PlayAmbient
 	{
-		set { Play(Use.ambientSource, value, true); }
+		set { Play(use.ambientSource, value, true); }
 	}
 	public static msTrack PlayMusik
 	{
-		set { Play(Use.musicSource, value, true); }
+		set { Play(use.musicSource, value, true); }
 	}
 
 	/// <summary>
-	/// Registers a source of the game scene.
+	/// Registers a source of the game scene (none: nothing).
 	/// </summary>
 	public static AudioSource ToList
 	{
 		set {
+			if(value == null) return;
 			listScene.RemoveAll(s => s == null);
 			if(!listScene.Contains(value))
 			{
@@ -116,8 +114,8 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays a track on a scene source after delay samples (44100 a second). With restart false a
-	/// source that already plays this track goes on.
+	/// Plays a track on a scene source after delay samples (44100 a second), at the options' sound
+	/// volume. With restart false a source that already plays this track goes on.
 	/// </summary>
 	public static void PlayGameScene(AudioSource source, msTrack track, ulong delay = 0, bool loop = false, bool restart = true)
 	{
@@ -126,6 +124,7 @@ public class SoundManager : MonoBehaviour
 		if(!restart && source.isPlaying && source.clip == clip) return;
 		source.clip = clip;
 		source.loop = loop;
+		source.volume = Control.volumeSound * 0.01f;
 		source.Play(delay);
 	}
 

@@ -167,11 +167,13 @@ namespace UnityEngine
 	{
 		internal AudioClip m_Clip;
 		internal bool m_Loop, m_Mute;
+		internal float m_Volume = 1f;
 		[NonSerialized] bool m_Playing;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
+		public float volume { get { return m_Volume; } set { m_Volume = value; } }
 		public bool isPlaying { get { return m_Playing; } }
 		public void Play() { m_Playing = true; }
 		public void Play(ulong delay) { m_Playing = true; }

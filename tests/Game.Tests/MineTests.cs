@@ -58,6 +58,7 @@ public class MineTests
 		int gold = Player.GetCount(GameResources.GoldOre);
 		int iron = Player.GetCount(GameResources.IronOre);
 		ClsBox.WaterCount = 1.2f;
+		EngineHost.Register("Sound/AmbientLocation1", new AudioClip { name = "AmbientLocation1" });
 
 		for (int i = 0; i < 1000 && !ClsBox.bTimeEnd; i++) { EngineHost.Frame(); }		// the water drains
 		Assert.True(ClsBox.bTimeEnd);
@@ -70,6 +71,7 @@ public class MineTests
 		Assert.Equal(gold + 1, Player.GetCount(GameResources.GoldOre));
 		Assert.Equal(iron + 2, Player.GetCount(GameResources.IronOre));
 		Assert.True(MineHost.goResult.active);
+		Assert.Equal("AmbientLocation1", ToolsTests.Sound("ambientSource").clip.name);	// the village's sound again
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -127,9 +127,15 @@ public class ProfileSaveTests
 		Scene.Fill(box, 3);
 		myEnvir bush = Prefab<myEnvir>("Bush");
 		Scene.Fill(bush, 1);
-		InfoPrefabs.myInstantingPrefabs list = new InfoPrefabs.myInstantingPrefabs { ListPrefabs = new InfoPrefabs.InfoObject[4] };
-		GameObject[] prefabs = { tent.gameObject, kitchen.gameObject, box.gameObject, bush.gameObject };
-		for (int i = 0; i < 4; i++)
+		_MatrixCell.mC = ((_MatrixCell)Object.FindObjectsOfType(typeof(_MatrixCell))[0]).myCell;
+		IconOnTree tree = Village.Tree(new Vector3(990, 0, 705));	// the scene's tree, named like its prefab
+		Set(tree.GetComponent<NotCollected>(), "startPlane", tree.transform);
+		Set(tree.GetComponent<NotCollected>(), "myIconTree", tree);
+		GameObject treePrefab = (GameObject)Object.Instantiate(tree.gameObject);
+		treePrefab.name = "Tree";
+		InfoPrefabs.myInstantingPrefabs list = new InfoPrefabs.myInstantingPrefabs { ListPrefabs = new InfoPrefabs.InfoObject[5] };
+		GameObject[] prefabs = { tent.gameObject, kitchen.gameObject, box.gameObject, bush.gameObject, treePrefab };
+		for (int i = 0; i < 5; i++)
 		{
 			list.ListPrefabs[i] = new InfoPrefabs.InfoObject { prefab = prefabs[i] };
 			prefabs[i].active = true;
@@ -163,22 +169,24 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
-	/// An object of the list put in the location (named as its prefab, as the shop does).
+	/// An object of the list put in the location: named as its prefab when bought (the shop does
+	/// so), else named as made ("(Clone)").
 	/// </summary>
-	static T Place<T>(string name) where T : Fabric
+	static T Place<T>(string name, bool bought = true) where T : Fabric
 	{
 		GameObject prefab = (GameObject)Resources.Load("Prefab/" + name);
 		T f = ((GameObject)Object.Instantiate(prefab)).GetComponent<T>();
-		f.name = name;
+		if (bought) f.name = name;
 		return f;
 	}
 
 	/// <summary>
-	/// In a location the player has an income tent 4 s into its 10 s, a kitchen cooking, a box
-	/// container with one box bought, a shop purchase and a mirrored bush; the HUD's back button
-	/// leaves it for the menu and the program ends. Started again, Play restores the location:
-	/// the tent's timer goes on from 4 s, the kitchen finishes its dish, the container holds two
-	/// boxes, the shop counts its purchase, the bush is mirrored, and the money is kept.
+	/// In a location the player has the scene's tree cut, an income tent 4 s into its 10 s, a
+	/// kitchen cooking, a box container (made, not bought) with one box bought, a shop purchase and
+	/// a grown mirrored bush; the HUD's back button leaves it for the menu and the program ends.
+	/// Started again, Play restores the location: the tree once and still cut, the tent's timer
+	/// goes on from 4 s, the kitchen finishes its dish, the container holds two boxes, the shop
+	/// counts its purchase, the bush is mirrored, and the money is kept.
 	/// </summary>
 	[Fact]
 	public void ALocationLeftAndStartedAgainIsRestored()
@@ -186,12 +194,16 @@ public class ProfileSaveTests
 		EngineHost.Reset();
 		FirstInstall();
 		Village.Start(level => Location());
+		Player.Food = 5;
+		Village.ClickWorld(GameObject.Find("Tree").transform.position);
+		EngineHost.Frames(250);						// a man walks there and cuts it
+		Assert.Equal("FixTree", Object.FindObjectsOfType(typeof(NotCollected))[0].name);	// cut
 		myTent tent = Place<myTent>("Tent");
 		tent.InitStartSettings(2525);
 		Place<myTent>("Kitchen").InitStartSettings(2530);
-		myContainer box = Place<myContainer>("BoxContainer");
+		myContainer box = Place<myContainer>("BoxContainer", false);	// as a quest's box storage makes it
 		box.InitStartInstant(2535);
-		Place<myEnvir>("Bush").InitStartSettings(-2540);
+		Place<myEnvir>("Bush", false).InitStartSettings(-2540);			// as GrowthEnvir grows it
 		ControlShop.use.SetCurrentSell = "1,";
 		Player.Money = 500;
 		Player.Water = Player.Herbs = 1;
@@ -214,6 +226,9 @@ public class ProfileSaveTests
 		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[2].material);
 		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
 		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
+		Object[] trees = Object.FindObjectsOfType(typeof(NotCollected));
+		Assert.Single(trees);						// the scene's tree, once, and still cut
+		Assert.False(((Component)trees[0]).collider.enabled);
 		Assert.Equal(450, Player.Money);
 		EngineHost.Frames(500);						// 10 s: the dish (1 + 2 s late) and the income are ready
 		Assert.Equal(1, Player.Food);

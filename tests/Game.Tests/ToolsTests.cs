@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 26 and 27: the ambient follows the game state; the cell-map editor writes the location
+/// Jobs 26 and 27: the ambient follows the game state at the options' volumes; the cell-map editor writes the location
 /// cell file that the game reads back; the waypoint editor; the debug camera.
 /// </summary>
 public class ToolsTests
@@ -28,11 +28,18 @@ public class ToolsTests
 			EngineHost.Register("Sound/" + t, new AudioClip { name = t.ToString() });
 		EngineHost.Frames(2);
 		Scene.Play();
-		SoundManager sound = (SoundManager)Object.FindObjectsOfType(typeof(SoundManager))[0];
-		AudioSource ambient = (AudioSource)typeof(SoundManager).GetField("ambientSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sound);
+		AudioSource ambient = Sound("ambientSource");
 		AudioSource man = StaticValues.lstScrMans[0].myAudio;
 		Assert.Equal("AmbientLocation1", ambient.clip.name);
 		Assert.True(ambient.isPlaying && ambient.loop);
+		UISlider[] options = (UISlider[])Village.Get(Object.FindObjectsOfType(typeof(Control))[0], "gameOptions");
+		options[0].sliderValue = 0.5f;						// the options' music and sound sliders
+		Control.UpdateInfoOptions = 1;
+		options[1].sliderValue = 0.2f;
+		Control.UpdateInfoOptions = 2;
+		EngineHost.Frame();
+		Assert.Equal(0.5f, ambient.volume, 3);
+		Assert.Equal(0.2f, Sound("guiSource").volume, 3);
 
 		Scene.ClickGUI("Dp_3");
 		Assert.Equal("Map", ambient.clip.name);
@@ -45,9 +52,19 @@ public class ToolsTests
 		StaticMethods.VolMan(ManStatus.CutTree, man);
 		Assert.Equal("ManAxing", man.clip.name);
 		Assert.True(man.isPlaying && man.loop && man.mute);	// the village is silent meanwhile
+		Assert.Equal(0.2f, man.volume, 3);
 		StaticMethods.DeActivObelisk(true);					// its exit button
 		Assert.Equal("AmbientLocation1", ambient.clip.name);
 		Assert.False(man.mute);
+	}
+
+	/// <summary>
+	/// A source of the scene's SoundManager.
+	/// </summary>
+	internal static AudioSource Sound(string source)
+	{
+		object use = typeof(SoundManager).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		return (AudioSource)typeof(SoundManager).GetField(source, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(use);
 	}
 
 	[Fact]
