@@ -82,7 +82,7 @@ public class ControlLevel : MonoBehaviour
 	
 	/// <summary>
 	/// Removes the villagers and the objects placed from InfoPrefabs (they are saved and come back
-	/// with the next start).
+	/// with the next start), and hides the panels of the location left.
 	/// </summary>
 	public static void ClearLocation()
 	{
@@ -98,6 +98,7 @@ public class ControlLevel : MonoBehaviour
 			if(names.Contains(SaveLoad.PrefabName(f))) { Destroy(f.gameObject); }
 		}
 		listTents.Clear();
+		ControlWindow.HideAdditionalPanel();
 		Player.currentLocation = 0;
 	}
 	

@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Sprite-sheet animation of a man or an enemy. CorrectAnimationMoved picks the sheet of an
-/// animManType, plays its frames at the given fps and then calls back the owner's
-/// ChangeAnimationOn (ScrMan, ScrEnemy), which waits for it before moving. A negative type whose
-/// positive pair has a sheet is that sheet mirrored (LeftUp=1, RightUp=-1).
+/// animManType, calls back the owner's ChangeAnimationOn (ScrMan, ScrEnemy), which waits for it
+/// before moving, at once, and plays its frames at the given fps. A negative type whose positive
+/// pair has a sheet is that sheet mirrored (LeftUp=1, RightUp=-1).
 /// </summary>
 public class pControlAnim : MonoBehaviour
 {

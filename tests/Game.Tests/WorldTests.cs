@@ -150,6 +150,7 @@ public class WorldTests
 		EngineHost.Frames(2);
 		Scene.Play();
 		Player.lastLocationGameFinish = 2;				// location 1 is done: location 2 opens
+		ControlWindow.StateGunPanel = ControlWindow.StateBaloonPanel = true;	// location 1's quests show them
 
 		Scene.ClickGUI("Dp_3");
 		EngineHost.Frames(200, 0.1f);
@@ -169,6 +170,7 @@ public class WorldTests
 		Assert.False(msMap.Show);
 		Assert.Equal(2, Player.currentLocation);
 		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
+		Assert.False(ControlWindow.StateGunPanel || ControlWindow.StateBaloonPanel);
 	}
 
 	/// <summary>
