@@ -118,6 +118,7 @@ public static partial class Scene
 		Put(icon, "myRender", model);
 		Put(icon, "myAudio", go.AddComponent<AudioSource>());
 		Put(icon, "parentLink", place);
+		Put(place, "myIconTree", icon);
 		Put(icon, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Wood, 3) });
 		Put(icon, "statusGetResources", ManStatus.CutTree);
 		icon.TimeProcessing = 1f;

@@ -84,7 +84,7 @@ public class ControlLevel : MonoBehaviour
 	
 	/// <summary>
 	/// Removes the villagers and the objects placed from InfoPrefabs (they are saved and come back
-	/// with the next start).
+	/// with the next start), and hides the panels of the location left.
 	/// </summary>
 	public static void ClearLocation()
 	{
@@ -97,9 +97,10 @@ public class ControlLevel : MonoBehaviour
 		}
 		foreach(Object o in Object.FindObjectsOfType(typeof(Fabric))) {
 			Fabric f = o as Fabric;
-			if(names.Contains(f.name)) { Destroy(f.gameObject); }
+			if(names.Contains(SaveLoad.PrefabName(f))) { Destroy(f.gameObject); }
 		}
 		listTents.Clear();
+		ControlWindow.HideAdditionalPanel();
 		Player.currentLocation = 0;
 	}
 	

@@ -150,6 +150,7 @@ public class WorldTests
 		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
 		EngineHost.Frames(2);
 		Scene.Play();
+		ControlWindow.StateGunPanel = ControlWindow.StateBaloonPanel = true;	// location 1's quests show them
 		int last = Array.FindIndex(jobs.myTasks, q => q.FinishLocation == 1);	// location 1's last quest
 		jobs.FromStoryRunQuest(last);
 		EditorJobs.AcceptTrue();
@@ -175,6 +176,7 @@ public class WorldTests
 		Assert.False(msMap.Show);
 		Assert.Equal(2, Player.currentLocation);
 		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
+		Assert.False(ControlWindow.StateGunPanel || ControlWindow.StateBaloonPanel);
 	}
 
 	/// <summary>
