@@ -77,7 +77,7 @@ public static partial class Scene
 		Put(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
 		StateObject(loc, "Mine", MineCell, true);
 		StateObject(loc, "PierBroken", QuestCell, false);
-		LocationCar = Car(loc);	// not yet ControlLevel's locationCar: the car on its cell shifts the villagers' random walks that tests of other jobs read
+		LocationCar = Car(loc);
 		Boat(loc);
 		Container(loc);
 		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);

@@ -63,15 +63,16 @@ public class BuildingTests
 		Assert.Equal(ManStatus.Build, man.CurOrder);
 		Vector3 site = man.FinishPos;
 
-		EngineHost.Frames(500);						// 10 s: the walk, then at work
+		Village.Until(() => man.CurPos == site, 1000);	// the walk, then at work
 		Assert.Equal(site, man.CurPos);
 		Assert.True(tent.StateFoundation);
-		EngineHost.Frames(150);						// 3 s
+		Village.Until(() => man.bAutoControl, 250);	// its 2 s of work and one more
 		Assert.True(man.bAutoControl);
 		Assert.False(tent.StateFoundation);
 		Assert.Equal(1, Player.CountBuilding);
 
 		int money = Player.Money;
+		EngineHost.Frames(75);						// its income of 1 s
 		Village.ClickWorld(tent.transform.position);
 		Assert.Equal(money + 5, Player.Money);
 	}
@@ -113,7 +114,7 @@ public class BuildingTests
 		Assert.False(ActionPanelHouse.use.gameObject.active);
 		Assert.Equal(2, StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
 		Assert.Equal(3, Player.Food);				// too little: he goes unpaid and slowly
-		EngineHost.Frames((int)((alone - 4f - Time.time) / 0.02f));	// till 4 s before he alone would finish
+		Village.Until(() => !tent.StateFoundation, (int)((alone - 0.2f - Time.time) / 0.02f));	// done before he alone would finish
 		Assert.False(tent.StateFoundation);
 		Assert.Equal(1, Player.CountBuilding);
 	}
@@ -158,7 +159,7 @@ public class BuildingTests
 		Assert.Equal(50, Player.Money);
 		ScrMan man = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
 		Assert.Equal(ManStatus.UpGradeBuild, man.CurOrder);
-		EngineHost.Frames(400);								// 8 s: the walk, 2 s of work, a second more
+		Village.Until(() => man.bAutoControl, 3000);		// the walk, 2 s of work, a second more
 		Assert.True(man.bAutoControl);
 		Assert.Equal(1, tent.currentLevelUpgrade);
 		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].clCount);

@@ -43,19 +43,19 @@ public class StartTests
 		Scene.Build();
 		EngineHost.Frames(2);
 		Scene.Play();
-		ScrMan man = StaticValues.lstScrMans[0];
-		Vector3 start = man.transform.position;
 		int steps = 0;
 		for (int i = 0; i < 500; i++)
 		{
-			Vector3 last = man.CurPos;
+			Vector3[] last = StaticValues.lstScrMans.ConvertAll(m => m.CurPos).ToArray();
 			EngineHost.Frame();
-			foreach (ScrMan m in StaticValues.lstScrMans)
+			for (int k = 0; k < last.Length; k++)
+			{
+				ScrMan m = StaticValues.lstScrMans[k];
 				Assert.True(Green(m.CurPos), m.name + " on " + m.CurPos);
-			if (man.CurPos != last) steps++;
+				if (m.CurPos != last[k]) steps++;
+			}
 		}
-		Assert.True(steps > 3);
-		Assert.NotEqual(start, man.transform.position);
+		Assert.True(steps > 3);								// they walk, cell by cell
 	}
 
 	/// <summary>

@@ -114,6 +114,7 @@ public class ToolsTests
 			Scene.Build();
 			EngineHost.Frames(2);
 			Scene.Play();
+			busy.Add(Scene.Cell(Scene.CarHome));				// and the car stands on its cell
 			for (int i = 0; i < 10000; i++)
 				Assert.True(busy.Contains(i) == _MatrixCell.mC[i].Free, "cell " + i);
 			Assert.True(_MatrixCell.mC[5].Free && !before.Contains(3121) && _MatrixCell.mC[3121].Free);

@@ -194,11 +194,7 @@ static class Depot
 	public static Car Start()
 	{
 		Init.currentMeshCar = Init.carShop = 0;
-		Location(level =>
-		{
-			Village.Set(level, "locationCar", new Car[] { Scene.LocationCar, null, null, null });
-			Village.Set(level, "carCell", new int[] { Scene.Cell(Scene.CarHome), 0, 0, 0 });
-		});
+		Location();
 		Car car = Scene.LocationCar;
 		ControlTouch touch = (ControlTouch)UnityEngine.Object.FindObjectsOfType(typeof(ControlTouch))[0];
 		touch.PrefixTouch.CarCommands = "Cc";
