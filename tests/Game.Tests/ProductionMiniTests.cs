@@ -17,7 +17,6 @@ public class ProductionMiniTests
 		ProductionHost.Start();
 		int money = Player.Money;
 
-		EditorJobs.StartLocation();							// a start: the quest in process offers its game again
 		EngineHost.Frame();
 		ProductionHost.Click(ProductionHost.tab);				// open the window
 		EngineHost.Frames(30);
@@ -42,8 +41,8 @@ public class ProductionMiniTests
 }
 
 /// <summary>
-/// The host's part beyond the scene (location 1 started): one recipe of the mini-game window
-/// (water + flour = dough, 50$) and a quest in process that counts it.
+/// Location 1 started from the scene, its quest "Mix the dough" given and accepted: the scene's
+/// mini-game (water + flour = dough, 50$) is offered.
 /// </summary>
 static class ProductionHost
 {
@@ -60,32 +59,10 @@ static class ProductionHost
 		tab = (Transform)Get(mini, "EndedLabel");
 		elements = (Transform)Get(mini, "parentTransPosition");
 
-		// water (0) + flour (1) = dough (2), the final product
-		object game = StoryHudTests.New(typeof(GUIProductionMini), "MiniGameCragt");
-		Set(game, "CountProducts", 3);
-		Set(game, "CurrentMaxBonus", 50);
-		Set(game, "costErrors", 10);
-		Set(game, "QuestName", "MakeDough");
-		Set(game, "IndexXMLTargetDescription", 469);
-		Type tProduct = typeof(GUIProductionMini).GetNestedType("DescriptionProductsUsed", BindingFlags.NonPublic);
-		Array products = Array.CreateInstance(tProduct, 3);
-		products.SetValue(Product("Water", true, false, 1, 2), 0);
-		products.SetValue(Product("Flour", true, false, 0, 2), 1);
-		products.SetValue(Product("Dough", false, true, -1, -1), 2);
-		Set(game, "usedProducts", products);
-		Array games = Array.CreateInstance(game.GetType(), 1);
-		games.SetValue(game, 0);
-		Set(mini, "myGameMini", games);
-
-		quest = new EditorJobs.myTaskCondition();
-		quest.myType = EditorJobs.typeCondition.PerformAction;
-		quest.idCondition = "MakeDough";
-		quest.countFormalAction = 2;
-		EditorJobs.myTasksGame task = new EditorJobs.myTasksGame();
-		task.myState = StateTask.Accept;
-		task.AcceptQuest = true;
-		task.ListCondition = new EditorJobs.myTaskCondition[] { quest };
-		EditorJobs.use.myTasks = new EditorJobs.myTasksGame[] { task };
+		int id = Array.FindIndex(EditorJobs.use.myTasks, q => q.ListCondition[0].idCondition == "MakeDough");
+		quest = EditorJobs.use.myTasks[id].ListCondition[0];
+		EditorJobs.use.FromStoryRunQuest(id);					// the quest is given ...
+		Scene.ClickGUI("Dp_10");								// ... and accepted: its game is offered
 	}
 
 	/// <summary>
@@ -117,26 +94,6 @@ static class ProductionHost
 	public static Transform Element(int index)
 	{
 		return elements.Find("El_" + index);
-	}
-
-	static object Product(string icon, bool start, bool finish, int mixWith, int result)
-	{
-		object p = StoryHudTests.New(typeof(GUIProductionMini), "DescriptionProductsUsed");
-		Set(p, "nameIconProduct", icon);
-		Set(p, "StartGameProduct", start);
-		Set(p, "FinishProduct", finish);
-		Type tMix = typeof(GUIProductionMini).GetNestedType("InteractionProducts", BindingFlags.NonPublic);
-		Array mix = Array.CreateInstance(tMix, mixWith < 0 ? 0 : 1);
-		if (mixWith > -1)
-		{
-			object m = StoryHudTests.New(typeof(GUIProductionMini), "InteractionProducts");
-			Set(m, "Id", mixWith);
-			Set(m, "ResultId", result);
-			mix.SetValue(m, 0);
-		}
-		Set(p, "myInteraction", mix);
-		Set(p, "CountInteract", mix.Length);
-		return p;
 	}
 
 	internal static GameObject Child(GameObject parent, string name, Vector3 pos)
