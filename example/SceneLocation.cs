@@ -85,7 +85,7 @@ public static partial class Scene
 		Put(spawner, "EnemyLoc_1", snake);
 		Put(spawner, "EnemyLoc_3", snake);
 		spawner.nameInstant = "Snake_0";
-		Baloon();
+		Baloon(loc);
 	}
 
 	// a one-time bush on layer 10: 5 food, 4 blueberries; its villager stands a cell below it
@@ -199,11 +199,11 @@ public static partial class Scene
 		Put(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
 	}
 
-	// the balloon, switched off: switched on, it flies to its start point on the location, then
-	// through the two checkpoints of its flight
-	static void Baloon()
+	// the balloon: switched on with the location, it flies to its start point there with the
+	// arrows locked, then through the two checkpoints of its flight
+	static void Baloon(GameObject loc)
 	{
-		GameObject go = Child(null, "Baloon", false);
+		GameObject go = Child(loc, "Baloon", true);
 		go.transform.position = new Vector3(1000, 2.5f, 690);
 		Baloon baloon = Balloon = go.AddComponent<Baloon>();
 		Vector3 start = new Vector3(1000, 2.5f, 700);
