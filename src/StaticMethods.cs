@@ -182,6 +182,7 @@ public static void ActivObelisk() {
     /// метод включает данные в сцене для рыбалки
     /// </summary>
     public static void ActivatedFishing() {
+        if (StaticValues.Sea == null) { StaticValues.SeaOffered = true; return; }	// the sea loads 2 s after the start (StaticValues.StartLoad): it opens then
         if (!StaticValues.Sea.active) {
             Num++;  //счетчик(для создания новых моделей, т.к. они с одинаковыми именами будут генерироваться)
 

@@ -31,6 +31,7 @@ public class StaticValues : MonoBehaviour {
 	public static Vector3 vecStartFloat;
 	public static Vector3 rootStartFloat;
 	public static GameObject Sea;
+	public static bool SeaOffered;	// fishing offered before the sea was loaded: it opens once loaded
 	public static Transform[] arChildSea;
 	
 	public static UnityEngine.Object Puzzles;
@@ -53,7 +54,8 @@ public class StaticValues : MonoBehaviour {
 	/// <summary>
 	/// Waits for delay seconds, then loads the effect prefab and spawns the sea. Until this
 	/// finishes, uoZzzz, Sea, ScrFloat, rootStartFloat and arChildSea stay null or zero, so code
-	/// that reads them must not run before then.
+	/// that reads them must not run before then; fishing offered before then (SeaOffered, a quest at
+	/// a location start) opens the lake here.
 	/// </summary>
 	System.Collections.IEnumerator StartLoad(float delay ) {
 		yield return new WaitForSeconds(  delay );
@@ -74,6 +76,7 @@ public class StaticValues : MonoBehaviour {
 		// Runs last, after the sea and its child list exist, so that fishing can be turned off on
 		// the spawned objects.
 		StaticMethods.DeActivatedFishing();
+		if (SeaOffered) StaticMethods.ActivatedFishing();
 	}
 	
 	void Start() {

@@ -36,8 +36,24 @@ public class FishingTests
 		EngineHost.Frames(150);									// the only bait is gone: the lake closes after 2 s
 		Assert.False(StaticValues.Sea.active);
 		Assert.False(ControlWindow.StateFishingPanel);
-		Assert.Equal(3, Player.CountFishCatch);
+		Assert.Equal(1, Player.CountFishCatch);
 		Assert.Equal(1, FishHost.quest.countCurrentAction);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void AnAcceptedFishingQuestOpensTheLakeOnceItLoadsInTheNextRun()
+	{
+		FishHost.Start();
+		Scene.ClickGUI("Dp_5");									// leave the lake
+		Assert.False(StaticValues.Sea.active);
+		Scene.ClickGUI("Dp_15");								// to the menu: the quest is kept
+
+		EngineHost.Reset();
+		Village.Start();										// the location starts before the lake is loaded
+		EngineHost.Frames(110);
+		Assert.True(StaticValues.Sea.active);
+		Assert.True(ControlWindow.StateFishingPanel);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -71,32 +87,31 @@ public class FishingTests
 }
 
 /// <summary>
-/// The host's part of fishing: the village windows it touches (ControlWindow's fishing panel with its
-/// bait and catch icons, storage, skills, messages, the quest keeper), the catch button seen by the
-/// main camera, and StaticValues that loads the scene's sea (Scene.Sea).
+/// The way to the scene's lake: the scene's fishing quest is given and accepted with the quest
+/// window's button, which opens the lake; a first fisher reads the help and plays ("Dp_11"). The
+/// catch button and the icons are the fishing panel's.
 /// </summary>
 static class FishHost
 {
-	public static Camera cam;
-	public static Transform button;
 	public static EditorJobs.myTaskCondition quest;
-	static GameObject[] icons;
 
 	public static void Start()
 	{
 		EngineHost.Reset();
-		Player.CountFishCatch = 2;								// a returning fisher: no help window
-		Village();
-		Scene.Sea();
-		new GameObject("StaticValues").AddComponent<StaticValues>();
-		EngineHost.Frames(110);									// the sea loads after 2 s
-		StaticMethods.ActivatedFishing();
-		EngineHost.Frame();
+		Village.Start();
+		EngineHost.Frames(110);									// the lake loads 2 s after the start
+		EditorJobs jobs = EditorJobs.use;
+		int id = Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == myGameIDs.indCountFishCatch);
+		quest = jobs.myTasks[id].ListCondition[0];
+		jobs.FromStoryRunQuest(id);								// a story gives the quest
+		Scene.ClickGUI("Dp_10");								// accepted: the lake opens
+		Assert.True(StaticValues.Sea.active);
+		Scene.ClickGUI("Dp_11");								// the help's play
 	}
 
 	public static void ClickButton()
 	{
-		Scene.Click(cam.WorldToScreenPoint(button.position));
+		Scene.ClickGUI("ButtonCatch");
 	}
 
 	/// <summary>
@@ -104,7 +119,7 @@ static class FishHost
 	/// </summary>
 	public static bool WaitGreen(int frames)
 	{
-		UILabel label = button.FindChild("Label").GetComponent<UILabel>();
+		UILabel label = GameObject.Find("ButtonCatch").transform.FindChild("Label").GetComponent<UILabel>();
 		for (int i = 0; i < frames; i++)
 		{
 			if (label.text == LangXML.Label(203)) return true;
@@ -113,80 +128,11 @@ static class FishHost
 		return false;
 	}
 
-	public static GameObject CatchIcon() { return icons[0]; }
+	public static GameObject CatchIcon() { return ((GameObject[])Get(ControlWindow.use, "iconFishGoodCatch"))[0]; }
 
 	public static int FishInStorage()
 	{
 		return Player.GetCount(GameResources.Malek) + Player.GetCount(GameResources.Fish) + Player.GetCount(GameResources.RiverTrout)
 			+ Player.GetCount(GameResources.Pike) + Player.GetCount(GameResources.Trout);
 	}
-
-	static void Village()
-	{
-		GameObject goCam = new GameObject("Main Camera");
-		goCam.tag = "MainCamera";
-		cam = goCam.AddComponent<Camera>();
-		GameObject goButton = new GameObject("ButtonCatch");
-		goButton.transform.position = new Vector3(0, 0, 10);
-		goButton.AddComponent<BoxCollider>().size = new Vector3(2, 1, 0.1f);
-		goButton.AddComponent<OnMouseUpBtn>().num = 1;
-		MineHost.Child<UILabel>(goButton, "Label");
-		MineHost.Child<UISlicedSprite>(goButton, "Background");
-		button = goButton.transform;
-
-		ControlWindow window = new GameObject("ControlWindow").AddComponent<ControlWindow>();
-		window.PanelFishing = new GameObject("PanelFishing");
-		GameObject[] bites = new GameObject[2];
-		for (int i = 0; i < bites.Length; i++) { bites[i] = MineHost.Child<Transform>(window.PanelFishing, "Bite" + i).gameObject; }
-		icons = new GameObject[5];
-		UISprite[] sprites = new UISprite[5];
-		for (int i = 0; i < icons.Length; i++)
-		{
-			icons[i] = MineHost.Child<Transform>(window.PanelFishing, "Catch" + i).gameObject;
-			sprites[i] = MineHost.Child<UISprite>(icons[i], "Icon");
-		}
-		Set(window, "biteForFishing", bites);
-		Set(window, "iconFishGoodCatch", icons);
-		Set(window, "iconFishCatch", sprites);
-		Set(window, "offsetHelpFish", MineHost.Child<Transform>(window.PanelFishing, "Help"));
-		Set(window, "offsetWinShowFish", MineHost.Child<Transform>(window.PanelFishing, "Show"));
-		Set(window, "offsetLeftPanelQuest", new GameObject("LeftPanel").transform);
-		Set(window, "offsetRightPanelSale", new GameObject("RightPanel").transform);
-		window.PanelFishing.SetActiveRecursively(false);
-		ControlWindow.use = window;
-
-		BuildingTests.Skills();		// skills off: one bait
-
-		GameObject goStorage = new GameObject("Storage");
-		goStorage.active = false;
-		ControlStorage storage = goStorage.AddComponent<ControlStorage>();
-		storage.myCellStorage = new ControlCellStorage[Enum.GetValues(typeof(GameResources)).Length];
-		foreach (GameResources res in new[] { GameResources.Malek, GameResources.Fish, GameResources.RiverTrout, GameResources.Pike, GameResources.Trout })
-		{
-			storage.myCellStorage[(int)res] = MineHost.Child<ControlCellStorage>(goStorage, res.ToString());
-		}
-		storage.StartInit();
-
-		GameObject goMessage = new GameObject("Message");
-		MessageControl message = goMessage.AddComponent<MessageControl>();
-		Set(message, "messageTransPanel", MineHost.Child<Transform>(goMessage, "Panel"));
-		Set(message, "IconMessage", MineHost.Child<UISprite>(goMessage, "Icon"));
-		Set(message, "TextMessage", MineHost.Child<UILabel>(goMessage, "Text"));
-		GameObject[] panels = new GameObject[4];
-		for (int i = 0; i < 4; i++) { panels[i] = MineHost.Child<Transform>(goMessage, "Back" + i).gameObject; }
-		Set(message, "objPanel", panels);
-		Set(message, "myMessage", new MessageControl.OneMessage[0]);
-
-		EditorJobs jobs = new GameObject("EditorJobs").AddComponent<EditorJobs>();
-		quest = new EditorJobs.myTaskCondition();
-		quest.myType = EditorJobs.typeCondition.CounterObject;
-		quest.idCondition = myGameIDs.indCountFishCatch;
-		quest.countFormalAction = 3;
-		EditorJobs.myTasksGame task = new EditorJobs.myTasksGame();
-		task.myState = StateTask.Accept;
-		task.AcceptQuest = true;
-		task.ListCondition = new EditorJobs.myTaskCondition[] { quest };
-		jobs.myTasks = new EditorJobs.myTasksGame[] { task };
-	}
-
 }
