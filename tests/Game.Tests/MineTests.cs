@@ -2,8 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 20, the deep-dive mine: StaticMethods.ActivatedDeepDive starts it, the player clicks and
-/// drags tiles through the mine camera, ScrMainBox.Update runs the board.
+/// Job 20, the deep-dive mine: a click on the scene's mine entrance and the confirm panel's button
+/// start it (StaticMethods.ActivatedDeepDive), the player clicks and drags tiles through the mine
+/// camera, ScrMainBox.Update runs the board.
 /// </summary>
 public class MineTests
 {
