@@ -67,10 +67,11 @@ public class ControlLevel : MonoBehaviour
 			locationCar[number - 1].InitStartSettings(carCell[number - 1]);
 		}
 		SaveLoad.AdditionalData(ModeInfo.Load, SaveLoad.DataLocation);
-		// A new game starts with its villagers and the houses for them.
+		// A new game starts with its villagers and the houses for them, and its intro, the first comics.
 		if(Player.CountManGame == 0) {
 			Player.CountManGame = startCountMan;
 			Player.HousingSpace = startCountMan;
+			StaticMethods.ActivComics(false);
 		}
 		for(int i = 0; i < Player.CountManGame; i++) {
 			StaticMethods.AddMan(MyMatrix.GetFreePosition());

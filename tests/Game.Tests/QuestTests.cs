@@ -81,7 +81,6 @@ public class QuestTests
 	{
 		EngineHost.Reset();
 		Village.Start();
-		EngineHost.Register("Prefab/RadioRepair/RadioMain", MiniHost.Radio());
 		EditorJobs jobs = EditorJobs.use;
 
 		jobs.FromStoryRunQuest(Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == "RadioMG"));

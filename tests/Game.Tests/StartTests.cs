@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 19 and the start of 24: the main menu starts a location, villagers walk the grid, chat
+/// Jobs 1, 2, 19 and the start of 24: the main menu starts a location (a new game with the first
+/// comics, job 22), villagers walk the grid, chat
 /// and sleep in a tent, the HUD button returns to the menu, the camera coasts after a drag.
 /// </summary>
 public class StartTests
@@ -15,7 +16,9 @@ public class StartTests
 		EngineHost.Frames(2);
 		Assert.True(Control.MainMenu);
 
-		Scene.Play();
+		StaticValues.MainMenu_GUI.GetComponent<ScrMainMenu_GUI>().uiEnterName.text = "Anna";
+		Scene.ClickMenu("OkEn");
+		Scene.ClickMenu("BtnPlay");
 
 		Assert.False(Control.MainMenu);
 		Assert.Equal(1, Player.currentLocation);
@@ -28,6 +31,12 @@ public class StartTests
 			Assert.True(Green(m.transform.position));
 		PanelResourcGUI hud = Object.FindObjectsOfType(typeof(PanelResourcGUI))[0] as PanelResourcGUI;
 		Assert.Equal(Player.CountManGame.ToString(), hud.myNumsStruct[4].text);
+		GameObject comics = StaticValues.Comics;						// a new game opens with its intro, the first comics
+		Assert.Equal(LangXML.Label(175), comics.transform.Find("Text").GetComponent<UILabel>().text);
+		Assert.False(msCamera.StateGameGUI);
+		Scene.CloseComics();											// their button goes on into the location
+		Assert.True(comics == null);
+		Assert.True(msCamera.StateGameGUI);
 
 		Scene.ClickGUI("Dp_15");
 
