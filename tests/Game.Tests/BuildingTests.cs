@@ -6,23 +6,7 @@ using static Village;
 
 public class BuildingTests
 {
-	// the window manager with empty slots; slot index gets the given window
-	internal static ControlWindow Windows(int index, MonoBehaviour script)
-	{
-		ControlWindow cw = new GameObject("UI").AddComponent<ControlWindow>();
-		ControlWindow.use = cw;
-		Type ss = typeof(ControlWindow).GetNestedType("StructSystems", BindingFlags.NonPublic);
-		Array win = Array.CreateInstance(ss, 18);
-		for (int i = 0; i < 18; i++) win.SetValue(Activator.CreateInstance(ss, true), i);
-		Set(win.GetValue(index), "myScript", script);
-		Set(win.GetValue(index), "myParent", script.gameObject);
-		Set(cw, "myWindowGameProcessing", win);
-		Set(cw, "offsetLeftPanelQuest", new GameObject("L").transform);
-		Set(cw, "offsetRightPanelSale", new GameObject("R").transform);
-		return cw;
-	}
-
-	// skills all off
+	// skills all off, for the tests that start no scene
 	internal static Skill Skills()
 	{
 		Skill skill = new GameObject("Skill").AddComponent<Skill>();
@@ -32,14 +16,6 @@ public class BuildingTests
 		Set(skill, "mySkill", skills);
 		typeof(Skill).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, skill);
 		return skill;
-	}
-
-	// a villager standing aside (its walk is not run here)
-	static ScrMan Man()
-	{
-		GameObject go = new GameObject("Man");
-		go.active = false;
-		return go.AddComponent<ScrMan>();
 	}
 
 	/// <summary>
@@ -174,21 +150,11 @@ public class BuildingTests
 	public void ManOrderWithNoFreeManClosesTheWindow()
 	{
 		EngineHost.Reset();
-		StaticValues.lstScrMans.Clear();
-		CommandMan cm = new GameObject("CommandMan").AddComponent<CommandMan>();
-		cm.gameObject.active = false;
-		UILabel[] labels = new UILabel[7];
-		for (int i = 0; i < 7; i++) labels[i] = new GameObject("l" + i).AddComponent<UILabel>();
-		Set(cm, "labelButtons", labels);
-		Type tt = typeof(CommandMan).GetNestedType("myTargetTask", BindingFlags.NonPublic);
-		Array tasks = Array.CreateInstance(tt, 1);
-		tasks.SetValue(Activator.CreateInstance(tt, true), 0);
-		Set(cm, "ManCommand", tasks);
-		Windows(1, cm);
-		cm.StartInit();
-		ScrMan man = Man();
-		man.bAutoControl = false;
-		cm.StartEnableMan(man);
+		Village.Start();
+		Village.Orders(ManStatus.GetForest, 0);
+		CommandMan cm = CommandMan.use;
+		foreach (ScrMan m in StaticValues.lstScrMans) m.bAutoControl = false;	// every villager at work
+		cm.StartEnableMan(StaticValues.lstScrMans[0]);
 		Assert.True(cm.Show);
 
 		cm.GetWorkingMan(0);
@@ -201,11 +167,8 @@ public class BuildingTests
 	public void KitchenWindowOpensAgainAfterClosing()
 	{
 		EngineHost.Reset();
-		ControlKitchen kitchen = new GameObject("Kitchen").AddComponent<ControlKitchen>();
-		Set(kitchen, "KitchenRecipe", Array.CreateInstance(typeof(ControlKitchen).GetField("KitchenRecipe", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType.GetElementType(), 0));
-		kitchen.gameObject.active = false;
-		Windows(6, kitchen);
-		ControlKitchen.Show = false;
+		Village.Start();
+		ControlKitchen kitchen = Scene.Panel(ControlWindow.use, 6).GetComponent<ControlKitchen>();
 		kitchen.StartEnablePanel();
 		Assert.True(kitchen.gameObject.active);
 		ControlWindow.DisablePanel(6);
@@ -218,7 +181,8 @@ public class BuildingTests
 	public void SkillsReadTheirOwnSlot()
 	{
 		EngineHost.Reset();
-		Skill skill = Skills();
+		Village.Start();
+		Skill skill = Scene.Panel(ControlWindow.use, 16).GetComponent<Skill>();
 		Array skills = (Array)Get(skill, "mySkill");
 		Set(skills.GetValue((int)TypeSkill.tradeOperations), "startSkill", true);
 		Assert.Equal(1.2f, Skill.tradeOperations);
