@@ -5,7 +5,7 @@ using UnityEngine;
 /// Ids 0..5 are location 1's quests as IdentifierQuest names them; then a quest for each game that
 /// an accepted quest offers (fishing, production, signal rockets, balloon, radio, puzzle, obelisk)
 /// and the quest that ends each location and opens the next one on the map (FinishLocation).
-/// Quest 0 is given at the start; each paid quest gives the next one.
+/// Quest 0 is given and accepted at the start; each paid quest gives the next one.
 /// </summary>
 public static partial class Scene
 {
@@ -37,7 +37,8 @@ public static partial class Scene
 			// location 4, the last: no location after it
 			Quest("Drive off the copter", "Shoot down the copter that attacks the village.", Done, "EvilDelete", 1, 300)
 		};
-		q[0].myState = StateTask.Start;
+		q[0].myState = StateTask.Accept;		// given and accepted at a new game's start: the wounded man's icon shows
+		q[0].AcceptQuest = true;
 		for (int i = 0; i < q.Length - 1; i++) q[i].NextQuest = new int[] { i + 1 };
 		return q;
 	}

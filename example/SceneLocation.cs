@@ -86,6 +86,26 @@ public static partial class Scene
 		Put(spawner, "EnemyLoc_3", snake);
 		spawner.nameInstant = "Snake_0";
 		Baloon(loc);
+		Wounded(loc);
+	}
+
+	// the wounded man of quest 0 (inspectMansWounded): his icon (layer 9) shows while the quest is
+	// accepted; a doctor heals him in 2 s and he joins the village
+	static void Wounded(GameObject loc)
+	{
+		GameObject wounded = Child(loc, "Wounded", true);
+		wounded.transform.position = new Vector3(985, 0, 705);
+		GameObject go = Child(wounded, "IconHelp", true);
+		go.layer = 9;
+		go.transform.localPosition = new Vector3(0, 1, 0);
+		go.AddComponent<BoxCollider>();
+		IconOnOther icon = go.AddComponent<IconOnOther>();
+		Put(icon, "myIdQuest", IdentifierQuest.inspectMansWounded);
+		Put(icon, "mySlider", go.AddComponent<pFilledS>());
+		Put(icon, "_IconFon", go.AddComponent<pSprite>());
+		Put(icon, "Parent", wounded.transform);
+		icon.fixStartPos = new Vector3(985, 0, 704);
+		icon.DelaySlider = 2f;
 	}
 
 	// a one-time bush on layer 10: 5 food, 4 blueberries; its villager stands a cell below it

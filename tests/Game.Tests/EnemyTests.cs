@@ -82,22 +82,9 @@ public class EnemyTests
 	{
 		EngineHost.Reset();
 		Village.Start();
-		EditorJobs.myTasksGame quest = Accept(myGameIDs.indHelpMan);	// quest 0: look after the wounded
-		GameObject wounded = new GameObject("Wounded");	// the quest's object
-		wounded.transform.position = new Vector3(985, 0, 705);
-		GameObject go = Inactive("IconHelp");
-		go.layer = 9;
-		go.transform.parent = wounded.transform;
-		go.transform.localPosition = new Vector3(0, 1, 0);
-		go.AddComponent<BoxCollider>();
-		IconOnOther icon = go.AddComponent<IconOnOther>();
-		Set(icon, "myIdQuest", IdentifierQuest.inspectMansWounded);
-		Set(icon, "mySlider", go.AddComponent<pFilledS>());
-		Set(icon, "_IconFon", go.AddComponent<pSprite>());
-		Set(icon, "Parent", wounded.transform);
-		icon.fixStartPos = new Vector3(985, 0, 704);
-		icon.DelaySlider = 2f;
-		go.active = true;
+		EditorJobs.myTasksGame quest = EditorJobs.use.myTasks[0];	// look after the wounded, accepted at the start
+		IconOnOther icon = Find<IconOnOther>("IconHelp");
+		GameObject go = icon.gameObject, wounded = GameObject.Find("Wounded");
 		ScrMan doctor = StaticMethods.GetFreeman(icon.fixStartPos);
 		int men = Player.CountManGame, all = StaticValues.lstScrMans.Count;
 		EngineHost.Frames(30);
@@ -111,6 +98,11 @@ public class EnemyTests
 		Assert.Equal(men + 1, Player.CountManGame);
 		Assert.True(quest.ListCondition[0].GetCorrect);
 		Assert.True(doctor.bAutoControl);
+		int money = Player.Money;
+		Scene.ClickGUI("Ts_0");						// the quest's icon opens its award ...
+		Scene.ClickGUI("Aa_4");						// ... which is taken: the next quest is given
+		Assert.Equal(money + 50, Player.Money);
+		Assert.Equal(StateTask.Start, EditorJobs.idActiveState(1));
 	}
 
 	/// <summary>
