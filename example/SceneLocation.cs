@@ -26,7 +26,7 @@ public static partial class Scene
 		new GameObject("Moved").AddComponent<MovedObject>();
 		Transform[] effects = new Transform[25];
 		for (int i = 0; i < effects.Length; i++) effects[i] = Prefab("Effect" + i).transform;
-		Put(init, "myEffects", effects);
+		Set(init, "myEffects", effects);
 		init.matGame = new Material[19];
 		for (int i = 0; i < init.matGame.Length; i++) init.matGame[i] = new Material();
 
@@ -39,25 +39,25 @@ public static partial class Scene
 			places[i] = Child(number, "Digit" + i, true).transform;
 			if (i < 6) digits[i] = places[i].gameObject.AddComponent<pSprite>();
 		}
-		Put(bonus, "myNumInit", digits);
-		Put(bonus, "transNUm", places);
-		Put(bonus, "iconBonus", places[6].gameObject.AddComponent<pSprite>());
-		Put(bonus, "myTrans", number.transform);
-		Put(bonus, "myLink", number);
+		Set(bonus, "myNumInit", digits);
+		Set(bonus, "transNUm", places);
+		Set(bonus, "iconBonus", places[6].gameObject.AddComponent<pSprite>());
+		Set(bonus, "myTrans", number.transform);
+		Set(bonus, "myLink", number);
 		GameObject icon = Prefab("IconGame");
 		IconGame pickup = icon.AddComponent<IconGame>();
-		Put(pickup, "iconBonus", Child(icon, "Icon", true).AddComponent<pSprite>());
-		Put(pickup, "timeDelay", 0.5f);
+		Set(pickup, "iconBonus", Child(icon, "Icon", true).AddComponent<pSprite>());
+		Set(pickup, "timeDelay", 0.5f);
 		Fill(pickup, 1);
 		GameObject arrow = Prefab("Arrow");
 		ArrowHelpsQuest help = arrow.AddComponent<ArrowHelpsQuest>();
 		help.timeMoved = 1f;
-		Put(help, "myTrans", arrow.transform);
+		Set(help, "myTrans", arrow.transform);
 		GameObject awards = Child(null, "Awards", false);
 		AwardsClickControl click = awards.AddComponent<AwardsClickControl>();
 		click.numberPrefab = bonus;
-		Put(click, "GUIPanel", Child(GameObject.Find("CameraGUI"), "Arrows", true).transform);
-		Put(click, "ArrowGUI", help);
+		Set(click, "GUIPanel", Child(GameObject.Find("CameraGUI"), "Arrows", true).transform);
+		Set(click, "ArrowGUI", help);
 		EnvirAwardsControl envir = awards.AddComponent<EnvirAwardsControl>();
 		envir.numberPrefab = bonus;
 		envir.myIconGame = envir.myIconQuestGame = pickup;
@@ -69,12 +69,12 @@ public static partial class Scene
 		new GameObject("StaticValues").AddComponent<StaticValues>();
 
 		GameObject loc = Child(null, "Location1", false);
-		Put(init, "locationData", new GameObject[] { loc, null, null, null });
+		Set(init, "locationData", new GameObject[] { loc, null, null, null });
 		Bush(loc);
 		Tree(loc);
 		myWood wood = Place<myWood>(loc, "Forest", 17, Centre(ForestCell), ForestCell);
-		Put(wood, "myPlace", Child(wood.gameObject, "Place", true));
-		Put(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
+		Set(wood, "myPlace", Child(wood.gameObject, "Place", true));
+		Set(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
 		StateObject(loc, "Mine", MineCell, true);
 		StateObject(loc, "PierBroken", QuestCell, false);
 		LocationCar = Car(loc);
@@ -82,8 +82,8 @@ public static partial class Scene
 		Container(loc);
 		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);
 		ScrEnemy snake = Snake();
-		Put(spawner, "EnemyLoc_1", snake);
-		Put(spawner, "EnemyLoc_3", snake);
+		Set(spawner, "EnemyLoc_1", snake);
+		Set(spawner, "EnemyLoc_3", snake);
 		spawner.nameInstant = "Snake_0";
 		Baloon(loc);
 		Wounded(loc);
@@ -100,10 +100,10 @@ public static partial class Scene
 		go.transform.localPosition = new Vector3(0, 1, 0);
 		go.AddComponent<BoxCollider>();
 		IconOnOther icon = go.AddComponent<IconOnOther>();
-		Put(icon, "myIdQuest", IdentifierQuest.inspectMansWounded);
-		Put(icon, "mySlider", go.AddComponent<pFilledS>());
-		Put(icon, "_IconFon", go.AddComponent<pSprite>());
-		Put(icon, "Parent", wounded.transform);
+		Set(icon, "myIdQuest", IdentifierQuest.inspectMansWounded);
+		Set(icon, "mySlider", go.AddComponent<pFilledS>());
+		Set(icon, "_IconFon", go.AddComponent<pSprite>());
+		Set(icon, "Parent", wounded.transform);
 		icon.fixStartPos = new Vector3(985, 0, 704);
 		icon.DelaySlider = 2f;
 	}
@@ -115,13 +115,13 @@ public static partial class Scene
 		GameObject go = bush.gameObject;
 		IconOnResources icon = go.AddComponent<IconOnResources>();
 		GameObject fly = Child(go, "Icon", true);
-		Put(icon, "mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
-		Put(icon, "_IconFon", Child(fly, "Fon", true).AddComponent<pSprite>());
+		Set(icon, "mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
+		Set(icon, "_IconFon", Child(fly, "Fon", true).AddComponent<pSprite>());
 		icon.DelaySlider = 1f;
 		icon.CostFood = -5;
-		Put(icon, "parentLink", bush);
-		Put(bush, "myIconEnvir", icon);
-		Put(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
+		Set(icon, "parentLink", bush);
+		Set(bush, "myIconEnvir", icon);
+		Set(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
 	}
 
 	// a tree on layer 9 (its icon takes the click): 5 food, 3 wood, cut in 1 s, back after 100 s
@@ -130,17 +130,17 @@ public static partial class Scene
 		NotCollected place = Place<NotCollected>(loc, "Tree", 9, Centre(TreeCell), TreeCell);
 		GameObject go = place.gameObject;
 		SkinnedMeshRenderer model = Child(go, "model", true).AddComponent<SkinnedMeshRenderer>();
-		Put(place, "myMat", model);
+		Set(place, "myMat", model);
 		IconOnTree icon = go.AddComponent<IconOnTree>();
 		GameObject fly = Child(go, "Icon", true);
-		Put(icon, "_mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
-		Put(icon, "_myIcon", Child(fly, "Axe", true).AddComponent<pSprite>());
-		Put(icon, "myRender", model);
-		Put(icon, "myAudio", go.AddComponent<AudioSource>());
-		Put(icon, "parentLink", place);
-		Put(place, "myIconTree", icon);
-		Put(icon, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Wood, 3) });
-		Put(icon, "statusGetResources", ManStatus.CutTree);
+		Set(icon, "_mySlider", Child(fly, "Slider", true).AddComponent<pFilledS>());
+		Set(icon, "_myIcon", Child(fly, "Axe", true).AddComponent<pSprite>());
+		Set(icon, "myRender", model);
+		Set(icon, "myAudio", go.AddComponent<AudioSource>());
+		Set(icon, "parentLink", place);
+		Set(place, "myIconTree", icon);
+		Set(icon, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Wood, 3) });
+		Set(icon, "statusGetResources", ManStatus.CutTree);
 		icon.TimeProcessing = 1f;
 		icon.TimeRestartAwards = 100f;
 	}
@@ -152,10 +152,10 @@ public static partial class Scene
 		myStateObjects state = Place<myStateObjects>(loc, name, 17, Centre(cell), cell);
 		GameObject go = state.gameObject;
 		state.StartFinishGood = mine;
-		Put(state, "myCol", go.GetComponent<Collider>());
-		Put(state, "myMat", Child(go, "Model", true).AddComponent<MeshRenderer>());
-		Put(state, "myInitAction", new InitializeActionPanel());
-		Put(state, "myInfoTask", new InfoRegisterTask { ActiveName = name, GoToMine = mine });
+		Set(state, "myCol", go.GetComponent<Collider>());
+		Set(state, "myMat", Child(go, "Model", true).AddComponent<MeshRenderer>());
+		Set(state, "myInitAction", new InitializeActionPanel());
+		Set(state, "myInfoTask", new InfoRegisterTask { ActiveName = name, GoToMine = mine });
 	}
 
 	// the car on its cell with its icon above it, and the place it drives to
@@ -163,19 +163,19 @@ public static partial class Scene
 	{
 		Car car = Place<Car>(loc, "Car", 11, CarHome, Cell(CarHome));
 		GameObject go = car.gameObject;
-		Put(car, "myMesh", new Mesh[] { new Mesh(), new Mesh() });
-		Put(car, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
+		Set(car, "myMesh", new Mesh[] { new Mesh(), new Mesh() });
+		Set(car, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
 		GameObject end = Child(loc, "CarEnd", true);
 		end.transform.position = new Vector3(1000, 0, 690);
-		Put(car, "myEnd", end.transform);
+		Set(car, "myEnd", end.transform);
 		GameObject icon = Child(go, "IconDrive", true);
 		icon.layer = 9;
 		icon.transform.localPosition = new Vector3(0, 2, 0);
 		icon.AddComponent<BoxCollider>();
 		IconOnDrive drive = icon.AddComponent<IconOnDrive>();
-		Put(drive, "myParent", car);
-		Put(car, "myIconActive", drive);
-		Put(car, "myIcon", icon.AddComponent<pSprite>());
+		Set(drive, "myParent", car);
+		Set(car, "myIconActive", drive);
+		Set(car, "myIcon", icon.AddComponent<pSprite>());
 		Fill(car, 2);
 		return car;
 	}
@@ -189,10 +189,10 @@ public static partial class Scene
 		boat.myCol.enabled = false;
 		Renderer rend = go.AddComponent<MeshRenderer>();
 		rend.enabled = false;
-		Put(boat, "myMat", rend);
-		Put(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
-		Put(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
-		Put(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
+		Set(boat, "myMat", rend);
+		Set(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
+		Set(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
+		Set(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
 		Fill(boat, 1);
 	}
 
@@ -203,20 +203,20 @@ public static partial class Scene
 		GameObject go = box.gameObject;
 		box.Count = 2;
 		box.TimeRestore = 1;
-		Put(box, "myCol", go.GetComponent<Collider>());
+		Set(box, "myCol", go.GetComponent<Collider>());
 		GameObject icon = Child(go, "Icon", true);
 		icon.layer = 9;
 		icon.transform.localPosition = new Vector3(0, 2, 0);
-		Put(box, "ColIcon", icon.AddComponent<BoxCollider>());
-		Put(box, "myIcon", icon.AddComponent<pSprite>());
-		Put(box, "myTransIcon", icon.transform);
-		Put(icon.AddComponent<IconOnSite>(), "myParent", go);
+		Set(box, "ColIcon", icon.AddComponent<BoxCollider>());
+		Set(box, "myIcon", icon.AddComponent<pSprite>());
+		Set(box, "myTransIcon", icon.transform);
+		Set(icon.AddComponent<IconOnSite>(), "myParent", go);
 		GameObject copter = Child(null, "Copter", false);	// switched on when it comes
 		copter.transform.position = new Vector3(940, 10, 720);
 		Child(copter, "Container", true).AddComponent<MeshRenderer>().enabled = false;
-		Put(box, "copter", copter.transform);
+		Set(box, "copter", copter.transform);
 		Fill(box, box.Count);
-		Put(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+		Set(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
 	}
 
 	// the balloon: switched on with the location, it flies to its start point there with the
@@ -227,15 +227,15 @@ public static partial class Scene
 		go.transform.position = new Vector3(1000, 2.5f, 690);
 		Baloon baloon = Balloon = go.AddComponent<Baloon>();
 		Vector3 start = new Vector3(1000, 2.5f, 700);
-		Put(baloon, "posToEnd", new Vector3[] { start, start, start, start, start });
-		Put(baloon, "myInfoMoved", new InfoMoved { moveType = MoveType.Time, value = 2f, timeBoost = 0.5f,
+		Set(baloon, "posToEnd", new Vector3[] { start, start, start, start, start });
+		Set(baloon, "myInfoMoved", new InfoMoved { moveType = MoveType.Time, value = 2f, timeBoost = 0.5f,
 			myDragUp = new InfoDragUp { maxHeight = 0.5f, speedUp = 1f, minTime = 0.5f, maxTime = 1f } });
 		GameObject points = Child(null, "BaloonPoints", true);
 		Transform[] to = { Child(points, "P0", true).transform, Child(points, "P1", true).transform };
 		to[0].position = start + new Vector3(0, 0, 10);
 		to[1].position = start + new Vector3(-10, 0, 10);
-		Put(baloon, "toPoint", to);
-		Put(baloon, "parentDestroy", points);
+		Set(baloon, "toPoint", to);
+		Set(baloon, "parentDestroy", points);
 		Fill(baloon, 0);
 	}
 
@@ -303,12 +303,12 @@ public static partial class Scene
 		T script = go.AddComponent<T>();
 		if (script is Fabric)
 		{
-			Put(script, "myTrans", go.transform);
-			Put(script, "startPlane", go.transform);
-			Put(script, "_Index", cell);
-			Put(script, "_Count", 1);
-			Put(script, "countW", 1);
-			Put(script, "countH", 1);
+			Set(script, "myTrans", go.transform);
+			Set(script, "startPlane", go.transform);
+			Set(script, "_Index", cell);
+			Set(script, "_Count", 1);
+			Set(script, "countW", 1);
+			Set(script, "countH", 1);
 		}
 		return script;
 	}
@@ -325,15 +325,4 @@ public static partial class Scene
 	static Vector3 Centre(int cell) { return new Vector3(947.5f + cell % 100, 0, 748.5f - cell / 100); }
 
 	public static int Cell(Vector3 pos) { return (int)(748.5f - pos.z) * 100 + (int)(pos.x - 947.5f); }
-
-	// an inspector value, on the script's class or a base class
-	static void Put(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(name);
-	}
 }

@@ -6,18 +6,6 @@ using static Village;
 
 public class BuildingTests
 {
-	// skills all off, for the tests that start no scene
-	internal static Skill Skills()
-	{
-		Skill skill = new GameObject("Skill").AddComponent<Skill>();
-		Type ds = typeof(Skill).GetNestedType("descrpSkill", BindingFlags.NonPublic);
-		Array skills = Array.CreateInstance(ds, 13);
-		for (int i = 0; i < 13; i++) skills.SetValue(Activator.CreateInstance(ds, true), i);
-		Set(skill, "mySkill", skills);
-		typeof(Skill).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, skill);
-		return skill;
-	}
-
 	/// <summary>
 	/// A bought tent placed on free cells is a foundation: the nearest free man walks there, works
 	/// its 2 s and one more and leaves; then the foundation is gone, the building counts and its

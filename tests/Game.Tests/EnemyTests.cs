@@ -35,7 +35,7 @@ public class EnemyTests
 
 		ClickWorld(snake.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
-		Until(() => man.CurOrder == ManStatus.Sick);	// walks up, hits 4 times, falls sick on the 5th bite; the snake holds
+		Until(() => man.CurOrder == ManStatus.Sick, 3000);	// walks up, hits 4 times, falls sick on the 5th bite; the snake holds
 		Assert.Equal(ManStatus.Sick, man.CurOrder);
 		Assert.True(snake);
 
@@ -66,7 +66,7 @@ public class EnemyTests
 		ScrEnemy snake = Find<ScrEnemy>("Snake_0");
 		ScrMan man = StaticMethods.GetFreeman(snake.transform.position);
 		ClickWorld(snake.transform.position);
-		Until(() => man.CurOrder == ManStatus.Sick);
+		Until(() => man.CurOrder == ManStatus.Sick, 3000);
 
 		ClickWorld(man.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
@@ -91,7 +91,7 @@ public class EnemyTests
 
 		ClickWorld(go.transform.position);
 		Assert.Equal(ManStatus.Doctor, doctor.CurOrder);
-		Until(() => !wounded);					// the walk and 2 s of treatment
+		Until(() => !wounded, 3000);					// the walk and 2 s of treatment
 
 		Assert.False(wounded);
 		Assert.Equal(all + 1, StaticValues.lstScrMans.Count);
@@ -177,11 +177,5 @@ public class EnemyTests
 		EditorJobs.use.FromStoryRunQuest(i);
 		Scene.ClickGUI("Dp_10");
 		return EditorJobs.use.myTasks[i];
-	}
-
-	// frames until `done` (at most 3000)
-	internal static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++) EngineHost.Frame();
 	}
 }

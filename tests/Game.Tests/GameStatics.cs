@@ -26,8 +26,6 @@ static class GameStatics
 					first.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
 		}
 		EngineHost.Restarted += Restore;
-		// the first scene holds a SoundManager: a test that builds only a part of the scene has one too
-		EngineHost.Restarted += () => new GameObject("SoundManager").AddComponent<SoundManager>();
 	}
 
 	static void Restore()
