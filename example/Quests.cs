@@ -26,6 +26,9 @@ public static partial class Scene
 			Quest("Mix the dough", "Mix water and flour in the workshop.", Done, "MakeDough", 1, 60),
 			Quest("Send a signal", "Fire the signal rockets in the right order.", Done, "GunSignalTrue", 1, 80),
 			Quest("Fly the balloon", "Fly the balloon and find the lost plane.", Done, "FindAltair", 1, 100),
+			Quest("Take the boat out", "The pier is mended: sail out for fish.", Done, "BoatQ", 1, 60),
+			Quest("Sell the boxes", "Sell the boxes of the cargo container.", Done, "BoxUseAL", 1, 60),
+			Quest("Ship the goods", "Send the finished goods to the base by copter.", Done, "TransBox", 1, 60),
 			Quest("Chase off the snake", "Drive the snake away; then the way on is open.", Count, "Snake", 1, 150, 1),
 			// location 2
 			Quest("Repair the radio", "Tune the radio to the right wave.", Done, "RadioMG", 1, 100),
@@ -39,6 +42,8 @@ public static partial class Scene
 		};
 		q[0].myState = StateTask.Accept;		// given and accepted at a new game's start: the wounded man's icon shows
 		q[0].AcceptQuest = true;
+		q[10].ListCondition = new[] { q[10].ListCondition[0], new EditorJobs.myTaskCondition { strConditionTitle = "Mend the pier",
+			myType = Press, idCondition = "PierBroken", countFormalAction = 1 } };	// the boat shows once its condition 1 is done
 		for (int i = 0; i < q.Length - 1; i++) q[i].NextQuest = new int[] { i + 1 };
 		return q;
 	}

@@ -13,6 +13,7 @@ public static partial class Scene
 	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457;
 	public static Baloon Balloon;
 	public static Car LocationCar;
+	public static Copter RampCopter;
 	public static readonly Vector3 CarHome = new Vector3(980.5f, 0, 690.5f);
 
 	/// <summary>
@@ -80,6 +81,8 @@ public static partial class Scene
 		LocationCar = Car(loc);
 		Boat(loc);
 		Container(loc);
+		Finish(loc);
+		Copter();
 		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);
 		ScrEnemy snake = Snake();
 		Put(spawner, "EnemyLoc_1", snake);
@@ -176,6 +179,9 @@ public static partial class Scene
 		Put(drive, "myParent", car);
 		Put(car, "myIconActive", drive);
 		Put(car, "myIcon", icon.AddComponent<pSprite>());
+		Array looks = Many(typeof(Car), "SettingVehicle", 2);	// the first car and the shop's variant 1
+		Put(looks.GetValue(1), "matVehicle", new Material("Car1"));
+		Put(car, "setVehicle", looks);
 		Fill(car, 2);
 		return car;
 	}
@@ -193,6 +199,7 @@ public static partial class Scene
 		Put(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
 		Put(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
 		Put(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
+		Put(boat, "myId", (IdentifierQuest)Array.FindIndex(Quests(), q => q.ListCondition[0].idCondition == "BoatQ"));	// its pier's quest
 		Fill(boat, 1);
 	}
 
@@ -217,6 +224,39 @@ public static partial class Scene
 		Put(box, "copter", copter.transform);
 		Fill(box, box.Count);
 		Put(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+	}
+
+	// the container of finished goods: it shows while finished goods wait (Player.CountFinishRes),
+	// a click offers to send them by copter
+	static void Finish(GameObject loc)
+	{
+		Vector3 pos = new Vector3(975.5f, 0, 700.5f);
+		ContainerFinish goods = Place<ContainerFinish>(loc, "ContainerFinish", 11, pos, Cell(pos));
+		GameObject go = goods.gameObject;
+		Put(goods, "myCol", go.GetComponent<Collider>());
+		Put(goods, "myLink", goods);
+		Put(goods, "myMat", Child(go, "Model", true).AddComponent<MeshRenderer>());
+		Put(goods, "myTransP", go.transform);	// hung under the copter
+		GameObject icon = Child(go, "Icon", true);
+		Put(goods, "myIconRes", icon.AddComponent<pSprite>());
+		Put(goods, "myTransIcon", icon.transform);
+		Put(goods, "myUnderlay", Child(go, "Underlay", true).AddComponent<pSprite>());
+		Fill(goods, 1);
+	}
+
+	// the copter that flies in to its ramp once switched on (no script of the game does), takes its
+	// load and flies off
+	static void Copter()
+	{
+		GameObject go = Child(null, "CopterRamp", false);
+		go.transform.position = new Vector3(930, 2.5f, 690);
+		Copter copter = RampCopter = go.AddComponent<Copter>();
+		GameObject ramp = Child(null, "Ramp", true);
+		ramp.transform.position = new Vector3(970, 2.5f, 700);
+		Put(copter, "myEnd", ramp.transform);
+		Put(copter, "myInfoMoved", new InfoMoved { value = 2, myDragUp = new InfoDragUp() });
+		Put(copter, "firstActive", Child(go, "Empty", true));
+		Put(copter, "twoActive", Child(go, "Loaded", true));
 	}
 
 	// the balloon: switched on with the location, it flies to its start point there with the

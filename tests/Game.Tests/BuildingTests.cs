@@ -28,7 +28,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();							// with its skills, which the income tap reads
+		Village.Start();							// with its skills, which the income tap reads
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
 		Set(tent, "myType", TypeHouse.None);		// an income building
@@ -63,7 +63,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();
+		Village.Start();
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
 		Set(Get(tent, "myInitAction"), "timeAction", 40f);
@@ -105,7 +105,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();
+		Village.Start();
 		myTent tent = Village.TentPrefab(1f).GetComponent<myTent>();
 		Set(tent, "myType", TypeHouse.None);
 		tent.CurrentTimeRestoreBonus = 30f;

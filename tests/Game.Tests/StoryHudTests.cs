@@ -62,7 +62,7 @@ public class StoryHudTests
 		Village.Start();
 		Skill skill = Scene.Panel(ControlWindow.use, 16).GetComponent<Skill>();
 		LevelInfo info = Scene.Panel(ControlWindow.use, 17).GetComponent<LevelInfo>();
-		iAwards awards = Awards();
+		iAwards awards = Control.gameAwardPanel;	// the achievements panel (closed)
 
 		Player.Practice += 1650;				// a quest award: levels 2..5 at once
 		Assert.Equal(5, Player.Level);
@@ -123,44 +123,5 @@ public class StoryHudTests
 		Assert.Equal(-66f, panel.localPosition.y);
 		Assert.False(((GameObject[])Get(toast, "objPanel"))[0].active);
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	// ---- the host's part ----
-
-	/// <summary>
-	/// The award panel (closed): twelve awards on page 0; award 1 counts buildings, stars at 10, 50, 100.
-	/// </summary>
-	static iAwards Awards()
-	{
-		GameObject go = new GameObject("Awards");
-		go.active = false;
-		iAwards awards = go.AddComponent<iAwards>();
-		Array list = Array.CreateInstance(typeof(iAwards).GetNestedType("infoIAwards", BindingFlags.NonPublic), 12);
-		for (int i = 0; i < 12; i++)
-		{
-			object a = New(typeof(iAwards), "infoIAwards");
-			Set(a, "theCounter", true);
-			Set(a, "valueCounter", new int[] { 10, 50, 100 });
-			UISprite[] stars = { Part<UISprite>(go, "Star0"), Part<UISprite>(go, "Star1"), Part<UISprite>(go, "Star2") };
-			foreach (UISprite star in stars) star.spriteName = "Upgrade_star_na";
-			Set(a, "starAwards", stars);
-			Set(a, "curLabelValue", Part<UILabel>(go, "Value"));
-			list.SetValue(a, i);
-		}
-		Set(awards, "myShowAwards", list);
-		Set(awards, "listActiveObj", new GameObject[0]);
-		Array pages = Array.CreateInstance(typeof(iAwards).GetNestedType("ListPage", BindingFlags.NonPublic), 3);
-		for (int i = 0; i < 3; i++)
-		{
-			pages.SetValue(New(typeof(iAwards), "ListPage"), i);
-			Set(pages.GetValue(i), "pageList", new GameObject[0]);
-		}
-		Set(awards, "myPageActive", pages);
-		return awards;
-	}
-
-	internal static object New(Type owner, string nested)
-	{
-		return Activator.CreateInstance(owner.GetNestedType(nested, BindingFlags.NonPublic), true);
 	}
 }
