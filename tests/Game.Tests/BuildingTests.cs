@@ -16,7 +16,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();							// with its skills, which the income tap reads
+		Village.Start();							// with its skills, which the income tap reads
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
 		Set(tent, "myType", TypeHouse.None);		// an income building
@@ -51,7 +51,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();
+		Village.Start();
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
 		Set(Get(tent, "myInitAction"), "timeAction", 40f);
@@ -93,7 +93,7 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
-		Depot.Location();
+		Village.Start();
 		myTent tent = Village.TentPrefab(1f).GetComponent<myTent>();
 		Set(tent, "myType", TypeHouse.None);
 		tent.CurrentTimeRestoreBonus = 30f;
