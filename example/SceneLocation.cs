@@ -72,6 +72,14 @@ public static partial class Scene
 		Put(init, "locationData", new GameObject[] { loc, null, null, null });
 		Bush(loc);
 		Tree(loc);
+		// the growth of bushes (one like location 1's) on free cells of the played location
+		GameObject bushes = Child(null, "Bushes", false);
+		Bush(bushes);
+		EngineHost.Register("Scene/Bushes", bushes);
+		GrowthEnvir growth = new GameObject("Growth").AddComponent<GrowthEnvir>();
+		Put(growth, "LeftLocationEnvir", new int[4]);
+		Put(growth, "RightLocationEnvir", new int[] { 1, 1, 1, 1 });
+		Put(growth, "EnvirGrowth", new myEnvir[] { bushes.transform.Find("BerryBush").GetComponent<myEnvir>() });
 		myWood wood = Place<myWood>(loc, "Forest", 17, Centre(ForestCell), ForestCell);
 		Put(wood, "myPlace", Child(wood.gameObject, "Place", true));
 		Put(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
@@ -108,7 +116,7 @@ public static partial class Scene
 		icon.DelaySlider = 2f;
 	}
 
-	// a one-time bush on layer 10: 5 food, 4 blueberries; its villager stands a cell below it
+	// a one-time bush on layer 10 with its model: 5 food, 4 blueberries; its villager stands a cell below it
 	static void Bush(GameObject loc)
 	{
 		myEnvir bush = Place<myEnvir>(loc, "BerryBush", 10, Centre(BushCell), BushCell);
@@ -121,6 +129,7 @@ public static partial class Scene
 		icon.CostFood = -5;
 		Put(icon, "parentLink", bush);
 		Put(bush, "myIconEnvir", icon);
+		Put(bush, "myMat", Child(go, "model", true).AddComponent<MeshRenderer>());
 		Put(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
 	}
 
@@ -143,6 +152,8 @@ public static partial class Scene
 		Put(icon, "statusGetResources", ManStatus.CutTree);
 		icon.TimeProcessing = 1f;
 		icon.TimeRestartAwards = 100f;
+		Put(place, "myAnim", go.AddComponent<Animation>());	// it sways after a random delay
+		place.animated = true;
 	}
 
 	// a state object on layer 17: the mine entrance (finished, a click goes down the mine of its

@@ -19,6 +19,10 @@ public class MineTests
 		Assert.True(ClsBox.Score >= 30);
 		Assert.True(ClsBox.CountDeadBoxes >= 3);
 		Assert.Equal("" + ClsBox.Score, ScrMyGui.myThis.lblScores.text);
+		int water = (int)ClsBox.WaterCount;					// the timer's digit sprites: minutes and seconds of water
+		string shown = "";
+		foreach (pSprite digit in ScrMyGui.myThis.transform.Find("Timer").GetComponentsInChildren<pSprite>()) shown += digit.spriteName;
+		Assert.Equal((water / 60).ToString("00") + "-" + (water % 60).ToString("00"), shown);
 		MineHost.AssertBoardFull();
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -80,6 +84,16 @@ static class MineHost
 
 	public static void Start()
 	{
+		Enter();
+		ClickGui("btnPlay");								// a first entry opens the help
+		Assert.False(ScrMyGui.myThis.goHelpWindow.active);
+	}
+
+	/// <summary>
+	/// A start of the program, into the mine: the help, if it opens, is left open.
+	/// </summary>
+	public static void Enter()
+	{
 		EngineHost.Reset();
 		Village.Start();
 		goVillage = GameObject.Find("Location1");
@@ -91,8 +105,6 @@ static class MineHost
 		Assert.False(goVillage.active);
 		EngineHost.Frame();
 		camMine = ScrMainBox.myThis.myCamera;
-		ClickGui("btnPlay");								// a first entry opens the help
-		Assert.False(ScrMyGui.myThis.goHelpWindow.active);
 	}
 
 	/// <summary>

@@ -14,26 +14,12 @@ public class WorldTests
 	public void PlantsGrowOnFreeCellsOfTheLocation()
 	{
 		EngineHost.Reset();
-		Scene.Build();
-		EngineHost.Frames(2);
-		Scene.Play();
-		GameObject bush = Plant("Bush", typeof(myEnvir));
-		GameObject host = new GameObject("Growth");
-		host.active = false;
-		GrowthEnvir growth = host.AddComponent<GrowthEnvir>();
-		Set(growth, "LeftLocationEnvir", new int[] { 0, 0, 0, 0 });
-		Set(growth, "RightLocationEnvir", new int[] { 1, 1, 1, 1 });
-		Set(growth, "EnvirGrowth", new myEnvir[] { bush.GetComponent<myEnvir>() });
-		Set(growth, "TimeRiseMin", 5f);
-		Set(growth, "TimeRiseMax", 10f);
-		Set(growth, "CountMin", 2);
-		Set(growth, "CountMax", 3);
-		host.active = true;
+		Village.Start();
 
-		EngineHost.Frames(320, 0.05f);					// 10 s wait, two plants 2.25 s apart, growing
+		EngineHost.Frames(800, 0.5f);					// the first wait (360 s), then 5 to 12 bushes 2.25 s apart, growing
 
-		Object[] grown = System.Array.FindAll(Object.FindObjectsOfType(typeof(myEnvir)), e => e.name != "BerryBush");	// location 1's own bush aside
-		Assert.Equal(2, grown.Length);
+		Object[] grown = Array.FindAll(Object.FindObjectsOfType(typeof(myEnvir)), e => e.name != "BerryBush");	// location 1's own bush aside
+		Assert.InRange(grown.Length, 5, 12);
 		foreach (myEnvir e in grown)
 		{
 			int column = e.pIndex % 100;
@@ -81,28 +67,14 @@ public class WorldTests
 	}
 
 	/// <summary>
-	/// A started location and a tree placed as SaveLoad places it: mirrored on cell 4321, with
-	/// restart seconds left.
+	/// Location 1's tree placed as SaveLoad places a saved one: mirrored on cell 4321, with restart
+	/// seconds left.
 	/// </summary>
 	static GameObject SavedTree(int restart)
 	{
 		EngineHost.Reset();
-		Scene.Build();
-		EngineHost.Frames(2);
-		Scene.Play();
-		Material[] mats = new Material[7];
-		for (int i = 0; i < 7; i++) mats[i] = new Material();
-		Init.use.matGame = mats;
-		GameObject prefab = Plant("Tree", typeof(NotCollected));
-		prefab.active = false;
-		IconOnTree icon = prefab.AddComponent<IconOnTree>();
-		Set(icon, "myRender", prefab.transform.Find("model").gameObject.AddComponent<SkinnedMeshRenderer>());
-		Set(icon, "myAudio", prefab.AddComponent<AudioSource>());
-		Set(prefab.GetComponent<NotCollected>(), "myIconTree", icon);
-		Set(prefab.GetComponent<NotCollected>(), "myAnim", prefab.AddComponent<Animation>());
-		prefab.GetComponent<NotCollected>().animated = true;
-		prefab.active = true;
-		GameObject tree = Object.Instantiate(prefab, ControlLevel.instTr, Quaternion.identity) as GameObject;
+		Village.Start();
+		GameObject tree = GameObject.Find("Tree");
 		tree.SendMessage("InitStartSubInfo", new InfoLine { indexToPos = -4321, info = new int?[] { -4321, restart, null, null, null, null }, SubInfo = true });
 		return tree;
 	}
@@ -111,45 +83,11 @@ public class WorldTests
 	public void TheMapOpensACloudAndItsMarkersAndAMarkerStartsTheLocation()
 	{
 		EngineHost.Reset();
-		Scene.Build();
+		Village.Start();
 		EditorJobs jobs = EditorJobs.use;
 		msMap map = (msMap)Object.FindObjectsOfType(typeof(msMap))[0];
-		GameObject gui = GameObject.Find("CameraGUI");
-		// the map's camera, fitted by UIViewport to the map window's corners as the GUI camera sees them
-		GameObject cam = new GameObject("CameraMap");
-		cam.transform.position = new Vector3(0, 7000, 0);
-		map.mapCamera = cam.AddComponent<Camera>();
-		map.mapCamera.orthographic = true;
-		map.mapCamera.enabled = false;
-		UIViewport view = cam.AddComponent<UIViewport>();
-		view.sourceCamera = gui.GetComponent<Camera>();
-		view.topLeft = ProductionHost.Child(gui, "MapTopLeft", new Vector3(-3, 2, 10)).transform;
-		view.bottomRight = ProductionHost.Child(gui, "MapBottomRight", new Vector3(3, -2, 10)).transform;
-		view.fullSize = 10;
-		msCloud[] clouds = new msCloud[4];
-		for (int i = 0; i < 4; i++)
-		{
-			clouds[i] = ProductionHost.Child(cam, "Cloud" + i, new Vector3(2 * i - 3, 0, 9)).AddComponent<msCloud>();
-			Set(clouds[i], "myTrans", clouds[i].transform);
-			Set(clouds[i], "_StartPos", clouds[i].transform.position);
-			Set(clouds[i], "_FinPos", clouds[i].transform.position + new Vector3(30, 0, 0));
-		}
-		Renderer[] points = new Renderer[12];
-		Transform[] trPoints = new Transform[12];
-		for (int i = 0; i < 12; i++)
-		{
-			trPoints[i] = ProductionHost.Child(cam, "Point" + i, new Vector3(i * 0.3f - 2, -1, 10)).transform;
-			points[i] = trPoints[i].gameObject.AddComponent<MeshRenderer>();
-		}
-		Set(map, "arClouds", clouds);
-		Set(map, "arRenPoints", points);
-		Set(map, "trPoints", trPoints);
-		Transform loc2 = ProductionHost.Child(cam, "Loc2", new Vector3(1, 0, 10)).transform;
-		loc2.gameObject.layer = 23;
-		loc2.gameObject.AddComponent<BoxCollider>();
-		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
-		EngineHost.Frames(2);
-		Scene.Play();
+		msCloud[] clouds = (msCloud[])Get(map, "arClouds");
+		Renderer[] points = (Renderer[])Get(map, "arRenPoints");
 		ControlWindow.StateGunPanel = ControlWindow.StateBaloonPanel = true;	// location 1's quests show them
 		int last = Array.FindIndex(jobs.myTasks, q => q.FinishLocation == 1);	// location 1's last quest
 		jobs.FromStoryRunQuest(last);
@@ -168,15 +106,16 @@ public class WorldTests
 		Assert.True(clouds[1].InOutPos);					// the cloud over location 2 has moved out
 		Assert.Equal((Vector3)Get(clouds[1], "_FinPos"), clouds[1].transform.position);
 		Assert.Equal((Vector3)Get(clouds[2], "_StartPos"), clouds[2].transform.position);
-		for (int i = 0; i < 12; i++) Assert.Equal(i < 8, points[i].enabled);	// four markers a level
-		Assert.True(trPoints[7].localScale.x >= 0.55f);
+		for (int i = 0; i < 16; i++) Assert.Equal(i < 8, points[i].enabled);	// four markers a level
+		Assert.True(points[7].transform.localScale.x >= 0.55f);
 
-		Scene.Click(map.mapCamera.WorldToScreenPoint(loc2.position));
+		Scene.Click(map.mapCamera.WorldToScreenPoint(GameObject.Find("Loc2").transform.position));
 
 		Assert.False(msMap.Show);
 		Assert.Equal(2, Player.currentLocation);
 		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
 		Assert.False(ControlWindow.StateGunPanel || ControlWindow.StateBaloonPanel);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	/// <summary>
@@ -187,13 +126,7 @@ public class WorldTests
 	public void TheMapsCloseButtonClosesIt()
 	{
 		EngineHost.Reset();
-		Scene.Build();
-		GameObject gui = GameObject.Find("CameraGUI");
-		ProductionHost.Child(gui, "Dp_3", new Vector3(-4, 3, 10)).AddComponent<BoxCollider>();
-		ProductionHost.Child(gui, "Aa_7", new Vector3(4, -3, 10)).AddComponent<BoxCollider>();
-		((ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0]).PrefixTouch.ActiveAction = "Aa";
-		EngineHost.Frames(2);
-		Scene.Play();
+		Village.Start();
 		Scene.ClickGUI("Dp_3");
 		Assert.True(msMap.Show);
 
@@ -201,27 +134,5 @@ public class WorldTests
 
 		Assert.False(msMap.Show);
 		Assert.False(ControlWindow.MapGUIBackGroundEnable);
-	}
-
-	/// <summary>
-	/// A prefab of a 1x1 object of the grid: a model child with the renderer and a collider.
-	/// </summary>
-	static GameObject Plant(string name, Type script)
-	{
-		GameObject go = new GameObject(name);
-		go.active = false;
-		GameObject model = new GameObject("model");
-		model.transform.parent = go.transform;
-		go.AddComponent<BoxCollider>();
-		Fabric f = (Fabric)go.AddComponent(script);
-		Set(f, "myMat", model.AddComponent<MeshRenderer>());
-		Set(f, "startPlane", go.transform);
-		Set(f, "myTrans", go.transform);
-		Set(f, "countW", 1);
-		Set(f, "countH", 1);
-		Set(f, "_Count", 1);
-		go.active = true;
-		EngineHost.Register("Prefab/" + name, go);
-		return go;
 	}
 }
