@@ -32,11 +32,15 @@ static class Program
 		Player.Food = 20;
 		GameObject bush = GameObject.Find("BerryBush");
 		int berries = Player.GetCount(GameResources.BlueBerry);	// the saved profile's stock
-		Scene.Click(Camera.main.WorldToScreenPoint(bush.transform.position));
-		Console.WriteLine("Bush clicked: food " + Player.Food + ", sent " + StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
-		EngineHost.Frames(1500);
-		Console.WriteLine("30 s later: bush " + (bush ? "still there" : "gone") + ", blueberries " + berries + " -> " + Player.GetCount(GameResources.BlueBerry)
-			+ ", villagers free " + StaticValues.lstScrMans.FindAll(m => m.bAutoControl).Count);
+		if (bush == null) Console.WriteLine("No bush: an earlier run gathered it, and the saved location keeps it gone");
+		else
+		{
+			Scene.Click(Camera.main.WorldToScreenPoint(bush.transform.position));
+			Console.WriteLine("Bush clicked: food " + Player.Food + ", sent " + StaticValues.lstScrMans.FindAll(m => !m.bAutoControl).Count);
+			EngineHost.Frames(1500);
+			Console.WriteLine("30 s later: bush " + (bush ? "still there" : "gone") + ", blueberries " + berries + " -> " + Player.GetCount(GameResources.BlueBerry)
+				+ ", villagers free " + StaticValues.lstScrMans.FindAll(m => m.bAutoControl).Count);
+		}
 
 		// the HUD's "back to the menu" button
 		Scene.ClickGUI("Dp_15");

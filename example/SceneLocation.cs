@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static partial class Scene
 {
-	// the cells of location 1's objects (free walkable cells near the start camera)
+	// the cells of location 1's objects (free walkable cells near the start camera; BoxCell a free one for the box container)
 	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457;
 	public static Baloon Balloon;
 	public static Car LocationCar;
@@ -88,7 +88,7 @@ public static partial class Scene
 		StateObject(loc, "PierBroken", QuestCell, false);
 		LocationCar = Car(loc);
 		Boat(loc);
-		Container(loc);
+		PrefabList(init.GetComponent<InfoPrefabs>(), bushes);
 		Finish(loc);
 		Copter();
 		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);
@@ -137,7 +137,7 @@ public static partial class Scene
 	}
 
 	// a tree on layer 9 (its icon takes the click): 5 food, 3 wood, cut in 1 s, back after 100 s
-	static void Tree(GameObject loc)
+	static GameObject Tree(GameObject loc)
 	{
 		NotCollected place = Place<NotCollected>(loc, "Tree", 9, Centre(TreeCell), TreeCell);
 		GameObject go = place.gameObject;
@@ -157,6 +157,7 @@ public static partial class Scene
 		icon.TimeRestartAwards = 100f;
 		Set(place, "myAnim", go.AddComponent<Animation>());	// it sways after a random delay
 		place.animated = true;
+		return go;
 	}
 
 	// a state object on layer 17: the mine entrance (finished, a click goes down the mine of its
@@ -214,13 +215,51 @@ public static partial class Scene
 		Fill(boat, 1);
 	}
 
+	/// <summary>
+	/// Location 1's prefab list (InfoPrefabs, a list per TypeInstPrefabs), from which SaveLoad
+	/// restores and ControlLevel clears the objects: the shop's tent and kitchen, the growth's bush
+	/// and a tree; the box container (GetLink.BoxContainer) that the box storage opens into, and
+	/// that box storage, taken from the storage (GetLink.Container). GetLink's other places hold no
+	/// prefab in location 1.
+	/// </summary>
+	static void PrefabList(InfoPrefabs info, GameObject bushes)
+	{
+		GameObject prefabs = Child(null, "Prefabs", false);
+		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen")), List(),
+			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs)),
+			List(null, null, null, BoxStorage(prefabs)) };
+		EngineHost.Register("Scene/Prefabs", prefabs);
+	}
+
+	static InfoPrefabs.myInstantingPrefabs List(params UnityEngine.Object[] prefabs)
+	{
+		return new InfoPrefabs.myInstantingPrefabs { ListPrefabs = Array.ConvertAll(prefabs, p => new InfoPrefabs.InfoObject { prefab = (GameObject)p }) };
+	}
+
+	// the box storage of a quest: a quest object of one cell that, set down from the hand, opens
+	// into the box container
+	static GameObject BoxStorage(GameObject prefabs)
+	{
+		myTent box = Place<myTent>(prefabs, "BoxStorage", 8, Vector3.zero, 0);
+		Set(box, "mySubType", TypeHouse.QuestObject);
+		Set(box, "rendCellPlace", new Renderer[] { Add<MeshRenderer>(box.gameObject, "Cell0") });
+		Set(box, "myMat", Add<MeshRenderer>(box.gameObject, "Model"));
+		Set(box, "myAwardsTouch", new AwardsClick[0]);
+		Set(box, "structMy", new pSprite[0]);
+		Set(box, "myInitAction", new InitializeActionPanel());
+		Set(box, "myInitUpgrade", new InitializeUpgradePanel());
+		Set(box, "myInfoPanel", new InitializeInformationPanel());
+		return box.gameObject;
+	}
+
 	// the box container with two boxes, its icon and the copter that takes it away
-	static void Container(GameObject loc)
+	static GameObject Container(GameObject loc)
 	{
 		myContainer box = Place<myContainer>(loc, "CargoContainer", 11, Centre(BoxCell), BoxCell);
 		GameObject go = box.gameObject;
 		box.Count = 2;
 		box.TimeRestore = 1;
+		Set(box, "boxMat", new Material("BoxUsed"));
 		Set(box, "myCol", go.GetComponent<Collider>());
 		GameObject icon = Child(go, "Icon", true);
 		icon.layer = 9;
@@ -235,6 +274,7 @@ public static partial class Scene
 		Set(box, "copter", copter.transform);
 		Fill(box, box.Count);
 		Set(box, "myMat", box.GetType().GetField("myRend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+		return go;
 	}
 
 	// the container of finished goods: it shows while finished goods wait (Player.CountFinishRes),

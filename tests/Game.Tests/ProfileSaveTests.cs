@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Village;
@@ -101,101 +100,30 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
-	/// A one-cell object prefab of the location's list (InfoPrefabs) with its model.
-	/// </summary>
-	static T Prefab<T>(string name) where T : Fabric
-	{
-		GameObject go = new GameObject(name);
-		go.active = false;
-		T f = go.AddComponent<T>();
-		Set(f, "myTrans", go.transform);
-		Set(f, "myMat", new GameObject("model").AddComponent<MeshRenderer>());
-		f.getRend.transform.parent = go.transform;
-		GameObject foundation = new GameObject("Foundation");
-		foundation.transform.parent = go.transform;
-		if (f is myTent) Set(f, "Foundat", foundation);	// a building's (none on others)
-		Set(f, "countW", 1);
-		Set(f, "countH", 1);
-		Set(f, "_Count", 1);
-		return f;
-	}
-
-	/// <summary>
-	/// The location's part that job 25 reads: an income tent (10 s), a kitchen, a box container
-	/// and a bush in the prefab list; one shop cell; one kitchen recipe (water and herbs give
-	/// food in 10 s).
-	/// </summary>
-	static void Location()
-	{
-		Init.use.matGame = new Material[] { new Material(), new Material(), new Material(), new Material() };
-		myTent tent = Prefab<myTent>("Tent");
-		Set(tent, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.Money, 5) });
-		Set(tent, "myType", TypeHouse.None);		// an income building
-		tent.CurrentTimeRestoreBonus = 10f;
-		Scene.Fill(tent, 3);
-		myTent kitchen = Prefab<myTent>("Kitchen");
-		Set(kitchen, "myType", TypeHouse.Kitchen);
-		Scene.Fill(kitchen, 3);
-		myContainer box = Prefab<myContainer>("BoxContainer");
-		box.Count = 3;
-		box.Sell = 50;
-		Set(box, "boxMat", new Material());
-		Set(box, "myIcon", new GameObject("Icon").AddComponent<pSprite>());
-		Scene.Fill(box, 3);
-		myEnvir bush = Prefab<myEnvir>("Bush");
-		Scene.Fill(bush, 1);
-		GameObject tree = ((GameObject[])Get(Init.use, "locationData"))[0].transform.Find("Tree").gameObject;	// named like its prefab
-		GameObject treePrefab = (GameObject)Object.Instantiate(tree);
-		treePrefab.name = "Tree";
-		InfoPrefabs.myInstantingPrefabs list = new InfoPrefabs.myInstantingPrefabs { ListPrefabs = new InfoPrefabs.InfoObject[5] };
-		GameObject[] prefabs = { tent.gameObject, kitchen.gameObject, box.gameObject, bush.gameObject, treePrefab };
-		for (int i = 0; i < 5; i++)
-		{
-			list.ListPrefabs[i] = new InfoPrefabs.InfoObject { prefab = prefabs[i] };
-			prefabs[i].active = true;
-			EngineHost.Register("Prefab/" + prefabs[i].name, prefabs[i]);
-		}
-		((InfoPrefabs)Object.FindObjectsOfType(typeof(InfoPrefabs))[0]).ListInstant = new[] { list };
-
-		ControlShop shop = GameObject.Find("Windows").GetComponentsInChildren<ControlShop>(true)[0];
-		System.Type link = typeof(ControlShop).GetNestedType("myLinkCellShop", BindingFlags.NonPublic);
-		System.Array cells = System.Array.CreateInstance(link, 1);
-		object l = System.Activator.CreateInstance(link, true);
-		GameObject tile = new GameObject("Cell0");
-		tile.active = false;						// the shop window is closed
-		ControlCellShop cell = tile.AddComponent<ControlCellShop>();
-		cell.myCellShop = new CellShop { maxCountBuy = 3, myRequired = new RequiredDescription[0] };
-		Set(cell.myCellShop, "curBuyCount", new GameObject("Count").AddComponent<UILabel>());
-		Set(l, "linkStruct", cell);
-		cells.SetValue(l, 0);
-		Set(shop, "myLinkShopCell", cells);
-
-		ControlKitchen cook = GameObject.Find("Windows").GetComponentsInChildren<ControlKitchen>(true)[0];
-		ControlKitchen.myRecipe recipe = new ControlKitchen.myRecipe();
-		Set(recipe, "myTypeIngrd1", GameResources.Water);
-		Set(recipe, "myTypeIngrd2", GameResources.Herbs);
-		Set(recipe, "ResultIngrd2", GameResources.Food);
-		Set(recipe, "countComplete", 1);
-		foreach (FieldInfo f in typeof(ControlKitchen.myRecipe).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-			if (typeof(Component).IsAssignableFrom(f.FieldType))
-				f.SetValue(recipe, new GameObject(f.Name).AddComponent(f.FieldType));
-		Set(cook, "KitchenRecipe", new[] { recipe });
-	}
-
-	/// <summary>
-	/// An object of the list put in the location: named as its prefab when bought (the shop does
-	/// so), else named as made ("(Clone)").
+	/// An object of the scene's prefab list (InfoPrefabs) put in the location: named as its prefab
+	/// when bought (the shop does so), else named as made ("(Clone)").
 	/// </summary>
 	static T Place<T>(string name, bool bought = true) where T : Fabric
 	{
-		GameObject prefab = (GameObject)Resources.Load("Prefab/" + name);
-		T f = ((GameObject)Object.Instantiate(prefab)).GetComponent<T>();
-		if (bought) f.name = name;
-		return f;
+		foreach (InfoPrefabs.myInstantingPrefabs l in InfoPrefabs.use.ListInstant)
+			foreach (InfoPrefabs.InfoObject o in l.ListPrefabs)
+				if (o.prefab != null && o.prefab.name == name)
+				{
+					T f = ((GameObject)Object.Instantiate(o.prefab)).GetComponent<T>();
+					if (bought) f.name = name;
+					return f;
+				}
+		return null;
+	}
+
+	// the bush on a cell (the scene's and the growth's are named alike)
+	static myEnvir BushAt(int cell)
+	{
+		return (myEnvir)System.Array.Find(Object.FindObjectsOfType(typeof(myEnvir)), b => ((myEnvir)b).pIndex == cell);
 	}
 
 	/// <summary>
-	/// In a location the player has the scene's tree cut, an income tent 4 s into its 10 s, a
+	/// In a location the player has the scene's tree cut, an income tent 4 s into its 20 s, a
 	/// kitchen cooking, a box container (made, not bought) with one box bought, a shop purchase and
 	/// a grown mirrored bush; the HUD's back button leaves it for the menu and the program ends.
 	/// Started again, Play restores the location: the tree once and still cut, the tent's timer
@@ -207,7 +135,7 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => Location());
+		Village.Start();
 		Player.Food = 5;
 		Village.ClickWorld(GameObject.Find("Tree").transform.position);
 		EngineHost.Frames(250);						// a man walks there and cuts it
@@ -215,17 +143,17 @@ public class ProfileSaveTests
 		myTent tent = Place<myTent>("Tent");
 		tent.InitStartSettings(2525);
 		Place<myTent>("Kitchen").InitStartSettings(2530);
-		myContainer box = Place<myContainer>("BoxContainer", false);	// as a quest's box storage makes it
+		myContainer box = Place<myContainer>("CargoContainer", false);	// as a quest's box storage makes it
 		box.InitStartInstant(2535);
-		Place<myEnvir>("Bush", false).InitStartSettings(-2540);			// as GrowthEnvir grows it
-		ControlShop.use.SetCurrentSell = "1,";
+		Place<myEnvir>("BerryBush", false).InitStartSettings(-2540);	// as GrowthEnvir grows it
+		ControlShop.use.SetCurrentSell = "0,0,0,1,";	// a tent bought
 		Player.Money = 500;
 		Player.Water = Player.Herbs = 1;
 		ControlWindow.StartingShowKitchen();
-		Assert.True(ControlKitchen.use.GetWorkingRecipe(0));
+		Assert.True(ControlKitchen.use.GetWorkingRecipe(2));	// tea
 		box.ClickCurrentIcon();
 		EngineHost.Frames(200);						// 4 s
-		Assert.Equal(450, Player.Money);
+		Assert.Equal(200, Player.Money);
 		EditorJobs.use.ShowWindowTask(0);			// the first quest: accepted, done and paid (50$)
 		EditorJobs.AcceptTrue();
 		EditorJobs.RegisterPerformAction(myGameIDs.indHelpMan);
@@ -239,24 +167,24 @@ public class ProfileSaveTests
 		Assert.Null(GameObject.Find("Tent"));
 
 		EngineHost.Reset();							// the program starts again
-		Village.Start(level => Location());
+		Village.Start();
 
 		tent = GameObject.Find("Tent").GetComponent<myTent>();
 		Assert.Equal(2525, tent.pIndex);
-		Assert.InRange(tent.BalanceBonus, 4f, 6f);		// 4 or 5 of its 10 s were saved
-		box = GameObject.Find("BoxContainer").GetComponent<myContainer>();
-		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[2].material);
-		Assert.Equal("1,", ControlShop.use.GetCurrentSell);
-		Assert.True(GameObject.Find("Bush").transform.Find("model").localScale.x < 0f);
-		Assert.Equal(500, Player.Money);
+		Assert.InRange(tent.BalanceBonus, 14f, 16f);	// 4 or 5 of its 20 s were saved
+		box = GameObject.Find("CargoContainer").GetComponent<myContainer>();
+		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[1].material);
+		Assert.Equal("0,0,0,1,", ControlShop.use.GetCurrentSell);
+		Assert.True(BushAt(2540).transform.Find("model").localScale.x < 0f);
+		Assert.Equal(250, Player.Money);
 		Assert.Equal(StateTask.confirmFinish, EditorJobs.use.myTasks[0].myState);	// paid: not given again
 		Assert.True(EditorJobs.idProcessing(1));
 		Assert.Equal(1, EditorJobs.use.myTasks[1].ListCondition[0].countCurrentAction);
 		Object[] trees = Object.FindObjectsOfType(typeof(NotCollected));
 		Assert.Single(trees);						// the scene's tree, once, and still cut
 		Assert.False(((Component)trees[0]).collider.enabled);
-		EngineHost.Frames(500);						// 10 s: the dish (1 + 2 s late) and the income are ready
-		Assert.Equal(1, Player.Food);
+		EngineHost.Frames(850);						// 17 s: the dish (1 + 2 s late) and the income are ready
+		Assert.Equal(1, Player.GetCount(GameResources.Tea));
 		Assert.True((bool)Get(tent, "ReadyBonus"));
 	}
 
@@ -269,13 +197,13 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => Location());
-		Place<myEnvir>("Bush").InitStartSettings(-2540);
+		Village.Start();
+		Place<myEnvir>("BerryBush").InitStartSettings(-2540);
 
 		Scene.ClickGUI("Dp_15");
 		Scene.Play();
 
-		myEnvir bush = GameObject.Find("Bush").GetComponent<myEnvir>();
+		myEnvir bush = BushAt(2540);
 		Assert.Equal(2540, bush.pIndex);
 		Assert.Equal("-2540", bush.RetSaveInfo());
 	}
@@ -290,13 +218,13 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => Location());
+		Village.Start();
 		Place<myTent>("Kitchen").InitStartSettings(2530);
 
-		ControlKitchen.use.SetStateRecipe = "0,6,";
+		ControlKitchen.use.SetStateRecipe = "2,6,";
 		EngineHost.Frames(500);						// 1 + 2 s, then the 6 s left
 
-		Assert.Equal(1, Player.Food);
+		Assert.Equal(1, Player.GetCount(GameResources.Tea));
 		Assert.Equal(0, Player.GetCount(0));
 	}
 
@@ -309,7 +237,7 @@ public class ProfileSaveTests
 	{
 		EngineHost.Reset();
 		FirstInstall();
-		Village.Start(level => Location());
+		Village.Start();
 		Place<myTent>("Tent").InitStartSettings(2525);
 		Scene.ClickGUI("Dp_15");
 		EngineHost.Exceptions.Clear();

@@ -120,9 +120,19 @@ public class VehicleTests
 		Village.Start();
 		EditorJobs.myTaskCondition used = EnemyTests.Accept("BoxUseAL").ListCondition[0];
 		Player.Money = 700;
+		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// a starting stock: a box storage, shown as a storage icon
+		Scene.ClickGUI("Dp_2");
+		EngineHost.Frames(3);
+		Scene.ClickGUI("Us_" + (int)GameResources.BoxStorage);	// taken into the hand
+		myTent storage = Village.Held;
 		int cell = Scene.BoxCell;
-		myContainer box = Village.Find<myContainer>("CargoContainer");	// two boxes
-		box.InitStartInstant(cell);								// opened from its quest box
+		Village.DragTo(storage, cell);
+		Scene.Click(Input.mousePosition);						// set down: it opens into the container
+		EngineHost.Frame();
+		myContainer box = (myContainer)UnityEngine.Object.FindObjectsOfType(typeof(myContainer))[0];	// two boxes
+		Assert.True(storage == null);
+		Assert.Equal(cell, box.pIndex);
+		Assert.Equal(0, Player.GetCount(GameResources.BoxStorage));
 		Vector3 icon = box.transform.Find("Icon").position;
 		Assert.True(_MatrixCell.mC[cell].Free);
 
