@@ -20,7 +20,7 @@ public static partial class Scene
 			Quest("Put up tents", "Build two tents for the villagers.", Built, TypeHouse.Tent.ToString(), 2, 60),
 			Quest("Build a storage", "Goods need a roof: build a storage.", Built, TypeHouse.Storage.ToString(), 1, 60),
 			Quest("Gather berries", "Send villagers to gather three bushes.", Count, "Bush", 3, 40),
-			Quest("Stock up on food", "Use mushrooms from the storage.", Press, "Us_" + (int)GameResources.Mushrooms, 1, 40),
+			Quest("Stock up on food", "Eat berries from the storage.", Press, "Us_" + (int)GameResources.BlueBerry, 1, 40),
 			Quest("Explore the mine", "Go down into the mine.", Press, myGameIDs.indEnterMine, 1, 80),
 			Quest("Go fishing", "Catch two fish at the lake.", Count, myGameIDs.indCountFishCatch, 2, 60),
 			Quest("Mix the dough", "Mix water and flour in the workshop.", Done, "MakeDough", 1, 60),
@@ -45,6 +45,8 @@ public static partial class Scene
 		q[10].ListCondition = new[] { q[10].ListCondition[0], new EditorJobs.myTaskCondition { strConditionTitle = "Mend the pier",
 			myType = Press, idCondition = "PierBroken", countFormalAction = 1 } };	// the boat shows once its condition 1 is done
 		for (int i = 0; i < q.Length - 1; i++) q[i].NextQuest = new int[] { i + 1 };
+		q[10].NextQuest = new int[] { 11, 13 };	// the boxes and the goods are side quests: the snake's quest follows the boat's
+		q[12].NextQuest = new int[0];
 		return q;
 	}
 

@@ -134,6 +134,7 @@ public static partial class Scene
 		Set(bush, "myIconEnvir", icon);
 		Set(bush, "myMat", Child(go, "model", true).AddComponent<MeshRenderer>());
 		Set(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
+		Set(bush, "IdConditionNameQuest", "Bush");	// a gathered bush counts for the quest that waits for bushes
 	}
 
 	// a tree on layer 9 (its icon takes the click): 5 food, 3 wood, cut in 1 s, back after 100 s
@@ -225,7 +226,7 @@ public static partial class Scene
 	static void PrefabList(InfoPrefabs info, GameObject bushes)
 	{
 		GameObject prefabs = Child(null, "Prefabs", false);
-		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen")), List(),
+		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage")), List(),
 			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs)),
 			List(null, null, null, BoxStorage(prefabs)) };
 		EngineHost.Register("Scene/Prefabs", prefabs);
