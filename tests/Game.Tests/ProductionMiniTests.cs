@@ -65,25 +65,6 @@ static class ProductionHost
 		Scene.ClickGUI("Dp_10");								// ... and accepted: its game is offered
 	}
 
-	/// <summary>
-	/// The GUI camera of a location (in UI units), the shop camera (off) and ControlTouch, its prefixes empty.
-	/// </summary>
-	internal static ControlTouch Gui(out Camera cam)
-	{
-		GameObject goCam = new GameObject("CameraGUI");
-		goCam.transform.position = new Vector3(0, 0, -10);
-		cam = goCam.AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 384;
-		msCamera.SetGameGUI(cam, goCam.AddComponent<UICamera>());
-		GameObject goShop = new GameObject("CameraShop");
-		msCamera.SetShop = goShop.AddComponent<Camera>();
-		goShop.active = false;
-		ControlTouch touch = new GameObject("SystemCell").AddComponent<ControlTouch>();
-		touch.PrefixTouch = new ControlTouch.PrefixWindowGame();
-		return touch;
-	}
-
 	public static void Click(Transform target)
 	{
 		EngineHost.SetMouse(cam.WorldToScreenPoint(target.position));
