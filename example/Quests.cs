@@ -22,7 +22,7 @@ public static partial class Scene
 			Quest("Gather berries", "Send villagers to gather three bushes.", Count, "Bush", 3, 40),
 			Quest("Stock up on food", "Eat berries from the storage.", Press, "Us_" + (int)GameResources.BlueBerry, 1, 40),
 			Quest("Explore the mine", "Go down into the mine.", Press, myGameIDs.indEnterMine, 1, 80),
-			Quest("Go fishing", "Catch two fish at the lake.", Count, myGameIDs.indCountFishCatch, 2, 60),
+			Quest("Go fishing", "Catch a fish at the lake.", Count, myGameIDs.indCountFishCatch, 1, 60),
 			Quest("Mix the dough", "Mix water and flour in the workshop.", Done, "MakeDough", 1, 60),
 			Quest("Send a signal", "Fire the signal rockets in the right order.", Done, "GunSignalTrue", 1, 80),
 			Quest("Fly the balloon", "Fly the balloon and find the lost plane.", Done, "FindAltair", 1, 100),
@@ -45,8 +45,8 @@ public static partial class Scene
 		q[10].ListCondition = new[] { q[10].ListCondition[0], new EditorJobs.myTaskCondition { strConditionTitle = "Mend the pier",
 			myType = Press, idCondition = "PierBroken", countFormalAction = 1 } };	// the boat shows once its condition 1 is done
 		for (int i = 0; i < q.Length - 1; i++) q[i].NextQuest = new int[] { i + 1 };
-		q[10].NextQuest = new int[] { 11, 13 };	// the boxes and the goods are side quests: the snake's quest follows the boat's
-		q[12].NextQuest = new int[0];
+		q[9].NextQuest = new int[] { 10, 13 };	// the boat (it shows at a location start once the pier is mended), the boxes and
+		q[12].NextQuest = new int[0];			// the goods are side quests: the snake's quest follows the balloon's
 		return q;
 	}
 

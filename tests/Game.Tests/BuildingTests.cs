@@ -55,15 +55,6 @@ public class BuildingTests
 		ControlCellShop cell;
 		myTent tent = StorageShopTests.BuyTent(out cell);
 		Set(Get(tent, "myInitAction"), "timeAction", 40f);
-		ActionPanelHouse.myActionPanel panel = (ActionPanelHouse.myActionPanel)Get(ActionPanelHouse.use, "PanelAction");
-		foreach (string f in new[] { "TitleWindow", "CostFood", "CountMan" }) Set(panel, f, Village.Part<UILabel>(ActionPanelHouse.use.gameObject, f));
-		Set(panel, "myBackGroundButton", Village.Part<UISprite>(ActionPanelHouse.use.gameObject, "Back"));
-		Set(panel, "mySliderProgress", Village.Part<UISlider>(ActionPanelHouse.use.gameObject, "Slider"));
-		UpgradePanelHouse.myUpgradePanel.TimeBuild[] clock = new UpgradePanelHouse.myUpgradePanel.TimeBuild[3];
-		for (int i = 0; i < 3; i++) Set(clock[i] = new UpgradePanelHouse.myUpgradePanel.TimeBuild(), "myTextValue", Village.Part<UILabel>(ActionPanelHouse.use.gameObject, "T" + i));
-		Set(panel, "myTimeCloak", clock);
-		Village.Touch.PrefixTouch.ActiveAction = "Aa";
-		Set(panel, "ButtonAction", Village.HudButton("Aa_0", new Vector3(0, -3, 10)));
 		Village.DragTo(tent, Village.FreeBlock(5529));
 		Scene.Click(Input.mousePosition);			// placed: the first man goes for free
 		ScrMan first = StaticValues.lstScrMans.Find(m => !m.bAutoControl);
@@ -102,21 +93,12 @@ public class BuildingTests
 		Set(up, "myLevels", new[] { new InitializeUpgradePanel.LevelUpgrade { Cost = 50, Time = 2f, Bonus = 7 }, new InitializeUpgradePanel.LevelUpgrade { Time = 2f } });
 		tent.InitStartSettings(Village.FreeBlock(4042));	// built, near the villagers
 		GameObject win = UpgradePanelHouse.use.gameObject;
-		UpgradePanelHouse.myUpgradePanel panel = (UpgradePanelHouse.myUpgradePanel)Get(UpgradePanelHouse.use, "PanelBuild");
-		foreach (string f in new[] { "TitleWindow", "myTextButton", "myTextLevel", "myTextCellInfo", "CellInfoLevel", "CurLevel" }) Set(panel, f, Village.Part<UILabel>(win, f));
-		Set(panel, "myBackGroundButton", Village.Part<UISprite>(win, "Back"));
-		Set(panel, "mySliderProgress", Village.Part<UISlider>(win, "Slider"));
-		Set(panel, "myStarLevel", new UISprite[0]);
-		UpgradePanelHouse.myUpgradePanel.TimeBuild[] clock = new UpgradePanelHouse.myUpgradePanel.TimeBuild[3];
-		for (int i = 0; i < 3; i++) Set(clock[i] = new UpgradePanelHouse.myUpgradePanel.TimeBuild(), "myTextValue", Village.Part<UILabel>(win, "T" + i));
-		Set(panel, "myTimeCloak", clock);
-		Village.Touch.PrefixTouch.ActiveAction = "Aa";
-		Set(panel, "ButtonAction", Village.HudButton("Aa_1", new Vector3(0, -3, 10)));
+		UILabel seconds = (UILabel)Get(((Array)Get(Get(UpgradePanelHouse.use, "PanelBuild"), "myTimeCloak")).GetValue(2), "myTextValue");
 		EngineHost.Frame();
 		Player.Money = 100;
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(win.active);
-		Assert.Equal("02", ((UILabel)Get(clock[2], "myTextValue")).text);
+		Assert.Equal("02", seconds.text);
 		Scene.ClickGUI("Aa_1");
 
 		Assert.False(win.active);
@@ -129,7 +111,7 @@ public class BuildingTests
 		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].clCount);
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(win.active);
-		Assert.Equal("02", ((UILabel)Get(clock[2], "myTextValue")).text);	// level 2's time, none of it done
+		Assert.Equal("02", seconds.text);	// level 2's time, none of it done
 	}
 
 	/// <summary>

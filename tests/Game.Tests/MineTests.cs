@@ -47,7 +47,7 @@ public class MineTests
 	[Fact]
 	public void WaterRunningOutEndsTheMineAndCreditsTheResults()
 	{
-		MineHost.Start();
+		EditorJobs.myTasksGame rocks = MineHost.Start(myGameIDs.indBlockDestroyMine);	// with a quest that counts the blocks broken
 		int money = Player.GetCount(GameResources.Money);
 		int gold = Player.GetCount(GameResources.GoldOre);
 		int iron = Player.GetCount(GameResources.IronOre);
@@ -68,6 +68,9 @@ public class MineTests
 		Assert.Equal(iron + ClsBox.CountIronOre, Player.GetCount(GameResources.IronOre));
 		Assert.True(MineHost.goResult.active);
 		Assert.Equal("AmbientLocation1", ToolsTests.Sound("ambientSource").clip.name);	// the village's sound again
+		Scene.ClickGUI("Aa_5");			// the results are taken: the blocks count for the quest
+		Assert.False(MineHost.goResult.active);
+		Assert.Equal(ClsBox.CountDeadBoxes, rocks.ListCondition[0].countCurrentAction);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
@@ -82,20 +85,23 @@ static class MineHost
 	public static GameObject goResult;
 	public static GameObject goVillage;
 
-	public static void Start()
+	public static EditorJobs.myTasksGame Start(string quest = null)
 	{
-		Enter();
+		EditorJobs.myTasksGame accepted = Enter(quest);
 		ClickGui("btnPlay");								// a first entry opens the help
 		Assert.False(ScrMyGui.myThis.goHelpWindow.active);
+		return accepted;
 	}
 
 	/// <summary>
-	/// A start of the program, into the mine: the help, if it opens, is left open.
+	/// A start of the program, the quest that waits for an event accepted, into the mine: the help,
+	/// if it opens, is left open.
 	/// </summary>
-	public static void Enter()
+	public static EditorJobs.myTasksGame Enter(string quest = null)
 	{
 		EngineHost.Reset();
 		Village.Start();
+		EditorJobs.myTasksGame accepted = quest != null ? EnemyTests.Accept(quest) : null;
 		goVillage = GameObject.Find("Location1");
 		goResult = Scene.Panel(ControlWindow.use, 13);
 		Player.Food = 100;									// the entrance's price
@@ -105,6 +111,7 @@ static class MineHost
 		Assert.False(goVillage.active);
 		EngineHost.Frame();
 		camMine = ScrMainBox.myThis.myCamera;
+		return accepted;
 	}
 
 	/// <summary>
