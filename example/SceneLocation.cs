@@ -135,6 +135,7 @@ public static partial class Scene
 		Set(bush, "myMat", Child(go, "model", true).AddComponent<MeshRenderer>());
 		Set(bush, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.BlueBerry, 4) });
 		Set(bush, "IdConditionNameQuest", "Bush");	// a gathered bush counts for the quest that waits for bushes
+		Set(bush, "mySubInfo", new InitializeSubInformation());	// no tooltip
 	}
 
 	// a tree on layer 9 (its icon takes the click): 5 food, 3 wood, cut in 1 s, back after 100 s

@@ -60,12 +60,12 @@ public static partial class Scene
 		gui.scrButton_hint.gameObject.AddComponent<TweenColor>();
 		foreach (GameObject b in new[] { gui.scrButton_hint.gameObject, gui.btnHelp })
 		{
-			b.transform.localPosition = new Vector3(b == gui.btnHelp ? -4 : 4, -3, 10);
+			b.transform.localPosition = new Vector3(b == gui.btnHelp ? -6 : 6, -3, 10);	// beside the board, not over it
 			b.AddComponent<BoxCollider>();
 		}
 		gui.scrButton_hint.name = "Button_hint";
 		gui.btnHelp.name = "btn_Help";
-		Button(go, "Button_Exit", 4, 3);
+		Button(go, "Button_Exit", 6, 3);
 		Button(gui.goHelpWindow, "btnPlay", 2, 0);
 		GameObject timer = Child(go, "Timer", true);
 		for (int i = 0; i < 5; i++) Child(timer, "" + i, true).AddComponent<pSprite>();
