@@ -84,6 +84,10 @@ public static partial class Scene
 		myWood wood = Place<myWood>(loc, "Forest", 17, Centre(ForestCell), ForestCell);
 		Set(wood, "myPlace", Child(wood.gameObject, "Place", true));
 		Set(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
+		Renderer[] trees = { Add<MeshRenderer>(wood.gameObject, "Tree0"), Add<MeshRenderer>(wood.gameObject, "Tree1") };	// its trees sway, shine under the mouse
+		Set(wood, "myRendAnimation", trees);
+		Set(wood, "myAnimation", Array.ConvertAll(trees, t => t.gameObject.AddComponent<Animation>()));
+		wood.animated = true;
 		StateObject(loc, "Mine", MineCell, true);
 		StateObject(loc, "PierBroken", QuestCell, false);
 		LocationCar = Car(loc);
@@ -219,7 +223,7 @@ public static partial class Scene
 
 	/// <summary>
 	/// Location 1's prefab list (InfoPrefabs, a list per TypeInstPrefabs), from which SaveLoad
-	/// restores and ControlLevel clears the objects: the shop's tent and kitchen, the growth's bush
+	/// restores and ControlLevel clears the objects: the shop's buildings, the growth's bush
 	/// and a tree; the box container (GetLink.BoxContainer) that the box storage opens into, and
 	/// that box storage, taken from the storage (GetLink.Container). GetLink's other places hold no
 	/// prefab in location 1.
@@ -227,7 +231,7 @@ public static partial class Scene
 	static void PrefabList(InfoPrefabs info, GameObject bushes)
 	{
 		GameObject prefabs = Child(null, "Prefabs", false);
-		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage")), List(),
+		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage"), Resources.Load("Prefab/Production")), List(),
 			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs)),
 			List(null, null, null, BoxStorage(prefabs)) };
 		EngineHost.Register("Scene/Prefabs", prefabs);

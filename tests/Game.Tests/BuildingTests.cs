@@ -75,9 +75,9 @@ public class BuildingTests
 	}
 
 	/// <summary>
-	/// A tap on a built income tent while its income runs (from the start) opens the upgrade window; its button pays
-	/// the level, the nearest free man walks there and works its 2 s; then the level and the income
-	/// rise, and the window opened again shows the next level's full time.
+	/// A tap on the shop's tent, built, while its income runs (from the build on) opens the upgrade
+	/// window; its button pays the level, the nearest free man walks there and works its 2 s; then
+	/// the level and the income rise, and the window opened again shows the next level's full time.
 	/// </summary>
 	[Fact]
 	public void UpgradeWindowSendsAManWhoRaisesTheLevelAndTheIncome()
@@ -85,17 +85,10 @@ public class BuildingTests
 		EngineHost.Reset();
 		Player.ClearAll();
 		Village.Start();
-		myTent tent = Village.TentPrefab(1f).GetComponent<myTent>();
-		Set(tent, "myType", TypeHouse.None);
-		tent.CurrentTimeRestoreBonus = 30f;
-		tent.Upgrade = true;
-		InitializeUpgradePanel up = (InitializeUpgradePanel)Get(tent, "myInitUpgrade");
-		Set(up, "myLevels", new[] { new InitializeUpgradePanel.LevelUpgrade { Cost = 50, Time = 2f, Bonus = 7 }, new InitializeUpgradePanel.LevelUpgrade { Time = 2f } });
-		tent.InitStartSettings(Village.FreeBlock(4042));	// built, near the villagers
+		Player.Money = 130;
+		myTent tent = Village.Build("Tent");
 		GameObject win = UpgradePanelHouse.use.gameObject;
 		UILabel seconds = (UILabel)Get(((Array)Get(Get(UpgradePanelHouse.use, "PanelBuild"), "myTimeCloak")).GetValue(2), "myTextValue");
-		EngineHost.Frame();
-		Player.Money = 100;
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(win.active);
 		Assert.Equal("02", seconds.text);
@@ -111,7 +104,7 @@ public class BuildingTests
 		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].clCount);
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(win.active);
-		Assert.Equal("02", seconds.text);	// level 2's time, none of it done
+		Assert.Equal("04", seconds.text);	// level 2's time, none of it done
 	}
 
 	/// <summary>
@@ -122,7 +115,6 @@ public class BuildingTests
 	{
 		EngineHost.Reset();
 		Village.Start();
-		Village.Orders(ManStatus.GetForest, 0);
 		CommandMan cm = CommandMan.use;
 		foreach (ScrMan m in StaticValues.lstScrMans) m.bAutoControl = false;	// every villager at work
 		cm.StartEnableMan(StaticValues.lstScrMans[0]);

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,29 +49,11 @@ public class HandModeTests
 		EngineHost.Reset();
 		Player.ClearAll();
 		Village.Start();
-		myTent tent = Village.TentPrefab(2f).GetComponent<myTent>();
-		int from = Village.FreeBlock(5529);
-		tent.InitStartSettings(from);						// built, as a saved location restores it
+		Player.Money = 100;
+		myTent tent = Village.Build("Tent");				// bought for 30 and built
+		ControlCellShop cell = Village.ShopCell("Tent");
+		int from = tent.pIndex;
 		int to = from - 303;								// 3 cells left on the screen
-		Type link = typeof(ControlShop).GetNestedType("myLinkCellShop", BindingFlags.NonPublic);
-		object l = Activator.CreateInstance(link, true);
-		Village.Set(l, "nameInstant", "Tent");
-		ControlCellShop cell = Village.Inactive("Cell0").AddComponent<ControlCellShop>();
-		cell.myCellShop = new CellShop { maxCountBuy = 2 };
-		Village.Set(cell.myCellShop, "curBuyCount", Village.Part<UILabel>(cell.gameObject, "Count"));
-		cell.myCellShop.CountBuyPrefabs = 1;
-		Village.Set(l, "linkStruct", cell);
-		Array cells = Array.CreateInstance(link, 1);
-		cells.SetValue(l, 0);
-		Village.Set(ControlShop.use, "myLinkShopCell", cells);
-		InitActionHouse.use.myInitLine = new InitActionHouse.IndexLine[] { new InitActionHouse.IndexLine() };
-		Village.Set(InitActionHouse.use, "CountForm", 1);
-		InitQuts.AwardsInit request = (InitQuts.AwardsInit)Village.Get(InitActionHouse.use, "OneRequest");
-		request.icon = Village.Part<UISprite>(InitActionHouse.use.gameObject, "Icon");
-		request.countAward = Village.Part<UILabel>(InitActionHouse.use.gameObject, "Count");
-		Village.Touch.PrefixTouch.ActiveAction = "Aa";
-		Village.HudButton("Aa_3", new Vector3(0, -3, 10));
-		Village.HudButton("Dp_1", new Vector3(-2, 3, 10));
 		Vector3 left = _MatrixCell.mC[from].posCell + new Vector3(0.5f, 0, -0.5f);
 		Vector3 taken = _MatrixCell.mC[to].posCell + new Vector3(0.5f, 0, -0.5f);
 		EngineHost.Frame();
@@ -100,7 +80,7 @@ public class HandModeTests
 		Scene.ClickGUI("Aa_3");
 
 		Assert.True(tent == null);
-		Assert.Equal(40, Player.Money);
+		Assert.Equal(110, Player.Money);					// sold back for 40
 		Assert.Equal(0, cell.myCellShop.CountBuyPrefabs);
 		Assert.False(_MatrixCell.mC[to + 101].Free);
 		Assert.Equal(-1, Village.Walk(taken));

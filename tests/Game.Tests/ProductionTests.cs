@@ -8,8 +8,8 @@ using Xunit;
 public class ProductionTests
 {
 	/// <summary>
-	/// A built production building: a click takes its inputs, and once its 3 s have passed a
-	/// second click gives its product.
+	/// The shop's production building, built: a click takes its inputs, 2 fish and 1 wood, and once
+	/// its 20 s have passed a second click gives its product, dried fish.
 	/// </summary>
 	[Fact]
 	public void ProductionBuildingTakesItsInputsAndGivesItsProduct()
@@ -17,30 +17,21 @@ public class ProductionTests
 		EngineHost.Reset();
 		Player.ClearAll();
 		Village.Start();
-		myTent smoke = Village.TentPrefab(2f).GetComponent<myTent>();
-		Village.Set(smoke, "myType", TypeHouse.Production);
-		InitializeInformationPanel info = (InitializeInformationPanel)Village.Get(smoke, "myInfoPanel");
-		Village.Set(info, "FirstProduct", GameResources.Fish);
-		Village.Set(info, "TwoProduct", GameResources.Water);
-		info.countFirstProduct = 2;
-		info.countTwoProduct = 1;
-		Village.Set(smoke, "myAwardsTouch", new AwardsClick[] { new AwardsClick(GameResources.FishSoup, 1) });
-		smoke.CurrentTimeRestoreBonus = 3f;
-		smoke.InitStartSettings(Village.FreeBlock(5529));	// placed as built, as a saved location restores it
+		Player.Money = 30;
+		myTent smoke = Village.Build("Production");
 		Player.SetCount((int)GameResources.Fish, 3);
-		Player.Water = 1;
-		EngineHost.Frame();
+		Player.SetCount((int)GameResources.Wood, 1);
 
 		Village.ClickWorld(smoke.transform.position);
 		EngineHost.Frames(30);								// the second input goes after 0.5 s
 		Assert.Equal(1, Player.GetCount(GameResources.Fish));
-		Assert.Equal(0, Player.Water);
+		Assert.Equal(0, Player.GetCount(GameResources.Wood));
 		Village.ClickWorld(smoke.transform.position);		// not ready yet: nothing
-		Assert.Equal(0, Player.GetCount(GameResources.FishSoup));
-		EngineHost.Frames(150);								// 3 s
+		Assert.Equal(0, Player.GetCount(GameResources.DriedFood));
+		EngineHost.Frames(1000);							// 20 s
 		Village.ClickWorld(smoke.transform.position);
 
-		Assert.Equal(1, Player.GetCount(GameResources.FishSoup));
+		Assert.Equal(1, Player.GetCount(GameResources.DriedFood));
 		Assert.Equal(1, Player.GetCount(GameResources.Fish));	// not started again
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -90,16 +81,15 @@ public class ProductionTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// a started location with a built kitchen and the stock for the scene's first recipe
+	// a started location with the shop's kitchen, built, and the stock for the scene's first recipe
 	static myTent Kitchen(out ControlKitchen.myRecipe recipe)
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
 		Village.Start();
 		recipe = ((ControlKitchen.myRecipe[])Village.Get(ControlKitchen.use, "KitchenRecipe"))[0];
-		myTent kitchen = Village.TentPrefab(2f).GetComponent<myTent>();
-		Village.Set(kitchen, "myType", TypeHouse.Kitchen);
-		kitchen.InitStartSettings(Village.FreeBlock(5529));
+		Player.Money = 30;
+		myTent kitchen = Village.Build("Kitchen");
 		Player.Water = 2;
 		Player.SetCount((int)GameResources.Fish, 1);
 		EngineHost.Frame();

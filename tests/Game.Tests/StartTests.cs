@@ -69,20 +69,20 @@ public class StartTests
 
 	/// <summary>
 	/// Left to themselves (ScrMan's AutoChoice), two villagers meet to chat, the one who walked over
-	/// talking and the one who waited hidden, and a villager sleeps in a built tent: hidden at its
-	/// entrance under the sleep effect, until it walks out 30 s later.
+	/// talking and the one who waited hidden, and a villager sleeps in the shop's tent once it is built:
+	/// hidden at its entrance under the sleep effect, until it walks out 30 s later.
 	/// </summary>
 	[Fact]
 	public void VillagersChatAndSleepInATentOnTheirOwn()
 	{
 		EngineHost.Reset();
 		Village.Start();
-		StaticValues.uoZzzz = new GameObject("FX_Zzzzz");			// the effect StaticValues loads
-		myTent tent = Village.TentPrefab(2f).GetComponent<myTent>();
-		Village.Set(tent, "myType", TypeHouse.None);
-		tent.CountMansComfort = 2;
-		tent.InitStartSettings(Village.FreeBlock(5529));			// built, with two places to sleep
-		TentBrameRo beds = StaticValues.lstTents[0];
+		int housing = Player.HousingSpace;
+		Player.Money = 30;
+		Village.Build("Tent");
+		Assert.Equal(housing + 1, Player.HousingSpace);				// a villager more may live here
+		TentBrameRo beds = StaticValues.lstTents[0];				// with two places to sleep
+		Assert.Equal(2, beds.CountFreePlaces);
 
 		ScrMan talker = Until(m => m.CurOrder == ManStatus.FreeFriendSpeak);
 		ScrMan friend = talker.scrMyFriend;

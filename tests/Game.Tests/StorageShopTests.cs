@@ -63,6 +63,12 @@ public class StorageShopTests
 		Assert.False(Cell("Car").buttonOk.active);
 		Scene.ClickGUI("Tb_0");
 		Scene.ClickGUI("Cl_8");
+		Player.Money = 100;
+		Scene.ClickGUI("Dp_0");								// opened again: each cell checked again
+		EngineHost.Frames(3);
+		Assert.False(Cell("BoxContainer").buttonOk.active);
+		Assert.Equal(Color.white, poor.myUICell.myTextRequired[0].CountText.color);
+		Scene.ClickGUI("Cl_8");
 
 		myTent held = BuyTent(out poor);
 
@@ -71,6 +77,28 @@ public class StorageShopTests
 		Assert.True(ControlTouch.BuyMode);
 		Assert.True(held.GetCreateShop);
 		Assert.True(held.gameObject.active);
+	}
+
+	/// <summary>
+	/// The box container's cell sells the boxes quest's item: blocked until that quest is accepted,
+	/// then bought for 30, which does the quest's condition.
+	/// </summary>
+	[Fact]
+	public void ShopCellOfAQuestItemDoesItsCondition()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		Village.Start();
+		Player.Money = 100;
+		EditorJobs.myTasksGame boxes = EnemyTests.Accept("BoxUseAL");
+
+		Scene.ClickGUI("Dp_0");
+		EngineHost.Frames(3);
+		Buy(Cell("BoxContainer"));
+
+		Assert.Equal(70, Player.Money);
+		Assert.True(boxes.ListCondition[0].GetCorrect);
+		Assert.False(ControlShop.use.gameObject.active);
 	}
 
 	/// <summary>
@@ -99,5 +127,12 @@ public class StorageShopTests
 		Assert.Equal(3, Player.GetCount(GameResources.BlueBerry));
 		Assert.Equal(cell.myTypeStorage.GetCost, Player.Money);
 		Assert.Equal(5, Player.Food);						// a berry gives 5 food
+		Player.SetCount((int)GameResources.FishSoup, 1);
+		Scene.ClickGUI("Dp_2");
+		EngineHost.Frames(3);
+		Scene.ClickGUI("Us_" + (int)GameResources.FishSoup);	// its effect: an icon on the right panel while it lasts
+		Assert.True(StaticValues.lstScrMans[0].bEfFishSoup);
+		Assert.Single(SaleEffectsControl.use.GetComponentsInChildren<IconEffectsUsed>());
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }
