@@ -43,11 +43,14 @@ public class VehicleTests
 		Village.ClickWorld(Scene.LocationCar.transform.Find("IconDrive").position);
 		CommandCar.myComCar stones = (CommandCar.myComCar)((Array)Village.Get(CommandCar.use, "CarCommand")).GetValue(1);
 
-		EngineHost.SetMouse(GameObject.Find("CameraGUI").GetComponent<Camera>().WorldToScreenPoint(GameObject.Find("Cc_11").transform.position));
-		EngineHost.SetButton(0, true);								// the stones' slider thumb
-		EngineHost.Frame();
-		((UISlider)Village.Get(stones, "sellSlider")).sliderValue = 0.5f;	// dragged to the middle: 3 loads
-		EngineHost.Frame();
+		Camera gui = GameObject.Find("CameraGUI").GetComponent<Camera>();
+		Transform track = GameObject.Find("Cc_11").transform;		// the stones' slider, 3 wide
+		EngineHost.SetMouse(gui.WorldToScreenPoint(track.position + new Vector3(1.2f, 0, 0)));
+		EngineHost.SetButton(0, true);								// pressed at nine tenths along: 4 loads
+		EngineHost.Frames(2);
+		Assert.Equal("200", ((UILabel)Village.Get(stones, "countBuy")).text);
+		EngineHost.SetMouse(gui.WorldToScreenPoint(track.position + new Vector3(0.3f, 0, 0)));
+		EngineHost.Frame();											// dragged back to three fifths: 3 loads
 		EngineHost.SetButton(0, false);
 		EngineHost.Frame();
 		Assert.Equal("150", ((UILabel)Village.Get(stones, "countBuy")).text);
