@@ -90,7 +90,7 @@ public static partial class Scene
 		Boat(loc);
 		PrefabList(init.GetComponent<InfoPrefabs>(), bushes);
 		Finish(loc);
-		Copter();
+		Copter(loc);
 		myContainObject spawner = Place<myContainObject>(loc, "EnemyPlace", 0, Centre(SpawnCell), SpawnCell);
 		ScrEnemy snake = Snake();
 		Set(spawner, "EnemyLoc_1", snake);
@@ -297,11 +297,10 @@ public static partial class Scene
 		Fill(goods, 1);
 	}
 
-	// the copter that flies in to its ramp once switched on (no script of the game does), takes its
-	// load and flies off
-	static void Copter()
+	// the copter of the location's ramp: it flies in as the location starts, takes its load and flies off
+	static void Copter(GameObject loc)
 	{
-		GameObject go = Child(null, "CopterRamp", false);
+		GameObject go = Child(loc, "CopterRamp", true);
 		go.transform.position = new Vector3(930, 2.5f, 690);
 		Copter copter = RampCopter = go.AddComponent<Copter>();
 		GameObject ramp = Child(null, "Ramp", true);

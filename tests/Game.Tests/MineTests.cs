@@ -51,7 +51,6 @@ public class MineTests
 		int money = Player.GetCount(GameResources.Money);
 		int gold = Player.GetCount(GameResources.GoldOre);
 		int iron = Player.GetCount(GameResources.IronOre);
-		EngineHost.Register("Sound/AmbientLocation1", new AudioClip { name = "AmbientLocation1" });
 		MineHost.SwapHint();
 		MineHost.Settle();
 

@@ -24,8 +24,6 @@ public class ToolsTests
 		ControlTouch touch = (ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0];
 		touch.PrefixTouch.ActiveAction = "Aa";
 		touch.PrefixTouch.ActiveGame = "Ag";
-		foreach (msTrack t in new msTrack[] { msTrack.AmbientLocation1, msTrack.Map, msTrack.MGAmbientObelisk, msTrack.ManAxing })
-			EngineHost.Register("Sound/" + t, new AudioClip { name = t.ToString() });
 		EngineHost.Frames(2);
 		Scene.Play();
 		AudioSource ambient = Sound("ambientSource");
@@ -242,26 +240,14 @@ public class ToolsTests
 	}
 
 	/// <summary>
-	/// A scene for the waypoint editor: the grid's object, the ground (layer 15) that the editor
-	/// places, the number label, and the camera that carries the editor.
+	/// The waypoint editor on the scene's game camera, location 1 played: it lays its ground (the
+	/// scene's temp/ZeroPlane) and numbers its points with temp/Tex3d.
 	/// </summary>
 	static void Waypoints()
 	{
 		EngineHost.Reset();
-		new GameObject("SystemCell").transform.position = new Vector3(1000, 0, 700);
-		GameObject ground = new GameObject("ZeroPlane");
-		ground.layer = 15;
-		ground.AddComponent<BoxCollider>().size = new Vector3(200, 0.1f, 200);
-		EngineHost.Register("temp/ZeroPlane", ground);
-		GameObject label = new GameObject("Tex3d");
-		label.AddComponent<TextMesh>();
-		EngineHost.Register("temp/Tex3d", label);
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-		cam.AddComponent<Camera>().orthographic = true;
-		cam.GetComponent<Camera>().orthographicSize = 10;
-		cam.AddComponent<EditorPointStone>();
+		Village.Start();
+		Scene.GameCamera.gameObject.AddComponent<EditorPointStone>();
 		EngineHost.Frame();
 	}
 

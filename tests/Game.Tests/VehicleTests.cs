@@ -38,7 +38,7 @@ public class VehicleTests
 	{
 		EngineHost.Reset();
 		Village.Start();
-		Player.Money = 200;
+		Player.Money = 150;
 		Player.AddCount((int)GameResources.Stones, 5);
 		Village.ClickWorld(Scene.LocationCar.transform.Find("IconDrive").position);
 		CommandCar.myComCar stones = (CommandCar.myComCar)((Array)Village.Get(CommandCar.use, "CarCommand")).GetValue(1);
@@ -49,6 +49,16 @@ public class VehicleTests
 		EngineHost.SetButton(0, true);								// pressed at nine tenths along: 4 loads
 		EngineHost.Frames(2);
 		Assert.Equal("200", ((UILabel)Village.Get(stones, "countBuy")).text);
+		EngineHost.SetButton(0, false);
+		EngineHost.Frame();
+		Scene.ClickGUI("Cc_2");										// 200 of 150: refused with toast 2
+		UILabel toast = (UILabel)Village.Get(Village.Find<MessageControl>("Messages"), "TextMessage");
+		Village.Until(() => toast.text != "", 100);
+		Assert.Equal(LangXML.Label(357), toast.text);
+		Assert.False(Car.StateMoved);
+		EngineHost.SetMouse(gui.WorldToScreenPoint(track.position + new Vector3(1.2f, 0, 0)));
+		EngineHost.SetButton(0, true);
+		EngineHost.Frame();
 		EngineHost.SetMouse(gui.WorldToScreenPoint(track.position + new Vector3(0.3f, 0, 0)));
 		EngineHost.Frame();											// dragged back to three fifths: 3 loads
 		EngineHost.SetButton(0, false);
@@ -56,7 +66,7 @@ public class VehicleTests
 		Assert.Equal("150", ((UILabel)Village.Get(stones, "countBuy")).text);
 		Scene.ClickGUI("Cc_2");
 
-		Assert.Equal(50, Player.Money);
+		Assert.Equal(0, Player.Money);
 		EngineHost.Frames(1300);
 		Assert.Empty(EngineHost.Exceptions);
 		Assert.Equal(35, Player.GetCount(GameResources.Stones));
@@ -190,9 +200,8 @@ public class VehicleTests
 		Village.Start();
 		Transform copter = Scene.RampCopter.transform;
 		GameObject empty = copter.Find("Empty").gameObject, loaded = copter.Find("Loaded").gameObject;
-		copter.gameObject.active = true;						// switched on: it flies in to its ramp
 
-		Village.Until(() => empty == null, 200);				// lands after 2 s
+		Village.Until(() => empty == null, 200);				// started with the location, it lands after 2 s
 		Assert.Equal(new Vector3(970, 2.5f, 700), copter.position);
 		Assert.True(loaded.active);
 		EngineHost.Frames(300);									// takes off after 3 s, flies out 2 s, the camera shakes
