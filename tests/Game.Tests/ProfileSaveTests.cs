@@ -19,27 +19,10 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
-	/// The profile window's buttons and its first two rows (the row's number ends its name).
-	/// </summary>
-	static ScrMainMenu_GUI Menu()
-	{
-		GameObject menu = StaticValues.MainMenu_GUI;
-		string[] buttons = { "BtnNP", "BtnDel", "OkQ", "Line0", "Line1" };
-		for (int i = 0; i < buttons.Length; i++)
-		{
-			GameObject b = new GameObject(buttons[i]);
-			b.layer = 23;
-			b.transform.parent = menu.transform;
-			b.transform.localPosition = new Vector3(-4 + i, 2, 10);
-			b.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
-		}
-		return menu.GetComponent<ScrMainMenu_GUI>();
-	}
-
-	/// <summary>
 	/// First start: the name window asks for a name, which becomes the player; the last profile
-	/// cannot be removed (warning); a second profile is made and chosen; removing it falls back to
-	/// the first, and the list on the disk keeps only that one.
+	/// cannot be removed (warning); a taken name is refused (warning); a second profile is made and
+	/// chosen; removing it falls back to the first, and the list on the disk keeps only that one.
+	/// The options' music slider sets the music's volume where it is pressed; the achievements show.
 	/// </summary>
 	[Fact]
 	public void ProfilesAreMadeChosenAndRemovedInTheMenu()
@@ -48,7 +31,7 @@ public class ProfileSaveTests
 		FirstInstall();
 		Scene.Build();
 		EngineHost.Frames(2);
-		ScrMainMenu_GUI menu = Menu();
+		ScrMainMenu_GUI menu = StaticValues.MainMenu_GUI.GetComponent<ScrMainMenu_GUI>();
 		Assert.Equal(ScrMainMenu_GUI.eWindow.Enter_name, ScrMainMenu_GUI.curWindow);
 
 		menu.uiEnterName.text = "Anna";				// typed into the name field
@@ -63,6 +46,10 @@ public class ProfileSaveTests
 		Scene.ClickMenu("OkAt");
 
 		Scene.ClickMenu("BtnNP");
+		menu.uiEnterName.text = "Anna";
+		Scene.ClickMenu("OkEn");
+		Assert.Equal(LangXML.Label(198), menu.uiAttention.text);	// taken
+		Scene.ClickMenu("OkAt");
 		menu.uiEnterName.text = "Boris";
 		Scene.ClickMenu("OkEn");
 		Scene.ClickMenu("BtnChoice");
@@ -70,13 +57,24 @@ public class ProfileSaveTests
 		Player.Money = 75;
 
 		Scene.ClickMenu("BtnCurPlayer");
-		Scene.ClickMenu("Line1");
+		Scene.ClickMenu("Pl_1");
 		Scene.ClickMenu("BtnDel");
 		Assert.Contains("Boris", menu.uiQuestion.text);
 		Scene.ClickMenu("OkQ");
 
 		Assert.Equal("Anna", Player.Name);
 		Assert.Equal(0, Player.Money);
+		Scene.ClickMenu("BtnChoice");				// back to the main menu
+		Scene.ClickMenu("BtnOptions");
+		EngineHost.Frames(15);
+		Transform music = StaticValues.MainMenu_GUI.transform.Find("Options/Sl_Music");	// 3 wide
+		Scene.Click(menu.myCamera.WorldToScreenPoint(music.position - new Vector3(0.6f, 0, 0)));
+		Assert.Equal(30, Control.volumeMusic);
+		Scene.ClickMenu("OkO");
+		Player.CountBuilding = 12;					// 12 houses built: the first star is at 10
+		Scene.ClickMenu("BtnAwards");
+		Assert.Equal("Upgrade_star", StaticValues.MainMenu_GUI.transform.Find("GameAwards/Award1/Star0").GetComponent<UISprite>().spriteName);
+		Assert.Empty(EngineHost.Exceptions);
 		Player.ClearProfiles();						// the program starts again
 		Assert.Equal(1, Player.CountProfiles);
 		Assert.Equal("Anna", Player.Name);

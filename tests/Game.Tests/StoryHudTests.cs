@@ -89,9 +89,16 @@ public class StoryHudTests
 		Assert.False(icons[4].active);			// skills not reached yet
 
 		Player.CountBuilding = 12;				// built 12 houses, the first star is at 10
-		awards.gameObject.active = true;		// the award panel opens
+		Scene.ClickGUI("Cl_17");
+		Scene.ClickGUI("Dp_4");					// the HUD's award button (panel 15)
+		Assert.True(awards.gameObject.active);
 		UISprite[] stars = (UISprite[])Get(((Array)Get(awards, "myShowAwards")).GetValue(1), "starAwards");
 		Assert.Equal(new[] { "Upgrade_star", "Upgrade_star_na", "Upgrade_star_na" }, Array.ConvertAll(stars, s => s.spriteName));
+		Scene.ClickGUI("Ar_13");				// the next page: awards 4..7
+		Assert.False(stars[0].transform.parent.gameObject.active);
+		Assert.True(awards.transform.Find("Award4").gameObject.active);
+		Scene.ClickGUI("Cl_15");
+		Assert.False(awards.gameObject.active);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

@@ -30,12 +30,12 @@ public class ToolsTests
 		AudioSource man = StaticValues.lstScrMans[0].myAudio;
 		Assert.Equal("AmbientLocation1", ambient.clip.name);
 		Assert.True(ambient.isPlaying && ambient.loop);
+		Scene.ClickGUI("Dp_14");							// the options panel: music and sound sliders, 3 wide
 		UISlider[] options = (UISlider[])Village.Get(Object.FindObjectsOfType(typeof(Control))[0], "gameOptions");
-		options[0].sliderValue = 0.5f;						// the options' music and sound sliders
-		Control.UpdateInfoOptions = 1;
-		options[1].sliderValue = 0.2f;
-		Control.UpdateInfoOptions = 2;
-		EngineHost.Frame();
+		Camera guiCam = gui.GetComponent<Camera>();
+		Scene.Click(guiCam.WorldToScreenPoint(options[0].transform.position));
+		Scene.Click(guiCam.WorldToScreenPoint(options[1].transform.position - new Vector3(0.9f, 0, 0)));
+		Scene.ClickGUI("Cl_18");
 		Assert.Equal(0.5f, ambient.volume, 3);
 		Assert.Equal(0.2f, Sound("guiSource").volume, 3);
 
