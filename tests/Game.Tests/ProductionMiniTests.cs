@@ -7,7 +7,8 @@ using static Village;
 /// <summary>
 /// Job 23, the production mini-game in the scene's window (slot 12): a quest in process offers its
 /// mix (GUIProductionMini.Starting), the player taps its tab to open the window, then taps one
-/// element and the element it mixes with, all routed by ControlTouch through the GUI camera.
+/// element and the element it mixes with (55 x 55 NGUI pixels), all routed by ControlTouch through
+/// the GUI camera.
 /// </summary>
 public class ProductionMiniTests
 {
@@ -25,7 +26,10 @@ public class ProductionMiniTests
 		Assert.True(water.gameObject.active && flour.gameObject.active);
 
 		ProductionHost.Click(water);							// pick the water ...
-		ProductionHost.Click(flour);							// ... and drop it on the flour
+		Scene.Click(ProductionHost.cam.WorldToScreenPoint(ProductionHost.elements.TransformPoint(new Vector3(-115, -100, 0))));
+		EngineHost.Frame();										// ... a tap on empty space mixes nothing ...
+		Assert.True(water != null && flour != null && ProductionHost.Element(2) == null);
+		ProductionHost.Click(flour);							// ... and a tap on the flour drops it there
 		EngineHost.Frame();
 		Assert.True(water == null && flour == null);
 		Transform dough = ProductionHost.Element(2);
