@@ -24,20 +24,18 @@ public class ToolsTests
 		ControlTouch touch = (ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0];
 		touch.PrefixTouch.ActiveAction = "Aa";
 		touch.PrefixTouch.ActiveGame = "Ag";
-		foreach (msTrack t in new msTrack[] { msTrack.AmbientLocation1, msTrack.Map, msTrack.MGAmbientObelisk, msTrack.ManAxing })
-			EngineHost.Register("Sound/" + t, new AudioClip { name = t.ToString() });
 		EngineHost.Frames(2);
 		Scene.Play();
 		AudioSource ambient = Sound("ambientSource");
 		AudioSource man = StaticValues.lstScrMans[0].myAudio;
 		Assert.Equal("AmbientLocation1", ambient.clip.name);
 		Assert.True(ambient.isPlaying && ambient.loop);
+		Scene.ClickGUI("Dp_14");							// the options panel: music and sound sliders, 3 wide
 		UISlider[] options = (UISlider[])Village.Get(Object.FindObjectsOfType(typeof(Control))[0], "gameOptions");
-		options[0].sliderValue = 0.5f;						// the options' music and sound sliders
-		Control.UpdateInfoOptions = 1;
-		options[1].sliderValue = 0.2f;
-		Control.UpdateInfoOptions = 2;
-		EngineHost.Frame();
+		Camera guiCam = gui.GetComponent<Camera>();
+		Scene.Click(guiCam.WorldToScreenPoint(options[0].transform.position));
+		Scene.Click(guiCam.WorldToScreenPoint(options[1].transform.position - new Vector3(0.9f, 0, 0)));
+		Scene.ClickGUI("Cl_18");
 		Assert.Equal(0.5f, ambient.volume, 3);
 		Assert.Equal(0.2f, Sound("guiSource").volume, 3);
 
@@ -242,26 +240,14 @@ public class ToolsTests
 	}
 
 	/// <summary>
-	/// A scene for the waypoint editor: the grid's object, the ground (layer 15) that the editor
-	/// places, the number label, and the camera that carries the editor.
+	/// The waypoint editor on the scene's game camera, location 1 played: it lays its ground (the
+	/// scene's temp/ZeroPlane) and numbers its points with temp/Tex3d.
 	/// </summary>
 	static void Waypoints()
 	{
 		EngineHost.Reset();
-		new GameObject("SystemCell").transform.position = new Vector3(1000, 0, 700);
-		GameObject ground = new GameObject("ZeroPlane");
-		ground.layer = 15;
-		ground.AddComponent<BoxCollider>().size = new Vector3(200, 0.1f, 200);
-		EngineHost.Register("temp/ZeroPlane", ground);
-		GameObject label = new GameObject("Tex3d");
-		label.AddComponent<TextMesh>();
-		EngineHost.Register("temp/Tex3d", label);
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-		cam.AddComponent<Camera>().orthographic = true;
-		cam.GetComponent<Camera>().orthographicSize = 10;
-		cam.AddComponent<EditorPointStone>();
+		Village.Start();
+		Scene.GameCamera.gameObject.AddComponent<EditorPointStone>();
 		EngineHost.Frame();
 	}
 
