@@ -204,9 +204,9 @@ public class ControlCellStorage : MonoBehaviour {
 			Object.Destroy(tmpObject);
 		}
 		IconButton.spriteName = myTypeStorage.GetIconName; SetName();
-		// Writes the start count to Player and registers the cell under its index before possibly
-		// hiding it, so a hidden cell is still reachable.
-		Player.SetCount(indexInfoPlayerStorage, countValue); ControlStorage.RegisterCellStorage(indexInfoPlayerStorage,this);
+		// Registers the cell under its index, so an open storage updates it when the start count is
+		// written to Player (rather than adding another icon), and a hidden cell is still reachable.
+		ControlStorage.RegisterCellStorage(indexInfoPlayerStorage,this); Player.SetCount(indexInfoPlayerStorage, countValue);
 		if(!ControlStorage.Show) gameObject.SetActiveRecursively(false);
 	}
 	/// <summary>

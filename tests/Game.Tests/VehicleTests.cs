@@ -120,9 +120,10 @@ public class VehicleTests
 		Village.Start();
 		EditorJobs.myTaskCondition used = EnemyTests.Accept("BoxUseAL").ListCondition[0];
 		Player.Money = 700;
-		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// a starting stock: a box storage, shown as a storage icon
 		Scene.ClickGUI("Dp_2");
 		EngineHost.Frames(3);
+		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// arrives while the storage is open: shown as a storage icon
+		EngineHost.Frame();
 		Scene.ClickGUI("Us_" + (int)GameResources.BoxStorage);	// taken into the hand
 		myTent storage = Village.Held;
 		int cell = Scene.BoxCell;
