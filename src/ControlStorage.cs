@@ -172,6 +172,7 @@ public class ControlStorage : MonoBehaviour
 	{
 		if (!Show)
 		{
+			AllCellStorageUpdate();                                                          // goods added while it was closed
 			Show = true;
 			ControlWindow.ActivatedPanel(7);                                                 // Включить панель
 			if (mySliderPanel)

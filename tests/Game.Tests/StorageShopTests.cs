@@ -84,6 +84,7 @@ public class StorageShopTests
 		Player.ClearAll();
 		Village.Start();
 		Player.SetCount((int)GameResources.BlueBerry, 5);
+		Player.AddCount((int)GameResources.Pike, 1);		// a quest's award while the storage is closed
 		Player.Food = 0;
 		Player.Money = 0;
 		Car.enableVehicle = true;						// goods are sold by car
@@ -95,9 +96,11 @@ public class StorageShopTests
 		Assert.Equal("5", ((UILabel)Village.Get(cell, "myCounter")).text);
 		Scene.ClickGUI("By_0");
 		Scene.ClickGUI("Us_0");
+		Scene.ClickGUI("Us_" + (int)GameResources.Pike);	// the award's storage icon: a pike gives 30 food
 
 		Assert.Equal(3, Player.GetCount(GameResources.BlueBerry));
 		Assert.Equal(cell.myTypeStorage.GetCost, Player.Money);
-		Assert.Equal(5, Player.Food);						// a berry gives 5 food
+		Assert.Equal(35, Player.Food);						// a berry gives 5 food
+		Assert.Equal(0, Player.GetCount(GameResources.Pike));
 	}
 }
