@@ -144,9 +144,29 @@ public static class Player
 	#endregion
 
 	#region Счетчики и награды
-	public static int CountBuilding, CountCarUse, CountFishCatch, CountGoToMine, CountKitchenUseRecipe,
-		CountProductFromWood, CounCritDestroy, DestrBoxMine, SellActionProduct;
-	public static int awHealer, awMotorist, awPioneer, awRescuer, awTraveler, awWinner;
+	public static int CountCarUse, CountGoToMine, CounCritDestroy;
+	/// <summary>
+	/// The achievements' counters in the order of iAwards' slots: a rise in the played location
+	/// shows on its panel (iAwards.updateAwards: the effect and the arrow of an award reached).
+	/// </summary>
+	static int[] awards = new int[12];
+	static void Award(int slot, int value)
+	{
+		awards[slot] = value;
+		if(LocationCurrent) Control.gameAwardPanel.updateAwards(slot, value);
+	}
+	public static int CountKitchenUseRecipe { get { return awards[0]; } set { Award(0, value); } }
+	public static int CountBuilding { get { return awards[1]; } set { Award(1, value); } }
+	public static int awRescuer { get { return awards[2]; } set { Award(2, value); } }
+	public static int awTraveler { get { return awards[3]; } set { Award(3, value); } }
+	public static int CountFishCatch { get { return awards[4]; } set { Award(4, value); } }
+	public static int CountProductFromWood { get { return awards[5]; } set { Award(5, value); } }
+	public static int awMotorist { get { return awards[6]; } set { Award(6, value); } }
+	public static int awPioneer { get { return awards[7]; } set { Award(7, value); } }
+	public static int DestrBoxMine { get { return awards[8]; } set { Award(8, value); } }
+	public static int SellActionProduct { get { return awards[9]; } set { Award(9, value); } }
+	public static int awWinner { get { return awards[10]; } set { Award(10, value); } }
+	public static int awHealer { get { return awards[11]; } set { Award(11, value); } }
 	/// <summary>
 	/// Finished goods waiting in the ContainerFinish: [0] the resource, [1] the count.
 	/// </summary>
@@ -207,9 +227,8 @@ public static class Player
 	public static void ClearAll()
 	{
 		myResources = NewResources();
-		CountBuilding = CountCarUse = CountFishCatch = CountGoToMine = CountKitchenUseRecipe = 0;
-		CountProductFromWood = CounCritDestroy = DestrBoxMine = SellActionProduct = 0;
-		awHealer = awMotorist = awPioneer = awRescuer = awTraveler = awWinner = 0;
+		CountCarUse = CountGoToMine = CounCritDestroy = 0;
+		awards = new int[12];
 		CountFinishRes = new int[2];
 		transitCountRes = 0; transitRes = GameResources.None;
 		EfFood = false;

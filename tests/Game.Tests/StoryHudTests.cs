@@ -89,6 +89,9 @@ public class StoryHudTests
 		Assert.False(icons[4].active);			// skills not reached yet
 
 		Player.CountBuilding = 12;				// built 12 houses, the first star is at 10
+		Assert.NotNull(Camera.main.transform.Find("Effect13(Clone)"));	// the new award's effect, then its arrow
+		EngineHost.Frames(250);
+		Assert.NotNull(GameObject.Find("Arrows").transform.Find("Arrow"));
 		awards.gameObject.active = true;		// the award panel opens
 		UISprite[] stars = (UISprite[])Get(((Array)Get(awards, "myShowAwards")).GetValue(1), "starAwards");
 		Assert.Equal(new[] { "Upgrade_star", "Upgrade_star_na", "Upgrade_star_na" }, Array.ConvertAll(stars, s => s.spriteName));
