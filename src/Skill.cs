@@ -222,9 +222,9 @@ public class Skill : MonoBehaviour {
 		// Showing the same level twice does nothing, so skill 0 is not counted twice.
 		if(lastShowLevel!=newLevel)
 		{
-			Show = true;
 			SoundManager.PlayGUI = msTrack.NewLevel;
-			ControlWindow.CloseCurrentWindow();
+			ControlWindow.CloseCurrentWindow();	// closing a level-up window shown before clears Show
+			Show = true;
 			ControlWindow.ActivatedPanel(16);
 			use.SetLevel = newLevel;	
 		}		

@@ -77,9 +77,14 @@ public class StoryHudTests
 		Assert.Equal("Scout", ((UILabel)Get(skill, "curLevel")).text);
 		Assert.Equal("Rank", ((UILabel)Get(skill, "_centrLabel")).text);
 
+		ControlWindow.StartingShowStore(0);		// a quest's story waits for the level-up window
+		EngineHost.Frames(60);
+		Assert.False(InitStore.use.gameObject.active);
 		Scene.ClickGUI("Cl_16");
 		Assert.False(skill.gameObject.active);
 		Assert.False(Skill.Show);
+		EngineHost.Frames(60);
+		Assert.True(InitStore.use.gameObject.active);
 		Scene.ClickGUI("Dp_13");				// the HUD's level button: the rank window
 		Assert.True(info.gameObject.active);
 		UILabel[] rank = (UILabel[])Get(info, "infoLevelPlayer");
