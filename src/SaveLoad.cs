@@ -90,7 +90,7 @@ public class SaveLoad : MonoBehaviour
 	static string[] nameCounters = {"CountBuilding", "CountCarUse", "CountFishCatch", "CountGoToMine", "CountKitchenUseRecipe",
 		"CountProductFromWood", "CounCritDestroy", "DestrBoxMine", "SellActionProduct",
 		"awHealer", "awMotorist", "awPioneer", "awRescuer", "awTraveler", "awWinner",
-		"lastLocationInputGame", "lastLocationGameFinish", "transitCountRes", "transitRes", "FinishRes0", "FinishRes1"};
+		"lastLocationInputGame", "lastLocationGameFinish", "transitCountRes", "transitRes", "FinishRes0", "FinishRes1", "currentMeshCar"};
 
 	/// <summary>
 	/// The player's ints under "name_r&lt;resource&gt;" and "name_&lt;counter&gt;"; remove deletes them.
@@ -138,7 +138,7 @@ public class SaveLoad : MonoBehaviour
 				Player.CountProductFromWood, Player.CounCritDestroy, Player.DestrBoxMine, Player.SellActionProduct,
 				Player.awHealer, Player.awMotorist, Player.awPioneer, Player.awRescuer, Player.awTraveler, Player.awWinner,
 				Player.lastLocationInputGame, Player.lastLocationGameFinish, Player.transitCountRes, (int)Player.transitRes,
-				Player.CountFinishRes[0], Player.CountFinishRes[1]};
+				Player.CountFinishRes[0], Player.CountFinishRes[1], Init.currentMeshCar};
 		}
 		set {
 			int i = 0;
@@ -149,7 +149,7 @@ public class SaveLoad : MonoBehaviour
 			Player.awRescuer = value[i++]; Player.awTraveler = value[i++]; Player.awWinner = value[i++];
 			Player.lastLocationInputGame = value[i++]; Player.lastLocationGameFinish = value[i++];
 			Player.transitCountRes = value[i++]; Player.transitRes = (GameResources)value[i++];
-			Player.CountFinishRes[0] = value[i++]; Player.CountFinishRes[1] = value[i++];
+			Player.CountFinishRes[0] = value[i++]; Player.CountFinishRes[1] = value[i++]; Init.currentMeshCar = value[i++];
 		}
 	}
 	#endregion

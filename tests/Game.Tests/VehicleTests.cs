@@ -83,6 +83,12 @@ public class VehicleTests
 		Assert.Equal("Car1", ((Renderer)Village.Get(car, "myRend")).material.name);
 		Assert.Equal(0, Init.carShop);
 		Assert.False(Car.StateMoved);
+
+		Scene.ClickGUI("Dp_15");								// to the menu: kept with the player's data
+		EngineHost.Reset();
+		Village.Start();										// the next run: the variant bought
+		Assert.Equal(1, Init.currentMeshCar);
+		Assert.Equal("Car1", ((Renderer)Village.Get(Scene.LocationCar, "myRend")).material.name);
 	}
 
 	[Fact]
