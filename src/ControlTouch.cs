@@ -366,6 +366,8 @@ public class ControlTouch : MonoBehaviour
 				break;
 			case 15 :	// кнопка возвращения в окно выбора локации
 				ControlWindow.DisablePanel (18);
+				if (StateModeHand)
+					ExitModeObjects ();
 				nextTouchMiniGames = false;
 				Control.LoadMainMenu ();
 				break;

@@ -37,12 +37,19 @@ public class StartTests
 		Scene.CloseComics();											// their button goes on into the location
 		Assert.True(comics == null);
 		Assert.True(msCamera.StateGameGUI);
+		ControlCellShop cell;
+		myTent held = StorageShopTests.BuyTent(out cell);				// a tent in the hand
 
 		Scene.ClickGUI("Dp_15");
+		EngineHost.SetMouse(new Vector3(100, 100, 0));					// the mouse moves on in the menu
+		EngineHost.Frames(10);
 
 		Assert.True(Control.MainMenu);
 		Assert.Equal(0, Player.currentLocation);
 		Assert.Empty(StaticValues.lstScrMans);
+		Assert.False(ControlTouch.ModeHand);
+		Assert.True(held == null);										// not bought
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
