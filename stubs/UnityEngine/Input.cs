@@ -38,11 +38,12 @@ namespace UnityEngine
 			return keys.Contains(key);
 		}
 
-		// "Mouse X" / "Mouse Y": the mouse's movement since the last frame, in pixels; others as the host set them
+		// "Mouse X" / "Mouse Y": the mouse's movement since the last frame in pixels, times the Input
+		// Manager's default sensitivity of these axes (0.1); others as the host set them
 		public static float GetAxis(string axisName)
 		{
-			if (axisName == "Mouse X") return s_MousePosition.x - s_PrevMousePosition.x;
-			if (axisName == "Mouse Y") return s_MousePosition.y - s_PrevMousePosition.y;
+			if (axisName == "Mouse X") return (s_MousePosition.x - s_PrevMousePosition.x) * 0.1f;
+			if (axisName == "Mouse Y") return (s_MousePosition.y - s_PrevMousePosition.y) * 0.1f;
 			float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }

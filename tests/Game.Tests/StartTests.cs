@@ -120,8 +120,8 @@ public class StartTests
 		EngineHost.SetButton(0, true);
 		EngineHost.Frames(15);					// held still: not a tap
 		Vector3 held = cam.position;
-		for (int y = 383; y > 381; y--) { EngineHost.SetMouse(new Vector3(512, y, 0)); EngineHost.Frame(); }
-		Assert.True(cam.position.z > held.z);	// a flick down: the camera goes up the map (+z)
+		for (int y = 372; y >= 360; y -= 12) { EngineHost.SetMouse(new Vector3(512, y, 0)); EngineHost.Frame(); }
+		Assert.True(cam.position.z > held.z);	// a flick down, 12 pixels a frame: the camera goes up the map (+z)
 		EngineHost.SetButton(0, false);
 		EngineHost.Frame();
 		Vector3 released = cam.position;
