@@ -84,7 +84,8 @@ public class StorageShopTests
 		Player.ClearAll();
 		Village.Start();
 		Player.SetCount((int)GameResources.BlueBerry, 5);
-		Player.AddCount((int)GameResources.Pike, 1);		// a quest's award while the storage is closed
+		Player.AddCount((int)GameResources.Pike, 1);		// quests' awards while the storage is closed
+		Player.AddCount((int)GameResources.Malek, 1);
 		Player.Food = 0;
 		Player.Money = 0;
 		Car.enableVehicle = true;						// goods are sold by car
@@ -96,11 +97,12 @@ public class StorageShopTests
 		Assert.Equal("5", ((UILabel)Village.Get(cell, "myCounter")).text);
 		Scene.ClickGUI("By_0");
 		Scene.ClickGUI("Us_0");
-		Scene.ClickGUI("Us_" + (int)GameResources.Pike);	// the award's storage icon: a pike gives 30 food
+		Scene.ClickGUI("Us_" + (int)GameResources.Pike);	// the awards' storage icons: a pike gives 30 food,
+		Scene.ClickGUI("Us_" + (int)GameResources.Malek);	// a malek 2
 
 		Assert.Equal(3, Player.GetCount(GameResources.BlueBerry));
 		Assert.Equal(cell.myTypeStorage.GetCost, Player.Money);
-		Assert.Equal(35, Player.Food);						// a berry gives 5 food
+		Assert.Equal(37, Player.Food);						// a berry gives 5 food
 		Assert.Equal(0, Player.GetCount(GameResources.Pike));
 	}
 }
