@@ -77,9 +77,14 @@ public class StoryHudTests
 		Assert.Equal("Scout", ((UILabel)Get(skill, "curLevel")).text);
 		Assert.Equal("Rank", ((UILabel)Get(skill, "_centrLabel")).text);
 
+		ControlWindow.StartingShowStore(0);		// a quest's story waits for the level-up window
+		EngineHost.Frames(60);
+		Assert.False(InitStore.use.gameObject.active);
 		Scene.ClickGUI("Cl_16");
 		Assert.False(skill.gameObject.active);
 		Assert.False(Skill.Show);
+		EngineHost.Frames(60);
+		Assert.True(InitStore.use.gameObject.active);
 		Scene.ClickGUI("Dp_13");				// the HUD's level button: the rank window
 		Assert.True(info.gameObject.active);
 		UILabel[] rank = (UILabel[])Get(info, "infoLevelPlayer");
@@ -89,6 +94,9 @@ public class StoryHudTests
 		Assert.False(icons[4].active);			// skills not reached yet
 
 		Player.CountBuilding = 12;				// built 12 houses, the first star is at 10
+		Assert.NotNull(Camera.main.transform.Find("Effect13(Clone)"));	// the new award's effect, then its arrow
+		EngineHost.Frames(250);
+		Assert.NotNull(GameObject.Find("Arrows").transform.Find("Arrow"));
 		Scene.ClickGUI("Cl_17");
 		Scene.ClickGUI("Dp_4");					// the HUD's award button (panel 15)
 		Assert.True(awards.gameObject.active);

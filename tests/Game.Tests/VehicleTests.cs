@@ -96,6 +96,12 @@ public class VehicleTests
 		Assert.Equal("Car1", ((Renderer)Village.Get(car, "myRend")).material.name);
 		Assert.Equal(0, Init.carShop);
 		Assert.False(Car.StateMoved);
+
+		Scene.ClickGUI("Dp_15");								// to the menu: kept with the player's data
+		EngineHost.Reset();
+		Village.Start();										// the next run: the variant bought
+		Assert.Equal(1, Init.currentMeshCar);
+		Assert.Equal("Car1", ((Renderer)Village.Get(Scene.LocationCar, "myRend")).material.name);
 	}
 
 	[Fact]
@@ -133,9 +139,10 @@ public class VehicleTests
 		Village.Start();
 		EditorJobs.myTaskCondition used = EnemyTests.Accept("BoxUseAL").ListCondition[0];
 		Player.Money = 700;
-		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// a starting stock: a box storage, shown as a storage icon
 		Scene.ClickGUI("Dp_2");
 		EngineHost.Frames(3);
+		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// arrives while the storage is open: shown as a storage icon
+		EngineHost.Frame();
 		Scene.ClickGUI("Us_" + (int)GameResources.BoxStorage);	// taken into the hand
 		myTent storage = Village.Held;
 		int cell = Scene.BoxCell;
