@@ -10,7 +10,8 @@ using UnityEngine;
 public static partial class Scene
 {
 	// the cells of location 1's objects (free walkable cells near the start camera; BoxCell a free one for the box container)
-	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457;
+	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457,
+		WoundedCell = 4337, CrashCell = 5034, DetectorCell = 4940;
 	public static Baloon Balloon;
 	public static Car LocationCar;
 	public static Copter RampCopter;
@@ -70,7 +71,7 @@ public static partial class Scene
 		new GameObject("StaticValues").AddComponent<StaticValues>();
 
 		GameObject loc = Child(null, "Location1", false);
-		Set(init, "locationData", new GameObject[] { loc, null, null, null });
+		Set(init, "locationData", new GameObject[] { loc, null, null, Location4() });
 		Bush(loc);
 		Tree(loc);
 		// the growth of bushes (one like location 1's) on free cells of the played location
@@ -84,8 +85,8 @@ public static partial class Scene
 		myWood wood = Place<myWood>(loc, "Forest", 17, Centre(ForestCell), ForestCell);
 		Set(wood, "myPlace", Child(wood.gameObject, "Place", true));
 		Set(wood, "iconMy", Child(wood.gameObject, "Icon", true).AddComponent<pSprite>());
-		StateObject(loc, "Mine", MineCell, true);
-		StateObject(loc, "PierBroken", QuestCell, false);
+		StateObject(loc, "Mine", MineCell, true, -1);
+		StateObject(loc, "PierBroken", QuestCell, false, (int)IdentifierQuest.RepairPierBroken);
 		LocationCar = Car(loc);
 		Boat(loc);
 		PrefabList(init.GetComponent<InfoPrefabs>(), bushes);
@@ -98,14 +99,16 @@ public static partial class Scene
 		spawner.nameInstant = "Snake_0";
 		Baloon(loc);
 		Wounded(loc);
+		Wreck(loc);
 	}
 
 	// the wounded man of quest 0 (inspectMansWounded): his icon (layer 9) shows while the quest is
-	// accepted; a doctor heals him in 2 s and he joins the village
-	static void Wounded(GameObject loc)
+	// in process; a doctor heals him in 2 s and he joins the village. A placed object of the list:
+	// healed, he is not saved, so he doesn't come back
+	static GameObject Wounded(GameObject loc)
 	{
-		GameObject wounded = Child(loc, "Wounded", true);
-		wounded.transform.position = new Vector3(985, 0, 705);
+		GameObject wounded = Place<myDecor>(loc, "Wounded", 0, Centre(WoundedCell), WoundedCell).gameObject;
+		wounded.collider.enabled = false;	// his icon takes the click
 		GameObject go = Child(wounded, "IconHelp", true);
 		go.layer = 9;
 		go.transform.localPosition = new Vector3(0, 1, 0);
@@ -117,6 +120,50 @@ public static partial class Scene
 		Set(icon, "Parent", wounded.transform);
 		icon.fixStartPos = new Vector3(985, 0, 704);
 		icon.DelaySlider = 2f;
+		return wounded;
+	}
+
+	// the wreckage of quest 10 (a quest object: once its quest is accepted, each of 3 clicks counts it)
+	// and the wave detector that quests 11 and 12 build in two steps of 2 s work each (layer 16)
+	static void Wreck(GameObject loc)
+	{
+		myDecor crash = Place<myDecor>(loc, "Crash", 16, Centre(CrashCell), CrashCell);
+		crash.collider.enabled = false;
+		crash.countClick = 3;
+		Set(crash, "nameObjectTask", "Crash");
+		Set(crash, "myIdQuest", IdentifierQuest.collectedCrash);
+		Fill(crash, 1);
+		myComplexObj detector = Place<myComplexObj>(loc, "Detector", 16, Centre(DetectorCell), DetectorCell);
+		detector.collider.enabled = false;
+		Set(detector, "myCol", detector.collider);
+		Set(detector, "myFilter", detector.gameObject.AddComponent<MeshFilter>());
+		Array steps = Many(typeof(myComplexObj), "complexSettings", 2);
+		for (int i = 0; i < 2; i++)
+		{
+			InitializeActionPanel action = new InitializeActionPanel();
+			Set(action, "timeAction", 2f);
+			Set(steps.GetValue(i), "nameStep", i == 0 ? "Set up" : "Repair");
+			Set(steps.GetValue(i), "myInfoTask", i == 0 ? IdentifierQuest.instalWaveDetectorCrash : IdentifierQuest.repairWaveDetector);
+			Set(steps.GetValue(i), "IdQuest", 11 + i);
+			Set(steps.GetValue(i), "QuestNameFinish", i == 0 ? "DetectorSet" : "DetectorRepair");
+			Set(steps.GetValue(i), "myInitAction", action);
+			Set(steps.GetValue(i), "changeMesh", new Mesh());
+		}
+		Set(detector, "mySettingsObject", steps);
+		Fill(detector, 1);
+	}
+
+	// location 4 (Init's location data 4): the evil copter of quest 122; its guns fire once quest
+	// 121's balloon is bought, and the gun panel's Sg_4-Sg_6 shoot it down (30 health: 10 a hit, 20 on a quick aim)
+	static GameObject Location4()
+	{
+		GameObject loc = Child(null, "Location4", false);
+		GameObject go = Child(loc, "CopterEvil", true);
+		go.transform.position = new Vector3(985, 8, 700);
+		CopterEvil copter = go.AddComponent<CopterEvil>();
+		copter.Health = 30;
+		Fill(copter, 4);	// the health bar, the laser, the smoke, its guns, the shots on targets 0..2 and a miss
+		return loc;
 	}
 
 	// a one-time bush on layer 10 with its model: 5 food, 4 blueberries; its villager stands a cell below it
@@ -163,8 +210,8 @@ public static partial class Scene
 	}
 
 	// a state object on layer 17: the mine entrance (finished, a click goes down the mine of its
-	// name) or a quest object whose work counts its name for the quests
-	static void StateObject(GameObject loc, string name, int cell, bool mine)
+	// name) or a quest object whose work counts its name for its quest, opened by that quest's accept
+	static void StateObject(GameObject loc, string name, int cell, bool mine, int quest)
 	{
 		myStateObjects state = Place<myStateObjects>(loc, name, 17, Centre(cell), cell);
 		GameObject go = state.gameObject;
@@ -172,7 +219,7 @@ public static partial class Scene
 		Set(state, "myCol", go.GetComponent<Collider>());
 		Set(state, "myMat", Child(go, "Model", true).AddComponent<MeshRenderer>());
 		Set(state, "myInitAction", new InitializeActionPanel());
-		Set(state, "myInfoTask", new InfoRegisterTask { ActiveName = name, GoToMine = mine });
+		Set(state, "myInfoTask", new InfoRegisterTask { ActiveName = name, GoToMine = mine, myId = quest, Register = quest > -1 });
 	}
 
 	// the car on its cell with its icon above it, and the place it drives to
@@ -200,8 +247,9 @@ public static partial class Scene
 		return car;
 	}
 
-	// the boat at its pier (off the grid, on the water), hidden until the pier's quest condition is done: 3 fish a trip
-	static void Boat(GameObject loc)
+	// the boat at its pier (off the grid, on the water), hidden until the pier's quest condition is done: 3 fish a trip;
+	// a placed object of the list, so each location start makes it anew from the save
+	static GameObject Boat(GameObject loc)
 	{
 		Boat boat = Place<Boat>(loc, "Boat", 11, new Vector3(945.5f, 0, 702.5f), 0);
 		GameObject go = boat.gameObject;
@@ -213,22 +261,26 @@ public static partial class Scene
 		Set(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
 		Set(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
 		Set(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
-		Set(boat, "myId", (IdentifierQuest)Array.FindIndex(Quests(), q => q.ListCondition[0].idCondition == "BoatQ"));	// its pier's quest
+		GameObject place = Child(go, "Place", true);	// it is saved on cell 4600, beside it on the water
+		place.transform.position = Centre(4600);
+		Set(boat, "startPlane", place.transform);
+		Set(boat, "_Index", 4600);
 		Fill(boat, 1);
+		return go;
 	}
 
 	/// <summary>
 	/// Location 1's prefab list (InfoPrefabs, a list per TypeInstPrefabs), from which SaveLoad
-	/// restores and ControlLevel clears the objects: the shop's tent and kitchen, the growth's bush
-	/// and a tree; the box container (GetLink.BoxContainer) that the box storage opens into, and
-	/// that box storage, taken from the storage (GetLink.Container). GetLink's other places hold no
-	/// prefab in location 1.
+	/// restores and ControlLevel clears the objects: the shop's tent and kitchen, the boat, the
+	/// growth's bush and a tree; the box container (GetLink.BoxContainer) that the box storage opens
+	/// into, the wounded man, and that box storage, taken from the storage (GetLink.Container).
+	/// GetLink's other places hold no prefab in location 1.
 	/// </summary>
 	static void PrefabList(InfoPrefabs info, GameObject bushes)
 	{
 		GameObject prefabs = Child(null, "Prefabs", false);
-		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage")), List(),
-			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs)),
+		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage")), List(Boat(prefabs)),
+			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs), null, Wounded(prefabs)),
 			List(null, null, null, BoxStorage(prefabs)) };
 		EngineHost.Register("Scene/Prefabs", prefabs);
 	}

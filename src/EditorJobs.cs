@@ -428,7 +428,7 @@ public class EditorJobs : MonoBehaviour
 	/// <summary>
 	/// Offers the game that an open condition of the quest waits for, by the name the game reports
 	/// at its end: the mini-game icon, a production game, the balloon or signal-rocket panel, the
-	/// fishing.
+	/// fishing; the boxes' quest, a box storage in the car's quest cell (the way to a box container).
 	/// </summary>
 	void OfferGame(int id)
 	{
@@ -442,6 +442,7 @@ public class EditorJobs : MonoBehaviour
 			else if (n == "FindAltair") ControlWindow.StateBaloonPanel = true;
 			else if (n == "GunSignalTrue") ControlWindow.StateGunPanel = true;
 			else if (n == myGameIDs.indCountFishCatch) StaticMethods.ActivatedFishing();
+			else if (n == "BoxUseAL" && Player.GetCount(GameResources.BoxStorage) == 0) CommandCar.use.AddQuestResources(GameResources.BoxStorage, 1, "Box storage", 50, 1);
 			else GUIProductionMini.StartingQuest = n;
 		}
 	}

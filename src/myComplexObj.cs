@@ -54,6 +54,12 @@ public class myComplexObj : Fabric
         StaticMethods.HouseUpDown(true, pIndex, pWidth, pHeight);
     }
 
+    // an object that the location holds starts with it; a made one already started in InitStartSettings
+    void Start()
+    {
+        if (curAction == null) InitStart();
+    }
+
     public override void InitStart()
     {
         DestroyMyPlace();

@@ -75,7 +75,7 @@ public class EnemyTests
 
 	/// <summary>
 	/// The wounded man's icon shows while its quest is on; a tap sends a doctor, whose treatment
-	/// fills the slider down and adds the man to the village.
+	/// fills the slider down and adds the man to the village; after a new run he doesn't come back.
 	/// </summary>
 	[Fact]
 	public void WoundedManIsHealedByTheDoctorATapSends()
@@ -103,11 +103,20 @@ public class EnemyTests
 		Scene.ClickGUI("Aa_4");						// ... which is taken: the next quest is given
 		Assert.Equal(money + 50, Player.Money);
 		Assert.Equal(StateTask.Start, EditorJobs.idActiveState(1));
+
+		Scene.ClickGUI("Dp_15");					// a new run: healed, he isn't saved and doesn't come back
+		EngineHost.Reset();
+		Village.Start();
+		Assert.Null(GameObject.Find("Wounded"));
+		Assert.Equal(0, Init.countHelpMan);
+		Assert.Equal(men + 1, StaticValues.lstScrMans.Count);
 	}
 
 	/// <summary>
-	/// The evil copter comes with its quest: its laser points at one of three targets (its length
-	/// shows which), a gun button at another target misses, one at the laser's target hits, and
+	/// Location 4's evil copter: location 3's last quest paid gives the balloon's quest; accepted, the
+	/// balloon is bought in the shop, and its award gives the copter's quest. Accepted, location 4 is
+	/// entered on the map: the copter fires and attacks. Its laser points at one of three targets (its
+	/// length shows which), a gun button at another target misses, one at the laser's target hits, and
 	/// shot down it counts for the quest, its panel closes and it drifts away.
 	/// </summary>
 	[Fact]
@@ -115,26 +124,36 @@ public class EnemyTests
 	{
 		EngineHost.Reset();
 		Village.Start();
-		EditorJobs jobs = EditorJobs.use;		// location 4's quests: the scene's copter quest is the one that brings it (122)
-		EditorJobs.myTasksGame[] quests = new EditorJobs.myTasksGame[123];
-		int id = Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == "EvilDelete");
-		for (int i = 0; i < quests.Length; i++) quests[i] = i < jobs.myTasks.Length && i != id ? jobs.myTasks[i] : new EditorJobs.myTasksGame();
-		quests[122] = jobs.myTasks[id];
-		jobs.myTasks = quests;
-		EditorJobs.myTasksGame quest = Accept("EvilDelete");
-		GameObject go = Inactive("CopterEvil");	// location 4's copter
-		CopterEvil copter = go.AddComponent<CopterEvil>();
-		copter.Health = 30;
-		Renderer laser = Part<MeshRenderer>(go, "Laser");
-		Set(copter, "myLazer", laser);
-		ParticleSystem smoke = laser.gameObject.AddComponent<ParticleSystem>();	// thickens with each hit
-		Set(copter, "SmokeDamage", smoke);
-		ParticleSystem[] shots = new ParticleSystem[4];	// a hit on target 0..2, a miss
-		for (int i = 0; i < 4; i++) shots[i] = new GameObject("Shot" + i).AddComponent<ParticleSystem>();
-		Set(copter, "BaloonShooting", shots);
-		Scene.Fill(copter, 4);
-		go.active = true;
+		Accept(myGameIDs.indBlockDestroyMine);
+		EditorJobs.RegisterCounterObject(myGameIDs.indBlockDestroyMine, 50);
+		Scene.ClickGUI("Ts_" + Scene.Rocks);
+		Scene.ClickGUI("Aa_4");					// location 3 is finished: location 4 opens
+		Scene.ClickGUI("Ts_121");
+		Scene.ClickGUI("Dp_10");
+		Player.Money = 100;
+		Scene.ClickGUI("Dp_0");
+		Scene.ClickGUI("Tb_1");
+		EngineHost.Frames(3);
+		GameObject buy = GameObject.Find("CellTravelBaloon").GetComponent<ControlCellShop>().buttonOk;
+		Scene.Click(GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(buy.transform.position));
+		Assert.Equal(StateTask.Finish, EditorJobs.idActiveState(121));
+		Scene.ClickGUI("Ts_121");
+		Scene.ClickGUI("Aa_4");
+		Scene.ClickGUI("Ts_122");
+		Scene.ClickGUI("Dp_10");
+		EditorJobs.myTasksGame quest = EditorJobs.use.myTasks[(int)IdentifierQuest.evilAttacs];
+		Scene.ClickGUI("Dp_3");
+		EngineHost.Frames(200, 0.1f);
+		msMap map = (msMap)UnityEngine.Object.FindObjectsOfType(typeof(msMap))[0];
+		Scene.Click(map.mapCamera.WorldToScreenPoint(GameObject.Find("Loc4").transform.position));
 		EngineHost.Frame();
+		Assert.Equal(4, Player.currentLocation);
+		GameObject go = GameObject.Find("CopterEvil");
+		CopterEvil copter = go.GetComponent<CopterEvil>();
+		Renderer laser = (Renderer)Get(copter, "myLazer");
+		ParticleSystem smoke = (ParticleSystem)Get(copter, "SmokeDamage");	// thickens with each hit
+		ParticleSystem[] shots = (ParticleSystem[])Get(copter, "BaloonShooting");	// a hit on target 0..2, a miss
+		Assert.True(((ParticleSystem[])Get(copter, "myShooting"))[0].isPlaying);	// the balloon bought: its guns fire
 		Assert.True(laser.enabled);
 		Assert.True(ControlWindow.StateEvilPanel);
 
@@ -159,6 +178,18 @@ public class EnemyTests
 		Assert.NotEqual(at, go.transform.position);	// drifts away
 		EngineHost.Frames(650);
 		Assert.False(copter);
+
+		Scene.ClickGUI("Ts_122");
+		Scene.ClickGUI("Aa_4");					// the last quest's award: a level's skills, then the last story,
+		Scene.ClickGUI("Cl_16");				// without a hint ...
+		for (int i = 0; i < 2; i++)
+		{
+			EngineHost.Frames(15);
+			Scene.ClickGUI("Aa_2");
+		}
+		EngineHost.Frame();
+		Assert.False(TrainingGamePlay.Show);
+		Assert.True(StaticValues.ComicsOn);		// ... then the last comics
 	}
 
 	// the target the laser points at, read off its length

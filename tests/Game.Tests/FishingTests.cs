@@ -101,7 +101,7 @@ static class FishHost
 		Village.Start();
 		EngineHost.Frames(110);									// the lake loads 2 s after the start
 		EditorJobs jobs = EditorJobs.use;
-		int id = Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == myGameIDs.indCountFishCatch);
+		int id = Array.FindIndex(jobs.myTasks, q => q.countCondition > 0 && q.ListCondition[0].idCondition == myGameIDs.indCountFishCatch);
 		quest = jobs.myTasks[id].ListCondition[0];
 		jobs.FromStoryRunQuest(id);								// a story gives the quest
 		Scene.ClickGUI("Dp_10");								// accepted: the lake opens

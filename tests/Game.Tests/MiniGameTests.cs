@@ -171,7 +171,7 @@ public class MiniGameTests
 		EngineHost.Reset();
 		Village.Start();
 		EditorJobs jobs = EditorJobs.use;
-		int id = Array.FindIndex(jobs.myTasks, q => q.ListCondition[0].idCondition == questEvent);
+		int id = Array.FindIndex(jobs.myTasks, q => q.countCondition > 0 && q.ListCondition[0].idCondition == questEvent);
 		jobs.FromStoryRunQuest(id);
 		Scene.ClickGUI("Dp_10");
 		Assert.True(ControlWindow.use.IconLabelRadioGame.active);

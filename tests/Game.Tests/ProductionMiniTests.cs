@@ -59,7 +59,7 @@ static class ProductionHost
 		tab = (Transform)Get(mini, "EndedLabel");
 		elements = (Transform)Get(mini, "parentTransPosition");
 
-		int id = Array.FindIndex(EditorJobs.use.myTasks, q => q.ListCondition[0].idCondition == "MakeDough");
+		int id = Array.FindIndex(EditorJobs.use.myTasks, q => q.countCondition > 0 && q.ListCondition[0].idCondition == "MakeDough");
 		quest = EditorJobs.use.myTasks[id].ListCondition[0];
 		EditorJobs.use.FromStoryRunQuest(id);					// the quest is given ...
 		Scene.ClickGUI("Dp_10");								// ... and accepted: its game is offered

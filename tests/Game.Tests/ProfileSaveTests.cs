@@ -146,7 +146,7 @@ public class ProfileSaveTests
 		myContainer box = Place<myContainer>("CargoContainer", false);	// as a quest's box storage makes it
 		box.InitStartInstant(2535);
 		Place<myEnvir>("BerryBush", false).InitStartSettings(-2540);	// as GrowthEnvir grows it
-		ControlShop.use.SetCurrentSell = "0,0,0,0,1,";	// a tent bought
+		ControlShop.use.SetCurrentSell = "0,0,0,0,1,0,";	// a tent bought
 		Player.Money = 500;
 		Player.Water = Player.Herbs = 1;
 		ControlWindow.StartingShowKitchen();
@@ -174,7 +174,7 @@ public class ProfileSaveTests
 		Assert.InRange(tent.BalanceBonus, 14f, 16f);	// 4 or 5 of its 20 s were saved
 		box = GameObject.Find("CargoContainer").GetComponent<myContainer>();
 		Assert.Same((Material)Get(box, "boxMat"), ((Renderer[])Get(box, "boxLink"))[1].material);
-		Assert.Equal("0,0,0,0,1,", ControlShop.use.GetCurrentSell);
+		Assert.Equal("0,0,0,0,1,0,", ControlShop.use.GetCurrentSell);
 		Assert.True(BushAt(2540).transform.Find("model").localScale.x < 0f);
 		Assert.Equal(250, Player.Money);
 		Assert.Equal(StateTask.confirmFinish, EditorJobs.use.myTasks[0].myState);	// paid: not given again

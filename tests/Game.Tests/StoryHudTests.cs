@@ -20,7 +20,9 @@ public class StoryHudTests
 		GameObject win = story.gameObject, hint = ((Component)typeof(TrainingGamePlay).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).gameObject;
 		Assert.False(hint.active);
 
-		ControlWindow.StartingShowStore(0);		// a finished quest's story (EditorJobs)
+		EditorJobs.RegisterPerformAction(myGameIDs.indHelpMan);	// quest 0's wounded man is healed
+		Scene.ClickGUI("Ts_0");
+		Scene.ClickGUI("Aa_4");					// its award starts its story
 		EngineHost.Frame();
 		UILabel text = (UILabel)Get(story, "Description");
 		UILabel name = (UILabel)Get(Get(story, "currentGUIPersona"), "nameHero");
@@ -53,6 +55,40 @@ public class StoryHudTests
 		TrainingGamePlay.StartShow(0);
 		Assert.False(hint.active);
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// <summary>
+	/// Hints after a quest's accept, at the next tap: the mine quest's hint points at the mine; the
+	/// tents' quest shows hint 15 at the first foundation.
+	/// </summary>
+	[Fact]
+	public void AcceptedQuestsShowTheirHints()
+	{
+		EngineHost.Reset();
+		Village.Start();
+		TrainingGamePlay hint = (TrainingGamePlay)typeof(TrainingGamePlay).GetField("use", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		EditorJobs.use.FromStoryRunQuest((int)IdentifierQuest.researchMine);
+		Scene.ClickGUI("Dp_10");
+		Scene.ClickGUI("Cl_4");
+		Assert.False(TrainingGamePlay.Show);
+		ClickWorld(GameObject.Find("BerryBush").transform.position);	// the next tap
+		EngineHost.Frames(30);
+		Assert.True(TrainingGamePlay.Show);
+		Assert.Equal("The mine gives more ore", hint.myText.text);
+		Scene.ClickGUI("Ed_1");
+		Assert.NotNull(GameObject.Find("Mine").transform.Find("Arrow"));
+		Scene.ClickGUI("Ed_19");
+
+		EditorJobs.use.FromStoryRunQuest((int)IdentifierQuest.instalUpTents);
+		Scene.ClickGUI("Dp_10");
+		Scene.ClickGUI("Cl_4");
+		ControlCellShop cell;
+		myTent tent = StorageShopTests.BuyTent(out cell);
+		DragTo(tent, FreeBlock(5529));
+		Scene.Click(Input.mousePosition);			// placed: its foundation
+		EngineHost.Frames(60);
+		Assert.True(TrainingGamePlay.Show);
+		Assert.Equal("The villagers need a new home", hint.myText.text);
 	}
 
 	[Fact]

@@ -92,7 +92,7 @@ public class VehicleTests
 		EditorJobs.myTasksGame pier = null;
 		Village.Start(level =>
 		{
-			pier = Array.Find(EditorJobs.use.myTasks, q => q.ListCondition[0].idCondition == "BoatQ");
+			pier = EditorJobs.use.myTasks[(int)IdentifierQuest.RepairPierBroken];
 			pier.myState = StateTask.Accept;						// a saved game: the pier's quest accepted, the pier mended
 			pier.AcceptQuest = pier.ListCondition[1].GetCorrect = true;
 		});
@@ -119,8 +119,11 @@ public class VehicleTests
 		EngineHost.Reset();
 		Village.Start();
 		EditorJobs.myTaskCondition used = EnemyTests.Accept("BoxUseAL").ListCondition[0];
-		Player.Money = 700;
-		ControlStorage.AddResources(GameResources.BoxStorage, 1);	// a starting stock: a box storage, shown as a storage icon
+		Player.Money = 750;
+		Village.ClickWorld(Scene.LocationCar.transform.Find("IconDrive").position);
+		Scene.ClickGUI("Cc_1");									// the quest's cell: the car brings a box storage for 50
+		EngineHost.Frames(1300);
+		Assert.Equal(700, Player.Money);						// a storage icon
 		Scene.ClickGUI("Dp_2");
 		EngineHost.Frames(3);
 		Scene.ClickGUI("Us_" + (int)GameResources.BoxStorage);	// taken into the hand
