@@ -134,7 +134,7 @@ public class EditorJobs : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True from the accept on, finished quests included.
+	/// True from the accept until the award is paid, finished quests included.
 	/// </summary>
 	public static bool AcceptingQuest(int id)
 	{
@@ -466,7 +466,7 @@ public class EditorJobs : MonoBehaviour
 	/// <summary>
 	/// Keeps the quests with the player's data: the state of quest i as an int under key + "q" + i,
 	/// the count of its condition j under key + "q" + i + "_" + j. Load reads them back; a quest
-	/// counts as accepted from Accept on.
+	/// counts as accepted from Accept until it is paid.
 	/// </summary>
 	public static void PlayerData(ModeInfo mode, string key)
 	{
@@ -482,7 +482,7 @@ public class EditorJobs : MonoBehaviour
 				continue;
 			}
 			t.myState = (StateTask)PreviewLabs.PlayerPrefs.GetInt(k, (int)t.myState);
-			t.AcceptQuest = t.myState == StateTask.Accept || t.myState == StateTask.Finish || t.myState == StateTask.confirmFinish;
+			t.AcceptQuest = t.myState == StateTask.Accept || t.myState == StateTask.Finish;
 			for (int j = 0; j < t.countCondition; j++)
 			{
 				myTaskCondition c = t.ListCondition[j];
@@ -508,6 +508,7 @@ public class EditorJobs : MonoBehaviour
 			Player.AddCount(aw.myTypeRes, !t.QuestRepeat || i != 2 ? aw.countRes : aw.countRes * Player.lastLocationInputGame);
 		}
 		t.myState = StateTask.confirmFinish;
+		t.AcceptQuest = false;		// paid: its wounded man or its copter no longer shows
 		// lastLocationGameFinish is the highest open location, as msMap and the map's bound read it
 		if (t.FinishLocation > 0) Player.lastLocationGameFinish = Mathf.Max(Player.lastLocationGameFinish, t.FinishLocation + 1);
 		SoundManager.PlayGUI = msTrack.QuestConfirm;

@@ -36,8 +36,8 @@ public class IconOnOther : myIcon {
 	}
 	
 	void Start() {
-		// Shown only while its quest is in process; otherwise the icon and collider start off.
-		if (myIdQuest != IdentifierQuest.None && EditorJobs.idProcessing(myIdQuest)) {
+		// Shown only while its quest is accepted; otherwise the icon and collider start off.
+		if (myIdQuest != IdentifierQuest.None && EditorJobs.idAcceptingQuest(myIdQuest)) {
 			ActiveStructure();
 		} else { 
 			StateStructureIcon(false);

@@ -190,6 +190,13 @@ public class EnemyTests
 		EngineHost.Frame();
 		Assert.False(TrainingGamePlay.Show);
 		Assert.True(StaticValues.ComicsOn);		// ... then the last comics
+
+		Scene.CloseComics();
+		Scene.ClickGUI("Dp_15");				// a new run in location 4: its quest paid, the copter doesn't attack
+		EngineHost.Reset();
+		Village.Start();
+		Assert.Equal(4, Player.currentLocation);
+		Assert.False(ControlWindow.StateEvilPanel);
 	}
 
 	// the target the laser points at, read off its length
