@@ -442,7 +442,7 @@ public class EditorJobs : MonoBehaviour
 			else if (n == "FindAltair") ControlWindow.StateBaloonPanel = true;
 			else if (n == "GunSignalTrue") ControlWindow.StateGunPanel = true;
 			else if (n == myGameIDs.indCountFishCatch) StaticMethods.ActivatedFishing();
-			else if (n == "BoxUseAL" && Player.GetCount(GameResources.BoxStorage) == 0) CommandCar.use.AddQuestResources(GameResources.BoxStorage, 1, "Box storage", 50, 1);
+			else if (n == "BoxUseAL") CommandCar.use.AddQuestResources(GameResources.BoxStorage, 1, "Box storage", 50, 1);
 			else GUIProductionMini.StartingQuest = n;
 		}
 	}
