@@ -63,6 +63,7 @@ public class StorageShopTests
 		Assert.False(Cell("Car").buttonOk.active);
 		Scene.ClickGUI("Tb_0");
 		Scene.ClickGUI("Cl_8");
+		Assert.Null(GameObject.Find("Tb_1"));					// the tab buttons close with the shop
 		Player.Money = 100;
 		Scene.ClickGUI("Dp_0");								// opened again: each cell checked again
 		EngineHost.Frames(3);

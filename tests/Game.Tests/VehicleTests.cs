@@ -85,7 +85,9 @@ public class VehicleTests
 		Scene.ClickGUI("Tb_1");									// ... its vehicles' tab: variant 1 for 30
 		EngineHost.Frames(3);
 		ControlCellShop cell = GameObject.Find("CellCar").GetComponent<ControlCellShop>();
-		Scene.Click(GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(cell.buttonOk.transform.position));
+		Vector3 buy = GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(cell.buttonOk.transform.position);
+		Assert.InRange(buy.y, 0, Screen.height);					// the tab is in the shop camera's view
+		Scene.Click(buy);
 
 		Assert.Equal(470, Player.Money);
 		Assert.Equal(1, Init.carShop);
