@@ -158,7 +158,8 @@ public static partial class Scene
 	}
 
 	// location 4 (Init's location data 4): the evil copter of quest 122; its guns fire once quest
-	// 121's balloon is bought, and the gun panel's Sg_4-Sg_6 shoot it down (30 health: 10 a hit, 20 on a quick aim)
+	// 121's balloon is bought, and the gun panel's Sg_4-Sg_6 shoot it down (30 health: 10 a hit, 20 on a quick aim);
+	// its laser and health bar are off until it attacks
 	static GameObject Location4()
 	{
 		GameObject loc = Child(null, "Location4", false);
@@ -166,7 +167,11 @@ public static partial class Scene
 		go.transform.position = new Vector3(985, 8, 700);
 		CopterEvil copter = go.AddComponent<CopterEvil>();
 		copter.Health = 30;
-		Fill(copter, 4);	// the health bar, the laser, the smoke, its guns, the shots on targets 0..2 and a miss
+		Renderer[] parts = { Add<MeshRenderer>(go, "myLazer"), Add<MeshRenderer>(go, "HealtchBar0"), Add<MeshRenderer>(go, "HealtchBar1") };
+		foreach (Renderer r in parts) r.enabled = false;
+		Set(copter, "myLazer", parts[0]);
+		Set(copter, "HealtchBar", new[] { parts[1], parts[2] });
+		Fill(copter, 4);	// the smoke, its guns, the shots on targets 0..2 and a miss
 		return loc;
 	}
 

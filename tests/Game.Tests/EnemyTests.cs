@@ -197,6 +197,7 @@ public class EnemyTests
 		Village.Start();
 		Assert.Equal(4, Player.currentLocation);
 		Assert.False(ControlWindow.StateEvilPanel);
+		Assert.False(((Renderer)Get(Find<CopterEvil>("CopterEvil"), "myLazer")).enabled);	// no laser either
 	}
 
 	// the target the laser points at, read off its length
