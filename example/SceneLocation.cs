@@ -209,6 +209,7 @@ public static partial class Scene
 		Set(icon, "myAudio", go.AddComponent<AudioSource>());
 		Set(icon, "parentLink", place);
 		Set(place, "myIconTree", icon);
+		Set(icon, "mySubInfo", new InitializeSubInformation());	// no tooltip
 		Set(icon, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Wood, 3) });
 		Set(icon, "statusGetResources", ManStatus.CutTree);
 		icon.TimeProcessing = 1f;
