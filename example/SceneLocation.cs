@@ -157,14 +157,25 @@ public static partial class Scene
 		Fill(detector, 1);
 	}
 
-	// location 4 (Init's location data 4): the evil copter of quest 122; its guns fire once quest
-	// 121's balloon is bought, and the gun panel's Sg_4-Sg_6 shoot it down (30 health: 10 a hit, 20 on a quick aim);
-	// its laser and health bar are off until it attacks
+	// location 4 (Init's location data 4): the evil copter of quest 122
 	static GameObject Location4()
 	{
 		GameObject loc = Child(null, "Location4", false);
-		GameObject go = Child(loc, "CopterEvil", true);
-		go.transform.position = new Vector3(985, 8, 700);
+		EvilCopter(loc);
+		return loc;
+	}
+
+	// the evil copter: its guns fire once quest 121's balloon is bought, and the gun panel's Sg_4-Sg_6
+	// shoot it down (30 health: 10 a hit, 20 on a quick aim); its laser and health bar are off until it
+	// attacks. A placed object of the list, 8 above its cell: shot down, it is not saved, so it doesn't come back
+	static GameObject EvilCopter(GameObject loc)
+	{
+		Vector3 pos = new Vector3(985, 8, 700);
+		GameObject go = Place<myDecor>(loc, "CopterEvil", 0, pos, Cell(pos)).gameObject;
+		go.collider.enabled = false;	// nothing to click
+		GameObject place = Child(go, "Place", true);
+		place.transform.position = Centre(Cell(pos));
+		Set(go.GetComponent<myDecor>(), "startPlane", place.transform);
 		CopterEvil copter = go.AddComponent<CopterEvil>();
 		copter.Health = 30;
 		Renderer[] parts = { Add<MeshRenderer>(go, "myLazer"), Add<MeshRenderer>(go, "HealtchBar0"), Add<MeshRenderer>(go, "HealtchBar1") };
@@ -172,7 +183,7 @@ public static partial class Scene
 		Set(copter, "myLazer", parts[0]);
 		Set(copter, "HealtchBar", new[] { parts[1], parts[2] });
 		Fill(copter, 4);	// the smoke, its guns, the shots on targets 0..2 and a miss
-		return loc;
+		return go;
 	}
 
 	// a one-time bush on layer 10 with its model: 5 food, 4 blueberries; its villager stands a cell below it
@@ -283,15 +294,16 @@ public static partial class Scene
 	/// Location 1's prefab list (InfoPrefabs, a list per TypeInstPrefabs), from which SaveLoad
 	/// restores and ControlLevel clears the objects: the shop's buildings, the boat, the
 	/// growth's bush and a tree; the box container (GetLink.BoxContainer) that the box storage opens
-	/// into, the wounded man, and that box storage, taken from the storage (GetLink.Container).
+	/// into, the wounded man, the evil copter, and that box storage, taken from the storage
+	/// (GetLink.Container) or bought in the shop.
 	/// GetLink's other places hold no prefab in location 1.
 	/// </summary>
 	static void PrefabList(InfoPrefabs info, GameObject bushes)
 	{
 		GameObject prefabs = Child(null, "Prefabs", false);
 		info.ListInstant = new[] { List(Resources.Load("Prefab/Tent"), Resources.Load("Prefab/Kitchen"), Resources.Load("Prefab/Storage"), Resources.Load("Prefab/Production")), List(Boat(prefabs)),
-			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs), null, Wounded(prefabs)),
-			List(null, null, null, BoxStorage(prefabs)) };
+			List(bushes.transform.Find("BerryBush").gameObject, Tree(prefabs)), List(), List(Container(prefabs), null, Wounded(prefabs), EvilCopter(prefabs)),
+			List(null, null, null, Resources.Load("Prefab/BoxStorage")) };
 		EngineHost.Register("Scene/Prefabs", prefabs);
 	}
 

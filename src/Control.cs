@@ -79,7 +79,7 @@ public class Control : MonoBehaviour
 		MainMenu = true;
 		msCamera.StateGameControl = false;
 		StaticMethods.ActivMainMenu_GUI();
-		StaticValues.MainMenu_GUI.SetActiveRecursively(true);
+		StaticValues.MainMenu_GUI.active = true;	// its own parts keep their state (the achievements show one page)
 		use.InitMenu();
 		msCamera.StateGameGUI = false;
 		msCamera.StateMainMenuGUI = true;
@@ -116,7 +116,7 @@ public class Control : MonoBehaviour
 		MainMenu = false;
 		msCamera.StateMainMenuGUI = false;
 		// the menu takes no clicks while a location is played
-		StaticValues.MainMenu_GUI.SetActiveRecursively(false);
+		StaticValues.MainMenu_GUI.active = false;
 		msCamera.StateGameControl = true;
 		msCamera.StateGameGUI = true;
 		SoundManager.PlayMusik = msTrack.None;

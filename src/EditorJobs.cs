@@ -328,6 +328,7 @@ public class EditorJobs : MonoBehaviour
 			if (!t.ListCondition[i].GetCorrect) return;
 		}
 		t.myState = StateTask.Finish;
+		if (id == (int)IdentifierQuest.buyBaloonLoc4) CopterEvil.stateMyShooting = true;	// as CopterEvil.Start reads it
 		SoundManager.PlayGUI = msTrack.QuestFinish;
 		if (PanelTask) PanelTask.StateIconShow(NameIcon(id), nameIconDone, true);
 	}
@@ -428,7 +429,8 @@ public class EditorJobs : MonoBehaviour
 	/// <summary>
 	/// Offers the game that an open condition of the quest waits for, by the name the game reports
 	/// at its end: the mini-game icon, a production game, the balloon or signal-rocket panel, the
-	/// fishing; the boxes' quest, a box storage in the car's quest cell (the way to a box container).
+	/// fishing; the boxes' quest, a box storage in the car's quest cell (the way to a box container);
+	/// the evil copter's attack.
 	/// </summary>
 	void OfferGame(int id)
 	{
@@ -443,6 +445,7 @@ public class EditorJobs : MonoBehaviour
 			else if (n == "GunSignalTrue") ControlWindow.StateGunPanel = true;
 			else if (n == myGameIDs.indCountFishCatch) StaticMethods.ActivatedFishing();
 			else if (n == "BoxUseAL") CommandCar.use.AddQuestResources(GameResources.BoxStorage, 1, "Box storage", 50, 1);
+			else if (n == "EvilDelete") CopterEvil.startAttacsBaloon = true;
 			else GUIProductionMini.StartingQuest = n;
 		}
 	}

@@ -113,11 +113,11 @@ public class EnemyTests
 	}
 
 	/// <summary>
-	/// Location 4's evil copter: location 3's last quest paid gives the balloon's quest; accepted, the
-	/// balloon is bought in the shop, and its award gives the copter's quest. Accepted, location 4 is
-	/// entered on the map: the copter fires and attacks. Its laser points at one of three targets (its
+	/// Location 4's evil copter: location 3's last quest paid opens location 4, entered on the map, and
+	/// gives the balloon's quest; accepted, the balloon is bought in the shop: the copter fires. Its award
+	/// gives the copter's quest; accepted, the copter attacks. Its laser points at one of three targets (its
 	/// length shows which), a gun button at another target misses, one at the laser's target hits, and
-	/// shot down it counts for the quest, its panel closes and it drifts away.
+	/// shot down it counts for the quest, its panel closes and it drifts away; a new run doesn't bring it back.
 	/// </summary>
 	[Fact]
 	public void EvilCopterIsShotDownFromTheGunButtons()
@@ -128,20 +128,6 @@ public class EnemyTests
 		EditorJobs.RegisterCounterObject(myGameIDs.indBlockDestroyMine, 50);
 		Scene.ClickGUI("Ts_" + Scene.Rocks);
 		Scene.ClickGUI("Aa_4");					// location 3 is finished: location 4 opens
-		Scene.ClickGUI("Ts_121");
-		Scene.ClickGUI("Dp_10");
-		Player.Money = 100;
-		Scene.ClickGUI("Dp_0");
-		Scene.ClickGUI("Tb_1");
-		EngineHost.Frames(3);
-		GameObject buy = GameObject.Find("CellTravelBaloon").GetComponent<ControlCellShop>().buttonOk;
-		Scene.Click(GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(buy.transform.position));
-		Assert.Equal(StateTask.Finish, EditorJobs.idActiveState(121));
-		Scene.ClickGUI("Ts_121");
-		Scene.ClickGUI("Aa_4");
-		Scene.ClickGUI("Ts_122");
-		Scene.ClickGUI("Dp_10");
-		EditorJobs.myTasksGame quest = EditorJobs.use.myTasks[(int)IdentifierQuest.evilAttacs];
 		Scene.ClickGUI("Dp_3");
 		EngineHost.Frames(200, 0.1f);
 		msMap map = (msMap)UnityEngine.Object.FindObjectsOfType(typeof(msMap))[0];
@@ -153,8 +139,23 @@ public class EnemyTests
 		Renderer laser = (Renderer)Get(copter, "myLazer");
 		ParticleSystem smoke = (ParticleSystem)Get(copter, "SmokeDamage");	// thickens with each hit
 		ParticleSystem[] shots = (ParticleSystem[])Get(copter, "BaloonShooting");	// a hit on target 0..2, a miss
+		Scene.ClickGUI("Ts_121");
+		Scene.ClickGUI("Dp_10");
+		Player.Money = 100;
+		Scene.ClickGUI("Dp_0");
+		Scene.ClickGUI("Tb_1");
+		EngineHost.Frames(3);
+		GameObject buy = GameObject.Find("CellTravelBaloon").GetComponent<ControlCellShop>().buttonOk;
+		Scene.Click(GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(buy.transform.position));
+		Assert.Equal(StateTask.Finish, EditorJobs.idActiveState(121));
 		Assert.True(((ParticleSystem[])Get(copter, "myShooting"))[0].isPlaying);	// the balloon bought: its guns fire
-		Assert.True(laser.enabled);
+		Assert.False(laser.enabled);
+		Scene.ClickGUI("Ts_121");
+		Scene.ClickGUI("Aa_4");
+		Scene.ClickGUI("Ts_122");
+		Scene.ClickGUI("Dp_10");
+		EditorJobs.myTasksGame quest = EditorJobs.use.myTasks[(int)IdentifierQuest.evilAttacs];
+		Assert.True(laser.enabled);				// its quest accepted: it attacks
 		Assert.True(ControlWindow.StateEvilPanel);
 
 		float rate = smoke.emissionRate;
@@ -192,12 +193,12 @@ public class EnemyTests
 		Assert.True(StaticValues.ComicsOn);		// ... then the last comics
 
 		Scene.CloseComics();
-		Scene.ClickGUI("Dp_15");				// a new run in location 4: its quest paid, the copter doesn't attack
+		Scene.ClickGUI("Dp_15");				// a new run in location 4: the copter shot down stays gone
 		EngineHost.Reset();
 		Village.Start();
 		Assert.Equal(4, Player.currentLocation);
 		Assert.False(ControlWindow.StateEvilPanel);
-		Assert.False(((Renderer)Get(Find<CopterEvil>("CopterEvil"), "myLazer")).enabled);	// no laser either
+		Assert.Null(GameObject.Find("CopterEvil"));
 	}
 
 	// the target the laser points at, read off its length

@@ -74,6 +74,7 @@ public class ProfileSaveTests
 		Player.CountBuilding = 12;					// 12 houses built: the first star is at 10
 		Scene.ClickMenu("BtnAwards");
 		Assert.Equal("Upgrade_star", StaticValues.MainMenu_GUI.transform.Find("GameAwards/Award1/Star0").GetComponent<UISprite>().spriteName);
+		Assert.False(StaticValues.MainMenu_GUI.transform.Find("GameAwards/Award4").gameObject.active);	// one page at a time
 		Assert.Empty(EngineHost.Exceptions);
 		Player.ClearProfiles();						// the program starts again
 		Assert.Equal(1, Player.CountProfiles);

@@ -81,11 +81,11 @@ public class StorageShopTests
 	}
 
 	/// <summary>
-	/// The box container's cell sells the boxes quest's item: blocked until that quest is accepted,
-	/// then bought for 30, which does the quest's condition.
+	/// The box container's cell sells the boxes quest's box storage once that quest is accepted: set
+	/// down, it is paid (30) and opens into the box container; the quest waits for its boxes to be sold.
 	/// </summary>
 	[Fact]
-	public void ShopCellOfAQuestItemDoesItsCondition()
+	public void ShopCellOfTheBoxesQuestSetsDownItsBoxContainer()
 	{
 		EngineHost.Reset();
 		Player.ClearAll();
@@ -96,10 +96,15 @@ public class StorageShopTests
 		Scene.ClickGUI("Dp_0");
 		EngineHost.Frames(3);
 		Buy(Cell("BoxContainer"));
+		Assert.False(ControlShop.use.gameObject.active);
+		Village.DragTo(Village.Held, Scene.BoxCell);
+		Scene.Click(Input.mousePosition);
+		EngineHost.Frame();
 
 		Assert.Equal(70, Player.Money);
-		Assert.True(boxes.ListCondition[0].GetCorrect);
-		Assert.False(ControlShop.use.gameObject.active);
+		Assert.Equal(Scene.BoxCell, ((myContainer)Object.FindObjectsOfType(typeof(myContainer))[0]).pIndex);
+		Assert.False(boxes.ListCondition[0].GetCorrect);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	/// <summary>

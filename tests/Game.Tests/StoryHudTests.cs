@@ -138,11 +138,15 @@ public class StoryHudTests
 		Assert.True(awards.gameObject.active);
 		UISprite[] stars = (UISprite[])Get(((Array)Get(awards, "myShowAwards")).GetValue(1), "starAwards");
 		Assert.Equal(new[] { "Upgrade_star", "Upgrade_star_na", "Upgrade_star_na" }, Array.ConvertAll(stars, s => s.spriteName));
+		Transform rows = GameObject.Find("AwardRows").transform;
+		Assert.False(rows.Find("Award4").gameObject.active);	// one page at a time
 		Scene.ClickGUI("Ar_13");				// the next page: awards 4..7
 		Assert.False(stars[0].transform.parent.gameObject.active);
-		Assert.True(awards.transform.Find("Award4").gameObject.active);
+		Assert.True(rows.Find("Award4").gameObject.active);
+		Assert.False(rows.Find("Award8").gameObject.active);
 		Scene.ClickGUI("Cl_15");
 		Assert.False(awards.gameObject.active);
+		Assert.False(rows.Find("Award4").gameObject.active);	// its page closes with it
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

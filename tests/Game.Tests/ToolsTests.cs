@@ -18,8 +18,6 @@ public class ToolsTests
 		EngineHost.Reset();
 		Scene.Build();
 		GameObject gui = GameObject.Find("CameraGUI");
-		Button(gui, "Dp_3", new Vector3(-4, 3, 10));		// the map
-		Button(gui, "Aa_7", new Vector3(4, -3, 10));		// closes the map
 		Button(gui, "Ag_0", new Vector3(0, -3, 10));		// the obelisk's icon
 		ControlTouch touch = (ControlTouch)Object.FindObjectsOfType(typeof(ControlTouch))[0];
 		touch.PrefixTouch.ActiveAction = "Aa";
@@ -169,17 +167,18 @@ public class ToolsTests
 	{
 		// the project's folder: Assets holds the Resources folder that the game loads from
 		string project = Path.Combine(Path.GetTempPath(), "r4project" + Environment.ProcessId);
-		string saved = Path.Combine(AppContext.BaseDirectory, "Resources", "WayPoints", "WayPoints3.txt");
+		string saved = Path.Combine(AppContext.BaseDirectory, "Resources", "WayPoints", "WayPoints1.txt");	// the game's, no route yet
+		string shipped = File.ReadAllText(saved);
 		string cwd = Directory.GetCurrentDirectory();
 		Directory.CreateDirectory(project);
-		Directory.CreateDirectory(Path.GetDirectoryName(saved));
 		Directory.CreateSymbolicLink(Path.Combine(project, "Assets"), AppContext.BaseDirectory);
 		Directory.SetCurrentDirectory(project);
 		try
 		{
 			Waypoints();
 			ClickGUI(50, 375);									// LoadLoc
-			ClickGUI(200, 430);									// Loc 3
+			ClickGUI(200, 390);									// Loc 1
+			Assert.Empty(EditorPointStone.lstAllRoutes);
 			ClickGUI(50, 405);									// NewRoute
 			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1006, 0, 709)));
 			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1007, 0, 709)));
@@ -189,7 +188,7 @@ public class ToolsTests
 
 			Waypoints();										// the next session
 			ClickGUI(50, 375);
-			ClickGUI(200, 430);
+			ClickGUI(200, 390);
 			Assert.Single(EditorPointStone.lstAllRoutes);
 			Assert.Equal(new Vector3(1007, 0, 709), EditorPointStone.lstAllRoutes[0][1].transform.position);
 			Assert.Equal("1", EditorPointStone.lstAllRoutes[0][1].transform.GetChild(0).GetComponent<TextMesh>().text);
@@ -197,7 +196,7 @@ public class ToolsTests
 		finally
 		{
 			Directory.SetCurrentDirectory(cwd);
-			File.Delete(saved);
+			File.WriteAllText(saved, shipped);
 			Directory.Delete(project, true);
 		}
 	}

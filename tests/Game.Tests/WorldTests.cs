@@ -109,9 +109,12 @@ public class WorldTests
 		for (int i = 0; i < 16; i++) Assert.Equal(i < 8, points[i].enabled);	// four markers a level
 		Assert.True(points[7].transform.localScale.x >= 0.55f);
 
+		Vector3 loc1 = map.mapCamera.WorldToScreenPoint(GameObject.Find("Loc1").transform.position);
 		Scene.Click(map.mapCamera.WorldToScreenPoint(GameObject.Find("Loc2").transform.position));
 
 		Assert.False(msMap.Show);
+		Assert.Equal(2, Player.currentLocation);
+		Scene.Click(loc1);									// a later click where a marker was: the closed map hides them
 		Assert.Equal(2, Player.currentLocation);
 		Assert.Equal(Player.CountManGame, StaticValues.lstScrMans.Count);
 		Assert.False(ControlWindow.StateGunPanel || ControlWindow.StateBaloonPanel);
