@@ -19,6 +19,8 @@ public class ProductionMiniTests
 		int money = Player.Money;
 
 		EngineHost.Frame();
+		Scene.ClickGUI("Cl_4");									// the offered tab leaves the other buttons their clicks
+		Assert.False(Scene.Panel(ControlWindow.use, 4).active);
 		ProductionHost.Click(ProductionHost.tab);				// open the window
 		EngineHost.Frames(30);
 		Assert.True(GUIProductionMini.ShowPanel);
