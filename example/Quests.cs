@@ -70,7 +70,7 @@ public static partial class Scene
 		return q;
 	}
 
-	// a shop cell that a quest buys: the purchase does the quest's open condition
+	// a shop cell of a quest: it waits for the quest's accept; bought without a building, it does the quest's open condition
 	static ControlCellShop ForQuest(ControlCellShop cell, IdentifierQuest id)
 	{
 		Set(cell, "myIdQuest", id);

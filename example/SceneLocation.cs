@@ -171,10 +171,11 @@ public static partial class Scene
 	static GameObject EvilCopter(GameObject loc)
 	{
 		Vector3 pos = new Vector3(985, 8, 700);
-		GameObject go = Place<myDecor>(loc, "CopterEvil", 0, pos, Cell(pos)).gameObject;
+		int cell = Cell(pos);
+		GameObject go = Place<myDecor>(loc, "CopterEvil", 0, pos, cell).gameObject;
 		go.collider.enabled = false;	// nothing to click
 		GameObject place = Child(go, "Place", true);
-		place.transform.position = Centre(Cell(pos));
+		place.transform.position = Centre(cell);
 		Set(go.GetComponent<myDecor>(), "startPlane", place.transform);
 		CopterEvil copter = go.AddComponent<CopterEvil>();
 		copter.Health = 30;
