@@ -10,8 +10,8 @@ using UnityEngine;
 public static partial class Scene
 {
 	// the cells of location 1's objects (free walkable cells near the start camera; BoxCell a free one for the box container)
-	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3457,
-		WoundedCell = 4337, CrashCell = 5034, DetectorCell = 4940;
+	public const int BushCell = 5138, TreeCell = 4836, MineCell = 4343, QuestCell = 4646, BoxCell = 5328, ForestCell = 4328, SpawnCell = 3440,
+		WoundedCell = 4337, CrashCell = 5034, DetectorCell = 4940, BoatCell = 4645;
 	public static Baloon Balloon;
 	public static Car LocationCar;
 	public static Copter RampCopter;
@@ -269,11 +269,11 @@ public static partial class Scene
 		return car;
 	}
 
-	// the boat at its pier (off the grid, on the water), hidden until the pier's quest condition is done: 3 fish a trip;
+	// the boat on the cell beside its pier, hidden until the pier's quest condition is done: 3 fish a trip;
 	// a placed object of the list, so each location start makes it anew from the save
 	static GameObject Boat(GameObject loc)
 	{
-		Boat boat = Place<Boat>(loc, "Boat", 11, new Vector3(945.5f, 0, 702.5f), 0);
+		Boat boat = Place<Boat>(loc, "Boat", 11, Centre(BoatCell), BoatCell);
 		GameObject go = boat.gameObject;
 		boat.myCol = go.GetComponent<Collider>();
 		boat.myCol.enabled = false;
@@ -283,10 +283,6 @@ public static partial class Scene
 		Set(boat, "meshfilterBoat", go.AddComponent<MeshFilter>());
 		Set(boat, "myInfoMoved", new InfoMoved { myTrans = go.transform, value = 2, myDragUp = new InfoDragUp() });
 		Set(boat, "myAwardsGetBonus", new AwardsClick[] { new AwardsClick(GameResources.Fish, 3) });
-		GameObject place = Child(go, "Place", true);	// it is saved on cell 4600, beside it on the water
-		place.transform.position = Centre(4600);
-		Set(boat, "startPlane", place.transform);
-		Set(boat, "_Index", 4600);
 		Fill(boat, 1);
 		return go;
 	}

@@ -100,9 +100,11 @@ public class CopterEvil : MonoBehaviour
 						SoundManager.PlayGameScene (audioEvilHit,msTrack.MGEvilBlow, 45000);
 						// On death the laser and bar are switched off and the helicopter drifts
 						// away over 13 s. It is destroyed at 14 s, after the move ends, and
-						// TranslationSafe copes with the transform disappearing.
+						// TranslationSafe copes with the transform disappearing. It is no longer a
+						// placed object at once, so a save while it drifts leaves it out.
 						if(_Health <= 0) {
 							_StartAttacsBaloon = false;
+							Destroy(GetComponent<Fabric>());
 							EditorJobs.RegisterPerformAction("EvilDelete");
 							StartCoroutine(MovedObject.use.TranslationSafe(transform,new Vector3(1030.8f,0,678.8f),
 												 13.0f,MoveType.Time));

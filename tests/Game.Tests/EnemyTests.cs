@@ -32,14 +32,16 @@ public class EnemyTests
 		Assert.Equal(Scene.SpawnCell.ToString(), spawner.RetSaveInfo());
 		ScrMan man = StaticMethods.GetFreeman(snake.transform.position);
 		int killed = Player.CounCritDestroy;
+		Scene.ClickGUI("Cl_4");					// the quest window closed, the camera moves:
+		DragCamera(new Vector2(-35, -35));		// the snake's cell is above the start view
 
-		ClickWorld(snake.transform.position);
+		ClickSeen(snake.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
 		Until(() => man.CurOrder == ManStatus.Sick, 3000);	// walks up, hits 4 times, falls sick on the 5th bite; the snake holds
 		Assert.Equal(ManStatus.Sick, man.CurOrder);
 		Assert.True(snake);
 
-		ClickWorld(man.transform.position);
+		ClickSeen(man.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
 		Assert.Equal(man.StartHealth, man.Health);	// a herb heals in full
 		Assert.Equal(0, Player.Herbs);
@@ -65,10 +67,11 @@ public class EnemyTests
 		EngineHost.Frames(160);
 		ScrEnemy snake = Find<ScrEnemy>("Snake_0");
 		ScrMan man = StaticMethods.GetFreeman(snake.transform.position);
-		ClickWorld(snake.transform.position);
+		DragCamera(new Vector2(-35, -35));
+		ClickSeen(snake.transform.position);
 		Until(() => man.CurOrder == ManStatus.Sick, 3000);
 
-		ClickWorld(man.transform.position);
+		ClickSeen(man.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
 		Assert.Equal(man.StartHealth * 0.5f, man.Health);
 	}
@@ -117,7 +120,8 @@ public class EnemyTests
 	/// gives the balloon's quest; accepted, the balloon is bought in the shop: the copter fires. Its award
 	/// gives the copter's quest; accepted, the copter attacks. Its laser points at one of three targets (its
 	/// length shows which), a gun button at another target misses, one at the laser's target hits, and
-	/// shot down it counts for the quest, its panel closes and it drifts away; a new run doesn't bring it back.
+	/// shot down it counts for the quest, its panel closes and it drifts away; a new run, though the game is left
+	/// at once, doesn't bring it back. The quest's award gives the last story, then the last comics.
 	/// </summary>
 	[Fact]
 	public void EvilCopterIsShotDownFromTheGunButtons()
@@ -163,6 +167,7 @@ public class EnemyTests
 		Assert.True(shots[3].isPlaying);
 		Assert.Equal(rate, smoke.emissionRate);
 		int hits = 0;
+		Vector3 at = go.transform.position;
 		for (; hits < 3 && laser.enabled; hits++)
 		{
 			EngineHost.Frames(80);				// the buttons wait 1.5 s after a shot
@@ -174,11 +179,13 @@ public class EnemyTests
 		Assert.False(laser.enabled);
 		Assert.False(ControlWindow.StateEvilPanel);
 		Assert.True(quest.ListCondition[0].GetCorrect);
-		Vector3 at = go.transform.position;
-		EngineHost.Frames(100);
 		Assert.NotEqual(at, go.transform.position);	// drifts away
-		EngineHost.Frames(650);
-		Assert.False(copter);
+		Scene.ClickGUI("Dp_15");				// left at once: a new run in location 4 doesn't bring it back
+		EngineHost.Reset();
+		Village.Start();
+		Assert.Equal(4, Player.currentLocation);
+		Assert.False(ControlWindow.StateEvilPanel);
+		Assert.Null(GameObject.Find("CopterEvil"));
 
 		Scene.ClickGUI("Ts_122");
 		Scene.ClickGUI("Aa_4");					// the last quest's award: a level's skills, then the last story,
@@ -191,14 +198,6 @@ public class EnemyTests
 		EngineHost.Frame();
 		Assert.False(TrainingGamePlay.Show);
 		Assert.True(StaticValues.ComicsOn);		// ... then the last comics
-
-		Scene.CloseComics();
-		Scene.ClickGUI("Dp_15");				// a new run in location 4: the copter shot down stays gone
-		EngineHost.Reset();
-		Village.Start();
-		Assert.Equal(4, Player.currentLocation);
-		Assert.False(ControlWindow.StateEvilPanel);
-		Assert.Null(GameObject.Find("CopterEvil"));
 	}
 
 	// the target the laser points at, read off its length

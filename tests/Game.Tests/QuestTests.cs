@@ -140,7 +140,7 @@ public class QuestTests
 		EngineHost.Frame();
 		Boat boat = Find<Boat>("Boat");
 		Assert.True(boat.myCol.enabled);
-		Assert.Equal(new Vector3(945.5f, 0, 702.5f), boat.transform.position);
+		Assert.Equal(new Vector3(992.5f, 0, 702.5f), boat.transform.position);
 	}
 
 	/// <summary>

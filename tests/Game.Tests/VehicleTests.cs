@@ -120,7 +120,8 @@ public class VehicleTests
 		Boat boat = Village.Find<Boat>("Boat");						// 3 fish a trip
 		Assert.True(boat.myCol.enabled);							// the pier is repaired: the boat shows
 
-		Village.ClickWorld(boat.transform.position);
+		Village.DragCamera(new Vector2(-35, -35));					// the pier is above the start view
+		Village.ClickSeen(boat.transform.position);
 
 		Assert.Equal(Car.StateObjectMoved.Moved, boat.myState);
 		EngineHost.Frames(100);
@@ -128,7 +129,7 @@ public class VehicleTests
 		EngineHost.Frames(700);
 		Assert.Empty(EngineHost.Exceptions);
 		Assert.Equal(Car.StateObjectMoved.Start, boat.myState);
-		Assert.Equal(new Vector3(945.5f, 0, 702.5f), boat.transform.position);		// back at the pier
+		Assert.Equal(new Vector3(992.5f, 0, 702.5f), boat.transform.position);		// back at the pier
 		Assert.Equal(3, Player.GetCount(GameResources.Fish));
 		Assert.Equal(1, Player.CountFishCatch);
 		Assert.True(pier.ListCondition[0].GetCorrect);
