@@ -207,7 +207,7 @@ public class DragCamera : MonoBehaviour
                         // The flag is true because the camera moves by -directCameraDrag, so the
                         // bounds test must use that direction.
                         CorrectOffset(ref directCameraDrag, true);
-                        myTrans.Translate(-directCameraDrag, Space.World);
+                        myTrans.Translate(-directCameraDrag, Space.Self);
                         if (Mathf.Abs(directCameraDrag.x) + Mathf.Abs(directCameraDrag.z) <= 0.001f)
                         {
                             Inert = false;
@@ -217,7 +217,7 @@ public class DragCamera : MonoBehaviour
                 }
                 CorrectOffset(ref offset, false);
                 
-                myTrans.Translate(offset, Space.World);
+                myTrans.Translate(offset, Space.Self);
                 
                 // The camera height is forced back to `height` after every move.
                 offset = myTrans.position;

@@ -33,7 +33,7 @@ public class EnemyTests
 		ScrMan man = StaticMethods.GetFreeman(snake.transform.position);
 		int killed = Player.CounCritDestroy;
 		Scene.ClickGUI("Cl_4");					// the quest window closed, the camera moves:
-		DragCamera(new Vector2(-35, -35));		// the snake's cell is above the start view
+		DragCamera(new Vector2(0, -70));		// the snake's cell is above the start view
 
 		ClickSeen(snake.transform.position);
 		Assert.Equal(ManStatus.Attack, man.CurOrder);
@@ -67,7 +67,7 @@ public class EnemyTests
 		EngineHost.Frames(160);
 		ScrEnemy snake = Find<ScrEnemy>("Snake_0");
 		ScrMan man = StaticMethods.GetFreeman(snake.transform.position);
-		DragCamera(new Vector2(-35, -35));
+		DragCamera(new Vector2(0, -70));
 		ClickSeen(snake.transform.position);
 		Until(() => man.CurOrder == ManStatus.Sick, 3000);
 

@@ -4,7 +4,8 @@ using Xunit;
 /// <summary>
 /// Jobs 1, 2, 19 and the start of 24: the main menu starts a location (a new game with the first
 /// comics, job 22), villagers walk the grid, chat
-/// and sleep in a tent, the HUD button returns to the menu, the camera coasts after a drag.
+/// and sleep in a tent, the HUD button returns to the menu, the camera coasts after a drag and
+/// scrolls at the screen's edges within its bounds.
 /// </summary>
 public class StartTests
 {
@@ -129,6 +130,30 @@ public class StartTests
 		EngineHost.Frames(10);
 
 		Assert.True(cam.position.z - released.z > 0.3f);
+	}
+
+	[Fact]
+	public void EdgeScrollingMovesTheViewStraightAndStopsAtTheBounds()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Frames(2);
+		Scene.Play();
+		EngineHost.Frames(40);									// edge scrolling waits 0.75 s after Play's click
+		Transform cam = Scene.GameCamera.transform;
+		Vector3 middle = cam.position + cam.forward * 10;		// at the screen's middle
+		EngineHost.SetMouse(new Vector3(0, 384, 0));			// the left edge, not yet at the bounds
+		EngineHost.Frames(8);
+		Vector3 seen = Camera.main.WorldToScreenPoint(middle);
+		Assert.True(seen.x > 600);
+		Assert.Equal(384, seen.y, 1);
+
+		EngineHost.SetMouse(new Vector3(1023, 0, 0));			// the bottom-right corner, for 10 s
+		EngineHost.Frames(500);
+		Vector3 p = cam.position;
+		Vector2 turned = new Vector2(p.x - p.z, p.x + p.z) * (1 / Mathf.Sqrt(2));
+		Assert.InRange(turned.x, 193.16f, 227.87f);
+		Assert.InRange(turned.y, 1160.89f, 1178.12f);
 	}
 
 	// frames until a villager is in the state asked for (at most 100 s)
