@@ -30,7 +30,7 @@ public class AnimStart : MonoBehaviour {
         public Renderer myRend { get { return renderer; } }
    
     IEnumerator myAnimation() {
-        mySpeed = Speed;
+        if (Speed > 0) speedAnim = 1f / Speed;
 
         Vector2 offset = Vector2.zero;
 

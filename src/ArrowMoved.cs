@@ -12,6 +12,7 @@ public class ArrowMoved : MonoBehaviour
 	public float timeMoved = 0;
     public bool ControlState = false, InitStart = false;
 	bool _process = true, initData = false;
+	int runs = 0;
 	[HideInInspector, SerializeField]
 	private UISlicedSprite myShowArrow;
 
@@ -93,6 +94,8 @@ public class ArrowMoved : MonoBehaviour
 
 	IEnumerator RunArrow(float time, float timeBoost)
 	{
+		// A later start ends this run, so only the newest one drives the arrow.
+		int run = ++runs;
 		float rate = 0;
 		// timeMoved must be positive; the ease-in lasts half of it.
 		float maxRate = 1 / time;
@@ -122,9 +125,9 @@ public class ArrowMoved : MonoBehaviour
 		_process = true;
 		// _process is checked only between legs, so a stopped arrow finishes its current leg while
 		// already hidden.
-		while (_process)
+		while (_process && run == runs)
 		{
-			while (t < 1)
+			while (t < 1 && run == runs)
 			{
 				deltaT = Time.deltaTime;
 

@@ -494,7 +494,7 @@ public class ClsBox  {
 	public static void BoxGoDown(){
 		int CurColum = -1;
 		for(int i=arClsBoxes.Length-9; i > -1; i--){
-			if(arClsBoxes[i+8].bNeedNewBox){
+			if(arClsBoxes[i+8].bNeedNewBox && !arClsBoxes[i].bNeedNewBox){
 				CurColum = i+8;
 				// Follows the column downward through consecutive empty cells to the deepest one.
 				while(CurColum+8 < 64 && arClsBoxes[CurColum+8].bNeedNewBox){ CurColum = CurColum+8; }

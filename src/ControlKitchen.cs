@@ -62,11 +62,11 @@ public class ControlKitchen : MonoBehaviour {
 			// Without a kitchen tent the saved state is empty, so nothing is resumed on load.
 			if(!KitchenObject)  return string.Empty;
 			string tmp = string.Empty;
-			// Save format is index, qW, remaining seconds, qW per recipe, and only recipes with
-			// Finish set are written; SetStateRecipe reads it back as index, seconds pairs split
-			// on ','.
+			// Save format is index, qW, remaining seconds, qW per recipe, and only recipes that
+			// are cooking (slider moving) are written; SetStateRecipe reads it back as index, seconds
+			// pairs split on ','.
 			for(int i = 0; i<KitchenRecipe.Length; i++){
-				if(KitchenRecipe[i].Finish){
+				if(KitchenRecipe[i].StateSliderMove){
 					tmp = tmp + i.ToString()+
 						ControlLevel.qW +KitchenRecipe[i].GetRemainingTime +ControlLevel.qW;
 				}
@@ -304,7 +304,7 @@ public class ControlKitchen : MonoBehaviour {
 	/// <c>true</c> if state work kitchen; otherwise, <c>false</c>.
 	/// </value>
 	private bool StateWorkKitchen{get{
-			for(int i=0; i<KitchenRecipe.Length; i++){ if(KitchenRecipe[i].Finish) return true;} return false;
+			for(int i=0; i<KitchenRecipe.Length; i++){ if(KitchenRecipe[i].StateSliderMove) return true;} return false;
 		}
 	}
 	/// <summary>
@@ -330,7 +330,7 @@ public class ControlKitchen : MonoBehaviour {
 				AwardsClickControl.use.InstBonus(1,KitchenRecipe[index].GetFinishIngridient.ToString(),posInst));}
 		Player.CountKitchenUseRecipe++;
 		KitchenRecipe[index].ClearStep();
-		// Production effects stop only when no recipe has Finish set any more.
+		// Production effects stop only when no recipe is cooking any more.
 		if(linkKitchen && linkKitchen.StateProductionEffects && !StateWorkKitchen) linkKitchen.StateProductionEffects = false;
 	}
 	/// <summary>

@@ -311,12 +311,12 @@ public class ControlShop : MonoBehaviour
 		{
 			if (!string.IsNullOrEmpty(value))
 			{
-				// Element k maps to cell k, so the array must have at least as many items as there
-				// are cells or indexing throws; extra items are ignored.
+				// Element k maps to cell k; cells past a shorter array keep their count, extra items
+				// are ignored.
 				int[] myArray = myTools.GetIntArray(value, ',');
 				if (myArray != null)                               // проходим по массиву покупки
 				{
-					int count = myLinkShopCell.Length;
+					int count = Mathf.Min(myLinkShopCell.Length, myArray.Length);
 					for (int k = 0; k < count; k++)                // по всем детям в иерархии
 					{
 						myLinkShopCell[k].SetCurrentSell = myArray[k];
@@ -409,7 +409,7 @@ public class ControlShop : MonoBehaviour
 	{
 		int left = 0;
 		// A null or empty name makes the range empty, so the search ends at once with ~0 = -1.
-		int count = string.IsNullOrEmpty(nameFind) ? 0 : myLinkShopCell.Length - 1;
+		int count = string.IsNullOrEmpty(nameFind) ? -1 : myLinkShopCell.Length - 1;
 		while (left <= count)
 		{
 			int middle = (left + count) / 2;

@@ -272,6 +272,7 @@ public class GUIProductionMini : MonoBehaviour
 		
 		inputElements = false;
 		StateTab = false;
+		FinishCurrentGame = false;
 	}
 	
 	void EndedGame()

@@ -16,14 +16,14 @@ public class InitStore : InitNGUIObject
 	}
 	
 	/// <summary>
-	/// None is -1, so Professor through Shaman take 0 to 4 and sit between Bat and None in value;
-	/// those values index myPersona, so keep the array order matching.
+	/// None is -1, so Airis through Shaman take 0 to 6; those values index myPersona, so keep the
+	/// array order matching.
 	/// </summary>
 	private enum Persona
 	{
+		None = -1,
 		Airis,
 		Bat,
-		None = -1,
 		Professor,
 		Radio,
 		Gnosser,

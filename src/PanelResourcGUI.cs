@@ -82,8 +82,8 @@ public class PanelResourcGUI : MonoBehaviour {
 	}
 	private int CountTable = -1;
 	/// <summary>
-	/// Returns the first level at or after curLevel whose threshold is above value, or -1 if there
-	/// is none.
+	/// Returns the first level at or after curLevel whose threshold is above value, or the table's
+	/// last entry if there is none.
 	/// </summary>
 	private int minLevel(int curLevel,int value)
 	{
@@ -98,7 +98,7 @@ public class PanelResourcGUI : MonoBehaviour {
 				return i;
 			}
 		}
-		return -1;
+		return CountTable-1;
 	}
 	private int ChangePractic{
 		set{
@@ -113,7 +113,7 @@ public class PanelResourcGUI : MonoBehaviour {
 			{
 				
 				// On reaching the threshold, jumps past any number of levels at once. If value is
-				// beyond the table, minLevel returns -1 and curLevel becomes -2.
+				// beyond the table, the level stops one below the table's last entry with a full bar.
 				curLevel = minLevel(curLevel+2,value)-1;			
 				leftValue = PracticeTable[curLevel+1];
 				minusValue = (leftValue - value);

@@ -39,9 +39,9 @@ public class ResultMinePanel : MonoBehaviour {
 		// coins actually credited.
 		int _kef = k > 1 ? Mathf.CeilToInt(kef * k) : kef;
 		
-		// A remainder at or below one step is not counted as a coin; the label is then forced to
+		// A remainder below one step is not counted as a coin; the label is then forced to
 		// 0.
-		while(startPoints > _kef)
+		while(startPoints >= _kef)
 		{
 			startPoints -= _kef;
 			tr ++;

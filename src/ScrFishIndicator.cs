@@ -92,6 +92,7 @@ public class ScrFishIndicator : MonoBehaviour {
 					if(goButtonCatch.layer != 12)
 					{
 				 		goButtonCatch.layer = 12;
+						uilButtonCatch.color = StartColor2;
 					}
 				break;
 			    case 4:

@@ -154,7 +154,7 @@ public class ScrMainBox : MonoBehaviour
                 // Drains 0.05 every 0.05 s, so water goes down about 1 unit per second no matter
                 // the frame rate.
                 TimeNextSteepMinusWater = Time.time + 0.05f;
-                ClsBox.WaterCount -= 0.05f;
+                ClsBox.WaterCount = Mathf.Max(0f, ClsBox.WaterCount - 0.05f);
 
                 ScrMyGui.myThis.SetWaterSlider();
             }

@@ -75,9 +75,9 @@ public class ScrMyGui : MonoBehaviour
 	private float Zaderj = -1;
 	private bool bNeedEndGame;
 	/// <summary>
-	/// Field initializer loads the prefab when the component is created, before Start runs.
+	/// Loaded in Start: the engine allows no loading while the component is being created.
 	/// </summary>
-	private UnityEngine.Object FX_MineSMode = Resources.Load("Prefab/DeepDive/FX_MineSMode");
+	private UnityEngine.Object FX_MineSMode;
 	public float TimeChangeSpiritFirstLamp;
 	public float TimeChangeSpiritSecondLamp;
 	private  Color tempCol;
@@ -96,6 +96,7 @@ public class ScrMyGui : MonoBehaviour
 	
 	void Start ()
 	{	
+		FX_MineSMode = Resources.Load("Prefab/DeepDive/FX_MineSMode");
 		vecPausePos = tPause.position;
 		// Pushes the pause object 1000 units away on Z; its original position stays in
 		// vecPausePos.
@@ -572,13 +573,14 @@ public class ScrMyGui : MonoBehaviour
 						case 0:
 							tLine.uilQWCurrent.text = (ClsBox.CountDeadBoxes + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(211);
-							// Complete marks are only ever cleared here; nothing in this method
-							// sets them active again.
+							// A line below its target hides its complete mark; a line that reached it
+							// shows the mark again.
 							if(tI>ClsBox.CountDeadBoxes + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
+							else tLine.goQwestComplete.active = true;
 							break;
 						case 1:
 							tLine.uilQWCurrent.text = (ClsBox.DistanceToDown + arInfo[i].OldParameters) + string.Empty;
@@ -588,6 +590,7 @@ public class ScrMyGui : MonoBehaviour
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
+							else tLine.goQwestComplete.active = true;
 							break;
 						case 2:
 							tLine.uilQWCurrent.text = (ClsBox.CountIronOre + arInfo[i].OldParameters) + string.Empty;
@@ -597,6 +600,7 @@ public class ScrMyGui : MonoBehaviour
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
+							else tLine.goQwestComplete.active = true;
 							break;
 						case 3:
 							tLine.uilQWCurrent.text = (ClsBox.CountGoldOre + arInfo[i].OldParameters) + string.Empty;
@@ -606,6 +610,7 @@ public class ScrMyGui : MonoBehaviour
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
+							else tLine.goQwestComplete.active = true;
 							break;
 						default:
 							Debug.LogError("Unknown nameQuest !"+arInfo[i].nameQuest+"!");

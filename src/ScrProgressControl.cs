@@ -134,6 +134,7 @@ public class ScrProgressControl : MonoBehaviour {
                     
                     if (ProgressCatch > 1)
                     {
+                        bAddProc = false;
                         EndNajivka();
                         ScrFloat.myThis.FX_FloatSplashConstOff();
                         FishControl.scrFishIndicator.Sleep();

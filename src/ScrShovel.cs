@@ -62,6 +62,7 @@ public class ScrShovel : MonoBehaviour {
 				if(_y == 1) _y = 0;
 			}
 			renderer.material.SetTextureOffset("_MainTex", vec);
+			TimeNextMatEf = Time.time + 0.01f;
 		}
 	}
 

@@ -277,9 +277,9 @@ public class iAwards : MonoBehaviour
 									starAwards[onStarAward].spriteName = starOn;
 								GetAwards = true;
 							}
-							// Shows the next threshold, or the last one once an award is pending.
-							// Example: 60 with an award pending shows "60/100".
-							curLabelValue.text = currentValue + "/" + valueCounter[(GetAwards) ? (2) : (currentLevelStar)];
+							// Shows the next threshold, or the last one once all three are reached.
+							// Example: 60 shows "60/100".
+							curLabelValue.text = currentValue + "/" + valueCounter[Mathf.Min(currentLevelStar, 2)];
 						}
 					}
 				}

@@ -24,7 +24,8 @@ public class PlayerTests
 
 	/// <summary>
 	/// Practice goes to the HUD, whose PracticeTable turns it into a level; a new level opens the
-	/// skill window (panel 16) with the NewLevel sound.
+	/// skill window (panel 16) with the NewLevel sound. Practice past the table's last threshold
+	/// stops at the last level with a full bar (it indexed the table at -1).
 	/// </summary>
 	[Fact]
 	public void PracticeRaisesTheLevelAndOpensTheSkillWindow()
@@ -42,5 +43,8 @@ public class PlayerTests
 		Assert.True(skill.active);
 		Assert.Equal("2", hud.myNumsStruct[3].text);
 		Assert.Equal(0.5f, hud.myLevelValue.sliderValue, 3);
+		Player.Practice += 150000;
+		Assert.Equal(hud.PracticeTable.Length - 2, Player.Level);
+		Assert.Equal(1f, hud.myLevelValue.sliderValue, 3);
 	}
 }

@@ -228,6 +228,22 @@ public class ProfileSaveTests
 	}
 
 	/// <summary>
+	/// A shop line saved when the shop had one cell fewer is handed back at a start: the cells it
+	/// holds get their purchases (it read past the line's end and threw).
+	/// </summary>
+	[Fact]
+	public void AShopLineWithFewerCellsIsRead()
+	{
+		EngineHost.Reset();
+		FirstInstall();
+		Village.Start();
+
+		ControlShop.use.SetCurrentSell = "0,0,0,0,0,1,";
+
+		Assert.Equal("0,0,0,0,0,1,0,", ControlShop.use.GetCurrentSell);
+	}
+
+	/// <summary>
 	/// A finished building comes back at a start without its foundation (removed as it is
 	/// placed); its Start no longer looks for it and runs to the end.
 	/// </summary>
