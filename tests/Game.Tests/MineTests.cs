@@ -44,6 +44,30 @@ public class MineTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	/// <summary>
+	/// The quest panel slides out at every tenth match with the block quest's line, its mark hidden
+	/// below the target; the blocks reach the quest's 50 while it is out and the line shows its mark
+	/// (it stayed hidden). With no move left, the player touches a bonus tile.
+	/// </summary>
+	[Fact]
+	public void QuestLineShowsItsMarkOnceItsTargetIsReached()
+	{
+		MineHost.Start(myGameIDs.indBlockDestroyMine);
+		GameObject mark = ScrMyGui.LinesPanel.arPanels[0].goQwestComplete;
+		bool hidden = false;
+		for (int i = 0; i < 100 && ClsBox.CountDeadBoxes < 50; i++)
+		{
+			for (int j = 0; j < 500 && ClsBox.GetScrBoxHint() == null; j++) { EngineHost.Frame(); }
+			if (ClsBox.GetScrBoxHint() != null) MineHost.SwapHint(); else MineHost.Click(ClsBox.GetScrBonus().MyNum);
+			MineHost.Settle();
+			hidden |= !ScrMyGui.bWalkLblQuest_windowOut && !mark.active;
+		}
+		Assert.True(hidden);
+		Assert.False(ScrMyGui.bWalkLblQuest_windowOut);		// still out at the target
+		Assert.True(mark.active);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	[Fact]
 	public void WaterRunningOutEndsTheMineAndCreditsTheResults()
 	{
