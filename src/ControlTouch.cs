@@ -703,6 +703,7 @@ public class ControlTouch : MonoBehaviour
 		
 		if (myHouseActivate) {
 			if (BuyMode) {
+				BuyMode = false;
 				Destroy (myHouseActivate.gameObject, 0.05f);
 				myTapCellShop = null;
 			} else {

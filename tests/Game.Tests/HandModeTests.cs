@@ -40,7 +40,8 @@ public class HandModeTests
 
 	/// <summary>
 	/// In hand mode (HUD "Dp_1") a tap picks up a built tent, which follows the mouse; a second tap
-	/// sets it down and its "Ok" icon places it: the cells it left are free again. Picked up once
+	/// sets it down and its "Ok" icon places it: the cells it left are free again (a tent bought and
+	/// dropped before, as the options left hand mode, doesn't keep the tap from picking). Picked up once
 	/// more, its "ToStore" icon and the confirm panel's button sell it back to the shop.
 	/// </summary>
 	[Fact]
@@ -57,6 +58,11 @@ public class HandModeTests
 		Vector3 left = _MatrixCell.mC[from].posCell + new Vector3(0.5f, 0, -0.5f);
 		Vector3 taken = _MatrixCell.mC[to].posCell + new Vector3(0.5f, 0, -0.5f);
 		EngineHost.Frame();
+		Scene.ClickGUI("Dp_0");								// a second tent in the hand, dropped as the options leave hand mode
+		EngineHost.Frames(3);
+		Scene.Click(GameObject.Find("CameraShop").GetComponent<Camera>().WorldToScreenPoint(cell.buttonOk.transform.position));
+		Scene.ClickGUI("Dp_14");
+		Scene.ClickGUI("Cl_18");
 
 		Scene.ClickGUI("Dp_1");
 		Village.ClickWorld(tent.transform.position);
