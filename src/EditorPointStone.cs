@@ -286,8 +286,9 @@ public class EditorPointStone : MonoBehaviour {
 
 				if(lstCurRoute != null && IndexCurRoute != -1){
 					// The route is removed, then saved and reloaded so marker group indices match
-					// the new order.
-					lstAllRoutes.RemoveAt(IndexCurRoute);
+					// the new order. A new route not yet stored is only dropped.
+					if(IndexCurRoute < lstAllRoutes.Count)
+						lstAllRoutes.RemoveAt(IndexCurRoute);
 					IndexCurRoute = -1;
 					lstCurRoute.Clear();
 					Save();
@@ -342,6 +343,10 @@ public class EditorPointStone : MonoBehaviour {
 
 	private void CreateCurRoute(int ind){
 		ChangeColor(Color.red);
+		// A new route with points is kept at the end of the list, as NewRoute keeps it.
+		if(lstCurRoute != null && lstCurRoute.Count > 0 && IndexCurRoute == lstAllRoutes.Count){
+			lstAllRoutes.Add(lstCurRoute);
+		}
 		lstCurRoute = new List<GameObject>();
 		// The selected list is used directly, so edits change lstAllRoutes in place.
 		lstCurRoute = lstAllRoutes[ind];
@@ -413,9 +418,9 @@ public class EditorPointStone : MonoBehaviour {
 		try{
 
 			// File format: groups of "x y z", with "n" after each route's last point. Parse
-			// failures or a missing file are only logged.
-			TextAsset ta = (TextAsset)Resources.Load("WayPoints/WayPoints" + NumLocation);
-			string str = ta.text;
+			// failures or a missing file are only logged. The file that Save writes is read, not
+			// the loaded resource, which keeps its first text.
+			string str = File.ReadAllText("Assets/Resources/WayPoints/WayPoints" + NumLocation + ".txt");
 			string[] ar = str.Split(new char[] {' ', '\r', '\n'});
 
 			lstFileRoutes.Add(new List<Vector3>());
@@ -456,8 +461,6 @@ public class EditorPointStone : MonoBehaviour {
 					go.transform.parent = point.transform;
 				}
 			}
-			
-			ta=null;
 		}catch{
 			Debug.Log ("NotSearch save Location "+ NumLocation);
 		}
@@ -488,7 +491,7 @@ public class EditorPointStone : MonoBehaviour {
 		sx = "";
 		string s2 = "";
 		for(int i = 0; i < lstAllRoutes.Count; i++){
-			// Routes with a gap of GoodDist or more are skipped but stay in memory.
+			// Routes with no point or a gap of GoodDist or more are skipped but stay in memory.
 			if(!RouteIsGood(lstAllRoutes[i])){
 				s2 += " NotSave Route " + i;
 				continue;
@@ -517,7 +520,10 @@ public class EditorPointStone : MonoBehaviour {
 
 	private bool RouteIsGood(List<GameObject> list) {
 		
-		// Assumes a non-empty list; each point must be within GoodDist of the one before.
+		// An empty route is not saved; each point must be within GoodDist of the one before.
+		if(list.Count == 0){
+			return false;
+		}
 		Vector3 temp = list[0].transform.position;
 
 		for(int i = 1; i < list.Count; i++){

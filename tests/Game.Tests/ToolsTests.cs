@@ -180,18 +180,41 @@ public class ToolsTests
 			ClickGUI(200, 390);									// Loc 1
 			Assert.Empty(EditorPointStone.lstAllRoutes);
 			ClickGUI(50, 405);									// NewRoute
-			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1006, 0, 709)));
-			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1007, 0, 709)));
-			Scene.Click(Camera.main.WorldToScreenPoint(new Vector3(1009, 0, 709)));	// too far from the last
+			Village.ClickSeen(new Vector3(1014, 0, 718));
+			Village.ClickSeen(new Vector3(1015, 0, 718));
+			Village.ClickSeen(new Vector3(1017, 0, 718));		// too far from the last
 			ClickGUI(50, 435);									// Save
-			Assert.Equal("1006 0 709 1007 0 709 n", File.ReadAllText(saved).Trim());
+			Assert.Equal("1014 0 718 1015 0 718 n", File.ReadAllText(saved).Trim());
 
 			Waypoints();										// the next session
 			ClickGUI(50, 375);
 			ClickGUI(200, 390);
 			Assert.Single(EditorPointStone.lstAllRoutes);
-			Assert.Equal(new Vector3(1007, 0, 709), EditorPointStone.lstAllRoutes[0][1].transform.position);
+			Assert.Equal(new Vector3(1015, 0, 718), EditorPointStone.lstAllRoutes[0][1].transform.position);
 			Assert.Equal("1", EditorPointStone.lstAllRoutes[0][1].transform.GetChild(0).GetComponent<TextMesh>().text);
+
+			ClickGUI(50, 405);									// a new route ...
+			Village.ClickSeen(new Vector3(1014, 0, 721));
+			Village.ClickSeen(new Vector3(1015, 0, 721));
+			ClickGUI(930, 75);									// ... kept when route 0 is picked from the list
+			Assert.Equal(2, EditorPointStone.lstAllRoutes.Count);
+			ClickGUI(50, 495);									// InsertPoint: a click on a button adds no point
+			for (int i = 0; i < 2; i++)							// route 0's points deleted: the save skips it
+			{
+				EngineHost.SetMouse(Camera.main.WorldToScreenPoint(EditorPointStone.lstAllRoutes[0][0].transform.position));
+				EngineHost.SetButton(1, true);
+				EngineHost.Frame();
+				EngineHost.SetButton(1, false);
+				EngineHost.Frame();
+			}
+			ClickGUI(50, 435);
+			Assert.Equal("1014 0 721 1015 0 721 n", File.ReadAllText(saved).Trim());
+			ClickGUI(50, 465);									// DelRoute: the list reloads from the file
+			Assert.Equal(new Vector3(1014, 0, 721), EditorPointStone.lstAllRoutes[0][0].transform.position);
+			ClickGUI(50, 405);									// a new route deleted at once
+			ClickGUI(50, 465);
+			Assert.Single(EditorPointStone.lstAllRoutes);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 		finally
 		{
