@@ -251,8 +251,7 @@ public class StaticValues : MonoBehaviour {
 			MyMatrix.arGreenPointsBridge[30] = new MyMatrix.PointChangePlace( new Vector3(1008, 0, 693), new Vector3(1009, 0, 692.8298f) );
 			MyMatrix.arGreenPointsBridge[31] = new MyMatrix.PointChangePlace( new Vector3(1009, 0, 693), new Vector3(1009.253f, 0, 692.8643f) );
 			MyMatrix.arGreenPointsBridge[32] = new MyMatrix.PointChangePlace( new Vector3(1010, 0, 693), new Vector3(1010, 0, 692.9166f) );
-			// This entry's cell is at z = 681, while the neighbouring entries are at z = 693.
-			MyMatrix.arGreenPointsBridge[33] = new MyMatrix.PointChangePlace( new Vector3(1011, 0, 681), new Vector3(1011, 0, 692.8355f) );
+			MyMatrix.arGreenPointsBridge[33] = new MyMatrix.PointChangePlace( new Vector3(1011, 0, 692), new Vector3(1011, 0, 692.8355f) );
 			MyMatrix.arGreenPointsBridge[34] = new MyMatrix.PointChangePlace( new Vector3(1011, 0, 693), new Vector3(1011, 0, 693.0325f) );
 			MyMatrix.arGreenPointsBridge[35] = new MyMatrix.PointChangePlace( new Vector3(1012, 0, 693), new Vector3(0, 0, 0) );
 					

@@ -36,6 +36,10 @@ public class CoreTests
 		Assert.Equal(-2, MyMatrix.arPoints[56 - 29, 30 - 18].Status); // red on the walk map
 		Assert.True(_MatrixCell.mC[6928].Free);                       // the path at 975, 680 ...
 		Assert.Equal(-1, MyMatrix.arPoints[69 - 29, 28 - 18].Status); // ... stays walkable
+
+		_MatrixCell.SetLocationData = 3;
+		Assert.Equal(-1, Village.Walk(new Vector3(1011, 0, 682.0546f)));  // a step of the first bridge ...
+		Assert.Equal(-1, Village.Walk(new Vector3(1011, 0, 692.8355f)));  // ... and of the second
 	}
 
 	[Fact]
