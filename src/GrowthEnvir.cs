@@ -44,6 +44,8 @@ public class GrowthEnvir : MonoBehaviour
 		get
 		{
 			int[] buf = _MatrixCell.GetArrayFreeRandomIndex(1);
+			// With no free cell in the work area the scan starts at cell 2924.
+			if(buf.Length == 0) return minStartIndex;
 			// Clamps the random start so growth never begins below cell 2924.
 			if(buf[0] < minStartIndex) buf[0] = minStartIndex;
 			return buf[0];

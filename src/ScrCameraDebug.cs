@@ -201,11 +201,15 @@ public class ScrCameraDebug : MonoBehaviour {
             if (GUI.Button(new Rect(110, 70, 250, 30), "Отправить в красную точку"))
             {
                 // The same point is used both to pick the man and as his build target.
-                StaticMethods.GetFreeman(new Vector3(994, 0, 694)).StructureOrder(new Vector3(994, 0, 694), ManStatus.Build);
+                ScrMan _man = StaticMethods.GetFreeman(new Vector3(994, 0, 694));
+                if (_man != null)
+                    _man.StructureOrder(new Vector3(994, 0, 694), ManStatus.Build);
             }
             if (GUI.Button(new Rect(110, 100, 250, 30), "Отправить за пределы локации"))
             {
-                StaticMethods.GetFreeman(new Vector3(1017, 0, 700)).StructureOrder(new Vector3(1011, 0, 700), ManStatus.Build);
+                ScrMan _man = StaticMethods.GetFreeman(new Vector3(1017, 0, 700));
+                if (_man != null)
+                    _man.StructureOrder(new Vector3(1011, 0, 700), ManStatus.Build);
             }
             if (GUI.Button(new Rect(110, 130, 250, 30), "Стоит в красной точке, хочет в лес"))
             {

@@ -8,7 +8,7 @@ public class ScrMouse : MonoBehaviour
 {
 	private Material BtnUp;
 	private Material BtnDown;
-	private bool bFirstMat = true;
+	private bool bFirstMat = false;
 	private float TimeNextChangeMaterials;
 	private float StartY;
 	private float TimeChangeDuration;

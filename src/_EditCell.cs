@@ -53,9 +53,9 @@ public class _EditCell : MonoBehaviour {
                 maxLengthCells = counter;
             currentWidth.z -= m_Cell._buildCell.height;
 
-            // Stops once the next row's top edge reaches yMin. countZ is only incremented when
-            // another row follows, so it counts rows after the first.
-            nextRow = currentWidth.z > m_Cell._buildRect.yMin;
+            // Stops once the next row's bottom edge would pass yMin. countZ is only incremented
+            // when another row follows, so it counts rows after the first.
+            nextRow = currentWidth.z - m_Cell._buildCell.height >= m_Cell._buildRect.yMin;
             if (nextRow)
             {
                 currentWidth.x = m_Cell._buildRect.x;

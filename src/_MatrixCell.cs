@@ -182,6 +182,9 @@ public class _MatrixCell : MonoBehaviour
         // less; for 10 requested that is 150, for 40 it is 200.
         int[] localArray = GetFreeControlIntervalIndex(countAddHeight / lengthArray>4? countAddHeight : lengthArray*5,4);
         countAddHeight = localArray.Length;
+        // Fewer cells found than requested are all returned, as the scans return them.
+        if (countAddHeight < lengthArray)
+            return localArray;
         int[] indexArray = new int[lengthArray];
         // Splits the found cells into lengthArray equal bands and picks one at random from each.
         // With 150 found and 10 requested, bands are 15 wide: 0 to 14, 15 to 29, and so on.
@@ -190,8 +193,6 @@ public class _MatrixCell : MonoBehaviour
         int countOtstList = otstList;
         int start = 0;
       
-            // If fewer cells are found than requested, otstList becomes zero, Range(0, 0) returns
-            // 0, and an empty result throws.
             for (int i = 0; i < lengthArray; i++)
             {
                 div = UnityEngine.Random.Range(start, countOtstList <= countAddHeight ? countOtstList : countAddHeight);
@@ -534,7 +535,7 @@ public class _MatrixCell : MonoBehaviour
            
             if (mC[countOha + index].Free)
             {
-                mySet.Add(i);
+                mySet.Add(countOha + index);
             }
             if ((countOha+1) == (countWidth))
             {
@@ -649,8 +650,7 @@ public class _MatrixCell : MonoBehaviour
 
         int retValue = Mathf.FloorToInt(countX) + (Mathf.FloorToInt(countZ) * Info.maxLeft);
 
-        // Index equal to countCell passes this check even though it is one past the last cell.
-        if (retValue > Info.countCell || retValue < 0)
+        if (retValue >= Info.countCell || retValue < 0)
             retValue = -1;
 
         return retValue;
@@ -663,7 +663,7 @@ public class _MatrixCell : MonoBehaviour
 
         int retValue = Mathf.FloorToInt(countX) + (Mathf.FloorToInt(countZ) * myInfo.maxLeft);
 
-        if (retValue > myCell.Length || retValue < 0)
+        if (retValue >= myCell.Length || retValue < 0)
             retValue = -1;
 
         return retValue;
@@ -718,8 +718,7 @@ public class _MatrixCell : MonoBehaviour
        
         if (first > -1)
         {
-            // contN holds block-relative positions, while myCell below is indexed with them as
-            // cell indices.
+            // contN holds the block's cell indices.
             returnMatrix(first, ref contN, countWidth, countHeight);
                 
             foreach (var i in lastN)
@@ -732,6 +731,10 @@ public class _MatrixCell : MonoBehaviour
                 {
                     myCell[i].Active(true);
                 }
+            }
+            foreach (var i in contN)
+            {
+                myCell[i].Active(true);
             }
 
             lastN.Clear();
