@@ -780,10 +780,12 @@ public class ControlTouch : MonoBehaviour
 		{			
 			if (ModeHand) {
 				// Picking a different building in hand mode first returns the previous one to its
-				// start position.
+				// start position, with the sleeping places its pick-up released (as ToStartPosHouse).
 				if (this.myHouse != myHouseActivate) {
 					if (myHouseActivate != null) {
 						myHouseActivate.touchStartPos ();
+						if (!myHouseActivate.GetCreateShop)
+							StaticMethods.HouseUpDownPlaceForSleep (true, myHouseActivate.pIndex, myHouseActivate.CountMansComfort);
 					}
 					this.myHouse.touchClick ();
 					

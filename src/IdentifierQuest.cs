@@ -62,7 +62,7 @@ public enum IdentifierQuest
 	therapyShaman = 86,
 	CarBuySeif = 88,
 	RepairPierBroken = 85,
-	BirdsFall = 81,
+	BirdsFall = 80,
 	minigamePuzzleGame = 93,
 	minigameObelisk = 96,
 	researchGates = 103,

@@ -167,9 +167,10 @@ public class MovedObject : MonoBehaviour
 					Vector3 endPos = startPos + direction * lengthDistan;
 					while(t < 1.0f)  {
 						 deltaT = Time.deltaTime;
-						 t_ += deltaT * rateBoost;
-						 if(t_ < 1.0f) 
+						 if(t_ < 1.0f) {
+									t_ += deltaT * rateBoost;
 									rate = Mathf.Lerp(0,maxRate,t_);
+						 }
 						 
 						 t += deltaT * rate;
 						 Vector3 currentVector  = Vector3.Lerp(startPos,endPos,t);
@@ -218,7 +219,7 @@ public class MovedObject : MonoBehaviour
 									if(down && ht > 0) {
 													ht -= deltaT;
 													posDelta.y = ht;
-													thisTransform.position -= posDelta; 
+													thisTransform.position += posDelta; 
 									}
 									if(up && ht >= maxHeight) {
 													up = false;

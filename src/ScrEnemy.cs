@@ -367,7 +367,7 @@ public class ScrEnemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Stay() is never called from here, so a timed idle never ends by itself.
+    /// A timed idle ends through Stay(), which picks a new random destination.
     /// </summary>
     private void Update()
     {
@@ -379,6 +379,7 @@ public class ScrEnemy : MonoBehaviour
                 Walk();
                 break;
             case EnemyStatus.Stay:
+                Stay();
                 break;
             case EnemyStatus.Attack:
                 Attack();
@@ -705,6 +706,8 @@ public class ScrEnemy : MonoBehaviour
     /// </summary>
     internal void OnHit(int Damage, ScrMan agresMan)
     {
+        // Dead already: it is destroyed at the end of the frame and pays out once.
+        if (Health < 1f) return;
         SoundManager.PlayGameScene(myAudio, msTrack.SnakeHit);
 
         if (CurStatus != EnemyStatus.Attack)

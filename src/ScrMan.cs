@@ -92,10 +92,12 @@ public class ScrMan : MonoBehaviour
         bChangeAnimationTrue = true;
     }
 
+    /// <summary>
+    /// Plans the route only: a re-plan of the same trip keeps its speed and doesn't charge its
+    /// food again. A new trip sets its speed first (SetSpeed).
+    /// </summary>
     void SetDestination(Vector3 FinPos)
     {
-        SetSpeed();
-
         bChangeAnimationTrue = false;
         MaxTimeForChangeAnim = Time.time + 5f;
         CreateRoute(FinPos);
@@ -146,9 +148,9 @@ public class ScrMan : MonoBehaviour
                 // gives, not from the step marks left by this one.
                 arPoints = MyMatrix.GetTable();
 
-                // No path. The villager is moved to a free position and the search is run again
-                // from there. This recursion ends only when a path is found or a later branch
-                // gives up.
+                // No path. The villager is moved onto the finish, from where the search run again
+                // gives a one-cell route: a random free position may lie where the finish is
+                // still out of reach.
                 if (PuthNotFound)
                 {
                     if (!bAutoControl)
@@ -156,7 +158,7 @@ public class ScrMan : MonoBehaviour
                         Debug.LogError("BrameRoMes Нажми на паузу и срочно позови Бориса.     Раб не пошел к обьекту, потому что туда добраться невозможно  FinPos" + FinPos + " CurPos " + CurPos);
                     }
 
-                    TeleportInside(MyMatrix.GetFreePosition());
+                    TeleportInside(FinPos);
                     SetDestination(FinPos);
                 }
             }
@@ -641,6 +643,7 @@ public class ScrMan : MonoBehaviour
         if (scrMyFriend != null)
         {
             CurOrder = ManStatus.FreeGoToFriend;
+            SetSpeed();
             // A standing friend is walked to where it is. A walking friend is met at its next
             // waypoint, where Walk will stop it.
             if (scrMyFriend.CurOrder == ManStatus.FreeStay || scrMyFriend.CurOrder == default(ManStatus))
@@ -693,6 +696,7 @@ public class ScrMan : MonoBehaviour
     void SetGoToTent()
     {
         float distance = float.MaxValue;
+        myCurTent = null;
         for (int i = 0; i < StaticValues.lstTents.Count; i++)
         {
 
@@ -711,6 +715,7 @@ public class ScrMan : MonoBehaviour
         else
         {
             CurOrder = ManStatus.FreeToTent;
+            SetSpeed();
             SetDestination(myCurTent.PosEnter);
         }
         
@@ -744,6 +749,7 @@ public class ScrMan : MonoBehaviour
             StaticMethods.SetCountFreeMan();
         }
 
+        SetSpeed();
         SetDestination(MyMatrix.GetFreePosition());
     }
 
@@ -1300,6 +1306,7 @@ public class ScrMan : MonoBehaviour
         }
 
         
+        SetSpeed();
         SetDestination(FinishPos);
     }
 

@@ -85,6 +85,8 @@ public class myBonus : MonoBehaviour {
 
     void DataInitialization()
     {
+        // Numeric destroys a zero or a value too long for the slots: nothing to show.
+        if (count > 6 || Num == 0) return;
         // Digits are right-aligned: with six slots and "-45" (three chars), startIndex is 3 and
         // slots 3..5 are used.
         startIndex = countSp - count;
@@ -96,9 +98,9 @@ public class myBonus : MonoBehaviour {
             ++smoll;
             transNUm[i].localScale = oneVector;
         }
-        // The plus sign takes the slot just left of the first digit, so a six-digit positive value
-        // would index slot -1.
-        if (ShowSign && Num > 0)
+        // The plus sign takes the slot just left of the first digit; a six-digit positive value
+        // leaves none, and shows without it.
+        if (ShowSign && Num > 0 && startIndex > 0)
         {
             --startIndex;
             ActiveNum(ref myNumInit[startIndex], "+", Red);

@@ -111,7 +111,10 @@ public class myDecor : Fabric
                     startEffect = false;
                 }
                 else
+                {
                     MessageControl.Show(LangXML.Label(359),3f);
+                    startEffect = false;
+                }
             }
             else
                 --countClick;

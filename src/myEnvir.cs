@@ -116,10 +116,12 @@ public class myEnvir : Fabric
         DestroyMyPlace();
         // Clicking goes through the icon only when one is linked.
         GetEnvir = myIconEnvir != null; // Чтобы был срабатывал Click
+        myCol = collider;
         if (RestartBonus && AdvancedGetResources)
         {
-            // Outside the current location the icon is hidden and setup stops, so myCol and
-            // standartMesh stay unset.
+            if (ChangeMesh)
+                standartMesh = myFilterRender.sharedMesh;
+            // Outside the current location the icon is hidden and setup stops.
             if (!Player.LocationCurrent)
             {
                 myIconGet.enabled = false;
@@ -129,9 +131,6 @@ public class myEnvir : Fabric
             if (correctIconGet)
             {
                 StartCoroutine(pCor.use.FlyIcon(iconGetResources));
-                if (ChangeMesh)
-                    standartMesh = myFilterRender.sharedMesh;
-                myCol = collider;
                 if (!myIconGet) myIconGet = iconGetResources.GetComponent<pSprite>();
             }
         }

@@ -344,11 +344,11 @@ public class myTent : Fabric {
                 if (TrueStartBuild) {
                     BuildCompetedEffects.SetActiveRecursively(true);
                 }
+                SoundManager.PlayGameScene(myAudio, msTrack.Builded);
             }
             if (getRend) {
                 getRend.enabled = !value;
             }
-            SoundManager.PlayGameScene(myAudio, msTrack.Builded);
         }
     }
     private IEnumerator deferredUpgrade(float time) {
@@ -824,7 +824,7 @@ public class myTent : Fabric {
         base.touchClick();
         StaticMethods.HouseUpDown(false, pIndex, pWidth, pHeight);
         // Lifting the building releases both its cells and its sleeping places. touchStartPos
-        // restores only the cells.
+        // restores only the cells; ControlTouch gives the sleeping places back.
         StaticMethods.HouseUpDownPlaceForSleep(false, pIndex, CountMansComfort);
     }
     public override void touchReset() {

@@ -10,8 +10,9 @@ public class BaloonTests
 {
 	/// <summary>
 	/// Location 1's balloon flies to its start with the arrows locked; its accepted quest shows the
-	/// panel, each arrow moves it 5 units; reaching a checkpoint lights its star, the last one ends
-	/// the flight: the panel closes, the quest counts and the balloon flies home.
+	/// panel, each arrow moves it 5 units, also on slow frames (longer than its 0.2 s speed-up);
+	/// reaching a checkpoint lights its star, the last one ends the flight: the panel closes, the
+	/// quest counts and the balloon flies home.
 	/// </summary>
 	[Fact]
 	public void BalloonIsSteeredByTheArrowsThroughItsCheckpoints()
@@ -33,7 +34,7 @@ public class BaloonTests
 		EditorJobs.myTasksGame quest = EnemyTests.Accept("FindAltair");
 		Assert.True(ControlWindow.StateBaloonPanel);
 
-		for (int i = 0; i < 2; i++) { Scene.ClickGUI("Ar_6"); EngineHost.Frames(150); }
+		for (int i = 0; i < 2; i++) { Scene.ClickGUI("Ar_6"); EngineHost.Frames(12, 0.25f); }
 		Assert.Equal("Upgrade_star", stars[0].spriteName);
 		Assert.InRange(progress.sliderValue, 0.85f, 0.87f);	// now to the next one
 		Assert.Equal("Upgrade_star_na", stars[1].spriteName);

@@ -87,4 +87,30 @@ public class HandModeTests
 		Assert.False(ControlTouch.ModeHand);
 		Assert.Empty(EngineHost.Exceptions);
 	}
+
+	/// <summary>
+	/// A built tent picked up goes back to its place, with its sleeping places, when another
+	/// building is tapped (which is picked up and frees its own).
+	/// </summary>
+	[Fact]
+	public void PickedUpTentGoesBackWithItsSleepingPlacesWhenAnotherIsTapped()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		Village.Start();
+		Player.Money = 100;
+		myTent first = Village.Build("Tent"), second = Village.Build("Tent");
+		int from = first.pIndex;
+		Vector3 enter = StaticValues.lstTents[0].PosEnter;	// the first one's
+		EngineHost.Frame();
+
+		Scene.ClickGUI("Dp_1");
+		Village.ClickWorld(first.transform.position);
+		Assert.Single(StaticValues.lstTents);
+		Village.ClickWorld(second.transform.position);
+
+		Assert.Equal(from, first.pIndex);
+		Assert.Same(second, Village.Held);
+		Assert.Equal(enter, Assert.Single(StaticValues.lstTents).PosEnter);
+	}
 }
