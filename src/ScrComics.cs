@@ -113,6 +113,8 @@ public class ScrComics : MonoBehaviour {
 		
 		SeeBtn();
 		
+		// RefreshValues above started the loop already: it runs once.
+		StopCoroutine("ChangeColor");
 		StartCoroutine("ChangeColor");
 	}
 	
