@@ -8,9 +8,8 @@ public class AnimStart : MonoBehaviour {
             get { return Speed; }
             set
             {
-            // Ignores non-positive or unchanged values; Speed 24 gives a frame delay of about
-            // 0.042 s.
-            if (value > 0 && Speed != value)
+            // Ignores non-positive values; Speed 24 gives a frame delay of about 0.042 s.
+            if (value > 0)
             {
                 Speed = value; 
                 speedAnim = 1f / Speed;
@@ -30,7 +29,7 @@ public class AnimStart : MonoBehaviour {
         public Renderer myRend { get { return renderer; } }
    
     IEnumerator myAnimation() {
-        if (Speed > 0) speedAnim = 1f / Speed;
+        mySpeed = Speed;
 
         Vector2 offset = Vector2.zero;
 
