@@ -315,6 +315,7 @@ public static partial class Scene
 	{
 		myTent box = Place<myTent>(prefabs, "BoxStorage", 8, Vector3.zero, 0);
 		Set(box, "mySubType", TypeHouse.QuestObject);
+		Set(box, "offsetToCentr", new Vector3(0, -2.5f, 0));	// 2.5 above its cell, as the shop's buildings
 		Set(box, "rendCellPlace", new Renderer[] { Add<MeshRenderer>(box.gameObject, "Cell0") });
 		Set(box, "myMat", Add<MeshRenderer>(box.gameObject, "Model"));
 		Set(box, "myAwardsTouch", new AwardsClick[0]);

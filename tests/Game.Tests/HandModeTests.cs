@@ -95,6 +95,38 @@ public class HandModeTests
 	}
 
 	/// <summary>
+	/// A built tent picked up and moved seven rows down the screen stays under the cursor: a tap
+	/// there sets it down and its "Ok" icon places it on that cell.
+	/// </summary>
+	[Fact]
+	public void TentMovedFarDownTheScreenIsSetDownAtTheCursor()
+	{
+		EngineHost.Reset();
+		Player.ClearAll();
+		Village.Start();
+		Player.Money = 100;
+		myTent tent = Village.Build("Tent");
+		int from = tent.pIndex, to = Village.FreeBlock(from + 696);	// 7 rows down, 4 cells left
+		Assert.True(to / 100 - from / 100 >= 7);
+		EngineHost.Frame();
+
+		Scene.ClickGUI("Dp_1");
+		Village.ClickSeen(tent.transform.position);
+		Vector3 cursor = Input.mousePosition + Camera.main.WorldToScreenPoint(_MatrixCell.mC[to].posCell) - Camera.main.WorldToScreenPoint(_MatrixCell.mC[from].posCell);
+		EngineHost.SetMouse(cursor);
+		EngineHost.Frame();
+		Assert.InRange(cursor.y, 0, Screen.height);
+		Scene.Click(cursor);								// a tap at the cursor sets it down
+		Assert.True(tent.transform.Find("Ok").renderer.enabled);
+		Assert.Equal(to, tent.pIndex);
+		Village.ClickSeen(tent.transform.Find("Ok").position);
+
+		Assert.False(ControlTouch.ModeHand);
+		Assert.Equal(to, tent.pIndex);
+		Assert.True(_MatrixCell.mC[to + 101].Free);
+	}
+
+	/// <summary>
 	/// A built tent picked up goes back to its place, with its sleeping places, when another
 	/// building is tapped (which is picked up and frees its own).
 	/// </summary>
