@@ -37,9 +37,9 @@ public class ControlTouch : MonoBehaviour
 		/// <summary>
 		/// A cleared touch (Suffix -1) never matches any prefix.
 		/// </summary>
-		public bool Compare (string indif)
+		public bool Compare (string prefix)
 		{
-			return Prefix.Equals (indif) && Suffix > -1;
+			return Prefix.Equals (prefix) && Suffix > -1;
 		}
 		
 	}
