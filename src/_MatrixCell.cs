@@ -317,15 +317,13 @@ public class _MatrixCell : MonoBehaviour
         Vector3 posCentr = PosWorld(Input.mousePosition);
         // World y is added to both x and z before conversion, to offset the point projected at
         // depth 45.
-        int index1 = retIndexMatrix(posCentr.x + posCentr.y, posCentr.z + posCentr.y);
-        return index1;
+        return retIndexMatrix(posCentr.x + posCentr.y, posCentr.z + posCentr.y);
     }
     public static int GetIndexLeftScreen(Vector2 leftPoint)
     {
 
         Vector3 posCentr = PosWorld(leftPoint);
-        int index1 = retIndexMatrix(posCentr.x + posCentr.y, posCentr.z + posCentr.y);
-        return index1;
+        return retIndexMatrix(posCentr.x + posCentr.y, posCentr.z + posCentr.y);
     }
     /// <summary>
     /// True only when every cell in the countW by countH block is unoccupied. max is the row
@@ -375,7 +373,7 @@ public class _MatrixCell : MonoBehaviour
         int currentIndex = 0;
 
         int max = (nowWidth + nowHeight);
-        int y_Industry = Info.maxLeft;
+        int rowStride = Info.maxLeft;
 
         for (int i = 0; i < (max); i++)
         {
@@ -405,7 +403,7 @@ public class _MatrixCell : MonoBehaviour
                 }
                 else
                 {
-                    currentIndex = indHeight + (y_Industry + 1) * (i - nowHeight);
+                    currentIndex = indHeight + (rowStride + 1) * (i - nowHeight);
                 }
                 currentIndex--;
 
@@ -417,9 +415,9 @@ public class _MatrixCell : MonoBehaviour
 
                         // Checking the four corners first is a fast rejection before the full
                         // block scan.
-                        if (!mC[currentIndex].Free && !mC[currentIndex + countW].Free && !mC[currentIndex + countH * y_Industry].Free && !mC[currentIndex + countH * y_Industry + countW].Free) //local
+                        if (!mC[currentIndex].Free && !mC[currentIndex + countW].Free && !mC[currentIndex + countH * rowStride].Free && !mC[currentIndex + countH * rowStride + countW].Free) //local
                         {
-                            if (KandidatBlock(currentIndex, countW + 1, countH + 1, y_Industry))
+                            if (KandidatBlock(currentIndex, countW + 1, countH + 1, rowStride))
                             {
                                 return currentIndex;
                             }
@@ -443,7 +441,7 @@ public class _MatrixCell : MonoBehaviour
     public static Vector3[] ArrayPositionFreeCellMatrix(int countFreeFind)
     {
         //полоса начинается также с верхнего левого угла от входа в первую колонку матрицы.
-        Vector3[] retCOnter = new Vector3[countFreeFind];
+        Vector3[] retPositions = new Vector3[countFreeFind];
         int count = 0;
         int lastPoint = 0;
         float limitSeach = Mathf.FloorToInt(Camera.main.camera.orthographicSize);
@@ -460,7 +458,7 @@ public class _MatrixCell : MonoBehaviour
         int currentIndex = 0;
 
         int max = (nowWidth + nowHeight);
-        int y_Industry = Info.maxLeft;
+        int rowStride = Info.maxLeft;
 
         for (int i = 0; i < (max) && (count < countFreeFind); i++)
         {
@@ -488,7 +486,7 @@ public class _MatrixCell : MonoBehaviour
                     }
                     else
                     {
-                        currentIndex = indHeight + (y_Industry + 1) * (i - nowHeight);
+                        currentIndex = indHeight + (rowStride + 1) * (i - nowHeight);
                     }
                     currentIndex--; //первый
 
@@ -496,7 +494,7 @@ public class _MatrixCell : MonoBehaviour
                     {
                         if (count < countFreeFind && !mC[currentIndex].Free && Mathf.Abs(currentIndex - lastPoint)>5)
                         {
-                            retCOnter[count] = mC[currentIndex].posCell;
+                            retPositions[count] = mC[currentIndex].posCell;
                             count++;
                             lastPoint = currentIndex;
                         }
@@ -506,7 +504,7 @@ public class _MatrixCell : MonoBehaviour
                 }
             }
 
-        return retCOnter;
+        return retPositions;
     }
    
     //индекс левого верхнего края столбца находящегося к верхнему левому углу. 
@@ -528,23 +526,23 @@ public class _MatrixCell : MonoBehaviour
     {
         mySet.Clear();
 
-        int countOha = 0;
+        int column = 0;
         int maxIteration = countWidth * countHeight;
         for (int i = 0; i < maxIteration; i++)
         {
            
-            if (mC[countOha + index].Free)
+            if (mC[column + index].Free)
             {
-                mySet.Add(countOha + index);
+                mySet.Add(column + index);
             }
-            if ((countOha+1) == (countWidth))
+            if ((column+1) == (countWidth))
             {
                 index += Info.maxLeft;
-                countOha = 0;
+                column = 0;
             }else
             {
 
-                countOha++;
+                column++;
             }
         }
     }
