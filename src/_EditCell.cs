@@ -12,13 +12,13 @@ public class _EditCell : MonoBehaviour {
     {
         _MatrixCell m_Cell = GetComponent<_MatrixCell>();
 
-        Vector3 currentWidth = new Vector3(m_Cell._buildRect.x,0.1f, m_Cell._buildRect.z);
+        Vector3 currentCorner = new Vector3(m_Cell._buildRect.x,0.1f, m_Cell._buildRect.z);
 
         // Half a cell on each axis: centres sit half a cell right of and below the cell's top-left
         // corner.
         float otsCh = (m_Cell._buildCell.height * 0.5f);
         float otsSh = m_Cell._buildCell.width * 0.5f;
-        Vector3 centr = returnCentr(currentWidth, otsSh, otsCh);
+        Vector3 centr = returnCentr(currentCorner, otsSh, otsCh);
 
         List<StructureMatrix> ret = new List<StructureMatrix>();
         float counter = 0;
@@ -40,8 +40,8 @@ public class _EditCell : MonoBehaviour {
             {
                 StructureMatrix newMatrix = new StructureMatrix(centr, false);
                 ret.Add(newMatrix);
-                currentWidth.x += m_Cell._buildCell.width;
-                centr = returnCentr(currentWidth, otsSh, otsCh);
+                currentCorner.x += m_Cell._buildCell.width;
+                centr = returnCentr(currentCorner, otsSh, otsCh);
                 local = centr;
                 local.x += otsSh;
                 local.z -= otsCh;
@@ -51,16 +51,16 @@ public class _EditCell : MonoBehaviour {
             // index arithmetic.
             if (counter > maxLengthCells)
                 maxLengthCells = counter;
-            currentWidth.z -= m_Cell._buildCell.height;
+            currentCorner.z -= m_Cell._buildCell.height;
 
             // Stops once the next row's bottom edge would pass yMin. countZ is only incremented
             // when another row follows, so it counts rows after the first.
-            nextRow = currentWidth.z - m_Cell._buildCell.height >= m_Cell._buildRect.yMin;
+            nextRow = currentCorner.z - m_Cell._buildCell.height >= m_Cell._buildRect.yMin;
             if (nextRow)
             {
-                currentWidth.x = m_Cell._buildRect.x;
+                currentCorner.x = m_Cell._buildRect.x;
 
-                centr = returnCentr(currentWidth, otsSh, otsCh);
+                centr = returnCentr(currentCorner, otsSh, otsCh);
                 countZ++;
                 counter = 0;
             }
@@ -97,7 +97,7 @@ public class _EditCell : MonoBehaviour {
     {
         return Mathf.Round(n);
     }
-    void InitRectBuilding(ref myRect _buildRectbuf, Transform refTrans,bool  Shot)
+    void InitRectBuilding(ref myRect _buildRectbuf, Transform refTrans,bool  sizeOnly)
     {
         Vector3 currentPosVector = new Vector3(refTrans.position.x, refTrans.position.y, refTrans.position.z);
         Vector3 localScaleVector = new Vector3(refTrans.lossyScale.x, refTrans.lossyScale.y, refTrans.lossyScale.z);
@@ -110,7 +110,7 @@ public class _EditCell : MonoBehaviour {
         _buildRectbuf.height = (localScaleVector.z);
         _buildRectbuf.width = (localScaleVector.x);
 
-        if (!Shot)
+        if (!sizeOnly)
         {
             // X bounds use a floored half width, so a building of width 11 centred at 0 gets xMin
             // -5 and xMax 5, while Z bounds keep the exact half height.
