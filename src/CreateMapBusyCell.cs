@@ -275,7 +275,7 @@ public class CreateMapBusyCell : MonoBehaviour
             if (countUnFree > 0)
             {
                 info = new InfoRedCell[countUnFree];
-                int countVaqueInfo = 0;
+                int countValidInfo = 0;
                 int lengthString = 0;
                 for (int i = 1; i <= countUnFree; i++)
                 {
@@ -286,15 +286,15 @@ public class CreateMapBusyCell : MonoBehaviour
                     {
                         InfoRedCell newInfo = new InfoRedCell();
                         newInfo.Init(split[i], lengthString);
-                        info[countVaqueInfo] = newInfo;
-                        countVaqueInfo++;
+                        info[countValidInfo] = newInfo;
+                        countValidInfo++;
                     }
                 }
                 // Trims the unused tail so callers never see null slots for the skipped tokens. If
                 // every token was skipped, the result is an empty array, not null.
-                if(countVaqueInfo<countUnFree)
+                if(countValidInfo<countUnFree)
                 {
-                    System.Array.Resize(ref info, countVaqueInfo);
+                    System.Array.Resize(ref info, countValidInfo);
                 }
                return info;
             }
@@ -335,8 +335,7 @@ public class CreateMapBusyCell : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(dataLocation[numberLocation]))
             {
-                InfoRedCell[] myInfo = ToInforedCell(dataLocation[numberLocation]);
-                return myInfo;
+                return ToInforedCell(dataLocation[numberLocation]);
             }
         }
         Debug.Log("Не удалось выделить структуру из заданного массива данных: Function-ToInfoRedCell");
@@ -439,8 +438,7 @@ public class CreateMapBusyCell : MonoBehaviour
         bool activeObject = placeCover.active;
         placeCover.SetActiveRecursively(false);
         Renderer mrender;
-        Transform GetTransform = placeCover.transform;
-        foreach (Transform itemBox in GetTransform)
+        foreach (Transform itemBox in placeCover.transform)
         {
             mrender = itemBox.renderer;
             if (mrender.sharedMaterial != greenMaterial)
@@ -531,7 +529,7 @@ public class CreateMapBusyCell : MonoBehaviour
     /// <summary>
     /// Наложить данные
     /// </summary>
-    void SetInfoToCoverage(Transform workPlace, InfoRedCell[] myInfo,bool clear,bool delereFreeCell)
+    void SetInfoToCoverage(Transform workPlace, InfoRedCell[] myInfo,bool clear,bool deleteFreeCell)
     {
         if (workPlace != null)
         {
@@ -561,9 +559,9 @@ public class CreateMapBusyCell : MonoBehaviour
                     }
                 }
             }
-            if (delereFreeCell)
+            if (deleteFreeCell)
             {
-                DeleteNoredCell(workPlace);
+                DeleteNonRedCell(workPlace);
             }
             workPlace.gameObject.SetActiveRecursively(true);
         }
@@ -592,7 +590,7 @@ public class CreateMapBusyCell : MonoBehaviour
     /// <summary>
     /// Удалить неиспользуемые клетки
     /// </summary>
-    void DeleteNoredCell( Transform parseTrans)
+    void DeleteNonRedCell( Transform parseTrans)
     {
         Renderer mrender;
         string nameMaterial = redMaterial.name;
@@ -728,8 +726,6 @@ public class CreateMapBusyCell : MonoBehaviour
             string sizeSymbol="-";
             string lineSymbol=",";
             
-            string nWPask=string.Empty;
-            nWPask=ControlLevel.nW;
             int[] tempHash = new int[countNoFreecCell];
             myArrayCell.CopyTo(tempHash);
             Array.Sort(tempHash);
@@ -753,7 +749,7 @@ public class CreateMapBusyCell : MonoBehaviour
                 // The reader skips it as a short token.
                 if(countLine>0 && countLine%15==0)
                 {
-                    sb.Append(nWPask+",");
+                    sb.Append(ControlLevel.nW+",");
                 }
                 countLine++;
                 allCounter++;
@@ -775,8 +771,6 @@ public class CreateMapBusyCell : MonoBehaviour
             string sizeSymbol="-";
             string lineSymbol=",";
       
-            string nWPask=string.Empty;
-            nWPask=ControlLevel.nW;
             while (allCounter < countNoFreecCell)
             {
                 // Four digits, as InfoRedCell.Init reads the start index back.
@@ -793,7 +787,7 @@ public class CreateMapBusyCell : MonoBehaviour
                 sb.Append(currentInfo);
                 if (countLine > 0 && countLine % 15 == 0)
                 {
-                    sb.Append(nWPask + ",");
+                    sb.Append(ControlLevel.nW + ",");
                 }
                 countLine++;
                 allCounter++;
@@ -882,8 +876,7 @@ public class InfoRedCell
             // Character 4 is taken to be the '-' separator. Everything after it is the interval
             // length. For example, "0123-5" gives startIndex 123 and lengthInterval 5, which
             // covers cells 123 to 128.
-            string tmp = line.Substring(5, len - 5);
-            lengthInterval = myTools.IntParse(tmp);
+            lengthInterval = myTools.IntParse(line.Substring(5, len - 5));
         }
         startIndex = myTools.IntParse(startLine);
     }
