@@ -166,7 +166,7 @@ public class EditorPointStone : MonoBehaviour {
 		if(Physics.Raycast(r, out hit, 70f)){
 			if(Input.GetMouseButtonUp(1)){
 				if(hit.collider.tag == "Man"){
-					DellPlace(hit);
+					DeletePlace(hit);
 				}
 			}
 		}
@@ -224,8 +224,7 @@ public class EditorPointStone : MonoBehaviour {
 		double x = Math.Round(CheckPos.x, 0);
 		double z = Math.Round(CheckPos.z, 0);
 		
-		Vector3 newPos = new Vector3((float)x, 0, (float)z);
-		return newPos;
+		return new Vector3((float)x, 0, (float)z);
 		
 	}
 
@@ -314,13 +313,13 @@ public class EditorPointStone : MonoBehaviour {
 		// ------------------------------------------------- SelectRoutes
 		if(NumLocation != -1 && lstAllRoutes.Count > 0){
 			// Route list: ten buttons from the slider position, limited to the existing routes.
-			vSbarValue = GUI.VerticalSlider(new Rect((Screen.width-(int)(Screen.width/8)),65, 20, 200), vSbarValue, 0.0F, lstAllRoutes.Count);
+			vSbarValue = GUI.VerticalSlider(new Rect((Screen.width-Screen.width/8),65, 20, 200), vSbarValue, 0.0F, lstAllRoutes.Count);
 			
 			posY = 65;
 			
 			for(int i = (int)vSbarValue; i < (int)vSbarValue+10; i++){	// vSbarVlue -position
 				if(i < lstAllRoutes.Count){
-					if(GUI.Button(new Rect(Screen.width-(int)(Screen.width/8)+20, posY, 40, 20), i+"")){
+					if(GUI.Button(new Rect(Screen.width-Screen.width/8+20, posY, 40, 20), i+"")){
 						ClickOn();
 						CreateCurRoute(i);
 					}
@@ -537,15 +536,15 @@ public class EditorPointStone : MonoBehaviour {
 	}
 
 
-	internal void DellPlace(RaycastHit hit){
+	internal void DeletePlace(RaycastHit hit){
 		// Only points of the current route can be deleted; they are matched by x and z.
 		int ind = hit.collider.GetComponent<CheckForEditorStone>().IndexMyGroup;
 		float x = hit.collider.transform.position.x;
-		float y = hit.collider.transform.position.z;
+		float z = hit.collider.transform.position.z;
 		if(ind == IndexCurRoute){
 			for(int i = 0; i < lstCurRoute.Count; i++){
 				if(lstCurRoute[i].transform.position.x == x){
-					if(lstCurRoute[i].transform.position.z == y){
+					if(lstCurRoute[i].transform.position.z == z){
 						lstCurRoute.Remove(lstCurRoute[i]);
 						Destroy(hit.collider.gameObject);
 						RefreshNumbers();
