@@ -59,7 +59,7 @@ public class StaticValues : MonoBehaviour {
 	/// </summary>
 	System.Collections.IEnumerator StartLoad(float delay ) {
 		yield return new WaitForSeconds(  delay );
-		uoZzzz	 = (UnityEngine.Object)Resources.Load("Prefab/FX_Zzzzz");
+		uoZzzz	 = Resources.Load("Prefab/FX_Zzzzz");
 		
 		// Resources.Load returns null for a missing prefab, and Instantiate then throws. The rest
 		// of this coroutine would not run.
