@@ -191,7 +191,7 @@ public class ScrCameraDebug : MonoBehaviour {
             }
             if (GUI.Button(new Rect(110, 40, 100, 30), "CrPlants"))
             {
-                CreatePlants();
+                CreatePlanes();
             }
            
             if (GUI.Button(new Rect(110, 200, 100, 30), "++"))
@@ -253,7 +253,7 @@ public class ScrCameraDebug : MonoBehaviour {
             }
         }
     }
-    static void CreatePlants()
+    static void CreatePlanes()
     {
       
         // Only objects tagged "Debug" are removed here. The planes created below are parented to a
@@ -263,7 +263,7 @@ public class ScrCameraDebug : MonoBehaviour {
         {
             Destroy(go5[i]);
         }
-        GameObject Ost;
+        GameObject plane;
         Transform trans = GameObject.CreatePrimitive(PrimitiveType.Cylinder).transform;
         Object obj = Resources.Load("Prefab/SamplePlane");
        
@@ -271,14 +271,14 @@ public class ScrCameraDebug : MonoBehaviour {
         {
             for (int j = 0; j < MyMatrix.Weight; j++)
             {
-                Ost = (GameObject)Instantiate(obj, // объект плоскости создается
+                plane = (GameObject)Instantiate(obj, // объект плоскости создается
              MyMatrix.arPoints[i, j].myPos, Quaternion.identity);
-                Ost.transform.parent = trans;
+                plane.transform.parent = trans;
                 // Only status -1 is drawn green. Everything else, including -2, is drawn red.
                 if (MyMatrix.arPoints[i, j].Status == -1)
-                    Ost.renderer.material.color = Color.green;
+                    plane.renderer.material.color = Color.green;
                 else
-                    Ost.renderer.material.color = Color.red;
+                    plane.renderer.material.color = Color.red;
             }
         }
     }
