@@ -247,36 +247,36 @@ public class DragCamera : MonoBehaviour
         // The 0.25 inset pushes a clamped target clearly inside the bounds. Coordinates are
         // rebuilt only if a clamp happened, so in-bounds targets keep their exact x and z.
         Vector2 pos = new Vector2(v.x - v.z, v.x + v.z) * trkef;
-        bool blInert = false;
+        bool clamped = false;
 
         if (pos.x <= MinX)
         {
             pos.x = MinX + 0.25f;
-            blInert = true;
+            clamped = true;
         }
         else
         {
             if (pos.x >= MaxX)
             {
                 pos.x = MaxX - 0.25f;
-                blInert = true;
+                clamped = true;
             }
         }
 
         if (pos.y <= MinY)
         {
             pos.y = MinY + 0.25f;
-            blInert = true;
+            clamped = true;
         }
         else
         {
             if (pos.y >= MaxY)
             {
                 pos.y = MaxY - 0.25f;
-                blInert = true;
+                clamped = true;
             }
         }
-        if (blInert)
+        if (clamped)
         {
             v.z = _trkef * (pos.y - pos.x);
             v.x = _trkef * (pos.y + pos.x);
@@ -288,38 +288,38 @@ public class DragCamera : MonoBehaviour
     {
         Vector3 u = myTrans.position;
         Vector2 pos = new Vector2(u.x - u.z, u.x + u.z) * trkef;
-        bool blInert = false;
+        bool clamped = false;
 
         if (pos.x <= MinX)
         {
             // This uses a smaller 0.05 inset than target clamping. It writes back only when out of
             // bounds.
             pos.x = MinX + 0.05f;
-            blInert = true;
+            clamped = true;
         }
         else
         {
             if (pos.x >= MaxX)
             {
                 pos.x = MaxX - 0.05f;
-                blInert = true;
+                clamped = true;
             }
         }
 
         if (pos.y <= MinY)
         {
             pos.y = MinY + 0.05f;
-            blInert = true;
+            clamped = true;
         }
         else
         {
             if (pos.y >= MaxY)
             {
                 pos.y = MaxY - 0.05f;
-                blInert = true;
+                clamped = true;
             }
         }
-        if (blInert)
+        if (clamped)
         {
             u.z = _trkef * (pos.y - pos.x);
             u.x = _trkef * (pos.y + pos.x);
@@ -403,9 +403,9 @@ public class DragCamera : MonoBehaviour
         public float leftX, rightX;
         public float aspectTarget;
 
-        public RectGr(float spect, float minX, float maxX)
+        public RectGr(float aspect, float minX, float maxX)
         {
-            aspectTarget = spect;
+            aspectTarget = aspect;
             leftX = minX;
             rightX = maxX;
         }
