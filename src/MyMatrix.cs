@@ -43,7 +43,6 @@ public class MyMatrix : MonoBehaviour
     internal static Point[,] GetTable()
     {
         Point[,] _arPoints = new Point[Height, Weight];
-        Point myP;
         Point myA;
         for (int i = 0; i < Height; i++)
         {
@@ -51,9 +50,7 @@ public class MyMatrix : MonoBehaviour
             {
                 myA = arPoints[i, j];
 
-                myP = new Point(myA.Status, myA.myPos);
-
-                _arPoints[i, j] = myP;
+                _arPoints[i, j] = new Point(myA.Status, myA.myPos);
             }
         }
         return _arPoints;
@@ -146,7 +143,7 @@ public class MyMatrix : MonoBehaviour
         // applying them.
         StaticValues.AddGreenPoints(NumLevel);
         StaticValues.AddRedPoints(NumLevel);
-        CtreateMyMatrix();
+        CreateMyMatrix();
     }
 
     public static void OpenDoorLoc4()
@@ -176,7 +173,7 @@ public class MyMatrix : MonoBehaviour
         }
     }
 
-    private static void CtreateMyMatrix()
+    private static void CreateMyMatrix()
     {
         int index = 0;
         int z = 0;
