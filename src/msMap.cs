@@ -126,8 +126,7 @@ if(startUpdate){
 				// Subtracting 48 ('0') turns the fourth character of the collider name into a
 				// digit, so '7' gives 7. Only one digit is read, and a name shorter than four
 				// characters throws.
-				int num = _name[3]-48;
-				ControlLevel.InputLocationFromMap = num;
+				ControlLevel.InputLocationFromMap = _name[3]-48;
 	        }				
   }
 
