@@ -82,9 +82,9 @@ public class MovedObject : MonoBehaviour
 							yield return new WaitForSeconds(myInfo.delay);
 				}
 					
-				// For MoveType.Distanse, value is the duration in seconds. Otherwise it is a
+				// For MoveType.Time, value is the duration in seconds. Otherwise it is a
 				// speed: a distance of 10 at value 5 gives 0.5 per second, which is 2 s.
-				float maxRate = myInfo.moveType == MoveType.Distanse ? 1.0f / myInfo.value:
+				float maxRate = myInfo.moveType == MoveType.Time ? 1.0f / myInfo.value:
 							1.0f/Vector3.Distance(myInfo.startPos,myInfo.endPos) * myInfo.value;
 
 				float t = 0; float rate = 0;
@@ -188,7 +188,7 @@ public class MovedObject : MonoBehaviour
 								yield return new WaitForSeconds(delay);
 					}
 					
-					float maxRate = moveType == MoveType.Distanse ? 1.0f / value:
+					float maxRate = moveType == MoveType.Time ? 1.0f / value:
 								1.0f/Vector3.Distance(startPos,endPos) * value;
 
 					float t = 0; float rate = 0;
@@ -280,7 +280,7 @@ public class MovedObject : MonoBehaviour
 								yield return new WaitForSeconds(delay);
 					}
 					float rate, t = 0;
-					rate = moveType == MoveType.Distanse ? 1.0f / value:
+					rate = moveType == MoveType.Time ? 1.0f / value:
 								1.0f/Vector3.Distance(startPos,endPos) * value;
 					while(t < 1.0f) {
 								t += Time.deltaTime * rate;
@@ -291,7 +291,7 @@ public class MovedObject : MonoBehaviour
 
 			public IEnumerator ToPoint(MoveType moveType, float value,Transform thisTransform, Vector3 endPos) {
 				Vector3 startPos = thisTransform.position;
-					float rate = moveType == MoveType.Distanse ? 1.0f / value:
+					float rate = moveType == MoveType.Time ? 1.0f / value:
 								1.0f/Vector3.Distance(startPos,endPos) * value;
 					float t = 0;
 					while(t < 1.0f) {
@@ -310,7 +310,7 @@ public class MovedObject : MonoBehaviour
 					Vector3 startPos = thisTransform.position;
 					// Horizontal only: the end point takes the starting height.
 					endPos.y = startPos.y;
-					float rate = moveType == MoveType.Distanse ? 1.0f / value:
+					float rate = moveType == MoveType.Time ? 1.0f / value:
 							1.0f/Vector3.Distance(startPos,endPos) * value;
 					float t = 0;
 					while(t < 1.0f) {
@@ -327,7 +327,7 @@ public class MovedObject : MonoBehaviour
 		{
 				Vector3 startPos = thisTransform.position;
 				endPos.y = startPos.y;
-				float rate = moveType == MoveType.Distanse ? 1.0f / value:
+				float rate = moveType == MoveType.Time ? 1.0f / value:
 								1.0f/Vector3.Distance(startPos,endPos) * value;
 				float t = 0;
 				while(t < 1.0f) {
