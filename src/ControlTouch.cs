@@ -807,13 +807,13 @@ public class ControlTouch : MonoBehaviour
 	
 	/// <summary>
 	/// This property has a side effect: reading it while buying confirms placement as soon as the
-	/// new building has no red cells (RedCounr is 0). TouchInitBegun reads it first, so any world
+	/// new building has no red cells (RedCount is 0). TouchInitBegun reads it first, so any world
 	/// tap then confirms, wherever it lands.
 	/// </summary>
 	bool InputBuildObject {
 		get {
 			
-			if (ModeHand && BuyMode && myHouseActivate && myHouseActivate.RedCounr == 0) {
+			if (ModeHand && BuyMode && myHouseActivate && myHouseActivate.RedCount == 0) {
 				ControlTapElementsInGame ("Ok");
 				return true;
 			}
@@ -852,7 +852,7 @@ public class ControlTouch : MonoBehaviour
 					
 					// A second tap on the already active building with no red cells confirms a
 					// purchase, or re-checks an existing building's placement.
-					if (ActivateHouse && this.myHouse == myHouseActivate && myHouseActivate.RedCounr == 0) {
+					if (ActivateHouse && this.myHouse == myHouseActivate && myHouseActivate.RedCount == 0) {
 						
 						if (!BuyMode) {
 							this.myHouse.CalculateInputHouse ();

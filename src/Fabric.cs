@@ -333,7 +333,7 @@ public abstract class Fabric  : MonoBehaviour
 						}
 			}
 
-			public int RedCounr {get {return countNoFree;}}
+			public int RedCount {get {return countNoFree;}}
 			public bool GetCreateShop {get{return CreateShop;} set{CreateShop = value;}}
 			//--
 			int countNoFree = 0;

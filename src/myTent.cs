@@ -807,13 +807,13 @@ public class myTent : Fabric {
     public override void touchDragObject() {
         base.touchDragObject();
         if (!ControlTouch.BuyMode) {
-            // The first structure icon follows the RedCounr value during a drag. StateAct makes it
+            // The first structure icon follows the RedCount value during a drag. StateAct makes it
             // switch only when that value crosses zero.
-            if (StateAct == false && RedCounr == 0) {
+            if (StateAct == false && RedCount == 0) {
                 Ut.ActivepSriteIcon(ref structMy[0], true);
                 StateAct = true;
             }
-            else if (StateAct == true && RedCounr > 0) {
+            else if (StateAct == true && RedCount > 0) {
                 Ut.ActivepSriteIcon(ref structMy[0], false);
                 StateAct = false;
             }

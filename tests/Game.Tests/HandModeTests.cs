@@ -20,12 +20,12 @@ public class HandModeTests
 
 		Village.DragTo(tent, 5630 - 101);					// over the rock
 		Assert.Equal(5630 - 101, tent.pIndex);
-		Assert.True(tent.RedCounr > 0);
+		Assert.True(tent.RedCount > 0);
 		Assert.Same(Init.use.matGame[1], cells[4].material);
 
 		int free = Village.FreeBlock(5529);
 		Village.DragTo(tent, free);
-		Assert.Equal(0, tent.RedCounr);
+		Assert.Equal(0, tent.RedCount);
 		Assert.Same(Init.use.matGame[0], cells[4].material);
 		Scene.Click(Input.mousePosition);					// any tap with no red cell places it
 
