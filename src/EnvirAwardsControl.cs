@@ -38,10 +38,9 @@ public class EnvirAwardsControl : MonoBehaviour {
 
 	public void DeductBonus(AwardsClick[] bonusDeduct, Vector3 posStartInstant, float Radius)
 	{
-		int Count = bonusDeduct.Length;
 		// HashSet order is not fixed, so which award takes which path is not fixed either. i
 		// indexes bonusDeduct, so the set must not hold more paths than awards.
-		HashSet<Vector3[]> arPosStart = myTools.InstantMoney(posStartInstant, Radius, Count);
+		HashSet<Vector3[]> arPosStart = myTools.InstantMoney(posStartInstant, Radius, bonusDeduct.Length);
 		int i = 0; float delRate = 0;
 
 		foreach(Vector3[] ar in arPosStart) {

@@ -239,7 +239,7 @@ public abstract class Fabric  : MonoBehaviour
 												// countW 3 the result is centre - 100 - 1. For
 												// countH 4 it is centre - 100 - 2.
 												int sd = countH % 2 == 0 ? 1 : 0;
-												_Index = (int)(centrIndex - 100 * (Mathf.FloorToInt(countH * 0.5f -sd)));
+												_Index = centrIndex - 100 * (Mathf.FloorToInt(countH * 0.5f -sd));
 												_Index -= Mathf.FloorToInt(countW * 0.5f);
 									}
 									//--

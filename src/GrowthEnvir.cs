@@ -21,17 +21,15 @@ public class GrowthEnvir : MonoBehaviour
 		{
 			// Locations are 1-based, and each one gives a half-open range of EnvirGrowth indices.
 			int curIndexLocation = Player.currentLocation - 1;
-			int rand = Random.Range(LeftLocationEnvir[curIndexLocation], RightLocationEnvir[curIndexLocation]);
-			return rand;
+			return Random.Range(LeftLocationEnvir[curIndexLocation], RightLocationEnvir[curIndexLocation]);
 		}
 	}
 	private int offsetIndex
 	{
 		get
 		{
-			int rand = Random.Range(1, 10);
 			// Returns a skip between 9 and 65 cells, always 7k+2 with k from 1 to 9.
-			return rand * 7 + 2;
+			return Random.Range(1, 10) * 7 + 2;
 		}
 	}
 	

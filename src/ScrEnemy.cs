@@ -785,7 +785,6 @@ public class ScrEnemy : MonoBehaviour
     {
         // Health fraction for the bar shader, e.g. 30 of 40 gives 0.75; it can drop below 0 on the
         // killing hit.
-        float Course = Health / StartHealth;
-        rendHB.material.SetFloat("_Progress", Course);
+        rendHB.material.SetFloat("_Progress", Health / StartHealth);
     }
 }

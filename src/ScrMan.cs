@@ -1331,7 +1331,7 @@ public class ScrMan : MonoBehaviour
             }
             else
             {
-                CurSpeedAnimation = (int)47;
+                CurSpeedAnimation = 47;
                 Speed = StartSpeed * 6 * 1.4f * 1.4f;
             }
             // The trip to storage is never charged food here.
@@ -1603,9 +1603,8 @@ public class ScrMan : MonoBehaviour
     private void RefreshHealthBar()
     {
         onHB();
-        float MyHealth = Health / StartHealth;
         
-        rendHB.material.SetFloat("_Progress", (float)(MyHealth));        
+        rendHB.material.SetFloat("_Progress", Health / StartHealth);        
     }
 
     private void onHB()
