@@ -327,21 +327,21 @@ public class Car : Fabric
     // Needs two MovedType prefabs: [0] is shown on departure and [1] on return.
     if (setVehicle[indexApply].inAddition)  //для эффектов как двери в рейфе и автомате
     {
-      Transform insr1 = Instantiate(setVehicle[indexApply].MovedType[0]) as Transform;
-      insr1.parent = myRend.transform;
-      Transform insr2 = Instantiate(setVehicle[indexApply].MovedType[1]) as Transform;
-      insr2.parent = myRend.transform;
+      Transform downPart = Instantiate(setVehicle[indexApply].MovedType[0]) as Transform;
+      downPart.parent = myRend.transform;
+      Transform upPart = Instantiate(setVehicle[indexApply].MovedType[1]) as Transform;
+      upPart.parent = myRend.transform;
       currentVehicle.inAdditionLink = new GameObject[2];
-      currentVehicle.inAdditionLink[0] = zxTransform.Reset(insr1, true);
-      currentVehicle.inAdditionLink[1] = zxTransform.Reset(insr2, true);
+      currentVehicle.inAdditionLink[0] = zxTransform.Reset(downPart, true);
+      currentVehicle.inAdditionLink[1] = zxTransform.Reset(upPart, true);
       if (setVehicle[indexApply].runAnimation)
       {
-        Animation[] insr3 = insr1.GetComponentsInChildren<Animation>();
-        if (insr3 != null && insr3.Length > 0)
-          currentVehicle.SetDownAnim = insr3;
-        Animation[] insr4 = insr2.GetComponentsInChildren<Animation>();
-        if (insr4 != null && insr4.Length > 0)
-          currentVehicle.SetUpAnim = insr4;
+        Animation[] downAnims = downPart.GetComponentsInChildren<Animation>();
+        if (downAnims != null && downAnims.Length > 0)
+          currentVehicle.SetDownAnim = downAnims;
+        Animation[] upAnims = upPart.GetComponentsInChildren<Animation>();
+        if (upAnims != null && upAnims.Length > 0)
+          currentVehicle.SetUpAnim = upAnims;
       }
     }
     if (effectsPublic)
@@ -349,13 +349,13 @@ public class Car : Fabric
       bool genEf = !setVehicle[indexApply].fromGeneralEffects; //не общие эффекты, общие ссылки установить из статика
       // Index 0 is the departure effect and index 1 the return effect. The ordering matches
       // CurrentDown and CurrentUp.
-      Transform insr21 = genEf ? Instantiate(setVehicle[indexApply].EffectsGoing[0]) as Transform : Instantiate(GeneralGoingEffects[0]) as Transform;
-      insr21.parent = parentAddEffects;
-      Transform insr22 = genEf ? Instantiate(setVehicle[indexApply].EffectsGoing[1]) as Transform : Instantiate(GeneralGoingEffects[1]) as Transform;
-      insr22.parent = parentAddEffects;
+      Transform downEffect = genEf ? Instantiate(setVehicle[indexApply].EffectsGoing[0]) as Transform : Instantiate(GeneralGoingEffects[0]) as Transform;
+      downEffect.parent = parentAddEffects;
+      Transform upEffect = genEf ? Instantiate(setVehicle[indexApply].EffectsGoing[1]) as Transform : Instantiate(GeneralGoingEffects[1]) as Transform;
+      upEffect.parent = parentAddEffects;
       currentVehicle.inEffectsGoing = new GameObject[2];
-      currentVehicle.inEffectsGoing[0] = zxTransform.LocalPosCorrect(insr21);
-      currentVehicle.inEffectsGoing[1] = zxTransform.LocalPosCorrect(insr22);
+      currentVehicle.inEffectsGoing[0] = zxTransform.LocalPosCorrect(downEffect);
+      currentVehicle.inEffectsGoing[1] = zxTransform.LocalPosCorrect(upEffect);
     }
     currentVector.x = localPosIconDrive[indexApply].x;
     currentVector.z = localPosIconDrive[indexApply].z;

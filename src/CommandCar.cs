@@ -433,16 +433,16 @@ public class CommandCar : MonoBehaviour
                 if (flagAction)
                 {
                     startTrue = true;
-                    int Move = AllowableNumber(index);
+                    int quantity = AllowableNumber(index);
                     SoundManager.PlayGUI = msTrack.CarStartMove;
                     // Delivers quantity times DeliveryCount and charges quantity times cost.
-                    myCarCurrent.StartMovedCar(CarCommand[index].GetTypeRes, Move * CarCommand[index].GetCountTypeRes, CarCommand[index].GetCost * Move, CarCommand[index].TypeCostResources);
+                    myCarCurrent.StartMovedCar(CarCommand[index].GetTypeRes, quantity * CarCommand[index].GetCountTypeRes, CarCommand[index].GetCost * quantity, CarCommand[index].TypeCostResources);
                     ControlWindow.DisablePanel(3);
                     if (index == 0)
                     {
                         if (CarCommand[index].GetCount > -1)
                         {
-                            CarCommand[index].GetCount -= Move;
+                            CarCommand[index].GetCount -= quantity;
                         }
                         // Once the quest counter reaches zero the slot is removed.
                         if (CarCommand[index].GetCount == 0)

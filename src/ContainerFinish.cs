@@ -190,11 +190,11 @@ public class Copter : MonoBehaviour
       myInfoMoved.startPos = new Vector3(950f, 10f, 708f);  //коррекция координаты для встряски камеры
       yield return StartCoroutine(MovedObject.use.Translation(myInfoMoved, true)); //плавное движение от одной точки к другой
       myState = StateObjectMoved.StopEnd;
-      StartCoroutine(SnakeCamera());
+      StartCoroutine(ShakeCamera());
     }
     yield break;
   }
-  private IEnumerator SnakeCamera()
+  private IEnumerator ShakeCamera()
   {
     yield return StartCoroutine(pCor.use.Shake(Camera.main.transform, 0.5f));
     Destroy(gameObject);

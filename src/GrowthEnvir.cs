@@ -15,7 +15,7 @@ public class GrowthEnvir : MonoBehaviour
 	
 	Vector3 instTr = new Vector3(970f, 0f, 730f);
 	
-	int GetIndexEnvit
+	int GetIndexEnvir
 	{
 		get
 		{
@@ -65,7 +65,7 @@ public class GrowthEnvir : MonoBehaviour
             yield return new WaitForSeconds(delay);
 			if(Player.AllowedPerformInGame)
 			{
-				indexInstant = GetIndexEnvit;
+				indexInstant = GetIndexEnvir;
 				startIndex = GetStartFreeIndex;
 	            int i= startIndex;
 				curWidth = EnvirGrowth[indexInstant].pWidth;
@@ -83,7 +83,7 @@ public class GrowthEnvir : MonoBehaviour
 							// to InitStartSettings.
 							int indexInst = (i%2 == 0)?-i:i;
 	                        StartCoroutine(upScale(Instantiate(EnvirGrowth[indexInstant], instTr, Quaternion.identity) as myEnvir, indexInst));
-	                        indexInstant = GetIndexEnvit;
+	                        indexInstant = GetIndexEnvir;
 							curWidth = EnvirGrowth[indexInstant].pWidth;
 							curHeight = EnvirGrowth[indexInstant].pHeight;
 	                        countCurrent ++;
@@ -113,16 +113,16 @@ public class GrowthEnvir : MonoBehaviour
 	/// Grows the object from 10% to full scale in about 0.67 s and keeps its collider off until
 	/// then. The loop stops if the object is destroyed first.
 	/// </summary>
-	IEnumerator upScale(myEnvir linkTrans, int indexStart)
+	IEnumerator upScale(myEnvir envir, int indexStart)
     {
       	
-		Renderer renObj = linkTrans.getRend;
+		Renderer renObj = envir.getRend;
         renObj.enabled = false;
 		Transform upSc = renObj.transform;
 		
-        Collider myCol = linkTrans.collider;
+        Collider myCol = envir.collider;
         myCol.enabled = false;
-		linkTrans.InitStartSettings(indexStart);
+		envir.InitStartSettings(indexStart);
         Vector3 toV = upSc.localScale;
         Vector3 fromV = toV * scaleMyEnvirAppearanceSeed;
        
@@ -130,7 +130,7 @@ public class GrowthEnvir : MonoBehaviour
         float factor = 0.0f;
         float speed = 1.5f;
         renObj.enabled = true;
-		linkTrans = null;
+		envir = null;
 		renObj = null;	
 		
         while (factor < 1.0)

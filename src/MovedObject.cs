@@ -96,7 +96,7 @@ public class MovedObject : MonoBehaviour
 
 				float lastTime = Time.time;
 				Vector3 posDelta = Vector3.zero;
-				bool up = true, down = false, cange = false, stop = false;
+				bool up = true, down = false, changed = false, stop = false;
 				while(t < 1.0f) {
 					deltaT = Time.deltaTime;
 					if(t_ < 1.0f) {
@@ -111,12 +111,12 @@ public class MovedObject : MonoBehaviour
 					// random minTime..maxTime before the next hop.
 					if(!stop) {
 						if(up && ht < myInfo.myDragUp.maxHeight) {
-										cange = true;
+										changed = true;
 										ht += deltaT * myInfo.myDragUp.speedUp;
 						}
 								
 						if(down && ht > 0) {
-										cange = true;
+										changed = true;
 										ht -= deltaT * myInfo.myDragUp.speedUp;
 						}
 							
@@ -138,9 +138,9 @@ public class MovedObject : MonoBehaviour
 						
 					// Height is based at 2.5 and adds the hop only on frames where ht changed.
 					// Resting frames sit at 2.5.
-					posDelta.y = cange ? posDelta.y = 2.5f + ht : 2.5f;
+					posDelta.y = changed ? 2.5f + ht : 2.5f;
 					myInfo.myTrans.position = posDelta;
-					cange = false;
+					changed = false;
 					yield return null;
 				}
 

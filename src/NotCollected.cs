@@ -55,12 +55,12 @@ public class NotCollected : Fabric
 
 			public override string RetSaveInfo() {
 						if(myIconTree != null) {
-									string resA = myIconTree.GetInfoSave;
-									if(!string.IsNullOrEmpty(resA)) {
+									string iconInfo = myIconTree.GetInfoSave;
+									if(!string.IsNullOrEmpty(iconInfo)) {
 												// Saved as the index alone, or as the index, lW, the
 												// icon's data, and tW when the icon has something to
 												// save.
-												return (pIndex.ToString() + ControlLevel.lW + resA + ControlLevel.tW);
+												return (pIndex.ToString() + ControlLevel.lW + iconInfo + ControlLevel.tW);
 									}
 						}
 						return pIndex.ToString();

@@ -235,10 +235,10 @@ public class ScrEnemy : MonoBehaviour
                             // corner cell.
                             if (i - 1 > -1 && j - 1 > -1 && arPoints[i - 1, j - 1].Status == -1)
                             {
-                                Vector3 _MouseAbsolutePos = rPos;
-                                _MouseAbsolutePos.x -= 0.5f;
-                                _MouseAbsolutePos.z += 0.5f;
-                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(_MouseAbsolutePos.x, _MouseAbsolutePos.z)].Free)
+                                Vector3 cornerPos = rPos;
+                                cornerPos.x -= 0.5f;
+                                cornerPos.z += 0.5f;
+                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(cornerPos.x, cornerPos.z)].Free)
                                 {
                                     arPoints[i - 1, j - 1].Status = step + 1;
                                 }
@@ -246,10 +246,10 @@ public class ScrEnemy : MonoBehaviour
 
                             if (i - 1 > -1 && j + 1 < Weight && arPoints[i - 1, j + 1].Status == -1)
                             {
-                                Vector3 _MouseAbsolutePos = rPos;
-                                _MouseAbsolutePos.x += 0.5f;
-                                _MouseAbsolutePos.z += 0.5f;
-                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(_MouseAbsolutePos.x, _MouseAbsolutePos.z)].Free)
+                                Vector3 cornerPos = rPos;
+                                cornerPos.x += 0.5f;
+                                cornerPos.z += 0.5f;
+                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(cornerPos.x, cornerPos.z)].Free)
                                 {
                                     arPoints[i - 1, j + 1].Status = step + 1;
                                 }
@@ -257,10 +257,10 @@ public class ScrEnemy : MonoBehaviour
 
                             if (i + 1 < Height && j - 1 > -1 && arPoints[i + 1, j - 1].Status == -1)
                             {
-                                Vector3 _MouseAbsolutePos = rPos;
-                                _MouseAbsolutePos.x -= 0.5f;
-                                _MouseAbsolutePos.z -= 0.5f;
-                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(_MouseAbsolutePos.x, _MouseAbsolutePos.z)].Free)
+                                Vector3 cornerPos = rPos;
+                                cornerPos.x -= 0.5f;
+                                cornerPos.z -= 0.5f;
+                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(cornerPos.x, cornerPos.z)].Free)
                                 {
                                     arPoints[i + 1, j - 1].Status = step + 1;
                                 }
@@ -268,10 +268,10 @@ public class ScrEnemy : MonoBehaviour
 
                             if (i + 1 < Height && j + 1 < Weight && arPoints[i + 1, j + 1].Status == -1)
                             {
-                                Vector3 _MouseAbsolutePos = rPos;
-                                _MouseAbsolutePos.x += 0.5f;
-                                _MouseAbsolutePos.z -= 0.5f;
-                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(_MouseAbsolutePos.x, _MouseAbsolutePos.z)].Free)
+                                Vector3 cornerPos = rPos;
+                                cornerPos.x += 0.5f;
+                                cornerPos.z -= 0.5f;
+                                if (!_MatrixCell.mC[_MatrixCell.retIndexMatrix(cornerPos.x, cornerPos.z)].Free)
                                 {
                                     arPoints[i + 1, j + 1].Status = step + 1;
                                 }
@@ -432,18 +432,18 @@ public class ScrEnemy : MonoBehaviour
         CurStatus = EnemyStatus.Walk;
         int I = UnityEngine.Random.Range(0, Height);
         int J = UnityEngine.Random.Range(0, Weight);
-        bool resolut = true;
+        bool searching = true;
         if (MyMatrix.arPoints[I, J].Status == -1 && Vector3.Distance(StartPos, MyMatrix.arPoints[I, J].myPos) < Distance && CurPos != MyMatrix.arPoints[I, J].myPos)
         {
-            resolut = false;
+            searching = false;
         }
-        while (resolut)
+        while (searching)
         {
             I = UnityEngine.Random.Range(0, Height);
             J = UnityEngine.Random.Range(0, Weight);
             if (MyMatrix.arPoints[I, J].Status == -1 && Vector3.Distance(StartPos, MyMatrix.arPoints[I, J].myPos) < Distance && CurPos != MyMatrix.arPoints[I, J].myPos)
             {
-                resolut = false;
+                searching = false;
             }
         }
         SetDestination(MyMatrix.arPoints[I, J].myPos);

@@ -1493,7 +1493,7 @@ public class ScrMan : MonoBehaviour
         {
             if (Vector3.Distance(CurPos, arPointsNewStructure[tochecPos]) < 0.4f)
             {
-                bool bRifree = true;
+                bool bNotMoved = true;
                 for (int w = 0; w < Width; w++)
                 {
                     Vector3 posTelep = arPointsNewStructure[w];
@@ -1501,12 +1501,12 @@ public class ScrMan : MonoBehaviour
                     if (MyMatrix.IsGreen(posTelep))
                     {
                         TeleportInside(posTelep);
-                        bRifree = false;
+                        bNotMoved = false;
                         break;
                     }
                 }
 
-                if (bRifree)
+                if (bNotMoved)
                 {
                     for (int Last = 0; Last < Width; Last++)
                     {
@@ -1517,13 +1517,13 @@ public class ScrMan : MonoBehaviour
                         if (MyMatrix.IsGreen(posTelep))
                         {
                             TeleportInside(posTelep);
-                            bRifree = false;
+                            bNotMoved = false;
                             break;
                         }
                     }
                 }
 
-                if (bRifree)
+                if (bNotMoved)
                 {
                     Debug.LogError(name + " Телепортирован в рендом поз. Так как не найдена свободная точка для телепортации рядом с обьектом Curpos " + CurPos);
                     TelepInGoodPos();

@@ -91,11 +91,11 @@ public class myBonus : MonoBehaviour {
         // slots 3..5 are used.
         startIndex = countSp - count;
         // присваиваем каждой дочерней единице с обратным отсчётом значений 
-        int smoll = 0;
+        int charIndex = 0;
         for (int i = startIndex; i < countSp; ++i)
         {
-            ActiveNum(ref myNumInit[i], numerInit[smoll].ToString(), Red);// Загружаем очередную подключённую цифру
-            ++smoll;
+            ActiveNum(ref myNumInit[i], numerInit[charIndex].ToString(), Red);// Загружаем очередную подключённую цифру
+            ++charIndex;
             transNUm[i].localScale = oneVector;
         }
         // The plus sign takes the slot just left of the first digit; a six-digit positive value
