@@ -27,7 +27,7 @@ public class IconOnResources : myIcon {
 		}
 	}
 	
-	IEnumerator myStart(ScrMan myDoctor) {
+	IEnumerator myStart(ScrMan myMan) {
 		// The tea effect makes the job take a quarter of the time; for example, 8 s becomes 2 s.
 		float rate = !ScrMan.bEfTea ? 1f / DelaySlider : 1f / (DelaySlider * 0.25f);
 		float t = 0f;
@@ -36,7 +36,7 @@ public class IconOnResources : myIcon {
 			mySlider.fillAmount = 1f - t;
 			yield return null;
 		}
-		myDoctor.SetRandomDestination();
+		myMan.SetRandomDestination();
 		// A decor that clicked this icon takes priority over the serialized environment parent.
 		if (linkParent != null) {
 			linkParent.GetResourcesFinish();
