@@ -1331,7 +1331,7 @@ public class ScrMan : MonoBehaviour
             }
             else
             {
-                CurSpeedAnimation = (int)47;
+                CurSpeedAnimation = 47;
                 Speed = StartSpeed * 6 * 1.4f * 1.4f;
             }
             // The trip to storage is never charged food here.
@@ -1493,7 +1493,7 @@ public class ScrMan : MonoBehaviour
         {
             if (Vector3.Distance(CurPos, arPointsNewStructure[tochecPos]) < 0.4f)
             {
-                bool bRifree = true;
+                bool bNotMoved = true;
                 for (int w = 0; w < Width; w++)
                 {
                     Vector3 posTelep = arPointsNewStructure[w];
@@ -1501,12 +1501,12 @@ public class ScrMan : MonoBehaviour
                     if (MyMatrix.IsGreen(posTelep))
                     {
                         TeleportInside(posTelep);
-                        bRifree = false;
+                        bNotMoved = false;
                         break;
                     }
                 }
 
-                if (bRifree)
+                if (bNotMoved)
                 {
                     for (int Last = 0; Last < Width; Last++)
                     {
@@ -1517,13 +1517,13 @@ public class ScrMan : MonoBehaviour
                         if (MyMatrix.IsGreen(posTelep))
                         {
                             TeleportInside(posTelep);
-                            bRifree = false;
+                            bNotMoved = false;
                             break;
                         }
                     }
                 }
 
-                if (bRifree)
+                if (bNotMoved)
                 {
                     Debug.LogError(name + " Телепортирован в рендом поз. Так как не найдена свободная точка для телепортации рядом с обьектом Curpos " + CurPos);
                     TelepInGoodPos();
@@ -1603,9 +1603,8 @@ public class ScrMan : MonoBehaviour
     private void RefreshHealthBar()
     {
         onHB();
-        float MyHealth = Health / StartHealth;
         
-        rendHB.material.SetFloat("_Progress", (float)(MyHealth));        
+        rendHB.material.SetFloat("_Progress", Health / StartHealth);        
     }
 
     private void onHB()
