@@ -273,9 +273,8 @@ public class SaveLoad : MonoBehaviour
 	static InfoLine ToInfoLine(string info)
 	{
 		InfoLine line = new InfoLine();
-		string lW = ControlLevel.lW, tW = ControlLevel.tW;
-		line.SubInfo = info.Contains(lW);
-		string[] parts = info.Split(new string[] {lW, tW}, System.StringSplitOptions.None);
+		line.SubInfo = info.Contains(ControlLevel.lW);
+		string[] parts = info.Split(new string[] {ControlLevel.lW, ControlLevel.tW}, System.StringSplitOptions.None);
 		line.info = new int?[Mathf.Max(6, parts.Length)];
 		for(int i = 0; i < parts.Length; i++)
 			line.info[i] = ToInt(parts[i]);

@@ -964,7 +964,7 @@ public static bool SearchDoctor(myIcon scrSickMan, Vector3 correctPos) {
             }
         }
 
-        if(!(bool)ReturnMan) {
+        if(!ReturnMan) {
             SoundManager.PlayGUI = msTrack.NoneFreeMan;
         }
         return ReturnMan;
