@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The first scene's award managers with their prefabs, Init's effects and materials, StaticValues
-/// with the prefabs it loads, and location 1's objects (one of each kind a job starts from), under
-/// Init's location data that ControlLevel.StartLocation switches on.
+/// with the prefabs it loads, and location 1's objects (one of each kind that a part of the game
+/// starts from), under Init's location data that ControlLevel.StartLocation switches on.
 /// </summary>
 public static partial class Scene
 {
@@ -148,7 +148,7 @@ public static partial class Scene
 			Set(action, "timeAction", 2f);
 			Set(steps.GetValue(i), "nameStep", i == 0 ? "Set up" : "Repair");
 			Set(steps.GetValue(i), "myInfoTask", i == 0 ? IdentifierQuest.instalWaveDetectorCrash : IdentifierQuest.repairWaveDetector);
-			Set(steps.GetValue(i), "IdQuest", 11 + i);
+			Set(steps.GetValue(i), "IdQuest", (int)IdentifierQuest.instalWaveDetectorCrash + i);
 			Set(steps.GetValue(i), "QuestNameFinish", i == 0 ? "DetectorSet" : "DetectorRepair");
 			Set(steps.GetValue(i), "myInitAction", action);
 			Set(steps.GetValue(i), "changeMesh", new Mesh());
