@@ -17,7 +17,7 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	static List<AudioSource> listScene = new List<AudioSource>();
 	static Dictionary<msTrack, AudioClip> myClips = new Dictionary<msTrack, AudioClip>();
-	static bool offset = false;
+	static bool sceneMuted = false;
 
 	void Awake()
 	{
@@ -95,7 +95,7 @@ public class SoundManager : MonoBehaviour
 			if(!listScene.Contains(value))
 			{
 				listScene.Add(value);
-				value.mute = offset;
+				value.mute = sceneMuted;
 			}
 		}
 	}
@@ -106,7 +106,7 @@ public class SoundManager : MonoBehaviour
 	public static bool offsetListener
 	{
 		set {
-			offset = value;
+			sceneMuted = value;
 			listScene.RemoveAll(s => s == null);
 			foreach(AudioSource s in listScene)
 				s.mute = value;
