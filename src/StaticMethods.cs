@@ -8,7 +8,6 @@ using System;
 public class StaticMethods:MonoBehaviour {
 
     private float NextSecond;    //хранителище таймера
-    private float CurTime;       //хранителище времени
 
     public static ScrMan linkMan;   //префаб человека    
     private static int currentIndexMan; //текущий индекс создаваемого человека
@@ -93,8 +92,7 @@ public class StaticMethods:MonoBehaviour {
             }
         }
 
-        CurTime = Time.time; //обновить время
-        if (NextSecond < CurTime) {  //если прошла секунда - отработать активность окон
+        if (NextSecond < Time.time) {  //если прошла секунда - отработать активность окон
             NextSecond++;
             RefreshTimers();
         }
