@@ -568,9 +568,9 @@ public class ScrMyGui : MonoBehaviour
 					int tI = arInfo[i].NeedCount;
 					tLine.uilQWTarget.text = tI+string.Empty;
 					
-					switch((int)arInfo[i].nameQuest)
+					switch(arInfo[i].nameQuest)
 					{
-						case 0:
+						case InfoQuestPanel.eNamesPanel.DestroyBoxes:
 							tLine.uilQWCurrent.text = (ClsBox.CountDeadBoxes + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(211);
 							// A line below its target hides its complete mark; a line that reached it
@@ -582,7 +582,7 @@ public class ScrMyGui : MonoBehaviour
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 1:
+						case InfoQuestPanel.eNamesPanel.Depth:
 							tLine.uilQWCurrent.text = (ClsBox.DistanceToDown + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(212);
 							if(tI>ClsBox.DistanceToDown + arInfo[i].OldParameters)
@@ -592,7 +592,7 @@ public class ScrMyGui : MonoBehaviour
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 2:
+						case InfoQuestPanel.eNamesPanel.IronOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountIronOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(213);
 							if(tI>ClsBox.CountIronOre + arInfo[i].OldParameters)
@@ -602,7 +602,7 @@ public class ScrMyGui : MonoBehaviour
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 3:
+						case InfoQuestPanel.eNamesPanel.GoldOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountGoldOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(214);
 							if(tI>ClsBox.CountGoldOre + arInfo[i].OldParameters)
