@@ -469,11 +469,11 @@ public class ScrMainBox : MonoBehaviour
 			count *=10;
 			ClsBox.Score += count;
 
-			GameObject gontNum = Instantiate(ClsBox.uoNumber,posInstance, Quaternion.Euler(90,0,0)) as GameObject;
+			GameObject goNum = Instantiate(ClsBox.uoNumber,posInstance, Quaternion.Euler(90,0,0)) as GameObject;
 
 			float scaleBig = -0.5f;
 			scaleBig += (count * 0.003f);
-			gontNum.GetComponent<myBonus>().StartInit(count,string.Empty,scaleBig,5,1.7f);
+			goNum.GetComponent<myBonus>().StartInit(count,string.Empty,scaleBig,5,1.7f);
 
 			if (ScrMyGui.myThis != null){
 				ScrMyGui.myThis.SetScore(ClsBox.Score+string.Empty);
