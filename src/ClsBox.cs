@@ -404,7 +404,7 @@ public class ClsBox  {
 		}
 		
 		bool bNeedBreak = false;
-		int CinfLength = -1;
+		int CrossLength = -1;
 		//Find crossing lines
 		for(int k=0; k<lstAllClsGorizontBoxes.Count; k++){
             if (lstAllClsGorizontBoxes[k] == null) { continue; }
@@ -423,7 +423,7 @@ public class ClsBox  {
 							// anything longer goes to lstSixAndMore.
 							lstAllClsGorizontBoxes[k].Remove(lstAllClsGorizontBoxes[k][i]);
 							
-							CinfLength = lstAllClsGorizontBoxes[k].Count + lstAllClsVerticalBoxes[m].Count;
+							CrossLength = lstAllClsGorizontBoxes[k].Count + lstAllClsVerticalBoxes[m].Count;
 							
 							for(int p=0; p<lstAllClsVerticalBoxes[m].Count; p++)	{lstBuf.Add(lstAllClsVerticalBoxes[m][p]);}							
 							for(int p=0; p<lstAllClsGorizontBoxes[k].Count;  p++)	{lstBuf.Add(lstAllClsGorizontBoxes[k][p]);}
@@ -432,7 +432,7 @@ public class ClsBox  {
 							// skip them.
 							lstAllClsGorizontBoxes[k] = null;
 							lstAllClsVerticalBoxes[m] = null;
-							switch(CinfLength){								
+							switch(CrossLength){								
 								case 5: lstFive.Add(lstBuf); break;
 								default: lstSixAndMore.Add(lstBuf); break;
 							}
@@ -536,7 +536,7 @@ public class ClsBox  {
 	static List<List<ClsBox>> GetVerticalLines()
     {
         List<List<ClsBox>> AllLinesList = new List<List<ClsBox>>();
-        List<ClsBox> BoxSixList;
+        List<ClsBox> LineList;
         
         bool bNeedNew = true;
         
@@ -556,18 +556,18 @@ public class ClsBox  {
 				
                 if (bNeedNew)
                 {
-                    BoxSixList = new List<ClsBox>();
-                    BoxSixList.Add(arClsBoxes[i]);
-					BoxSixList.Add(arClsBoxes[i-8]);
-                    BoxSixList.Add(arClsBoxes[i-16]);
+                    LineList = new List<ClsBox>();
+                    LineList.Add(arClsBoxes[i]);
+					LineList.Add(arClsBoxes[i-8]);
+                    LineList.Add(arClsBoxes[i-16]);
 					
                     int curIndex = i;
                     while( curIndex + 8 < 64 && arClsBoxes[i].MyGroup ==  arClsBoxes[curIndex+8].MyGroup){
 						curIndex += 8;
-						BoxSixList.Add(arClsBoxes[curIndex]);                        
+						LineList.Add(arClsBoxes[curIndex]);                        
 					}
 					
-					AllLinesList.Add(BoxSixList);
+					AllLinesList.Add(LineList);
                 }
             }
         }
@@ -582,7 +582,7 @@ public class ClsBox  {
     {
         List<List<ClsBox>> AllLinesList = new List<List<ClsBox>>();
         {
-            List<ClsBox> BoxSixList;            
+            List<ClsBox> LineList;            
          
             for (int i = 2; i < arClsBoxes.Length; i++)
             {
@@ -591,19 +591,19 @@ public class ClsBox  {
 					 arClsBoxes[i].MyGroup == arClsBoxes[i - 2].MyGroup  && 
 					 i % 8 > 1)
                 {             
-                    BoxSixList = new List<ClsBox>();
+                    LineList = new List<ClsBox>();
                                         
-                    BoxSixList.Add(arClsBoxes[i]);
-					BoxSixList.Add(arClsBoxes[i-1]);
-                    BoxSixList.Add(arClsBoxes[i-2]);
+                    LineList.Add(arClsBoxes[i]);
+					LineList.Add(arClsBoxes[i-1]);
+                    LineList.Add(arClsBoxes[i-2]);
 					
                     // Extends the run rightward until the row ends. Advancing i past the run means
                     // that a run is recorded only once.
                     while ((i+1) % 8 != 0 && (int)arClsBoxes[i].MyGroup == (int)arClsBoxes[i+1].MyGroup){
                         i++;                        
-                        BoxSixList.Add(arClsBoxes[i]);
+                        LineList.Add(arClsBoxes[i]);
                     }
-                    AllLinesList.Add(BoxSixList);
+                    AllLinesList.Add(LineList);
                     
                 }
             }
@@ -1185,20 +1185,20 @@ static void AddCompleteMatch(){
     /// </summary>
     static bool SearchMatch3(bool[] arGroup)
     {
-        int Temp = 0;
+        int CountInRow = 0;
         for (int i = 0; i < arGroup.Length; i++)
         {
             if (arGroup[i])
             {
-                Temp++;
-                if (Temp > 2)
+                CountInRow++;
+                if (CountInRow > 2)
                 {
                     return true;
                 }
             }
             else
             {
-                Temp = 0;
+                CountInRow = 0;
             }
         }
 
