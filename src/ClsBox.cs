@@ -449,11 +449,9 @@ public class ClsBox  {
 		}
 		
 		//-+-Sample-+-
-		int num;	
 		for(int k=0; k<lstAllClsGorizontBoxes.Count; k++){
             if (lstAllClsGorizontBoxes[k] == null) { continue; }
-		  	num = lstAllClsGorizontBoxes[k].Count;
-            switch (num) {                
+            switch (lstAllClsGorizontBoxes[k].Count) {                
                 case 3: lstThree.Add(lstAllClsGorizontBoxes[k]); break;
                 case 4: lstFour.Add(lstAllClsGorizontBoxes[k]); break;
                 case 5: lstFive.Add(lstAllClsGorizontBoxes[k]); break;
@@ -464,8 +462,7 @@ public class ClsBox  {
 		//-----Vertical-----
 		for(int k=0; k<lstAllClsVerticalBoxes.Count; k++){
             if (lstAllClsVerticalBoxes[k] == null) { continue; }
-		  	num = lstAllClsVerticalBoxes[k].Count;
-            switch (num) {                
+            switch (lstAllClsVerticalBoxes[k].Count) {                
                 case 3: lstThree.Add(lstAllClsVerticalBoxes[k]); break;
                 case 4: lstFour.Add(lstAllClsVerticalBoxes[k]); break;
                 case 5: lstFive.Add(lstAllClsVerticalBoxes[k]); break;
@@ -599,7 +596,7 @@ public class ClsBox  {
 					
                     // Extends the run rightward until the row ends. Advancing i past the run means
                     // that a run is recorded only once.
-                    while ((i+1) % 8 != 0 && (int)arClsBoxes[i].MyGroup == (int)arClsBoxes[i+1].MyGroup){
+                    while ((i+1) % 8 != 0 && arClsBoxes[i].MyGroup == arClsBoxes[i+1].MyGroup){
                         i++;                        
                         LineList.Add(arClsBoxes[i]);
                     }
