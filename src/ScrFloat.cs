@@ -556,9 +556,9 @@ public class ScrFloat : MonoBehaviour
     {
         if (ToFloat)
         {
-            Vector3 fff = myTrans.position;
-            fff.y += 1;
-            FX_FloatSplash.transform.position = fff;
+            Vector3 posFloat = myTrans.position;
+            posFloat.y += 1;
+            FX_FloatSplash.transform.position = posFloat;
             FX_FloatSplash.Play();
             TimeEndFX_FloatSplash = Time.time + 2.0f;
         }
@@ -566,9 +566,9 @@ public class ScrFloat : MonoBehaviour
         {
             if (!FX_FloatSplash.isPlaying)
             {
-                Vector3 www = renHook.transform.position;
-                www.y += 2;
-                FX_FloatSplash.transform.position = www;
+                Vector3 posHook = renHook.transform.position;
+                posHook.y += 2;
+                FX_FloatSplash.transform.position = posHook;
                 FX_FloatSplash.Play();
                 TimeEndFX_FloatSplash = Time.time + 2.0f;
             }
@@ -1183,12 +1183,12 @@ public class ScrFloat : MonoBehaviour
 
             bCatch = true;
 
-            Vector3 ymOne = myTrans.position;
-            ymOne.y = -10;
+            Vector3 posSplashConst = myTrans.position;
+            posSplashConst.y = -10;
 
 
             FX_FloatSplashConst.transform.parent = null;
-            FX_FloatSplashConst.transform.position = ymOne;
+            FX_FloatSplashConst.transform.position = posSplashConst;
             FX_FloatSplashConst.transform.localEulerAngles = Vector3.zero;
 
             FX_FloatSplashConst.enableEmission = true;
