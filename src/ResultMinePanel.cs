@@ -29,25 +29,25 @@ public class ResultMinePanel : MonoBehaviour {
 	
 	IEnumerator startCounter(int startPoints)
 	{
-		int tr = 0;
+		int coins = 0;
 		
 		yield return new WaitForSeconds(1);
 		
-		float k = Skill.geology;
+		float geology = Skill.geology;
 		
 		// With geology 1.5 the step is ceil(24*1.5)=36, so the shown count can differ from the
 		// coins actually credited.
-		int _kef = k > 1 ? Mathf.CeilToInt(kef * k) : kef;
+		int _kef = geology > 1 ? Mathf.CeilToInt(kef * geology) : kef;
 		
 		// A remainder below one step is not counted as a coin; the label is then forced to
 		// 0.
 		while(startPoints >= _kef)
 		{
 			startPoints -= _kef;
-			tr ++;
+			coins ++;
 			
 			linkLabel[0].text = startPoints.ToString();
-			linkLabel[3].text = tr.ToString();
+			linkLabel[3].text = coins.ToString();
 			
 			yield return new WaitForSeconds(0.019f);
 		}
@@ -82,8 +82,7 @@ public class ResultMinePanel : MonoBehaviour {
 			Localize();
 		}
 		
-		UILabel useCountLabel = linkLabel[6];
-		useCountLabel.text = linkLabel[0].text = pointsCount.ToString();
+		linkLabel[6].text = linkLabel[0].text = pointsCount.ToString();
 		
 		linkLabel[1].text = countIron.ToString();
 		linkLabel[2].text = countGolds.ToString();
