@@ -179,18 +179,18 @@ public class ScrObelisk : MonoBehaviour
     /// </summary>
     private void SearchCombination()
     {
-        bool MayDo = false;
+        bool AnyInRun = false;
 
         int i;
         for (i = 0; i < arObelisk.Length; i++)
             if (arObelisk[i].InRun)
             {
-                MayDo = true;
+                AnyInRun = true;
                 break;
             }
 
 
-        if (!MayDo)
+        if (!AnyInRun)
         {
             bool WinCoombination = true;
             for (i = 0; i < arObelisk.Length; i++)
@@ -294,14 +294,14 @@ public class ScrObelisk : MonoBehaviour
             if (Physics.Raycast(r, out hit, 100, 1 << 23))
                 if (Input.GetMouseButtonUp(0))
                 {
-                    string curTag = hit.collider.name;
+                    string curName = hit.collider.name;
 
-                    if (curTag == "Exit")
+                    if (curName == "Exit")
                     {
                         SoundManager.PlayGUI = msTrack.clickButton;
                         StaticMethods.DeActivObelisk(true);
                     }
-                    else if (curTag == "Complete")
+                    else if (curName == "Complete")
                     {
                         // Skips the puzzle: the game counts as won without matching the codes.
                         bGameWin = true;
@@ -313,11 +313,11 @@ public class ScrObelisk : MonoBehaviour
                     {
                         SoundManager.PlayGUI = msTrack.MGObeliskMove;
 
-                        if (curTag == "O1")
+                        if (curName == "O1")
                             Press(0);
-                        else if (curTag == "O2")
+                        else if (curName == "O2")
                             Press(1);
-                        else if (curTag == "O3")
+                        else if (curName == "O3")
                             Press(2);
                         else
                             Debug.LogError("LannoNia Неизвестный обьект с тегом " + hit.collider.tag + " и именем " + hit.collider.name);
