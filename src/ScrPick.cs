@@ -43,8 +43,7 @@ public class ScrPick : MonoBehaviour
 			break;
 		}
 		num++;
-		Vector2 tV2 = new Vector2 (x, y);
-		renderer.material.SetTextureOffset ("_MainTex", tV2);
+		renderer.material.SetTextureOffset ("_MainTex", new Vector2 (x, y));
 	}	
 	private float x;
 	private float y;

@@ -30,8 +30,7 @@ public class ScrStone : MonoBehaviour {
 		}
 		float z = Random.Range(-80,-32);
 		
-		Vector3 newPos = new Vector3(x, myY, z);
-		myTrans.position = newPos;
+		myTrans.position = new Vector3(x, myY, z);
 	}
 	
 	void Update () {
