@@ -344,8 +344,8 @@ public class GUIProductionMini : MonoBehaviour
 				{
 					// The drop target's Suffix is the product index, taken from the "El_" + index
 					// names given in CreateElements.
-					int Elements = myGameMini[indexCurrentMiniGame].usedProducts[info.Suffix].GetInteract(indexCurrentTouch);
-					if(Elements > -1)
+					int resultId = myGameMini[indexCurrentMiniGame].usedProducts[info.Suffix].GetInteract(indexCurrentTouch);
+					if(resultId > -1)
 					{
 						#region tapolop
 						Vector3 newPos = currentElements[indexCurrentTouch].PosGet;
@@ -354,7 +354,7 @@ public class GUIProductionMini : MonoBehaviour
 						// id.
 						currentElements[info.Suffix].ElementsDestroy();
 						currentElements[indexCurrentTouch].ElementsDestroy();
-						AddElementsInMiniGame(true, Elements, myGameMini[indexCurrentMiniGame].usedProducts[Elements].nameIconProduct, newPos, myGameMini[indexCurrentMiniGame].usedProducts[Elements].strName);
+						AddElementsInMiniGame(true, resultId, myGameMini[indexCurrentMiniGame].usedProducts[resultId].nameIconProduct, newPos, myGameMini[indexCurrentMiniGame].usedProducts[resultId].strName);
 						#endregion
 						// Runs after the result has been stored, so
 						// currentElements[indexCurrentTouch] refers to the slot that is current at
@@ -362,13 +362,13 @@ public class GUIProductionMini : MonoBehaviour
 						Instantiate(Init.GetEffects(12), currentElements[indexCurrentTouch].cachedTransform.position, Quaternion.identity);
 						// FinishCurrentGame makes sure the finish sequence starts only once per
 						// game.
-						if(myGameMini[indexCurrentMiniGame].usedProducts[Elements].FinishProduct && !FinishCurrentGame)
+						if(myGameMini[indexCurrentMiniGame].usedProducts[resultId].FinishProduct && !FinishCurrentGame)
 						{
 							FinishCurrentGame = true;
 							SoundManager.PlayGUI = msTrack.MGProductMixFinal;
 							StartingMiniGame = false;
-							FinishElements = currentElements[Elements].cachedTransform.gameObject;
-							_SetNameElement = currentElements[Elements].descriptName;
+							FinishElements = currentElements[resultId].cachedTransform.gameObject;
+							_SetNameElement = currentElements[resultId].descriptName;
 							ShowPanel = false;
 							MessageControl.Show(LangXML.Label(361) + BalanceBonus + "$", 3.5f);
 							StartCoroutine(FinisProccesCurrentGame());
@@ -598,7 +598,7 @@ public class GUIProductionMini : MonoBehaviour
 	{
 		ClearElementsGroup();
 		int curIndex = 0;
-		const int Splace = 2;
+		const int PlaceStep = 2;
 		int maxIndex = positionInitializeElements.Length - 1;
 		
 		bool isPlay = Application.isPlaying;
@@ -615,15 +615,15 @@ public class GUIProductionMini : MonoBehaviour
 				{
 					// Each start product goes to one of two neighboring slots. The base index
 					// moves by 2 and wraps to 0 before it could pass the last position.
-					AddElementsInMiniGame(true, false, i, MG.usedProducts[i].nameIconProduct, positionInitializeElements[Random.Range(curIndex, curIndex + Splace)], MG.usedProducts[i].strName);
+					AddElementsInMiniGame(true, false, i, MG.usedProducts[i].nameIconProduct, positionInitializeElements[Random.Range(curIndex, curIndex + PlaceStep)], MG.usedProducts[i].strName);
 				}
 				else
 				{
-					AddElementsInMiniGame(i, MG.usedProducts[i].nameIconProduct, positionInitializeElements[Random.Range(curIndex, curIndex + Splace)], MG.usedProducts[i].strName);
+					AddElementsInMiniGame(i, MG.usedProducts[i].nameIconProduct, positionInitializeElements[Random.Range(curIndex, curIndex + PlaceStep)], MG.usedProducts[i].strName);
 				}	
 				
-				curIndex += Splace;
-				if(curIndex + Splace > maxIndex) curIndex = 0;
+				curIndex += PlaceStep;
+				if(curIndex + PlaceStep > maxIndex) curIndex = 0;
 			}
 		}
 	}
