@@ -565,8 +565,8 @@ public class ScrMyGui : MonoBehaviour
 						break;
 					}
 					
-					int tI = arInfo[i].NeedCount;
-					tLine.uilQWTarget.text = tI+string.Empty;
+					int needCount = arInfo[i].NeedCount;
+					tLine.uilQWTarget.text = needCount+string.Empty;
 					
 					switch(arInfo[i].nameQuest)
 					{
@@ -575,7 +575,7 @@ public class ScrMyGui : MonoBehaviour
 							tLine.uilName.text = LangXML.Label(211);
 							// A line below its target hides its complete mark; a line that reached it
 							// shows the mark again.
-							if(tI>ClsBox.CountDeadBoxes + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountDeadBoxes + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
@@ -585,7 +585,7 @@ public class ScrMyGui : MonoBehaviour
 						case InfoQuestPanel.eNamesPanel.Depth:
 							tLine.uilQWCurrent.text = (ClsBox.DistanceToDown + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(212);
-							if(tI>ClsBox.DistanceToDown + arInfo[i].OldParameters)
+							if(needCount>ClsBox.DistanceToDown + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
@@ -595,7 +595,7 @@ public class ScrMyGui : MonoBehaviour
 						case InfoQuestPanel.eNamesPanel.IronOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountIronOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(213);
-							if(tI>ClsBox.CountIronOre + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountIronOre + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
@@ -605,7 +605,7 @@ public class ScrMyGui : MonoBehaviour
 						case InfoQuestPanel.eNamesPanel.GoldOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountGoldOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(214);
-							if(tI>ClsBox.CountGoldOre + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountGoldOre + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
