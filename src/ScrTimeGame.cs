@@ -68,10 +68,10 @@ public class ScrTimeGame : MonoBehaviour{
 		int t = 0;
 		// Text is right-aligned: leading slots are hidden when shorter than five characters.
 		// Longer text, such as over 99 minutes, would run past the sprites.
-		int vet = 5-text.Length;
+		int countHidden = 5-text.Length;
 		
 		for(int i =0; i< 5; i++){
-			if(i < vet){
+			if(i < countHidden){
 				myNumInit[i].enabled = false;
 				continue;
 			}
