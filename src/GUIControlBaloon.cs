@@ -26,7 +26,7 @@ public class GUIControlBaloon : MonoBehaviour {
 	[HideInInspector]private UISprite[] iconEtapCur;
 	[HideInInspector][SerializeField]private UISlider myProgress;
 	
-	private int buf = -1; 
+	private int pressedArrow = -1; 
 	
 	[SerializeField]
 	[HideInInspector]private UISlicedSprite[] ButtonControl;
@@ -81,12 +81,12 @@ public class GUIControlBaloon : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// buf is stored before the check, so an index outside 0–3 or a move already in progress is
+	/// pressedArrow is stored before the check, so an index outside 0–3 or a move already in progress is
 	/// ignored.
 	/// </summary>
 	private void StartMovedBaloon(int index)
 	{
-			buf = index;
+			pressedArrow = index;
 			if(correct) {
 			_stateArrow = false;
 			
@@ -149,7 +149,7 @@ public class GUIControlBaloon : MonoBehaviour {
 	private void ClearData()
 	{
 		procces = false;
-		buf = -1;
+		pressedArrow = -1;
 		ClearCountInputArrow.CopyTo(CountInputArrow, 0);
 		_setValue = 0;
 		// Exactly five stage stars are reset, so iconEtapCur needs at least five entries.
@@ -167,7 +167,7 @@ public class GUIControlBaloon : MonoBehaviour {
 	
 	
 	private bool correct {
-		get { return buf > -1 && buf < 4 && !procces; }
+		get { return pressedArrow > -1 && pressedArrow < 4 && !procces; }
 	}
 	
 	private float _setValue
