@@ -526,7 +526,6 @@ public class ScrMyGui : MonoBehaviour
 		if(arInfo != null)
 		{
 			LinesPanel tLine = null;
-			Vector3 tv;
 			bool bEnd = true;
 			for(int i = 0; i < LinesPanel.arPanels.Length;i++)
 			{
@@ -543,24 +542,20 @@ public class ScrMyGui : MonoBehaviour
 					switch(i)
 					{
 					case 0:
-						tv = tLine.goQWPanel.transform.localPosition;
 						// The position is written only when it differs from the slot.
-						if(tv != vecQWPanel2)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel2)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel2;
 						break;
 					case 1:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel3)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel3)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel3;
 						break;
 					case 2:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel1)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel1)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel1;
 						break;
 					case 3:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel4)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel4)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel4;
 						break;
 					}
