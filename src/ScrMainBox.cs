@@ -92,9 +92,7 @@ public class ScrMainBox : MonoBehaviour
 				ScrBox _scrBox = ClsBox.GetScrBonus();
                 if (_scrBox != null)
                 {
-					int num = _scrBox.MyNum;
-
-					Vector3 _pos = ClsBox.arClsBoxes[num].myPos;
+					Vector3 _pos = ClsBox.arClsBoxes[_scrBox.MyNum].myPos;
 					_pos.y += 0.5f;
 					_pos.z -= 1;
                     ClsBox.goMouseForBonus = Instantiate(Resources.Load("Prefab/DeepDive/Mouse"), _pos, Quaternion.identity) as GameObject;
