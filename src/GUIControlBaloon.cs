@@ -40,11 +40,11 @@ public class GUIControlBaloon : MonoBehaviour {
 	{
 		
 		get {
-			return use._setValue;
+			return use._progressValue;
 		}
 		
 		set {
-			use._setValue = value;
+			use._progressValue = value;
 		}
 	}
 	
@@ -151,7 +151,7 @@ public class GUIControlBaloon : MonoBehaviour {
 		procces = false;
 		pressedArrow = -1;
 		ClearCountInputArrow.CopyTo(CountInputArrow, 0);
-		_setValue = 0;
+		_progressValue = 0;
 		// Exactly five stage stars are reset, so iconEtapCur needs at least five entries.
 		iconEtapCur[0].spriteName = "Upgrade_star_na";
 		iconEtapCur[1].spriteName = "Upgrade_star_na";
@@ -170,7 +170,7 @@ public class GUIControlBaloon : MonoBehaviour {
 		get { return pressedArrow > -1 && pressedArrow < 4 && !procces; }
 	}
 	
-	private float _setValue
+	private float _progressValue
 	{
 		get{return myProgress.sliderValue;}
 		set{myProgress.sliderValue = value;}
