@@ -526,7 +526,6 @@ public class ScrMyGui : MonoBehaviour
 		if(arInfo != null)
 		{
 			LinesPanel tLine = null;
-			Vector3 tv;
 			bool bEnd = true;
 			for(int i = 0; i < LinesPanel.arPanels.Length;i++)
 			{
@@ -543,69 +542,65 @@ public class ScrMyGui : MonoBehaviour
 					switch(i)
 					{
 					case 0:
-						tv = tLine.goQWPanel.transform.localPosition;
 						// The position is written only when it differs from the slot.
-						if(tv != vecQWPanel2)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel2)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel2;
 						break;
 					case 1:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel3)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel3)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel3;
 						break;
 					case 2:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel1)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel1)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel1;
 						break;
 					case 3:
-						tv = tLine.goQWPanel.transform.localPosition;
-						if(tv != vecQWPanel4)
+						if(tLine.goQWPanel.transform.localPosition != vecQWPanel4)
 							tLine.goQWPanel.transform.localPosition = vecQWPanel4;
 						break;
 					}
 					
-					int tI = arInfo[i].NeedCount;
-					tLine.uilQWTarget.text = tI+string.Empty;
+					int needCount = arInfo[i].NeedCount;
+					tLine.uilQWTarget.text = needCount+string.Empty;
 					
-					switch((int)arInfo[i].nameQuest)
+					switch(arInfo[i].nameQuest)
 					{
-						case 0:
+						case InfoQuestPanel.eNamesPanel.DestroyBoxes:
 							tLine.uilQWCurrent.text = (ClsBox.CountDeadBoxes + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(211);
 							// A line below its target hides its complete mark; a line that reached it
 							// shows the mark again.
-							if(tI>ClsBox.CountDeadBoxes + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountDeadBoxes + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 1:
+						case InfoQuestPanel.eNamesPanel.Depth:
 							tLine.uilQWCurrent.text = (ClsBox.DistanceToDown + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(212);
-							if(tI>ClsBox.DistanceToDown + arInfo[i].OldParameters)
+							if(needCount>ClsBox.DistanceToDown + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 2:
+						case InfoQuestPanel.eNamesPanel.IronOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountIronOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(213);
-							if(tI>ClsBox.CountIronOre + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountIronOre + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
 							}
 							else tLine.goQwestComplete.active = true;
 							break;
-						case 3:
+						case InfoQuestPanel.eNamesPanel.GoldOre:
 							tLine.uilQWCurrent.text = (ClsBox.CountGoldOre + arInfo[i].OldParameters) + string.Empty;
 							tLine.uilName.text = LangXML.Label(214);
-							if(tI>ClsBox.CountGoldOre + arInfo[i].OldParameters)
+							if(needCount>ClsBox.CountGoldOre + arInfo[i].OldParameters)
 							{
 								tLine.goQwestComplete.active = false;
 								bEnd = false;
