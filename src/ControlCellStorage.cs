@@ -101,10 +101,10 @@ public class ControlCellStorage : MonoBehaviour {
 	public void CorrectStorage(){
 		// Without a vehicle the first button object is hidden for cells that have a buy button.
 		if(myTypeStorage.GetBuyButton && !Car.enableVehicle) myColBut[0].gameObject.SetActiveRecursively(false);
-		int tmp = Player.GetCount(GetTypeIndex); bool tmp2 = (tmp>0?false:true);  myCounter.text = tmp.ToString();
+		int count = Player.GetCount(GetTypeIndex); bool empty = (count>0?false:true);  myCounter.text = count.ToString();
 		// EnSettings runs only when the empty state changes, so the alpha and collider changes are
 		// not repeated each time.
-		if(tmp2 != FalseEnable){ FalseEnable = tmp2; EnSettings(FalseEnable);}
+		if(empty != FalseEnable){ FalseEnable = empty; EnSettings(FalseEnable);}
 		// Resets hover text to price and food labels, because the cell may reopen while still
 		// marked as hovered.
 		OnHoverCell = false;
