@@ -184,24 +184,24 @@ public class ControlCellStorage : MonoBehaviour {
 		myCounter.text = countValue.ToString();
 		// 2 means both buy and use buttons are kept; otherwise the unused button is destroyed and
 		// the arrays are shrunk to one entry.
-		int tmp = myTypeStorage.GetBuyButton && myTypeStorage.GetUseButton?2:1;
-		string meshS = indexInfoPlayerStorage.ToString();
-		if(tmp == 2) {
+		int countButtons = myTypeStorage.GetBuyButton && myTypeStorage.GetUseButton?2:1;
+		string indexName = indexInfoPlayerStorage.ToString();
+		if(countButtons == 2) {
 			// Button names carry the prefix and resource index, so click handlers can tell buy
 			// from use and find the product.
-			myColBut[0].name = "By_"+meshS; myColBut[1].name = "Us_"+meshS;
+			myColBut[0].name = "By_"+indexName; myColBut[1].name = "Us_"+indexName;
 			if(myTypeStorage.GetBuyButton) SetLabelBut = myTypeStorage.GetCost + " $";
 			if(myTypeStorage.GetUseFood>0) SetLabelUseBut = myTypeStorage.GetUseFood + LangXML.Label(555);
 		} else{
-			GameObject tmpObject = myTypeStorage.GetUseButton? myColBut[0].gameObject:myColBut[1].gameObject;
+			GameObject unusedButton = myTypeStorage.GetUseButton? myColBut[0].gameObject:myColBut[1].gameObject;
 			// When only use is kept, its collider and background move to slot 0 before the resize
 			// drops slot 1.
 			if(myTypeStorage.GetUseButton){ myColBut[0] = myColBut[1]; myBackgroundInput[0] = myBackgroundInput[1];
 				if(myTypeStorage.GetUseFood>0) SetLabelUseBut = myTypeStorage.GetUseFood + LangXML.Label(555);
 			}else if(myTypeStorage.GetBuyButton) SetLabelBut = myTypeStorage.GetCost + " $";
 			System.Array.Resize(ref myColBut,1); System.Array.Resize(ref myBackgroundInput,1);
-			myColBut[0].name = myTypeStorage.GetBuyButton?"By_"+meshS:"Us_"+meshS;
-			Object.Destroy(tmpObject);
+			myColBut[0].name = myTypeStorage.GetBuyButton?"By_"+indexName:"Us_"+indexName;
+			Object.Destroy(unusedButton);
 		}
 		IconButton.spriteName = myTypeStorage.GetIconName; SetName();
 		// Registers the cell under its index, so an open storage updates it when the start count is
