@@ -63,18 +63,17 @@ public class ControlCellShop : MonoBehaviour{
 		// 1, overriding the resource check.
 		if(IdQuest == -1) {
 			if(LabelShow!=0 && myCellShop.TrueUse && Car.enableVehicle){
-				bool tmp = myCellShop.IndexMeshChange == Init.currentMeshCar; LabelShow = -1;
+				bool currentMesh = myCellShop.IndexMeshChange == Init.currentMeshCar; LabelShow = -1;
 				// Only vehicle cells reach here; the current mesh shows label 2, and buying stays
 				// blocked only when SetUseBuy is on and the mesh is current or carShop is above
 				// zero.
-				if(tmp) LabelShow = 2; if(Car.Moved) Car.UpdateShopAfterOpen = true; FalseBuy = myCellShop.SetUseBuy && (tmp || Init.carShop>0);
+				if(currentMesh) LabelShow = 2; if(Car.Moved) Car.UpdateShopAfterOpen = true; FalseBuy = myCellShop.SetUseBuy && (currentMesh || Init.carShop>0);
 				if(myCellShop.SetUseBuy){
 					if(objectRequired != null) objectRequired.SetActiveRecursively(false);
 				}
 			}
 		} else {
-			bool tmp2 = EditorJobs.idAcceptingQuest(IdQuest);
-			if(!tmp2){
+			if(!EditorJobs.idAcceptingQuest(IdQuest)){
 				LabelShow = 1;
 				if(objectRequired != null) objectRequired.SetActiveRecursively(false);
 				FalseBuy = true;
