@@ -155,7 +155,7 @@ public class ControlKitchen : MonoBehaviour {
 		// The slider resumes at the share already done; 10 s recipe with 4 s left starts at 0.6
 		// and fills over 4 s. Zero remaining time gives an infinite rate and finishes in one
 		// frame.
-		float time = timeRemaining; float rate = 1 / time; float t = 0.05f; float startValue = 1-(timeRemaining/KitchenRecipe[index].timeRecipeComplete);
+		float rate = 1 / timeRemaining; float t = 0.05f; float startValue = 1-(timeRemaining/KitchenRecipe[index].timeRecipeComplete);
 		while (t < 1){
 			t += Time.deltaTime*rate;
 			KitchenRecipe[index].ValueSlider = Mathf.Lerp(startValue, 1, t);
@@ -232,9 +232,7 @@ public class ControlKitchen : MonoBehaviour {
 		// Missing ingredients flash the short counter red; GetFirstCorrect and GetTwoCorrect are
 		// true when that resource is short.
 		if(!state && !KitchenRecipe[index].PulsColorCount) {
-			bool tmp1 = KitchenRecipe[index].GetFirstCorrect;
-			bool tmp2 = KitchenRecipe[index].GetTwoCorrect;
-			StartCoroutine(PulsColor(tmp1,tmp2,index));
+			StartCoroutine(PulsColor(KitchenRecipe[index].GetFirstCorrect,KitchenRecipe[index].GetTwoCorrect,index));
 		}
 		// All recipes refresh, since they may share ingredients with the one just used.
 		for(int i =0; i<KitchenRecipe.Length; i++){
