@@ -206,11 +206,11 @@ public class ControlStorage : MonoBehaviour
 				int countR = countCash(Player.GetCount(indexResources));
 				Player.AddCount(indexResources, -countR);
 
-				bool boolvarsaleAction = myCellStorage[indexResources].CurrentSale;
+				bool saleAction = myCellStorage[indexResources].CurrentSale;
 				// The sale flag is read before AddMoneyFromStorage so the sale multiplier and the
 				// sale counters use the same value.
-				AddMoneyFromStorage(GetCostType(indexResources, countR), boolvarsaleAction);
-				if (boolvarsaleAction)
+				AddMoneyFromStorage(GetCostType(indexResources, countR), saleAction);
+				if (saleAction)
 				{
 					Player.SellActionProduct += countR;
 					EditorJobs.RegisterPerformAction("SaleByC", countR);
@@ -308,14 +308,14 @@ public class ControlStorage : MonoBehaviour
 			myCellStorage[indexResources].CorrectStorage();
 		else if (ExtendedTypeRes(indexResources))
 		{
-			int tekc = Player.GetCount(indexResources);
-			if (tekc > 0)
+			int count = Player.GetCount(indexResources);
+			if (count > 0)
 			{
 				int indexIcon = IndexTypeList(indexResources);
 				if (indexIcon > -1)
 				{
 					string nameres = ((GameResources)indexResources).ToString();
-					mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, tekc);
+					mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, count);
 				}
 			}
 		}
