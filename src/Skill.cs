@@ -62,8 +62,8 @@ public class Skill : MonoBehaviour {
 	/// </summary>
 	public static bool state(TypeSkill mySkill)
 	{
-		int nameSkill = (int)mySkill;
-		return (nameSkill>-1)?state(nameSkill):false;
+		int indexSkill = (int)mySkill;
+		return (indexSkill>-1)?state(indexSkill):false;
 	}
 	public static int thrift
 	{
