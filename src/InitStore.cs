@@ -93,7 +93,7 @@ public class InitStore : InitNGUIObject
 	int lastPersona = -1;
 	
 	bool ProblemPersona = false;
-	bool Lc = false;
+	bool isLocalize = false;
 	int i = 0, indexStore = 0;
 
 	float timeDelay = 0;
@@ -257,13 +257,12 @@ public class InitStore : InitNGUIObject
 	
 	void InitMessage(int index)
 	{
-		int useIndex = myStoreGame[indexStore].message[index].IndexMessage;
-		Description.text = LangXML.Label(useIndex);
+		Description.text = LangXML.Label(myStoreGame[indexStore].message[index].IndexMessage);
 
 		// The button caption is localised only on the first message shown by this instance.
-		if(!Lc)
+		if(!isLocalize)
 		{
-			Lc = true;
+			isLocalize = true;
 			button.text = LangXML.Label(419);
 		}
 		
