@@ -19,9 +19,9 @@ public class InitQuts : InitNGUIObject {	//Для квестов
   #region Quest Input Accept
   public void AcceptInput(){
     DeactiveAccept();  
-    Transform _pr=ActiveAccept.transform.FindChild("Arrow");
-    if (_pr) {
-       Destroy(_pr.gameObject);
+    Transform arrow=ActiveAccept.transform.FindChild("Arrow");
+    if (arrow) {
+       Destroy(arrow.gameObject);
     }
   // CountCondition is -1 until a task is shown, so this loop does nothing before InitObject.
   for (int i = 0; i < CountCondition; i++) {
