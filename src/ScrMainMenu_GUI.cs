@@ -178,8 +178,7 @@ public class ScrMainMenu_GUI : MonoBehaviour
         {
             #region //1 проверка наличия в базе
             bool isReal = false;
-            // Six is hard-coded here; it matches AllCountProfieles.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < AllCountProfieles; i++)
             {
                 if (!string.IsNullOrEmpty(Player.Profieles[i]) && Player.Profieles[i] == nameNewProfile)
                 {
@@ -197,7 +196,7 @@ public class ScrMainMenu_GUI : MonoBehaviour
                 bool isRealEmpty = false;
                 // The first empty slot is used. Because the list is kept packed, that slot is
                 // right after the last profile.
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < AllCountProfieles; i++)
                 {
                     if (string.IsNullOrEmpty(Player.Profieles[i]))
                     {
@@ -745,7 +744,7 @@ public class ScrMainMenu_GUI : MonoBehaviour
     /// <summary>
     /// The two arrays must line up with the six profile slots.
     /// </summary>
-    public UILabel[] arUILabelProfiles = new UILabel[6];
+    public UILabel[] arUILabelProfiles = new UILabel[AllCountProfieles];
     public UISlicedSprite[] arUIColorLabelProfiles = new UISlicedSprite[AllCountProfieles];
     public UILabel[] optionsGameLabel;
     #endregion
