@@ -68,7 +68,7 @@ public class ControlWindow : MonoBehaviour
 		(this.myWindowGameProcessing[10].myScript as UpgradePanelHouse).StartInit();
 		(this.myWindowGameProcessing[11].myScript as InformationActionPanel).StartInit();
 		(this.myWindowGameProcessing[12].myScript as GUIProductionMini).StartInit();
-		(this.myWindowGameProcessing[13].myScript as ResultMinePanel).StartInit();
+		(this.myWindowGameProcessing[(int)WindowType.resultMine].myScript as ResultMinePanel).StartInit();
 		(this.myWindowGameProcessing[14].myScript as SubInformation).StartInit();
 		(this.myWindowGameProcessing[16].myScript as Skill).StartInit();
 		(this.myWindowGameProcessing[17].myScript as LevelInfo).StartInit();
@@ -735,7 +735,7 @@ public class ControlWindow : MonoBehaviour
 	}
 	
 	public InitStore GetStoreWindow {
-		get { return this.myWindowGameProcessing[2].myScript as InitStore; }
+		get { return this.myWindowGameProcessing[(int)WindowType.story].myScript as InitStore; }
 	}
 
     
