@@ -12,12 +12,12 @@ public class Animat : MonoBehaviour {
 	
 	Vector2		vec;
 	static float _x = 0f;static float _y = 0.75f;
-	float TimeSteep;
+	float TimeStep;
 	
 	float	TimeNextMatEf;
 	void Start () {
 		// The sheet has 16 frames in a 4x4 grid; 0.7 / 16 = 0.04375 s per frame.
-		TimeSteep = TimeAnim/16;
+		TimeStep = TimeAnim/16;
 		
 		myRen = renderer;
 		
@@ -56,7 +56,7 @@ public class Animat : MonoBehaviour {
 			myRen.material.SetTextureOffset ("_MainTex", vec);
 			
 			
-			TimeNextMatEf = Time.time + TimeSteep;
+			TimeNextMatEf = Time.time + TimeStep;
 		}
 	}
 }
