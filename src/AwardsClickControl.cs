@@ -150,8 +150,7 @@ public class AwardsClickControl : MonoBehaviour
     {
         // The icon sprite name is the enum member name, so the atlas needs a sprite for each
         // resource shown.
-        int myIndexResources = (int)myResources;
-        Player.AddCount(myIndexResources, Number);
+        Player.AddCount((int)myResources, Number);
         (Instantiate(numberPrefab, posStartInstant, Quaternion.identity) as myBonus).StartInit(Number, myResources.ToString());
     }
 
@@ -173,8 +172,7 @@ public class AwardsClickControl : MonoBehaviour
     /// </summary>
     public void GetShowIconBonus(int Number,  Vector3 posStartInstant, int myIndexResources)
     {
-        string _name = ((GameResources)myIndexResources).ToString();
-        (Instantiate(numberPrefab, posStartInstant, Quaternion.identity) as myBonus).StartInit(Number, _name);
+        (Instantiate(numberPrefab, posStartInstant, Quaternion.identity) as myBonus).StartInit(Number, ((GameResources)myIndexResources).ToString());
     }
 
     /// <summary>
@@ -186,8 +184,7 @@ public class AwardsClickControl : MonoBehaviour
     public void GetShortBonus(int Number, Vector3 posStartInstant, int myIndexResources)
     {
         Player.AddCount(myIndexResources, Number);
-        string _name = ((GameResources)myIndexResources).ToString();
-        (Instantiate(numberPrefab, posStartInstant, Quaternion.identity) as myBonus).StartInit(Number, _name);
+        (Instantiate(numberPrefab, posStartInstant, Quaternion.identity) as myBonus).StartInit(Number, ((GameResources)myIndexResources).ToString());
     }
 
     /// <summary>
