@@ -40,8 +40,7 @@ public class ActionPanelHouse : MonoBehaviour {
 	/// </summary>
 	public void GetWorkingActionPanel()
 	{
-		bool free = StaticMethods.GetFreeMan();
-		if(free)
+		if(StaticMethods.GetFreeMan())
 		{
 			if(myAction.GetInput)
 			{

@@ -43,8 +43,7 @@ public class UpgradePanelHouse : MonoBehaviour {
 	
 	public void GetWorkingActionPanel()
 	{
-		bool free = StaticMethods.GetFreeMan();
-		if(free)
+		if(StaticMethods.GetFreeMan())
 		{			
 			if(myAction.GetInput)
 			{
