@@ -106,8 +106,8 @@ public class MessageControl : MonoBehaviour {
 		if((CorrectSettings)&&(index<myMessage.Length))
 		{	
 			// When indexXML is -1, the inline text is used.
-			string GetText = ((GetTextXML)&&(myMessage[index].indexXML>-1))?LangXML.Label(myMessage[index].indexXML):myMessage[index].messageText ;
-			mySend(GetText,myMessage[index].delayMessage,myMessage[index].nameSpriteIcon);
+			string text = ((GetTextXML)&&(myMessage[index].indexXML>-1))?LangXML.Label(myMessage[index].indexXML):myMessage[index].messageText ;
+			mySend(text,myMessage[index].delayMessage,myMessage[index].nameSpriteIcon);
 		}	
 	}
 	private Vector3 PosLabel;
@@ -140,12 +140,12 @@ public class MessageControl : MonoBehaviour {
 	{
 		if(CorrectSettings)
 		{
-			MesTime Set = (string.IsNullOrEmpty(sprName))?new MesTime(message,delay):new MesTime(message,delay,sprName);
+			MesTime send = (string.IsNullOrEmpty(sprName))?new MesTime(message,delay):new MesTime(message,delay,sprName);
 			// A text that is already queued or showing is dropped, which stops the same message
 			// repeating.
-			if((!Set.Empty)&&(!ContainsKey(Set.GetText)))
+			if((!send.Empty)&&(!ContainsKey(send.GetText)))
 			{
-				myListMessage.Add(Set);
+				myListMessage.Add(send);
 				CountMessage++;		
 				// Only the first queued message starts the coroutine. Later ones are started one
 				// by one when the current message finishes.
