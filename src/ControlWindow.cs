@@ -138,7 +138,7 @@ public class ControlWindow : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Buttons stay locked for 1.5 s. StateButtons only loops over len1, which is set when State is
+	/// Buttons stay locked for 1.5 s. StateButtons only loops over countButtons, which is set when State is
 	/// switched on.
 	/// </summary>
 	private static IEnumerator stateEvilButtons()
@@ -746,7 +746,7 @@ public class ControlWindow : MonoBehaviour
     }
     
     /// <summary>
-    /// myCol and myIcon are paired by index, so myIcon must be at least as long as myCol. len1
+    /// myCol and myIcon are paired by index, so myIcon must be at least as long as myCol. countButtons
     /// stays 0 until State is set true, and StateButtons does nothing before that.
     /// </summary>
     [System.Serializable]
@@ -754,12 +754,12 @@ public class ControlWindow : MonoBehaviour
         public Collider[] myCol;
 		public UISprite[] myIcon;
 		public GameObject parent;
-		private int len1;
+		private int countButtons;
 		public structPanelT1(){}
 		public bool StateButtons
 		{
 			set {
-			for(int i=0;i<len1;i++)
+			for(int i=0;i<countButtons;i++)
 			{
 				myCol[i].enabled = value;
 				myIcon[i].alpha = value ? 1 : 0.5f;
@@ -774,8 +774,8 @@ public class ControlWindow : MonoBehaviour
 		}
 		set {
 		 if(value) {
-			len1 = myCol.Length;
-			for(int i=0;i<len1;i++)
+			countButtons = myCol.Length;
+			for(int i=0;i<countButtons;i++)
 			{
 				myCol[i].enabled = true;
 				myIcon[i].alpha = 1f;
