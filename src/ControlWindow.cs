@@ -18,7 +18,7 @@ public class ControlWindow : MonoBehaviour
 	public GameObject IconLabelRadioGame;
 	public GameObject IconLabelMiniProduction;
 	
-	[SerializeField] private structPanelT1 EvilGunPanel; 	
+	[SerializeField] private structButtonPanel EvilGunPanel; 	
 	[HideInInspector][SerializeField] private RepeatQuest QuestRepeat;
 	[HideInInspector][SerializeField] private SaveLoad _SaveLoad;
 	[HideInInspector][SerializeField] private UILabel[] labelFishing;
@@ -750,12 +750,12 @@ public class ControlWindow : MonoBehaviour
     /// stays 0 until State is set true, and StateButtons does nothing before that.
     /// </summary>
     [System.Serializable]
-    private class structPanelT1{
+    private class structButtonPanel{
         public Collider[] myCol;
 		public UISprite[] myIcon;
 		public GameObject parent;
 		private int countButtons;
-		public structPanelT1(){}
+		public structButtonPanel(){}
 		public bool StateButtons
 		{
 			set {
