@@ -92,10 +92,10 @@ public class ArrowQuestControl : MonoBehaviour{
             // cached; anything else returns -1 and is parsed again on the next read.
             if (this.numberQuestControl < 0)
             {
-                string getName = this.name;
-                string buffer = getName.Substring(3, getName.Length - 3);
-                int getInt = myTools.IntParse(buffer);
-                this.numberQuestControl = (getInt > -1 && getInt< 1000) ? getInt : -1;
+                string objectName = this.name;
+                string numberText = objectName.Substring(3, objectName.Length - 3);
+                int number = myTools.IntParse(numberText);
+                this.numberQuestControl = (number > -1 && number< 1000) ? number : -1;
             }
             return this.numberQuestControl;
         }
