@@ -91,16 +91,16 @@ public class InitActionHouse : MonoBehaviour {
 					// 250$ ?".
 					labelPanel[1].text+="  "+CostObj+"$ ?";
 				}
-				bool Disenbel = false;
+				bool disableButton = false;
 				// With no requirements, every award slot is hidden and the action button stays
 				// enabled.
-				bool FlagRet = (!myInitLine[value].TrueRequest)||(myInitLine[value].myRequest==null);
+				bool noRequest = (!myInitLine[value].TrueRequest)||(myInitLine[value].myRequest==null);
 				// Loops over the award slots, not over myRequest, so each form that has
 				// requirements needs at least iAwards.Length entries in myRequest.
 				int i = 0,countElement = iAwards.Length;
 				for(;i<countElement;i++)
 				{
-					if(!FlagRet)
+					if(!noRequest)
 					{
 						int CL = myInitLine[value].myRequest[i].clCount;							
 						// The first requirement for entering "Mine" at location 1 is raised to
@@ -111,12 +111,12 @@ public class InitActionHouse : MonoBehaviour {
 							CL = 100;
 						}
 						iAwards[i].SetValue = CL;
-						bool SetTrue = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=CL);
-						if(!SetTrue)
+						bool enough = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=CL);
+						if(!enough)
 						{
-							Disenbel = true;
+							disableButton = true;
 						}
-						iAwards[i].SetColor = ((SetTrue))?Color.white:Color.red;
+						iAwards[i].SetColor = ((enough))?Color.white:Color.red;
 						iAwards[i].SetIcon = myInitLine[value].myRequest[i].GetName;
 						continue;
 					}
@@ -136,7 +136,7 @@ public class InitActionHouse : MonoBehaviour {
 					}
 				}				
 				// One unmet requirement disables the button. Nothing here turns it back on.
-				if(Disenbel)
+				if(disableButton)
 				{
 					Button.SetActiveRecursively(false);
 				}	
