@@ -29,7 +29,7 @@ public class AwardsClick {
         }
     }
 
-	public int clCount
+	public int BaseCount
 	{
 		get
 		{
@@ -38,7 +38,7 @@ public class AwardsClick {
 	}
 
     /// <summary>
-    /// While Player.EfFood is set, every award gives 3 more: a base of 10 yields 13. clCount always
+    /// While Player.EfFood is set, every award gives 3 more: a base of 10 yields 13. BaseCount always
     /// returns the base amount.
     /// </summary>
     public int Count

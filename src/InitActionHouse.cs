@@ -102,16 +102,16 @@ public class InitActionHouse : MonoBehaviour {
 				{
 					if(!noRequest)
 					{
-						int CL = myInitLine[value].myRequest[i].clCount;							
+						int countNeed = myInitLine[value].myRequest[i].BaseCount;							
 						// The first requirement for entering "Mine" at location 1 is raised to
 						// 100. InputButtonActionPanel repeats this rule, so both must change
 						// together.
 						if(((i==0)&&(Player.currentLocation==1)&&(value==1)&&(ActiveNameObj.Equals("Mine"))))
 						{
-							CL = 100;
+							countNeed = 100;
 						}
-						iAwards[i].SetValue = CL;
-						bool enough = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=CL);
+						iAwards[i].SetValue = countNeed;
+						bool enough = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=countNeed);
 						if(!enough)
 						{
 							disableButton = true;
@@ -217,12 +217,12 @@ public class InitActionHouse : MonoBehaviour {
 			int i = 0,CoutnElement = myInitLine[TypeCurrentForma].myRequest.Length;			
 			for (; i<CoutnElement;i++)
 			{
-				int CL = myInitLine[TypeCurrentForma].myRequest[i].clCount;
+				int countNeed = myInitLine[TypeCurrentForma].myRequest[i].BaseCount;
 				if(((i==0)&&(Player.currentLocation==1)&&(TypeCurrentForma==1)&&(FlagMine)))
 				{
-					CL = 100;
+					countNeed = 100;
 				}
-				Player.AddCount(myInitLine[TypeCurrentForma].myRequest[i].GetIndex,-CL);
+				Player.AddCount(myInitLine[TypeCurrentForma].myRequest[i].GetIndex,-countNeed);
 			}
 			int indexMine = EditorJobs.GetInfoMineTask;
 			if(indexMine>-1)

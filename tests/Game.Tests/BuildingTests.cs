@@ -101,7 +101,7 @@ public class BuildingTests
 		Village.Until(() => man.bAutoControl, 3000);		// the walk, 2 s of work, a second more
 		Assert.True(man.bAutoControl);
 		Assert.Equal(1, tent.currentLevelUpgrade);
-		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].clCount);
+		Assert.Equal(7, ((AwardsClick[])Get(tent, "myAwardsTouch"))[0].BaseCount);
 		Village.ClickWorld(tent.transform.position);
 		Assert.True(win.active);
 		Assert.Equal("04", seconds.text);	// level 2's time, none of it done
