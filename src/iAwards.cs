@@ -175,7 +175,7 @@ public class iAwards : MonoBehaviour
 	#endregion
 	
 	[ContextMenu("Очистить лейблы")]
-	void ToF()
+	void ClearLabels()
 	{
 		for(int indexClear = 0; indexClear < myShowAwards.Length; indexClear++)
 		{
