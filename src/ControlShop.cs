@@ -340,11 +340,11 @@ public class ControlShop : MonoBehaviour
 
 			for (int j = 0; j < count; j++)
 			{
-				int f = myLinkShopCell[j].Count;
+				int countBuy = myLinkShopCell[j].Count;
 				// Each count is followed by the separator, e.g. counts 1,0,2 give "1,0,2," with a
 				// trailing separator.
-				buyObjects += f + ControlLevel.qW;
-				if (f != 0)
+				buyObjects += countBuy + ControlLevel.qW;
+				if (countBuy != 0)
 					nullBuy = false;
 			}
 			// All-zero purchases serialise to an empty string, which SetCurrentSell reads back as
