@@ -105,6 +105,6 @@ public class ControlCellShop : MonoBehaviour{
 	}
 	public void Localize(string strbutton, string strlabel, string strlevel){
 		ShowTextButton.text = strlabel; myCellShop.ButtonLabel.text = strbutton;
-		myUICell.srtValueMain = strlevel;
+		myUICell.strValueMain = strlevel;
 	}
 }

@@ -176,7 +176,7 @@ public class DescriptionUINGUI
 	{
 	}
 
-	public string srtValueMain
+	public string strValueMain
 	{
 		set
 		{
