@@ -371,7 +371,7 @@ public class Car : Fabric
   public override void touchClick()
   {
     if (myState != StateObjectMoved.Moved)
-      ControlWindow.StartingShowCommnadCar(myIconActive);
+      ControlWindow.StartingShowCommandCar(myIconActive);
   }
   [System.Serializable]
   class DescriptionVehicle

@@ -438,12 +438,12 @@ public class ControlWindow : MonoBehaviour
      ControlKitchen.use.StartEnablePanel();       
     }
 
-    public static void StartingShowCommnadCar(IconOnDrive myIconRun)
+    public static void StartingShowCommandCar(IconOnDrive myIconRun)
     {
           CommandCar.use.StartEnableCar(myIconRun);
     }
 
-    public static void StartingShowCommnadMans(ScrMan curMan)
+    public static void StartingShowCommandMans(ScrMan curMan)
     {
          CommandMan.use.StartEnableMan(curMan);
     }

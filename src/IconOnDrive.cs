@@ -14,7 +14,7 @@ public class IconOnDrive : myIcon {
 	public override bool OnClickIcon() {
 		// The click only opens the car command window; the car starts when StartMovedCar is
 		// called.
-		ControlWindow.StartingShowCommnadCar(this);
+		ControlWindow.StartingShowCommandCar(this);
 		return false;
 	}
 }

@@ -160,7 +160,7 @@ public class myWood : Fabric {
             ScrMan manScr = StaticMethods.GetFreeman(endPos);
             if (manScr != null)
             {
-                ControlWindow.StartingShowCommnadMans(manScr);
+                ControlWindow.StartingShowCommandMans(manScr);
             }
         }
         else
