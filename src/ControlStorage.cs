@@ -232,7 +232,7 @@ public class ControlStorage : MonoBehaviour
 					EditorJobs.RegisterInputButton("Us_" + indexResources);
 				}
 				else if (ExtendedTypeRes(indexResources))
-					return ExtentedResourcesUsed(indexResources);
+					return ExtendedResourcesUsed(indexResources);
 			}
 		}
 		return null;
@@ -321,7 +321,7 @@ public class ControlStorage : MonoBehaviour
 		}
 	}
 
-	GameObject ExtentedResourcesUsed(int indexResources)
+	GameObject ExtendedResourcesUsed(int indexResources)
 	{
 		GameObject prefab = null;
 		bool useInput = true;
@@ -558,7 +558,7 @@ public class ControlStorage : MonoBehaviour
 		return value < allCountResources && use.myCellStorage[value] != null;
 	}
 
-	static void AddTypeResources(int indexResources, int counAdd)
+	static void AddTypeResources(int indexResources, int countAdd)
 	{
 		// Resources without a storage cell and not yet held are only queued as slider icons
 		// instead of being added to the player's count.
@@ -568,11 +568,11 @@ public class ControlStorage : MonoBehaviour
 			if (indexIcon > -1)                                                      // Если валидный номер 
 			{
 				string nameres = ((GameResources)indexResources).ToString();           // Перевели число в стринг типа ресурса
-				use.mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, counAdd);
+				use.mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, countAdd);
 			}
 		}
 		else
-			Player.AddCount(indexResources, counAdd);
+			Player.AddCount(indexResources, countAdd);
 	}
 
 	int IndexTypeList(int indexResources)
