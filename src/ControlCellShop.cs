@@ -23,7 +23,7 @@ public class ControlCellShop : MonoBehaviour{
 	[SerializeField]
 	private IdentifierQuest myIdQuest = IdentifierQuest.None;
 	private Color disable = new Color(0.4f,0.4f,0.4f);
-	private Color enableColor = new Color(1,1,1);
+	private Color enableColor = Color.white;
 	public int IdQuest{ get{
 			if(_id<-1) _id = (int)myIdQuest;
 			// Quest 27 maps to 121 once lastLocationInputGame is above 1; the stored value is
