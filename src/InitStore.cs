@@ -158,7 +158,7 @@ public class InitStore : InitNGUIObject
 	{
 		ControlWindow.CloseCurrentWindow();
 	
-		StarttingInitStory();	
+		StartingInitStory();	
 		
 		Next();
 		
@@ -172,7 +172,7 @@ public class InitStore : InitNGUIObject
 	}
 	
 	
-	void StarttingInitStory()
+	void StartingInitStory()
 	{
 		ProblemPersona = false;
 		i = 0;
@@ -185,14 +185,14 @@ public class InitStore : InitNGUIObject
 			int newInd = (int)myStoreGame[indexStore].standartPersona;
 			
 			if(newInd > (int)Persona.None)
-			InitCurrenPersona(newInd);
+			InitCurrentPersona(newInd);
 			else ProblemPersona = true;
 		}
 
 	}
 	
 	#region Private Voids
-	void InitCurrenPersona(int index)
+	void InitCurrentPersona(int index)
 	{
 		// Skips re-applying position, material and name when the speaker does not change between
 		// lines.
@@ -272,7 +272,7 @@ public class InitStore : InitNGUIObject
 			
 			// A message whose persona is None keeps the previous speaker's portrait.
 			if(newInd > (int)Persona.None)
-			InitCurrenPersona(newInd);	
+			InitCurrentPersona(newInd);	
 		}
 	}
 }
