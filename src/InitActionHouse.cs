@@ -214,8 +214,8 @@ public class InitActionHouse : MonoBehaviour {
 			EditorJobs.RegisterInputButton(myGameIDs.indEnterMine);
 			// Spends the same amounts that were shown as required, including the 100 override for
 			// the first mine requirement.
-			int i = 0,CoutnElement = myInitLine[TypeCurrentForma].myRequest.Length;			
-			for (; i<CoutnElement;i++)
+			int i = 0,countElement = myInitLine[TypeCurrentForma].myRequest.Length;			
+			for (; i<countElement;i++)
 			{
 				int countNeed = myInitLine[TypeCurrentForma].myRequest[i].BaseCount;
 				if(((i==0)&&(Player.currentLocation==1)&&(TypeCurrentForma==1)&&(FlagMine)))

@@ -30,8 +30,8 @@ public class PanelResourcGUI : MonoBehaviour {
 
 	public static void UpdateShowAllData(params int[] valSet)
 	{
-		int i = 0 ,lenth = valSet.Length;
-		for(;i<lenth;i++)
+		int i = 0 ,length = valSet.Length;
+		for(;i<length;i++)
 		{
 			use.CorrectShow(i,valSet[i]);			
 		}				
