@@ -61,17 +61,17 @@ public class ControlKitchen : MonoBehaviour {
 	public string GetStateKitchen{get{
 			// Without a kitchen tent the saved state is empty, so nothing is resumed on load.
 			if(!KitchenObject)  return string.Empty;
-			string tmp = string.Empty;
+			string state = string.Empty;
 			// Save format is index, qW, remaining seconds, qW per recipe, and only recipes that
 			// are cooking (slider moving) are written; SetStateRecipe reads it back as index, seconds
 			// pairs split on ','.
 			for(int i = 0; i<KitchenRecipe.Length; i++){
 				if(KitchenRecipe[i].StateSliderMove){
-					tmp = tmp + i.ToString()+
+					state = state + i.ToString()+
 						ControlLevel.qW +KitchenRecipe[i].GetRemainingTime +ControlLevel.qW;
 				}
 			}
-			return tmp;
+			return state;
 		}
 	}
 	/// <summary>
@@ -179,10 +179,9 @@ public class ControlKitchen : MonoBehaviour {
 	/// Index и рецепт для которого это идет
 	/// </param>
 	private IEnumerator ToMaxValueSlider(int index){
-		float time = KitchenRecipe[index].timeRecipeComplete;
 		// t starts at 0.05, so the fill takes about 95% of timeRecipeComplete; the bar starts at
 		// 0.02 so it is visible at once.
-		float rate = 1 / time; float t = 0.05f;
+		float rate = 1 / KitchenRecipe[index].timeRecipeComplete; float t = 0.05f;
 		while (t < 1){
 			t += Time.deltaTime*rate;
 			KitchenRecipe[index].ValueSlider = Mathf.Lerp(0.02f, 1f, t);
@@ -538,8 +537,8 @@ public class ControlKitchen : MonoBehaviour {
 		public string GetRemainingTime{get{
 				// Reading this resets the slider to 0 as a side effect; value 0.25 with 10 s gives
 				// 8 seconds.
-				float tmp = mySlider.sliderValue; mySlider.sliderValue = 0;
-				return Mathf.CeilToInt((1-tmp)*timeRecipeComplete).ToString();
+				float done = mySlider.sliderValue; mySlider.sliderValue = 0;
+				return Mathf.CeilToInt((1-done)*timeRecipeComplete).ToString();
 			}
 		}
 		/// <summary>
