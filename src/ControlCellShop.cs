@@ -23,7 +23,7 @@ public class ControlCellShop : MonoBehaviour{
 	[SerializeField]
 	private IdentifierQuest myIdQuest = IdentifierQuest.None;
 	private Color disable = new Color(0.4f,0.4f,0.4f);
-	private Color enableColor = new Color(1,1,1);
+	private Color enableColor = Color.white;
 	public int IdQuest{ get{
 			if(_id<-1) _id = (int)myIdQuest;
 			// Quest 27 maps to 121 once lastLocationInputGame is above 1; the stored value is
@@ -63,18 +63,17 @@ public class ControlCellShop : MonoBehaviour{
 		// 1, overriding the resource check.
 		if(IdQuest == -1) {
 			if(LabelShow!=0 && myCellShop.TrueUse && Car.enableVehicle){
-				bool tmp = myCellShop.IndexMeshChange == Init.currentMeshCar; LabelShow = -1;
+				bool currentMesh = myCellShop.IndexMeshChange == Init.currentMeshCar; LabelShow = -1;
 				// Only vehicle cells reach here; the current mesh shows label 2, and buying stays
 				// blocked only when SetUseBuy is on and the mesh is current or carShop is above
 				// zero.
-				if(tmp) LabelShow = 2; if(Car.Moved) Car.UpdateShopAfterOpen = true; FalseBuy = myCellShop.SetUseBuy && (tmp || Init.carShop>0);
+				if(currentMesh) LabelShow = 2; if(Car.Moved) Car.UpdateShopAfterOpen = true; FalseBuy = myCellShop.SetUseBuy && (currentMesh || Init.carShop>0);
 				if(myCellShop.SetUseBuy){
 					if(objectRequired != null) objectRequired.SetActiveRecursively(false);
 				}
 			}
 		} else {
-			bool tmp2 = EditorJobs.idAcceptingQuest(IdQuest);
-			if(!tmp2){
+			if(!EditorJobs.idAcceptingQuest(IdQuest)){
 				LabelShow = 1;
 				if(objectRequired != null) objectRequired.SetActiveRecursively(false);
 				FalseBuy = true;
@@ -106,6 +105,6 @@ public class ControlCellShop : MonoBehaviour{
 	}
 	public void Localize(string strbutton, string strlabel, string strlevel){
 		ShowTextButton.text = strlabel; myCellShop.ButtonLabel.text = strbutton;
-		myUICell.srtValueMain = strlevel;
+		myUICell.strValueMain = strlevel;
 	}
 }

@@ -61,17 +61,17 @@ public class ControlKitchen : MonoBehaviour {
 	public string GetStateKitchen{get{
 			// Without a kitchen tent the saved state is empty, so nothing is resumed on load.
 			if(!KitchenObject)  return string.Empty;
-			string tmp = string.Empty;
+			string state = string.Empty;
 			// Save format is index, qW, remaining seconds, qW per recipe, and only recipes that
 			// are cooking (slider moving) are written; SetStateRecipe reads it back as index, seconds
 			// pairs split on ','.
 			for(int i = 0; i<KitchenRecipe.Length; i++){
 				if(KitchenRecipe[i].StateSliderMove){
-					tmp = tmp + i.ToString()+
+					state = state + i.ToString()+
 						ControlLevel.qW +KitchenRecipe[i].GetRemainingTime +ControlLevel.qW;
 				}
 			}
-			return tmp;
+			return state;
 		}
 	}
 	/// <summary>
@@ -155,7 +155,7 @@ public class ControlKitchen : MonoBehaviour {
 		// The slider resumes at the share already done; 10 s recipe with 4 s left starts at 0.6
 		// and fills over 4 s. Zero remaining time gives an infinite rate and finishes in one
 		// frame.
-		float time = timeRemaining; float rate = 1 / time; float t = 0.05f; float startValue = 1-(timeRemaining/KitchenRecipe[index].timeRecipeComplete);
+		float rate = 1 / timeRemaining; float t = 0.05f; float startValue = 1-(timeRemaining/KitchenRecipe[index].timeRecipeComplete);
 		while (t < 1){
 			t += Time.deltaTime*rate;
 			KitchenRecipe[index].ValueSlider = Mathf.Lerp(startValue, 1, t);
@@ -179,10 +179,9 @@ public class ControlKitchen : MonoBehaviour {
 	/// Index и рецепт для которого это идет
 	/// </param>
 	private IEnumerator ToMaxValueSlider(int index){
-		float time = KitchenRecipe[index].timeRecipeComplete;
 		// t starts at 0.05, so the fill takes about 95% of timeRecipeComplete; the bar starts at
 		// 0.02 so it is visible at once.
-		float rate = 1 / time; float t = 0.05f;
+		float rate = 1 / KitchenRecipe[index].timeRecipeComplete; float t = 0.05f;
 		while (t < 1){
 			t += Time.deltaTime*rate;
 			KitchenRecipe[index].ValueSlider = Mathf.Lerp(0.02f, 1f, t);
@@ -232,9 +231,7 @@ public class ControlKitchen : MonoBehaviour {
 		// Missing ingredients flash the short counter red; GetFirstCorrect and GetTwoCorrect are
 		// true when that resource is short.
 		if(!state && !KitchenRecipe[index].PulsColorCount) {
-			bool tmp1 = KitchenRecipe[index].GetFirstCorrect;
-			bool tmp2 = KitchenRecipe[index].GetTwoCorrect;
-			StartCoroutine(PulsColor(tmp1,tmp2,index));
+			StartCoroutine(PulsColor(KitchenRecipe[index].GetFirstCorrect,KitchenRecipe[index].GetTwoCorrect,index));
 		}
 		// All recipes refresh, since they may share ingredients with the one just used.
 		for(int i =0; i<KitchenRecipe.Length; i++){
@@ -540,8 +537,8 @@ public class ControlKitchen : MonoBehaviour {
 		public string GetRemainingTime{get{
 				// Reading this resets the slider to 0 as a side effect; value 0.25 with 10 s gives
 				// 8 seconds.
-				float tmp = mySlider.sliderValue; mySlider.sliderValue = 0;
-				return Mathf.CeilToInt((1-tmp)*timeRecipeComplete).ToString();
+				float done = mySlider.sliderValue; mySlider.sliderValue = 0;
+				return Mathf.CeilToInt((1-done)*timeRecipeComplete).ToString();
 			}
 		}
 		/// <summary>

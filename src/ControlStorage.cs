@@ -206,11 +206,11 @@ public class ControlStorage : MonoBehaviour
 				int countR = countCash(Player.GetCount(indexResources));
 				Player.AddCount(indexResources, -countR);
 
-				bool boolvarsaleAction = myCellStorage[indexResources].CurrentSale;
+				bool saleAction = myCellStorage[indexResources].CurrentSale;
 				// The sale flag is read before AddMoneyFromStorage so the sale multiplier and the
 				// sale counters use the same value.
-				AddMoneyFromStorage(GetCostType(indexResources, countR), boolvarsaleAction);
-				if (boolvarsaleAction)
+				AddMoneyFromStorage(GetCostType(indexResources, countR), saleAction);
+				if (saleAction)
 				{
 					Player.SellActionProduct += countR;
 					EditorJobs.RegisterPerformAction("SaleByC", countR);
@@ -232,7 +232,7 @@ public class ControlStorage : MonoBehaviour
 					EditorJobs.RegisterInputButton("Us_" + indexResources);
 				}
 				else if (ExtendedTypeRes(indexResources))
-					return ExtentedResourcesUsed(indexResources);
+					return ExtendedResourcesUsed(indexResources);
 			}
 		}
 		return null;
@@ -308,20 +308,20 @@ public class ControlStorage : MonoBehaviour
 			myCellStorage[indexResources].CorrectStorage();
 		else if (ExtendedTypeRes(indexResources))
 		{
-			int tekc = Player.GetCount(indexResources);
-			if (tekc > 0)
+			int count = Player.GetCount(indexResources);
+			if (count > 0)
 			{
 				int indexIcon = IndexTypeList(indexResources);
 				if (indexIcon > -1)
 				{
 					string nameres = ((GameResources)indexResources).ToString();
-					mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, tekc);
+					mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, count);
 				}
 			}
 		}
 	}
 
-	GameObject ExtentedResourcesUsed(int indexResources)
+	GameObject ExtendedResourcesUsed(int indexResources)
 	{
 		GameObject prefab = null;
 		bool useInput = true;
@@ -558,7 +558,7 @@ public class ControlStorage : MonoBehaviour
 		return value < allCountResources && use.myCellStorage[value] != null;
 	}
 
-	static void AddTypeResources(int indexResources, int counAdd)
+	static void AddTypeResources(int indexResources, int countAdd)
 	{
 		// Resources without a storage cell and not yet held are only queued as slider icons
 		// instead of being added to the player's count.
@@ -568,11 +568,11 @@ public class ControlStorage : MonoBehaviour
 			if (indexIcon > -1)                                                      // Если валидный номер 
 			{
 				string nameres = ((GameResources)indexResources).ToString();           // Перевели число в стринг типа ресурса
-				use.mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, counAdd);
+				use.mySliderPanel.AddTaskIconStorage(indexResources + "_" + nameres, indexIcon, countAdd);
 			}
 		}
 		else
-			Player.AddCount(indexResources, counAdd);
+			Player.AddCount(indexResources, countAdd);
 	}
 
 	int IndexTypeList(int indexResources)

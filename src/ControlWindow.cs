@@ -18,7 +18,7 @@ public class ControlWindow : MonoBehaviour
 	public GameObject IconLabelRadioGame;
 	public GameObject IconLabelMiniProduction;
 	
-	[SerializeField] private structPanelT1 EvilGunPanel; 	
+	[SerializeField] private structButtonPanel EvilGunPanel; 	
 	[HideInInspector][SerializeField] private RepeatQuest QuestRepeat;
 	[HideInInspector][SerializeField] private SaveLoad _SaveLoad;
 	[HideInInspector][SerializeField] private UILabel[] labelFishing;
@@ -68,7 +68,7 @@ public class ControlWindow : MonoBehaviour
 		(this.myWindowGameProcessing[10].myScript as UpgradePanelHouse).StartInit();
 		(this.myWindowGameProcessing[11].myScript as InformationActionPanel).StartInit();
 		(this.myWindowGameProcessing[12].myScript as GUIProductionMini).StartInit();
-		(this.myWindowGameProcessing[13].myScript as ResultMinePanel).StartInit();
+		(this.myWindowGameProcessing[(int)WindowType.resultMine].myScript as ResultMinePanel).StartInit();
 		(this.myWindowGameProcessing[14].myScript as SubInformation).StartInit();
 		(this.myWindowGameProcessing[16].myScript as Skill).StartInit();
 		(this.myWindowGameProcessing[17].myScript as LevelInfo).StartInit();
@@ -138,7 +138,7 @@ public class ControlWindow : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Buttons stay locked for 1.5 s. StateButtons only loops over len1, which is set when State is
+	/// Buttons stay locked for 1.5 s. StateButtons only loops over countButtons, which is set when State is
 	/// switched on.
 	/// </summary>
 	private static IEnumerator stateEvilButtons()
@@ -438,12 +438,12 @@ public class ControlWindow : MonoBehaviour
      ControlKitchen.use.StartEnablePanel();       
     }
 
-    public static void StartingShowCommnadCar(IconOnDrive myIconRun)
+    public static void StartingShowCommandCar(IconOnDrive myIconRun)
     {
           CommandCar.use.StartEnableCar(myIconRun);
     }
 
-    public static void StartingShowCommnadMans(ScrMan curMan)
+    public static void StartingShowCommandMans(ScrMan curMan)
     {
          CommandMan.use.StartEnableMan(curMan);
     }
@@ -735,7 +735,7 @@ public class ControlWindow : MonoBehaviour
 	}
 	
 	public InitStore GetStoreWindow {
-		get { return this.myWindowGameProcessing[2].myScript as InitStore; }
+		get { return this.myWindowGameProcessing[(int)WindowType.story].myScript as InitStore; }
 	}
 
     
@@ -746,20 +746,20 @@ public class ControlWindow : MonoBehaviour
     }
     
     /// <summary>
-    /// myCol and myIcon are paired by index, so myIcon must be at least as long as myCol. len1
+    /// myCol and myIcon are paired by index, so myIcon must be at least as long as myCol. countButtons
     /// stays 0 until State is set true, and StateButtons does nothing before that.
     /// </summary>
     [System.Serializable]
-    private class structPanelT1{
+    private class structButtonPanel{
         public Collider[] myCol;
 		public UISprite[] myIcon;
 		public GameObject parent;
-		private int len1;
-		public structPanelT1(){}
+		private int countButtons;
+		public structButtonPanel(){}
 		public bool StateButtons
 		{
 			set {
-			for(int i=0;i<len1;i++)
+			for(int i=0;i<countButtons;i++)
 			{
 				myCol[i].enabled = value;
 				myIcon[i].alpha = value ? 1 : 0.5f;
@@ -774,8 +774,8 @@ public class ControlWindow : MonoBehaviour
 		}
 		set {
 		 if(value) {
-			len1 = myCol.Length;
-			for(int i=0;i<len1;i++)
+			countButtons = myCol.Length;
+			for(int i=0;i<countButtons;i++)
 			{
 				myCol[i].enabled = true;
 				myIcon[i].alpha = 1f;

@@ -91,32 +91,32 @@ public class InitActionHouse : MonoBehaviour {
 					// 250$ ?".
 					labelPanel[1].text+="  "+CostObj+"$ ?";
 				}
-				bool Disenbel = false;
+				bool disableButton = false;
 				// With no requirements, every award slot is hidden and the action button stays
 				// enabled.
-				bool FlagRet = (!myInitLine[value].TrueRequest)||(myInitLine[value].myRequest==null);
+				bool noRequest = (!myInitLine[value].TrueRequest)||(myInitLine[value].myRequest==null);
 				// Loops over the award slots, not over myRequest, so each form that has
 				// requirements needs at least iAwards.Length entries in myRequest.
 				int i = 0,countElement = iAwards.Length;
 				for(;i<countElement;i++)
 				{
-					if(!FlagRet)
+					if(!noRequest)
 					{
-						int CL = myInitLine[value].myRequest[i].clCount;							
+						int countNeed = myInitLine[value].myRequest[i].BaseCount;							
 						// The first requirement for entering "Mine" at location 1 is raised to
 						// 100. InputButtonActionPanel repeats this rule, so both must change
 						// together.
 						if(((i==0)&&(Player.currentLocation==1)&&(value==1)&&(ActiveNameObj.Equals("Mine"))))
 						{
-							CL = 100;
+							countNeed = 100;
 						}
-						iAwards[i].SetValue = CL;
-						bool SetTrue = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=CL);
-						if(!SetTrue)
+						iAwards[i].SetValue = countNeed;
+						bool enough = (Player.GetCount(myInitLine[value].myRequest[i].GetIndex)>=countNeed);
+						if(!enough)
 						{
-							Disenbel = true;
+							disableButton = true;
 						}
-						iAwards[i].SetColor = ((SetTrue))?Color.white:Color.red;
+						iAwards[i].SetColor = ((enough))?Color.white:Color.red;
 						iAwards[i].SetIcon = myInitLine[value].myRequest[i].GetName;
 						continue;
 					}
@@ -136,7 +136,7 @@ public class InitActionHouse : MonoBehaviour {
 					}
 				}				
 				// One unmet requirement disables the button. Nothing here turns it back on.
-				if(Disenbel)
+				if(disableButton)
 				{
 					Button.SetActiveRecursively(false);
 				}	
@@ -214,15 +214,15 @@ public class InitActionHouse : MonoBehaviour {
 			EditorJobs.RegisterInputButton(myGameIDs.indEnterMine);
 			// Spends the same amounts that were shown as required, including the 100 override for
 			// the first mine requirement.
-			int i = 0,CoutnElement = myInitLine[TypeCurrentForma].myRequest.Length;			
-			for (; i<CoutnElement;i++)
+			int i = 0,countElement = myInitLine[TypeCurrentForma].myRequest.Length;			
+			for (; i<countElement;i++)
 			{
-				int CL = myInitLine[TypeCurrentForma].myRequest[i].clCount;
+				int countNeed = myInitLine[TypeCurrentForma].myRequest[i].BaseCount;
 				if(((i==0)&&(Player.currentLocation==1)&&(TypeCurrentForma==1)&&(FlagMine)))
 				{
-					CL = 100;
+					countNeed = 100;
 				}
-				Player.AddCount(myInitLine[TypeCurrentForma].myRequest[i].GetIndex,-CL);
+				Player.AddCount(myInitLine[TypeCurrentForma].myRequest[i].GetIndex,-countNeed);
 			}
 			int indexMine = EditorJobs.GetInfoMineTask;
 			if(indexMine>-1)

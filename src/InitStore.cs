@@ -93,7 +93,7 @@ public class InitStore : InitNGUIObject
 	int lastPersona = -1;
 	
 	bool ProblemPersona = false;
-	bool Lc = false;
+	bool isLocalize = false;
 	int i = 0, indexStore = 0;
 
 	float timeDelay = 0;
@@ -158,7 +158,7 @@ public class InitStore : InitNGUIObject
 	{
 		ControlWindow.CloseCurrentWindow();
 	
-		StarttingInitStory();	
+		StartingInitStory();	
 		
 		Next();
 		
@@ -172,7 +172,7 @@ public class InitStore : InitNGUIObject
 	}
 	
 	
-	void StarttingInitStory()
+	void StartingInitStory()
 	{
 		ProblemPersona = false;
 		i = 0;
@@ -185,14 +185,14 @@ public class InitStore : InitNGUIObject
 			int newInd = (int)myStoreGame[indexStore].standartPersona;
 			
 			if(newInd > (int)Persona.None)
-			InitCurrenPersona(newInd);
+			InitCurrentPersona(newInd);
 			else ProblemPersona = true;
 		}
 
 	}
 	
 	#region Private Voids
-	void InitCurrenPersona(int index)
+	void InitCurrentPersona(int index)
 	{
 		// Skips re-applying position, material and name when the speaker does not change between
 		// lines.
@@ -257,13 +257,12 @@ public class InitStore : InitNGUIObject
 	
 	void InitMessage(int index)
 	{
-		int useIndex = myStoreGame[indexStore].message[index].IndexMessage;
-		Description.text = LangXML.Label(useIndex);
+		Description.text = LangXML.Label(myStoreGame[indexStore].message[index].IndexMessage);
 
 		// The button caption is localised only on the first message shown by this instance.
-		if(!Lc)
+		if(!isLocalize)
 		{
-			Lc = true;
+			isLocalize = true;
 			button.text = LangXML.Label(419);
 		}
 		
@@ -273,7 +272,7 @@ public class InitStore : InitNGUIObject
 			
 			// A message whose persona is None keeps the previous speaker's portrait.
 			if(newInd > (int)Persona.None)
-			InitCurrenPersona(newInd);	
+			InitCurrentPersona(newInd);	
 		}
 	}
 }
